@@ -1,0 +1,14 @@
+namespace Minonix.Common.Types
+{
+    /// <summary>
+    /// Conditions that unlock a journey entry.
+    /// </summary>
+    public enum JourneyTriggerType
+    {
+        Open,
+
+        CompleteMission,
+
+        ReachLevelOfHero
+    }
+}

@@ -1,0 +1,11 @@
+namespace Minonix.Common.Types
+{
+    /// <summary>
+    /// Currency granted by a payment item.
+    /// </summary>
+    public enum PaymentItemType
+    {
+        Coins,
+        Gems
+    }
+}

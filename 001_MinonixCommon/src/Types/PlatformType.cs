@@ -1,0 +1,11 @@
+namespace Minonix.Common.Types
+{
+    /// <summary>
+    /// Platforms listed in GameSettings.EnabledPlatforms.
+    /// </summary>
+    public enum PlatformType
+    {
+        Android,
+        iOs
+    }
+}

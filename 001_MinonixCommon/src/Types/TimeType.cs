@@ -1,0 +1,16 @@
+namespace Minonix.Common.Types
+{
+	/// <summary>
+	/// Time units for durations.
+	/// </summary>
+	public enum TimeType
+	{
+		Minutes,
+		
+		Hours,
+		
+		Days,
+		
+		Months
+	}
+}

@@ -1,0 +1,14 @@
+using Indigo.Network.Shared;
+using Minonix.Network;
+
+namespace Minonix.Network.Requests
+{
+	/// <summary>
+	/// Event must match the attribute's EventType so lookups by attribute and by property agree.
+	/// </summary>
+	[NetworkEvent(EventType.LobbyInit)]
+    public class LobbyInitRequest : IRequest
+    {
+        public int Event { get { return (int)EventType.LobbyInit; } }
+    }
+}

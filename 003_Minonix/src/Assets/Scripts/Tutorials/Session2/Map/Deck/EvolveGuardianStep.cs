@@ -1,0 +1,131 @@
+using System;
+using Minonix.Client.Core.Services.Audio;
+using Minonix.Client.Dialogues;
+using Minonix.Client.Gui.Animation;
+using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.New;
+using Minonix.Client.Scripts.Core.Services;
+using UnityEngine;
+
+namespace Assets.Scripts.Tutorials.Session2.Map.Deck
+{
+	// evolve
+	public class EvolveGuardianStep : BaseTutorialStep
+	{
+		[SerializeField] private Transform[] _evolveContent;
+		[SerializeField] private Transform _materialsForEvolve;
+		[SerializeField] private tk2dUIItem _evolveButton;
+
+		private GuardianCardDetailsPopup _guardianCardDetailsPopup;
+		/// <summary>
+		/// Counts dialogue frame changes; the first and second each move the highlight.
+		/// </summary>
+		private int _frameCounter;
+		
+		public override void Run(Action action = null)
+		{
+			_frameCounter = 0;
+			DialoguePlayer.PlayNextFrame();
+			DialoguePlayer.SetWindowModePosition(DialoguePlayer.WindowNpcPosition.Top, 0, false);
+			// Highlighting starts only once the NPC has finished showing.
+			DialoguePlayer.ShowNpc(true, true, OnShow);
+		}
+
+		private void OnShow (bool flag)
+		{
+			TutorialBackground.AddObjToTop(_evolveContent, false);
+			TutorialBackground.Show(0.2f);
+			DialoguePlayer.NextFrameButtonEnabled = true;
+			DialoguePlayer.OnFrameChanged += OnFrameChangeHandler;
+		}
+
+		private void OnFrameChangeHandler (int obj)
+		{
+			// First frame change swaps the highlight from the evolve content to the materials.
+			if (_frameCounter == 0)
+			{
+				TutorialBackground.Hide(0.2f, false, OnContentHide);
+			}
+			
+			// Second frame change stops listening, blocks manual frame advance and moves on to the
+			// evolve button.
+			if (_frameCounter == 1)
+			{
+				DialoguePlayer.NextFrameButtonEnabled = false;
+				DialoguePlayer.OnFrameChanged -= OnFrameChangeHandler;
+				TutorialBackground.Hide(0.2f, false, ShowEvolveButton);
+			}
+			
+			_frameCounter++;
+		}
+
+		private void OnContentHide ()
+		{
+			TutorialBackground.AddObjToTop(new []{_materialsForEvolve}, false);
+			TutorialBackground.Show(0.2f);
+		}
+
+		private void ShowEvolveButton ()
+		{
+			float offset = _evolveButton.GetComponent<Collider>().bounds.size.y / 2f;
+			TutorialBackground.AddArrow(_evolveButton.transform.position, offset, ArrowDirection.Down);
+			
+			TutorialBackground.AddObjToTop(new []{_evolveButton.transform}, true);
+			TutorialBackground.Show(0.4f);
+			
+			_evolveButton.OnClick += OnEvolveClickHandler;
+		}
+
+		private void OnEvolveClickHandler ()
+		{
+			_evolveButton.OnClick -= OnEvolveClickHandler;
+			// Evolve is marked complete as soon as the button is clicked, before the details popup
+			// closes.
+			DataService.Instance.CompleteTutorial(TutorialGroup.Evolve);
+			TutorialBackground.Hide(0.2f);
+			DialoguePlayer.SetWindowModePosition(DialoguePlayer.WindowNpcPosition.Bottom, -5.0f, true, OnMoveDialog);
+			
+			_guardianCardDetailsPopup = (GuardianCardDetailsPopup) ViewManager.Instance.GetView("GuardianCardDetailsPopup");
+
+			// The popup may not exist yet; if so the step waits for the view manager to add it.
+			if (_guardianCardDetailsPopup == null)
+			{
+				ViewManager.Instance.OnAddView += AddViewHandler;
+			}
+			else
+			{
+				_guardianCardDetailsPopup.OnHideViewComplete += OnHideViewComplete;
+				// The overlay collider is off while the popup is open and turned back on when it
+				// hides.
+				TutorialBackground.Collider.enabled = false;
+			}
+		}
+
+		private void AddViewHandler (string viewName, IValueObject vo, ViewLayer layer)
+		{
+			if (viewName == "GuardianCardDetailsPopup")
+			{
+				ViewManager.Instance.OnAddView -= AddViewHandler;
+				_guardianCardDetailsPopup = (GuardianCardDetailsPopup) ViewManager.Instance.GetView(viewName);
+				_guardianCardDetailsPopup.OnHideViewComplete += OnHideViewComplete;
+				TutorialBackground.Collider.enabled = false;
+			}
+		}
+
+		private void OnMoveDialog()
+		{
+			DialoguePlayer.PlayNextFrame();
+		}
+
+		/// <summary>
+		/// Completes only after the details popup has finished hiding.
+		/// </summary>
+		private void OnHideViewComplete ()
+		{
+			_guardianCardDetailsPopup.OnHideViewComplete -= OnHideViewComplete;
+			TutorialBackground.Collider.enabled = true;
+			DialoguePlayer.HideNpc(true);
+			RaiseCompletedEvent(true);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace CodeStage.AdvancedFPSCounter.Labels
+{
+	/// <summary>
+	/// Screen corner for counter labels.
+	/// </summary>
+	public enum LabelAnchor : byte
+	{
+		UpperLeft,
+		UpperRight,
+		LowerLeft,
+		LowerRight
+	}
+}

@@ -1,0 +1,18 @@
+using Minonix.Client.Core;
+using Minonix.Client.Streaming;
+using Minonix.Client.Streaming.Services;
+using Motor.Protocol.Pvp;
+using strange.extensions.command.impl;
+
+namespace Minonix.Client.Common.Controllers
+{
+    /// <summary>
+    /// Execute is empty, so running this command has no effect.
+    /// </summary>
+    public class StartRevengeCommand : Command
+    {
+        public override void Execute()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Minonix.Client.Gui.Views.Components;
+
+namespace Minonix.Client.Common.Models
+{
+    /// <summary>
+    /// Holds no state.
+    /// </summary>
+    public class HUDModel
+    {
+        public HUDModel() { }
+    }
+}

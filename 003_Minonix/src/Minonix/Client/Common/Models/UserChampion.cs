@@ -1,0 +1,32 @@
+using Motor.Protocol.Messages;
+
+namespace Minonix.Client.Common.Models
+{
+    public class UserChampion
+    {
+        public UserChampionSlot UserChampionSlot { get; set; }
+        public int BaseId { get; private set; }
+        public System.DateTime SpecialMissionTimeStamp { get; set; }
+        public bool IsNew { get; private set; }
+        public UserChampionSlot.ChampionDeck Deck { get { return UserChampionSlot.Deck; } }
+
+        /// <summary>
+        /// Copies fields from the protocol message and keeps the slot, which Deck reads.
+        /// </summary>
+        public UserChampion(Motor.Protocol.Messages.UserChampion userChampion, UserChampionSlot userChampionSlot)
+        {
+            BaseId = userChampion.BaseId;
+            SpecialMissionTimeStamp = userChampion.SpecialMissionTimeStamp;
+            IsNew = userChampion.IsNew;
+            UserChampionSlot = userChampionSlot;
+        }
+
+        /// <summary>
+        /// Leaves UserChampionSlot null, so Deck throws for objects built this way.
+        /// </summary>
+        public UserChampion(int baseId)
+        {
+            BaseId = baseId;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Minonix.Client.Gui.Views.Hud
+{
+    public enum SocialNetworkButtonType
+    {
+        Login,
+        MailBox,
+        InviteFriends,
+    }
+}

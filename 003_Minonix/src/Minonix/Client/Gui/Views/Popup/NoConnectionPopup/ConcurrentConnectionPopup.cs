@@ -1,0 +1,6 @@
+namespace Minonix.Client.Gui.Views.Popup.NoConnectionPopup
+{
+    public class ConcurrentConnectionPopup : BasePopup
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace Newtonsoft.Json
+{
+    public interface IJsonLineInfo
+    {
+        /// <summary>
+        /// Check HasLineInfo before relying on LineNumber and LinePosition.
+        /// </summary>
+        bool HasLineInfo();
+        int LineNumber { get; }
+        int LinePosition { get; }
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Kinds of sidebar panels.
+/// </summary>
+public enum SidebarTypes
+{
+	JourneysGoal,
+	AchievementGoal,
+	Events,
+	FullJourney,
+	FullEvents
+}

@@ -1,0 +1,9 @@
+namespace Motor.Protocol.Authentication
+{
+    /// <summary>
+    /// Has no members yet.
+    /// </summary>
+    public class Metadata
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Motor.Shared.Enums
+{
+	/// <summary>
+	/// Chat channel a message belongs to.
+	/// </summary>
+	public enum ChatRoom
+	{
+		Global,
+		Clan,
+	}
+}

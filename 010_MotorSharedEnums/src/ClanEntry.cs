@@ -1,0 +1,12 @@
+namespace Motor.Shared.Enums
+{
+	/// <summary>
+	/// How new members may join a clan.
+	/// </summary>
+	public enum ClanEntry
+	{
+		Opened,
+		Closed,
+		ByRequest,
+	}
+}

@@ -1,0 +1,11 @@
+namespace Motor.Shared.Enums
+{
+	/// <summary>
+	/// Currency a price or reward is paid in.
+	/// </summary>
+	public enum Currency
+	{
+		Coins,
+        Gems
+	}
+}

@@ -1,0 +1,35 @@
+namespace Motor.Shared.Enums
+{
+	/// <summary>
+	/// Effect kinds carry implicit ordinal values, so adding entries anywhere but the end renumbers
+	/// everything after them.
+	/// </summary>
+	public enum EffectType
+	{
+		Attack,
+		ReduceAttack,
+		Damage,
+		Healthpoints,
+		Command,
+		Move,
+		Protection,
+		Deflect,
+		Freeze,
+		GiveMana,
+		ReduceMana,
+		ChangeManaCost,
+		RemoveStones,
+		DrawCard,
+		AddSkillPositive,
+		AddSkillNegative,
+		Silence,
+		SkillSilence,
+		CreateSpellCard,
+		CreateUnitCard,
+		ClanBossDamage,
+		ClanBossCommand,
+        IncrementalAttack,
+		CreateSpellCardBoss,
+        PlayBossAnimation,
+	}
+}

@@ -1,0 +1,13 @@
+namespace Motor.Shared.Enums
+{
+	/// <summary>
+	/// Which side an effect targets; All is 100.
+	/// </summary>
+	public enum TargetSide
+	{
+		None,
+		Enemy,
+		Friend,
+		All = 100
+	}
+}

@@ -1,0 +1,11 @@
+namespace Motor.Shared.Enums
+{
+	/// <summary>
+	/// Attack style of a unit.
+	/// </summary>
+	public enum UnitAttackType {
+        Slash,
+		Range,
+        Bash
+    }
+}

@@ -1,0 +1,10 @@
+namespace Motor.Shared.Enums
+{
+	/// <summary>
+	/// EnemyOnly marks units reserved for the opposing side.
+	/// </summary>
+	public enum UnitType {
+		Regular,
+		EnemyOnly
+	}
+}
