@@ -159,8 +159,8 @@ namespace Motor.Client.Network
                 var session = new SslStreamTcpSession();
                 session.ReceiveBufferSize = config.ReceiveBufferSize;
                 // Certificates that fail validation are rejected.
-                session.AllowUnstrustedCertificate = false;
                 session.Security = new SecurityOption();
+                session.Security.AllowUnstrustedCertificate = false;
                 return session;
             }
             else

@@ -1,4 +1,3 @@
-using Motor.Shared.Binary;
 using ProtoBuf;
 
 namespace Motor.Protocol.Messages

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Motor.Shared.Binary;
 using ProtoBuf;
 
 namespace Motor.Protocol.Messages

@@ -1,5 +1,4 @@
 using Motor.Shared;
-using Motor.Shared.Binary;
 using ProtoBuf;
 
 namespace Motor.Protocol.Messages

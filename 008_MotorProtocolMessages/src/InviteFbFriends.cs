@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Motor.Shared.Binary;
 using ProtoBuf;
 
 namespace Motor.Protocol.Messages

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Motor.Shared;
-using Motor.Shared.Binary;
 using ProtoBuf;
 
 namespace Motor.Protocol.Messages

@@ -1,6 +1,5 @@
 using Motor.Shared;
 using Motor.Shared.Enums;
-using Motor.Shared.Binary;
 using ProtoBuf;
 
 namespace Motor.Protocol.Messages

@@ -6,9 +6,9 @@ namespace Minonix.Network.Requests
 	/// <summary>
 	/// Event must match the attribute's EventType so lookups by attribute and by property agree.
 	/// </summary>
-	[NetworkEvent(EventType.LobbyInit)]
+	[NetworkEvent(Events.LobbyInit)]
     public class LobbyInitRequest : IRequest
     {
-        public int Event { get { return (int)EventType.LobbyInit; } }
+        public int Event { get { return (int)Events.LobbyInit; } }
     }
 }

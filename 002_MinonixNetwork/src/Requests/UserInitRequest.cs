@@ -6,9 +6,9 @@ namespace Minonix.Network.Requests
 	/// <summary>
 	/// Event must match the attribute's EventType so lookups by attribute and by property agree.
 	/// </summary>
-	[NetworkEvent(EventType.UserInit)]
+	[NetworkEvent(Events.UserInit)]
     public class UserInitRequest : IRequest
     {
-        public int Event { get { return (int)EventType.UserInit; } }
+        public int Event { get { return (int)Events.UserInit; } }
     }
 }

@@ -6,10 +6,10 @@ namespace Minonix.Network.Requests
 	/// <summary>
 	/// Event must match the attribute's EventType; carries the chosen name.
 	/// </summary>
-	[NetworkEvent(EventType.UserName)]
+	[NetworkEvent(Events.UserName)]
     public class UserNameRequest : IRequest
     {
-        public int Event { get { return (int)EventType.UserName; } }
+        public int Event { get { return (int)Events.UserName; } }
 		
 		public string Name { get; set; }
     }

@@ -6,9 +6,9 @@ namespace Minonix.Network.Requests
 	/// <summary>
 	/// Keep-alive request with no payload; Event must match the attribute's EventType.
 	/// </summary>
-	[NetworkEvent(EventType.UserPing)]
+	[NetworkEvent(Events.UserPing)]
     public class UserPingRequest : IRequest
     {
-        public int Event { get { return (int)EventType.UserPing; } }
+        public int Event { get { return (int)Events.UserPing; } }
     }
 }

@@ -7,10 +7,10 @@ namespace Minonix.Network.Requests
 	/// Event must match the attribute's EventType; identifies one user unit and whether to also
 	/// fetch its next evolution.
 	/// </summary>
-	[NetworkEvent(EventType.UserUnit)]
+	[NetworkEvent(Events.GetUserUnit)]
     public class UserUnitRequest : IRequest
     {
-        public int Event { get { return (int)EventType.UserUnit; } }
+        public int Event { get { return (int)Events.GetUserUnit; } }
 		
 		public string UserUnitId { get; set; }
 		

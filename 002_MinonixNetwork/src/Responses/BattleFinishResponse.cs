@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Minonix.Common;
 using Minonix.Common.Models;
-using Minonix.Common.Service;
 
 namespace Minonix.Network.Responses
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Minonix.Common.Models;
-using Minonix.Common.Models.Events;
 
 namespace Minonix.Network.Responses
 {

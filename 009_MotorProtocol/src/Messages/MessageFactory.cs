@@ -56,6 +56,15 @@ namespace Motor.Protocol.Messages
 		}
 
 		/// <summary>
+		/// Reads the body of a message with the given id, or returns null for an unknown id.
+		/// </summary>
+		public static IMessage CreateMessage (int messageId, Stream stream)
+		{
+			var type = GetMessageType(messageId);
+			return type == null ? null : Serializer.Deserialize(stream, type);
+		}
+
+		/// <summary>
 		/// Returns the type name for a known id, or null for any id not listed. Each id here must
 		/// match the same id in GetMessageType, and each name must be the type's Name, so that
 		/// GetMessageId(GetMessageType(id)) == id holds. Adding a message type means adding a case

@@ -36,6 +36,7 @@ namespace Heroes.Client.Network.Hs
         internal const int CONNECTION_TIMEOUT = 0x1c;  //28 seconds
         
         private readonly TcpClientSession _session;
+        private readonly IPEndPoint _endpoint;
         private readonly HsMessageBuilder _messageBuilder;
 
         private Timer _timer;
@@ -49,7 +50,7 @@ namespace Heroes.Client.Network.Hs
 
             // Resolves DNS synchronously, so construction blocks and throws if no usable IPv4
             // address exists.
-            _session = CreateSession(config, GetEndpoint(host, port));
+            _session = CreateSession(config, _endpoint = GetEndpoint(host, port));
         }
 
         public event EventHandler Opened;
@@ -64,7 +65,7 @@ namespace Heroes.Client.Network.Hs
             _session.Closed += OnSessionClosed;
             _session.Error += OnSessionError;
 
-            _session.Connect();
+            _session.Connect(_endpoint);
         }
 
         public void Close()
@@ -149,7 +150,7 @@ namespace Heroes.Client.Network.Hs
 
         private static TcpClientSession CreateSession(HsConfig config, IPEndPoint endpoint)
         {
-            return new AsyncTcpSession(endpoint, config.ReceiveBufferSize);
+            return new AsyncTcpSession { ReceiveBufferSize = config.ReceiveBufferSize };
         }
 
         private static IPEndPoint GetEndpoint(string host, int port)

@@ -1,0 +1,9 @@
+namespace Indigo.Network.Shared
+{
+    /// <summary>
+    /// A message sent from the server to the client.
+    /// </summary>
+    public interface IResponse : IMessage
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Heroes.Client.Network.Events
+{
+    public class SessionOpenedEvent : EventArgs
+    {
+    }
+}

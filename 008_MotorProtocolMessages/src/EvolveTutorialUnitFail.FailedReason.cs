@@ -1,0 +1,10 @@
+namespace Motor.Protocol.Messages
+{
+	public partial class EvolveTutorialUnitFail
+	{
+		public enum FailedReason
+		{
+			UnitNotFound = 0
+		}
+	}
+}
