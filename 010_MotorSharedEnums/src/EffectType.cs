@@ -31,5 +31,15 @@ namespace Motor.Shared.Enums
         IncrementalAttack,
 		CreateSpellCardBoss,
         PlayBossAnimation,
+		// Other names the client uses for the same kinds; they share the values above.
+		AtkBonus = Attack,
+		ReduceAtk = ReduceAttack,
+		IncrementalAtkBonus = IncrementalAttack,
+		Dmg = Damage,
+		Hp = Healthpoints,
+		RemoveStonesFromBound = RemoveStones,
+		PlayBossUnitAnimation = PlayBossAnimation,
+		AddSkillPositiveId = AddSkillPositive,
+		AddSkillNegativeId = AddSkillNegative,
 	}
 }

@@ -1,0 +1,9 @@
+namespace Motor.Model
+{
+    /// <summary>
+    /// Level cap and upgrade cost of one rarity number.
+    /// </summary>
+    public interface IRarity
+    {
+    }
+}
