@@ -1,0 +1,405 @@
+// Stand-in for the Unity engine (no engine; nothing is drawn): Instantiate's copying, Resources (text files
+// shipped with the client; anything else a blank placeholder), WWW over real HTTP, asset bundles and Caching.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    /// <summary>Copies objects like Unity's Instantiate and fills missing serialized references with blanks.</summary>
+    internal static class Cloner
+    {
+        static readonly Assembly Engine = typeof(Object).Assembly;
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        static readonly MethodInfo MemberwiseCloneMethod = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        public static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        {
+            if (Object.IsDead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            var srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
+            if (srcGo == null)
+            {
+                var copy = (Object)MemberwiseCloneMethod.Invoke(original, null);
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            var root = CopyTree(srcGo, map, false);
+            foreach (var pair in map.ToArray())
+                if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map, true, 0);
+            root.name = srcGo.name + "(Clone)";
+            var tr = root.transform;
+            if (parent != null)
+            {
+                tr.m_Parent = parent;
+                parent.m_Children.Add(tr);
+                if (worldStays) { tr.position = srcGo.transform.position; tr.rotation = srcGo.transform.rotation; }
+            }
+            else { tr.m_LocalPosition = srcGo.transform.position; tr.m_LocalRotation = srcGo.transform.rotation; }
+            if (pos.HasValue) tr.position = pos.Value;
+            if (rot.HasValue) tr.rotation = rot.Value;
+            FillBlanks(root);
+            EnterScene(root);
+            EngineLoop.Reconcile(root);
+            return original is GameObject ? root : map[original];
+        }
+
+        static void EnterScene(GameObject go)
+        {
+            go.m_InScene = true;
+            EngineLoop.Register(go);
+            foreach (var ch in go.transform.m_Children) EnterScene(ch.gameObject);
+        }
+
+        static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, bool inScene)
+        {
+            var dst = new GameObject(src.name, inScene, src.transform.GetType())
+            { m_ActiveSelf = src.m_ActiveSelf, tag = src.tag, layer = src.layer, m_Blank = src.m_Blank };
+            map[src] = dst;
+            map[src.transform] = dst.transform;
+            foreach (var c in src.m_Components.Skip(1))
+            {
+                if (c.m_Destroyed) continue;
+                var nc = (Component)NewInstance(c.GetType());
+                nc.m_GameObject = dst;
+                if (c is Behaviour) ((Behaviour)nc).m_Enabled = ((Behaviour)c).m_Enabled;
+                dst.m_Components.Add(nc);
+                map[c] = nc;
+            }
+            foreach (var ch in src.transform.m_Children)
+            {
+                var cd = CopyTree(ch.gameObject, map, inScene);
+                cd.transform.m_Parent = dst.transform;
+                dst.transform.m_Children.Add(cd.transform);
+            }
+            return dst;
+        }
+
+        static object NewInstance(Type t)
+        {
+            try { return Activator.CreateInstance(t, true); }
+            catch (MissingMethodException) { return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t); }
+        }
+
+        /// <summary>Copies the fields Unity would serialize: for engine types every field not marked [NonSerialized];
+        /// for the game's types public fields and [SerializeField] ones of serializable types.</summary>
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map, bool component, int depth)
+        {
+            for (var t = src.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+            {
+                bool engine = t.Assembly == Engine;
+                foreach (var f in t.GetFields(Fields))
+                {
+                    if (!IsSerialized(f, engine)) continue;
+                    f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
+                }
+            }
+        }
+
+        static bool IsSerialized(FieldInfo f, bool engine)
+        {
+            if (f.IsNotSerialized || f.IsStatic || f.IsLiteral) return false;
+            if (engine) return true;
+            if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) return false;
+            return IsSerializableType(f.FieldType);
+        }
+
+        static bool IsSerializableType(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableType(t.GetGenericArguments()[0]);
+            if (t.Assembly == Engine) return t.IsValueType || typeof(Events.UnityEventBase).IsAssignableFrom(t);
+            if (t.Namespace != null && t.Namespace.StartsWith("System")) return false;
+            return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsInterface
+                && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericTypeDefinition;
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        {
+            if (v == null) return null;
+            var o = v as Object;
+            if (!ReferenceEquals(o, null)) { Object m; return map.TryGetValue(o, out m) ? m : o; }
+            if (v is Events.UnityEventBase) return NewInstance(v.GetType());
+            var a = v as Array;
+            if (a != null)
+            {
+                if (a.Rank != 1) return a;
+                var c = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) c.SetValue(CopyValue(a.GetValue(i), map, depth), i);
+                return c;
+            }
+            var t = v.GetType();
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var n = (IList)Activator.CreateInstance(t);
+                foreach (var x in (IList)v) n.Add(CopyValue(x, map, depth));
+                return n;
+            }
+            if (t.IsClass && t != typeof(string) && depth < 10 && t.Assembly != Engine && IsSerializableType(t))
+            {
+                var copy = MemberwiseCloneMethod.Invoke(v, null);
+                CopyFields(v, copy, map, false, depth + 1);
+                return copy;
+            }
+            return v;
+        }
+
+        /// <summary>Gives the game's components under root what Unity's loading would: empty strings, arrays and
+        /// lists for missing ones, and for each missing reference to a component or GameObject a blank child object
+        /// named after the field carrying that component (one level: the blanks themselves are not filled).</summary>
+        internal static void FillBlanks(GameObject root)
+        {
+            foreach (var go in Tree(root).ToArray())
+            {
+                if (go.m_Blank) continue;
+                foreach (var c in go.m_Components.ToArray())
+                {
+                    if (c is Transform) continue;
+                    for (var t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+                    {
+                        if (t.Assembly == Engine) continue;
+                        foreach (var f in t.GetFields(Fields))
+                        {
+                            if (!IsSerialized(f, false) || f.GetValue(c) != null) continue;
+                            var v = Blank(f.FieldType, f.Name, go);
+                            if (v != null) f.SetValue(c, v);
+                        }
+                    }
+                }
+            }
+        }
+
+        static IEnumerable<GameObject> Tree(GameObject go)
+        {
+            yield return go;
+            foreach (var ch in go.transform.m_Children.ToArray())
+                foreach (var g in Tree(ch.gameObject)) yield return g;
+        }
+
+        static object Blank(Type ft, string name, GameObject owner)
+        {
+            if (ft == typeof(string)) return "";
+            if (ft.IsArray) return Array.CreateInstance(ft.GetElementType(), 0);
+            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
+            if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.IsInterface && !ft.ContainsGenericParameters))
+            {
+                var child = new GameObject(name, owner.m_InScene, owner.transform is RectTransform ? typeof(RectTransform) : typeof(Transform)) { m_Blank = true };
+                child.transform.m_Parent = owner.transform;
+                owner.transform.m_Children.Add(child.transform);
+                if (ft == typeof(GameObject)) return child;
+                try { return child.AddComponent(ft); }
+                catch (Exception e) { Debug.LogException(e); return null; }
+            }
+            if (!typeof(Object).IsAssignableFrom(ft) && ft.IsClass && ft.GetConstructor(Type.EmptyTypes) != null && IsSerializableType(ft))
+                return Activator.CreateInstance(ft);
+            return null;
+        }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+        static string s_Root;
+
+        /// <summary>The folder of files shipped with the client (003_Minonix/Resources). Default: Resources next to
+        /// the program, else the first 003_Minonix/Resources found above it.</summary>
+        public static string Root
+        {
+            get
+            {
+                if (s_Root != null) return s_Root;
+                string local = Path.Combine(AppContext.BaseDirectory, "Resources");
+                if (Directory.Exists(local)) return s_Root = local;
+                for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+                {
+                    string p = Path.Combine(d.FullName, "003_Minonix", "Resources");
+                    if (Directory.Exists(p)) return s_Root = p;
+                }
+                return s_Root = local;
+            }
+            set { s_Root = value; }
+        }
+
+        internal static void ClearCache() { s_Cache.Clear(); }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        /// <summary>A text asset reads the shipped file; anything else is a blank placeholder named after the path.</summary>
+        public static Object Load(string path, Type type)
+        {
+            string key = path + "|" + type.FullName;
+            Object o;
+            if (s_Cache.TryGetValue(key, out o) && !Object.IsDead(o)) return o;
+            string last = path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(Object) || type == typeof(TextAsset))
+            {
+                string file = FindFile(path);
+                if (file != null) o = new TextAsset(File.ReadAllBytes(file)) { name = last };
+                else if (type == typeof(TextAsset)) return null;
+            }
+            if (o == null) o = Placeholder(path, last, type);
+            if (o != null) s_Cache[key] = o;
+            return o;
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            string dir = Path.Combine(Root, path);
+            if (typeof(T) != typeof(TextAsset) && typeof(T) != typeof(Object) || !Directory.Exists(dir)) return new T[0];
+            return Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta"))
+                .Select(f => Load(path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f), typeof(T))).OfType<T>().ToArray();
+        }
+
+        public static void UnloadAsset(Object assetToUnload) { }
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+
+        static string FindFile(string path)
+        {
+            string full = Path.Combine(Root, path.Replace('/', Path.DirectorySeparatorChar));
+            string dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            return Directory.GetFiles(dir, Path.GetFileName(full) + ".*").FirstOrDefault(f => !f.EndsWith(".meta"));
+        }
+
+        /// <summary>A blank asset: a prefab template (outside the scene) carrying the component asked for — a class
+        /// named like the asset when the asked type is abstract or has such a subclass — or a plain asset object.</summary>
+        internal static Object Placeholder(string path, string last, Type type)
+        {
+            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                Object t;
+                GameObject go;
+                if (s_Cache.TryGetValue(path + "|" + typeof(GameObject).FullName, out t) && !Object.IsDead(t)) go = (GameObject)t;
+                else
+                {
+                    go = new GameObject(last, false);
+                    s_Cache[path + "|" + typeof(GameObject).FullName] = go;
+                }
+                if (!typeof(Component).IsAssignableFrom(type)) return go;
+                var c = go.GetComponent(type);
+                if (c == null)
+                {
+                    var concrete = NamedSubclass(type, last) ?? (type.IsAbstract || type.IsInterface ? null : type);
+                    if (concrete == null) return null;
+                    c = go.AddComponent(concrete);
+                    Cloner.FillBlanks(go);
+                }
+                return c;
+            }
+            if (type.IsAbstract) return null;
+            var o = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (Object)Activator.CreateInstance(type, true);
+            o.name = last;
+            return o;
+        }
+
+        static Type NamedSubclass(Type type, string name)
+        {
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
+                var t = types.FirstOrDefault(x => x.Name == name && type.IsAssignableFrom(x) && !x.IsAbstract && !x.ContainsGenericParameters);
+                if (t != null) return t;
+            }
+            return null;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        readonly byte[] m_Bytes;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
+        public byte[] bytes { get { return m_Bytes; } }
+        public string text
+        {
+            get
+            {
+                int skip = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(m_Bytes, skip, m_Bytes.Length - skip);
+            }
+        }
+        public override string ToString() { return text; }
+    }
+
+    /// <summary>A real HTTP GET, run in the background; a coroutine yielding it waits until it is done.</summary>
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        static readonly HttpClient s_Client = new HttpClient();
+        volatile bool m_Done;
+        byte[] m_Bytes = new byte[0];
+        string m_Error;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            Task.Run(async () =>
+            {
+                try
+                {
+                    using (var r = await s_Client.GetAsync(url))
+                    {
+                        m_Bytes = await r.Content.ReadAsByteArrayAsync();
+                        if (!r.IsSuccessStatusCode) m_Error = (int)r.StatusCode + " " + r.ReasonPhrase;
+                    }
+                }
+                catch (Exception e) { m_Error = e.GetBaseException().Message; }
+                m_Done = true;
+            });
+        }
+
+        public string url { get; private set; }
+        public bool isDone { get { return m_Done; } }
+        public float progress { get { return m_Done ? 1f : 0f; } }
+        public string error { get { return m_Done ? m_Error : null; } }
+        public byte[] bytes { get { return m_Bytes; } }
+        public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
+        public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(m_Bytes); return t; } }
+        /// <summary>The downloaded bundle: a placeholder holding no assets.</summary>
+        public AssetBundle assetBundle { get { return m_Done && m_Error == null ? new AssetBundle { name = url.Substring(url.LastIndexOf('/') + 1) } : null; } }
+        public override bool keepWaiting { get { return !m_Done; } }
+        public void Dispose() { }
+
+        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url); }
+        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+    }
+
+    /// <summary>Bundles hold no assets here: nothing of the art is shipped; an asset asked for is a blank placeholder.</summary>
+    public class AssetBundle : Object
+    {
+        public string[] GetAllAssetNames() { return new string[0]; }
+        public bool Contains(string name) { return false; }
+        public T LoadAsset<T>(string name) where T : Object { return Resources.Placeholder(name, name, typeof(T)) as T; }
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { isDone = true, asset = Resources.Placeholder(name, name, type) }; }
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public static class Caching
+    {
+        public static bool ready { get { return true; } }
+        public static bool CleanCache() { return true; }
+    }
+
+    public struct Hash128
+    {
+        readonly string m_Hex;
+        Hash128(string hex) { m_Hex = hex; }
+        public static Hash128 Parse(string hashString) { return new Hash128((hashString ?? "").ToLowerInvariant()); }
+        public bool isValid { get { return !string.IsNullOrEmpty(m_Hex) && m_Hex.Any(c => c != '0'); } }
+        public override string ToString() { return m_Hex ?? "00000000000000000000000000000000"; }
+    }
+}
