@@ -1,0 +1,27 @@
+// Stand-in for the game's servers (not rebuilt): answers plainly from memory.
+// Command line: GameServer [--port N] [--tcp-port N]; runs until Ctrl+C or the process is ended.
+using System;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int httpPort = 8480, tcpPort = 8481;
+            for (int i = 0; i + 1 < args.Length; i++)
+            {
+                if (args[i] == "--port") httpPort = int.Parse(args[++i]);
+                else if (args[i] == "--tcp-port") tcpPort = int.Parse(args[++i]);
+            }
+            var server = new StandInServer();
+            server.Start(httpPort, tcpPort);
+            var stop = new ManualResetEventSlim();
+            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+            stop.Wait();
+            server.Stop();
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,372 @@
+// Stand-in for the game's servers (not rebuilt): answers plainly from memory.
+// Replies between characters: PvP against a bot, clans, and the chat connection.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Motor.Protocol.Messages;
+using Motor.Shared;
+using Motor.Shared.Enums;
+
+namespace GameServer
+{
+    public sealed partial class StandInServer
+    {
+        private const int PvpSearching = 1, PvpInBattle = 2, PvpReady = 3;
+
+        private void RegisterSocialHandlers()
+        {
+            On<BeginPvpSearch>(BeginPvpSearch);
+            On<CancelPvpSearch>((s, m) =>
+            {
+                if (Me(s).PvpState != PvpSearching) return CancelPvpSearchFail.NotInPvpSearch;
+                Me(s).PvpState = 0;
+                return new CancelPvpSearchSuccess();
+            });
+            On<PvpBattleReady>((s, m) =>
+            {
+                if (Me(s).PvpState < PvpInBattle) return PvpBattleReadyFail.NotInPvp;
+                if (Me(s).PvpState == PvpReady) return PvpBattleReadyFail.ReadySet;
+                Me(s).PvpState = PvpReady;
+                return new PvpBattleReadySuccess();
+            });
+            // The opponent is a bot the client plays itself, so moves are only acknowledged.
+            On<PvpMatchStones>((s, m) => Me(s).PvpState < PvpInBattle ? PvpMatchStonesFail.NotInPvp : (IMessage)new PvpMatchStonesSuccess());
+            On<PvpCastEntity>((s, m) => Me(s).PvpState < PvpInBattle ? PvpCastEntityFail.NotInPvp : (IMessage)new PvpCastEntitySuccess());
+            On<PvpTargetEffect>((s, m) => Me(s).PvpState < PvpInBattle ? PvpTargetEffectFail.NotInPvp : (IMessage)new PvpTargetEffectSuccess());
+            On<PvpEndTurn>((s, m) => Me(s).PvpState < PvpInBattle ? PvpEndTurnFail.NotInPvp : (IMessage)new PvpEndTurnSuccess());
+            On<PvpShowEmotion>((s, m) => Me(s).PvpState < PvpInBattle ? PvpShowEmotionFail.NotInPvp : (IMessage)new PvpShowEmotionSuccess());
+            On<PvpGiveUp>((s, m) =>
+            {
+                if (Me(s).PvpState < PvpInBattle) return PvpGiveUpFail.NotInPvp;
+                EndPvp(Me(s), false);
+                return new PvpGiveUpSuccess();
+            });
+            On<PvpFinishBattle>(PvpFinishBattle);
+            // No room is kept after a battle against a bot, so there is no revenge.
+            On<PvpAskRevenge>((s, m) => PvpAskRevengeFail.MissedRoom);
+            On<PvpAcceptRevenge>((s, m) => PvpAcceptRevengeFail.MissedRoom);
+            On<PvpCancelRevenge>((s, m) => PvpCancelRevengeFail.MissedRoom);
+            On<RestorePvpSession>((s, m) => RestorePvpSessionFail.NoPendingSession);
+            On<RestorePvpReplay>((s, m) => RestorePvpReplayFail.ReplayNotFound);
+
+            On<GetMyClanRequests>((s, m) =>
+            {
+                if (State.ClanOf(Me(s)) != null) return GetMyClanRequestsFail.AlreadyInClan;
+                return new GetMyClanRequestsSuccess { ClanRequests = Me(s).ClanRequests };
+            });
+            On<GetMyClanInfo>((s, m) =>
+            {
+                var clan = State.ClanOf(Me(s));
+                if (clan == null) return GetMyClanInfoFail.NotInClan;
+                return new GetMyClanInfoSuccess
+                {
+                    ArtifactRequests = clan.ArtifactRequests,
+                    ArtifactVotes = clan.ArtifactVoters.Where(v => v.Value.Contains(Me(s).Id)).Select(v => new ArtifactVoteInfo { RequestId = v.Key, Timestamp = DateTime.UtcNow }).ToList(),
+                    ActiveBosses = new List<ActiveClanBossInfo>(),
+                    KilledBosses = new List<KilledClanBossInfo>(),
+                    BossUsedChampions = new List<int>()
+                };
+            });
+            On<CreateClan>(CreateClan);
+            On<JoinClan>(JoinClan);
+            On<LeaveClan>(LeaveClan);
+            On<DisbandClan>((s, m) =>
+            {
+                var clan = State.ClanOf(Me(s));
+                if (clan == null) return DisbandClanFail.NotInClan;
+                if (clan.Members[Me(s).Id] != ClanRights.Leader) return DisbandClanFail.NoRights;
+                foreach (var member in clan.Members.Keys.Select(State.FindCharacter))
+                {
+                    member.Profile.Clan = null;
+                    if (member != Me(s)) Push(member, new DisbandClanNotification());
+                }
+                State.Clans.Remove(clan.Id);
+                return new DisbandClanSuccess();
+            });
+            On<AcceptJoinClan>((s, m) => AnswerJoinRequest(s, m.RequestId, true));
+            On<RejectJoinClan>((s, m) => AnswerJoinRequest(s, m.RequestId, false));
+            On<KickClanMember>((s, m) =>
+            {
+                var clan = State.ClanOf(Me(s));
+                if (m.CharacterId == Me(s).Id) return KickClanMemberFail.SelfKick;
+                if (clan == null) return KickClanMemberFail.NotInClan;
+                if (!clan.Members.ContainsKey(m.CharacterId)) return KickClanMemberFail.MemberNotFound;
+                if (clan.Members[Me(s).Id] <= clan.Members[m.CharacterId]) return KickClanMemberFail.NoRights;
+                clan.Members.Remove(m.CharacterId);
+                var member = State.FindCharacter(m.CharacterId);
+                member.Profile.Clan = null;
+                Push(member, new KickClanMemberNotification());
+                return new KickClanMemberSuccess();
+            });
+            On<PromoteClanMember>((s, m) =>
+            {
+                var clan = State.ClanOf(Me(s));
+                if (m.CharacterId == Me(s).Id) return PromoteClanMemberFail.SelfPromote;
+                if (clan == null) return PromoteClanMemberFail.NotInClan;
+                if (!clan.Members.ContainsKey(m.CharacterId)) return PromoteClanMemberFail.MemberNotFound;
+                if (clan.Members[Me(s).Id] != ClanRights.Leader) return PromoteClanMemberFail.NoRights;
+                clan.Members[m.CharacterId] = m.Rights;
+                if (m.Rights == ClanRights.Leader) clan.Members[Me(s).Id] = ClanRights.Officer;
+                Push(State.FindCharacter(m.CharacterId), new PromoteClanMemberNotification { Rights = m.Rights });
+                return new PromoteClanMemberSuccess();
+            });
+            On<UpdateClan>((s, m) =>
+            {
+                var clan = State.ClanOf(Me(s));
+                if (clan == null) return UpdateClanFail.NotInClan;
+                if (clan.Members[Me(s).Id] == ClanRights.Member) return UpdateClanFail.NoRights;
+                if ((m.Description ?? string.Empty).Length > Design.ClanSettings.DescriptionMaxLength) return UpdateClanFail.InvalidDescription;
+                clan.Description = m.Description;
+                clan.EntryType = m.EntryType;
+                clan.MinEntryLevel = m.MinEntryLevel;
+                return new UpdateClanSuccess();
+            });
+            On<ChangeClanLogo>((s, m) =>
+            {
+                var clan = State.ClanOf(Me(s));
+                var profile = Me(s).Profile;
+                if (m.Logo == null) return ChangeClanLogoFail.MissedLogo;
+                if (clan == null) return ChangeClanLogoFail.NotInClan;
+                if (clan.Members[Me(s).Id] == ClanRights.Member) return ChangeClanLogoFail.NoRights;
+                if (profile.Gems < Design.ClanSettings.IconChangeCost) return ChangeClanLogoFail.NotEnoughGems;
+                profile.Gems -= Design.ClanSettings.IconChangeCost;
+                clan.Logo = m.Logo;
+                return new ChangeClanLogoSuccess();
+            });
+            On<AskClanArtifact>((s, m) =>
+            {
+                var clan = State.ClanOf(Me(s));
+                var artifact = Design.Artifacts.FirstOrDefault(a => a.Id == m.ArtifactId);
+                if (clan == null) return AskClanArtifactFail.NotInClan;
+                if (artifact == null) return AskClanArtifactFail.ArtifactNotFound;
+                var request = new ArtifactRequestInfo
+                {
+                    Id = ObjectId.NewObjectId(), Created = DateTime.UtcNow, ClanId = clan.Id, CharacterId = Me(s).Id,
+                    ArtifactId = artifact.Id, VotesRequired = artifact.RequiredVotes, VotesReceived = 0
+                };
+                clan.ArtifactRequests.Add(request);
+                clan.ArtifactVoters[request.Id] = new HashSet<ObjectId>();
+                PushToClan(clan, new AskClanArtifactNotification { Request = request });
+                return new AskClanArtifactSuccess();
+            });
+            On<VoteForClanArtifact>(VoteForClanArtifact);
+            // The design model has no clan bosses.
+            On<OpenClanBoss>((s, m) => State.ClanOf(Me(s)) == null ? OpenClanBossFail.NotInClan : OpenClanBossFail.UnknownBoss);
+            On<StartClanBoss>((s, m) => State.ClanOf(Me(s)) == null ? StartClanBossFail.NotInClan : StartClanBossFail.BossNotFound);
+            On<FinishClanBoss>((s, m) => State.ClanOf(Me(s)) == null ? FinishClanBossFail.NotInClan : FinishClanBossFail.AttackNotStarted);
+
+            On<JoinChat>((s, m) =>
+            {
+                var character = State.FindCharacter(m.CharacterId);
+                if (character == null) return new JoinChatFail();
+                s.Character = character;
+                s.InChat = true;
+                return new JoinChatSuccess();
+            });
+            On<EnterClanChat>((s, m) =>
+            {
+                var clan = State.ClanOf(Me(s));
+                if (clan == null) return EnterClanChatFail.NotInClan;
+                if (Me(s).InClanChat) return EnterClanChatFail.AlreadyEntered;
+                Me(s).InClanChat = true;
+                return new EnterClanChatSuccess { Messages = clan.Chat.Skip(Math.Max(0, clan.Chat.Count - 50)).ToList() };
+            });
+            On<LeaveClanChat>((s, m) =>
+            {
+                if (!Me(s).InClanChat) return LeaveClanChatFail.AlreadyLeft;
+                Me(s).InClanChat = false;
+                return new LeaveClanChatSuccess();
+            });
+            On<SendChatMessage>(SendChatMessage);
+        }
+
+        private IMessage BeginPvpSearch(Session session, BeginPvpSearch message)
+        {
+            var character = Me(session);
+            var profile = character.Profile;
+            if (character.PvpState == PvpSearching) return BeginPvpSearchFail.AlreadyInPvpSearch;
+            if (character.PvpState >= PvpInBattle) return BeginPvpSearchFail.AlreadyInPvp;
+            if (!profile.ChampionSlots.Any(s => s.ChampionId == message.ChampionId)) return BeginPvpSearchFail.ChampionNotFound;
+            if (!message.Tutorial && !profile.CompletedMissions.Any(c => c.Id == Design.PvpSettings.OpenAfterMission)) return BeginPvpSearchFail.MissionFinishRequired;
+            if (!message.Tutorial && string.IsNullOrEmpty(profile.Name)) return BeginPvpSearchFail.NameNotSet;
+            // The search ends at once with a bot opponent.
+            character.PvpState = PvpInBattle;
+            Push(session, new PvpSearchCompleted
+            {
+                You = State.PvpProfileOf(character, message.ChampionId),
+                Opponent = State.NewBot(character),
+                Area = Design.Campaigns[Design.GameSettings.FirstCampaignId].Identifier,
+                Seed = State.Random.Next(),
+                FirstTurn = true,
+                PreparationTime = TimeSpan.FromSeconds(10),
+                DefaultTurnTime = TimeSpan.FromSeconds(30)
+            });
+            return new BeginPvpSearchSuccess();
+        }
+
+        /// <summary>A win adds PvpWinScore, the league's xp and a step towards the chest; a loss takes PvpWinScore (not below 0).</summary>
+        private IMessage PvpFinishBattle(Session session, PvpFinishBattle message)
+        {
+            var character = Me(session);
+            if (character.PvpState < PvpInBattle) return PvpFinishBattleFail.NotInPvp;
+            var reply = new PvpFinishBattleSuccess { RevengeAvailabilityTime = TimeSpan.Zero };
+            var won = message.Result == Motor.Protocol.Messages.PvpFinishBattle.BattleResult.Win;
+            if (won)
+            {
+                var pvp = character.Profile.Pvp;
+                var league = Design.PvpLeagues.FirstOrDefault(l => pvp.Score >= l.MinScore && pvp.Score <= l.MaxScore);
+                reply.LevelupRewards = State.AddXp(character, league == null ? 0 : league.UserXp);
+                if (++pvp.WinsForChest >= Design.PvpSettings.WinsForChest)
+                {
+                    var chest = State.Data.PvpChest;
+                    reply.ChestReward = new PvpChestRewardInfo { ChestId = 1, Coins = chest.Coins, Dust = chest.Dust, Gems = chest.Gems };
+                    character.Profile.Coins += chest.Coins;
+                    character.Profile.Dust += chest.Dust;
+                    character.Profile.Gems += chest.Gems;
+                    pvp.WinsForChest = 0;
+                }
+            }
+            EndPvp(character, won);
+            reply.Pvp = character.Profile.Pvp;
+            return reply;
+        }
+
+        private void EndPvp(Character character, bool won)
+        {
+            var pvp = character.Profile.Pvp;
+            pvp.Score = Math.Max(0, pvp.Score + (won ? State.Data.PvpWinScore : -State.Data.PvpWinScore));
+            pvp.TopScore = Math.Max(pvp.TopScore, pvp.Score);
+            character.PvpState = 0;
+        }
+
+        private void PushToClan(Clan clan, IMessage message)
+        {
+            foreach (var member in clan.Members.Keys.Select(State.FindCharacter))
+                Push(member, message);
+        }
+
+        private IMessage CreateClan(Session session, CreateClan message)
+        {
+            var character = Me(session);
+            var settings = Design.ClanSettings;
+            var title = (message.Title ?? string.Empty).Trim();
+            if (State.ClanOf(character) != null) return CreateClanFail.AlreadyInClan;
+            if (title.Length < settings.TitleMinLength || title.Length > settings.TitleMaxLength) return CreateClanFail.MissedTitle;
+            if (message.Logo == null) return CreateClanFail.MissedLogo;
+            if ((message.Description ?? string.Empty).Length > settings.DescriptionMaxLength) return CreateClanFail.InvalidDescription;
+            if (State.Clans.Values.Any(c => string.Equals(c.Title, title, StringComparison.OrdinalIgnoreCase))) return CreateClanFail.TitleAlreadyUsed;
+            if (character.Profile.Gems < settings.CreationCostInGems) return CreateClanFail.NotEnoughMoney;
+            character.Profile.Gems -= settings.CreationCostInGems;
+            var clan = new Clan
+            {
+                Id = ObjectId.NewObjectId(), Tag = State.Clans.Count + 1, Title = title, Description = message.Description,
+                Logo = message.Logo, EntryType = message.EntryType, MinEntryLevel = message.MinEntryLevel
+            };
+            clan.Members.Add(character.Id, ClanRights.Leader);
+            State.Clans.Add(clan.Id, clan);
+            character.Profile.Clan = new UserClan { ClanId = clan.Id };
+            return new CreateClanSuccess { ClanId = clan.Id };
+        }
+
+        /// <summary>An open clan takes the character at once; a clan by request records a request for its leaders.</summary>
+        private IMessage JoinClan(Session session, JoinClan message)
+        {
+            var character = Me(session);
+            Clan clan;
+            if (State.ClanOf(character) != null) return JoinClanFail.AlreadyInClan;
+            if (!State.Clans.TryGetValue(message.ClanId, out clan)) return JoinClanFail.ClanNotFound;
+            if (clan.EntryType == ClanEntry.Closed) return JoinClanFail.ClosedClan;
+            if (character.Profile.Level.CurrentLevel < clan.MinEntryLevel) return JoinClanFail.LevelRequired;
+            if (clan.Members.Count >= Design.ClanSettings.MaxMembersNumber) return JoinClanFail.NoFreePlace;
+            if (clan.EntryType == ClanEntry.ByRequest)
+            {
+                if (character.ClanRequests.Any(r => r.ClanId == clan.Id && r.Status == ClanRequestStatus.Active)) return JoinClanFail.RequestDuplication;
+                if (character.ClanRequests.Any(r => r.ClanId == clan.Id && r.Status == ClanRequestStatus.Rejected)) return JoinClanFail.StillRejected;
+                var id = ObjectId.NewObjectId();
+                character.ClanRequests.Add(new ClanRequestSent { Id = id, ClanId = clan.Id, Status = ClanRequestStatus.Active });
+                clan.Requests.Add(new ClanRequestReceived { Id = id, CharacterId = character.Id });
+                return new JoinClanSuccess { ClanId = clan.Id };
+            }
+            PushToClan(clan, new JoinClanNotification());
+            clan.Members.Add(character.Id, ClanRights.Member);
+            character.Profile.Clan = new UserClan { ClanId = clan.Id };
+            return new JoinClanSuccess { ClanId = clan.Id };
+        }
+
+        private IMessage AnswerJoinRequest(Session session, ObjectId requestId, bool accept)
+        {
+            var clan = State.ClanOf(Me(session));
+            if (clan == null) return accept ? AcceptJoinClanFail.NotInClan : (IMessage)RejectJoinClanFail.NotInClan;
+            if (clan.Members[Me(session).Id] == ClanRights.Member) return accept ? AcceptJoinClanFail.NoRights : (IMessage)RejectJoinClanFail.NoRights;
+            var request = clan.Requests.FirstOrDefault(r => r.Id == requestId);
+            if (request == null) return accept ? AcceptJoinClanFail.RequestNotFound : (IMessage)RejectJoinClanFail.RequestNotFound;
+            var requester = State.FindCharacter(request.CharacterId);
+            if (accept && State.ClanOf(requester) != null) return AcceptJoinClanFail.AlreadyJoined;
+            if (accept && clan.Members.Count >= Design.ClanSettings.MaxMembersNumber) return AcceptJoinClanFail.NoFreePlace;
+            clan.Requests.Remove(request);
+            foreach (var sent in requester.ClanRequests.Where(r => r.Id == requestId))
+                sent.Status = accept ? ClanRequestStatus.Accepted : ClanRequestStatus.Rejected;
+            if (!accept)
+            {
+                Push(requester, new RejectJoinClanNotification { ClanId = clan.Id });
+                return new RejectJoinClanSuccess();
+            }
+            clan.Members.Add(requester.Id, ClanRights.Member);
+            requester.Profile.Clan = new UserClan { ClanId = clan.Id };
+            Push(requester, new AcceptJoinClanNotification { ClanId = clan.Id });
+            return new AcceptJoinClanSuccess();
+        }
+
+        private IMessage LeaveClan(Session session, LeaveClan message)
+        {
+            var character = Me(session);
+            var clan = State.ClanOf(character);
+            if (clan == null) return LeaveClanFail.NotInClan;
+            if (clan.Members[character.Id] == ClanRights.Leader && clan.Members.Count > 1) return LeaveClanFail.NoRights;
+            clan.Members.Remove(character.Id);
+            character.Profile.Clan = null;
+            character.InClanChat = false;
+            if (clan.Members.Count == 0)
+                State.Clans.Remove(clan.Id);
+            PushToClan(clan, new LeaveClanNotification { MemberId = character.Id });
+            return new LeaveClanSuccess();
+        }
+
+        /// <summary>When a request gets its votes, the asker receives the artifact.</summary>
+        private IMessage VoteForClanArtifact(Session session, VoteForClanArtifact message)
+        {
+            var character = Me(session);
+            var clan = State.ClanOf(character);
+            if (clan == null) return VoteForClanArtifactFail.NotInClan;
+            var request = clan.ArtifactRequests.FirstOrDefault(r => r.Id == message.RequestId);
+            if (request == null) return VoteForClanArtifactFail.RequestNotFound;
+            if (request.CharacterId == character.Id) return VoteForClanArtifactFail.CantSelfVote;
+            if (request.VotesReceived >= request.VotesRequired) return VoteForClanArtifactFail.RequestVotesExceed;
+            if (!clan.ArtifactVoters[request.Id].Add(character.Id)) return VoteForClanArtifactFail.VoteDuplication;
+            request.VotesReceived++;
+            if (request.VotesReceived == request.VotesRequired)
+                State.AddArtifact(State.FindCharacter(request.CharacterId), request.ArtifactId, 1);
+            PushToClan(clan, new VoteForClanArtifactNotification { Request = request });
+            return new VoteForClanArtifactSuccess();
+        }
+
+        /// <summary>Sent to every chat connection: of the room's clan members in the clan chat, of the recipient, or of everyone.</summary>
+        private IMessage SendChatMessage(Session session, SendChatMessage message)
+        {
+            var character = Me(session);
+            var clan = State.ClanOf(character);
+            if (message.Room == ChatRoom.Clan && clan == null) return SendChatMessageFail.MissedRoom;
+            var chat = new ChatMessage { Timestamp = DateTime.UtcNow, Room = message.Room, SenderId = character.Id, RecipientId = message.RecipientId, Body = message.Body };
+            if (message.Room == ChatRoom.Clan)
+                clan.Chat.Add(chat);
+            foreach (var target in ChatSessions())
+            {
+                var to = target.Character;
+                if (message.Room == ChatRoom.Clan ? clan.Members.ContainsKey(to.Id) && to.InClanChat
+                    : message.RecipientId == null || to.Id == message.RecipientId.Value || to == character)
+                    Push(target, new ChatMessageReceived { Message = chat });
+            }
+            return new SendChatMessageSuccess();
+        }
+    }
+}
