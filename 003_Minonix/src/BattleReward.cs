@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Minonix.Client.Common.Models;
 using Motor.Protocol.Messages;
+using PvpInfo = Motor.Protocol.Messages.PvpInfo;
 
 /// <summary>
 /// Result of one battle as shown on the reward screen.

@@ -5,5 +5,6 @@ namespace Motor.Model
     /// </summary>
     public interface IRarity
     {
+        int MaxLvl { get; }
     }
 }

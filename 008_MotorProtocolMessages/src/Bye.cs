@@ -24,7 +24,13 @@ namespace Motor.Protocol.Messages
 			InternalError,
 			NewSessionOpened,
 			UnexpectedMessage,
-			ServerMaintenance
+			ServerMaintenance,
+			ServerIsTooBusy,
+			GuestLimitReached,
+			ServerIsClosed,
+			Idle,
+			Logout,
+			Timeout
 		}
 
 		/// <summary>

@@ -16,6 +16,7 @@ namespace Motor.Protocol.Messages
 			/// interchangeable.
 			/// </summary>
 			MaxCountReached,
+			Undefined,
 		}
 		public static readonly GiveEnergyForAdViewFail MaxCountReached = new GiveEnergyForAdViewFail () { Reason = FailedReason.MaxCountReached };
 		public override int Id { get { return 532263089; } } 

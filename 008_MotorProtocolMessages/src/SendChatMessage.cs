@@ -66,6 +66,7 @@ namespace Motor.Protocol.Messages
         public enum FailedReason
         {
             MissedRoom = 0,
+            Undefined,
         }
 
         [ProtoMember(1)]

@@ -15,6 +15,7 @@ namespace Motor.Protocol.Messages
 		public enum FailedReason
 		{
 			MaxCountReached,
+			Undefined,
 		}
 		/// <summary>
 		/// Only failure: the ad-view cap is used up.

@@ -378,9 +378,11 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         public string[] GetAllAssetNames() { return new string[0]; }
-        public bool Contains(string name) { return false; }
-        public T LoadAsset<T>(string name) where T : Object { return Resources.Placeholder(name, name, typeof(T)) as T; }
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { isDone = true, asset = Resources.Placeholder(name, name, type) }; }
+        /// <summary>Every name: the art isn't shipped, so each asset asked for is answered with its blank placeholder.</summary>
+        public bool Contains(string name) { return true; }
+        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { isDone = true, asset = LoadAsset(name, type) }; }
+        Object LoadAsset(string name, Type type) { return Resources.Placeholder(name, Path.GetFileNameWithoutExtension(name), type); }
     }
 
     public class AssetBundleRequest : AsyncOperation

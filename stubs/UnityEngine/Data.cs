@@ -67,6 +67,7 @@ namespace UnityEngine
         /// <summary>The host may set these from the client's settings.</summary>
         public static string version { get; set; } = "1.0";
         public static string productName { get; set; } = "Client";
+        public static string identifier { get; set; } = "com.Company.ProductName";
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
         /// <summary>Settable by host and tests; default: a folder under the user's local application data (or temp).</summary>

@@ -6,7 +6,7 @@ namespace PooledList
     public class PooledItem<T> : MonoBehaviour 
     {
 
-        [HideInInspector]
+        [field: HideInInspector]
         public event Action<T> OnClickItem;
         
         /// <summary>

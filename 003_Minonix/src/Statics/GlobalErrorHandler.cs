@@ -10,16 +10,11 @@ using Minonix.Client.Gui.Views.Popup.UiLoadingError;
 using Minonix.Client.Network;
 using Minonix.Client.Scene;
 using Minonix.Core.Logger;
-using Minonix.Game.Data;
-using Minonix.Game.Data.Server;
 using Minonix.Utils.Logger;
-using Motor.Client.Scene;
 using Motor.Protocol.Messages;
-using Motor.Protocol.Messages.Bye;
-using Motor.Shared.Extensions;
+using static Motor.Protocol.Messages.Bye;
 using UnityEngine;
-using Minonix.Client.Statistics.StatisticsServices;
-using Minonix.Client.Statistics.Services;
+using LogType = Minonix.Core.Logger.LogType;
 using Minonix.Client.Statistics.Adapters;
 using Minonix.Client.Statistics;
 

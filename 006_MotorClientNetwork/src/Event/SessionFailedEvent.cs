@@ -8,7 +8,8 @@ namespace Motor.Client.Network.Event
 		{
 			Internal,
 			Logical,
-			Timeout
+			Timeout,
+			InvalidConnectParam
 		}
 
 		/// <summary>

@@ -16,6 +16,9 @@ namespace MATSDK
 	public class MATEvent
 	{
 		public MATEvent(string name) { this.name = name; }
+		public MATEvent(int id) { this.id = id; }
+
+		public int id;
 
 		public string name;
 		public MATItem[] eventItems;

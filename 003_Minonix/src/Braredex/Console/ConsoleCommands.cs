@@ -17,7 +17,6 @@ using Minonix.Client.Gui.Views.Popup.BattleEndPopup;
 using Minonix.Client.Gui.Views.Popup.BuySlot;
 using Minonix.Client.Gui.Views.Popup.EnterPromoCodePopup;
 using Minonix.Client.Gui.Views.Popup.Facebook;
-using Minonix.Client.Gui.Views.Popup.InfoPopupViewObjects;
 using Minonix.Client.Gui.Views.Popup.InviteFriends;
 using Minonix.Client.Gui.Views.Popup.LevelUp;
 using Minonix.Client.Gui.Views.Popup.MailBox;
@@ -28,20 +27,20 @@ using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Popup.PvpRevenge;
 using Minonix.Client.Gui.Views.Popup.SpecialOfferPopup;
 using Minonix.Client.Gui.Views.Popup.UiLoadingError;
-using Minonix.Client.Gui.Views.Popup.Requirement;
 using Minonix.Client.Gui.Views.WorldBoss.Popups.BossWin;
 using Minonix.Client.Gui.Views.WorldBoss.Popups.BossRewardsResult;
 using Minonix.Client.Network;
 using Minonix.Client.Notifications;
 
 using Motor.Protocol.Messages;
-using Motor.Protocol.Messages.Bye;
+using static Motor.Protocol.Messages.Bye;
 using Motor.Shared;
 using Motor.Client.Network.Event;
 
 using UnityEngine;
 
 using PvpInfo = Motor.Protocol.Messages.PvpInfo;
+using UserChampion = Motor.Protocol.Messages.UserChampion;
 
 // ReSharper disable FormatStringProblem
 namespace Braredex.Console
@@ -282,19 +281,19 @@ namespace Braredex.Console
 					ConsoleCommandsDatabase.AddCommand(new ShowViewCommand("NotEnoughResourcesPopup",
 																		   new NotEnoughResourcesVO
 																		   {
-                                                                               Type = NotEnoughResources.NotEnoughResourcesType.Coins
+                                                                               Type = NotEnoughResourcesType.Coins
 																		   }, "NOT_ENOUGH_RESOURCES Coins"), typeEnum);
 					
 					ConsoleCommandsDatabase.AddCommand(new ShowViewCommand("NotEnoughResourcesPopup",
                                                                            new NotEnoughResourcesVO
                                                                            {
-                                                                               Type = NotEnoughResources.NotEnoughResourcesType.Gems
+                                                                               Type = NotEnoughResourcesType.Gems
                                                                            }, "NOT_ENOUGH_RESOURCES Gems"), typeEnum);
 					
 					ConsoleCommandsDatabase.AddCommand(new ShowViewCommand("NotEnoughResourcesPopup",
                                                                            new NotEnoughResourcesVO
                                                                            {
-                                                                               Type = NotEnoughResources.NotEnoughResourcesType.Guardians
+                                                                               Type = NotEnoughResourcesType.Guardians
                                                                            }, "NOT_ENOUGH_RESOURCES Guardians"), typeEnum);
 					
 					// Amount is a long, hence the L suffix. All four variants use 10 and differ
@@ -302,28 +301,28 @@ namespace Braredex.Console
 					ConsoleCommandsDatabase.AddCommand(new ShowViewCommand("OutOfResourcesPopup",
 																		   new OutOfResourcesVO
 																		   {
-                                                                               OutOfResourcesType = OutOfResources.OutOfResourcesType.Artifacts,
+                                                                               OutOfResourcesType = OutOfResourcesType.Artifacts,
                                                                                Amount = 10L,
 																		   }, "OutOfResources Artifacts"), typeEnum);
 					
 					ConsoleCommandsDatabase.AddCommand(new ShowViewCommand("OutOfResourcesPopup",
                                                                            new OutOfResourcesVO
                                                                            {
-                                                                               OutOfResourcesType = OutOfResources.OutOfResourcesType.Coins,
+                                                                               OutOfResourcesType = OutOfResourcesType.Coins,
                                                                                Amount = 10L,
                                                                            }, "OutOfResources Coins"), typeEnum);
 					
 					ConsoleCommandsDatabase.AddCommand(new ShowViewCommand("OutOfResourcesPopup",
                                                                            new OutOfResourcesVO
                                                                            {
-                                                                               OutOfResourcesType = OutOfResources.OutOfResourcesType.Dust,
+                                                                               OutOfResourcesType = OutOfResourcesType.Dust,
                                                                                Amount = 10L,
                                                                            }, "OutOfResources Dust"), typeEnum);
 					
 					ConsoleCommandsDatabase.AddCommand(new ShowViewCommand("OutOfResourcesPopup",
                                                                            new OutOfResourcesVO
                                                                            {
-                                                                               OutOfResourcesType = OutOfResources.OutOfResourcesType.Gems,
+                                                                               OutOfResourcesType = OutOfResourcesType.Gems,
                                                                                Amount = 10L,
                                                                            }, "OutOfResources Gems"), typeEnum);
                     

@@ -87,7 +87,7 @@ namespace Core.Services
 
       // Any chat type other than Global, Private included, goes to the clan room; the recipient id
       // is what marks a message as private.
-      ChatClient.SendChatMessage(chatType == ChatType.Global ? ChatRoom.General : ChatRoom.Clan, id, message,
+      ChatClient.SendChatMessage(chatType == ChatType.Global ? ChatRoom.Global : ChatRoom.Clan, id, message,
           success =>
           {
             // onSuccessAction must not be null, otherwise the success callback throws.
@@ -163,7 +163,7 @@ namespace Core.Services
       {
         switch (response.Message.Room)
         {
-          case ChatRoom.General:
+          case ChatRoom.Global:
             _messages[ChatType.Global].Add(GetMessage(response.Message));
             break;
           case ChatRoom.Clan:

@@ -1,6 +1,5 @@
 using System;
 using Minonix.Network;
-using Motor.Shared.Network.Api;
 using Newtonsoft.Json;
 using Minonix.Utils.Logger;
 using Minonix.Core.Logger;

@@ -1,6 +1,5 @@
 using System;
 using Extensions.AssetBundles;
-using Scripts.Gui.Views.Artifact;
 
 namespace Scripts.Factory
 {

@@ -1,9 +1,7 @@
 using Assets.Scripts.Framework.Utils;
 using Minonix.Client.Common;
-using DbModel;
 using Extensions.AssetBundles;
 using Gui.Views.Elements.Guardians;
-using Scripts.Managers;
 using System;
 using UnityEngine;
 using Object = UnityEngine.Object;

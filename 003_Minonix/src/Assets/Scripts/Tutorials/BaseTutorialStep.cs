@@ -50,7 +50,7 @@ namespace Assets.Scripts.Tutorials
         /// <summary>
         /// Has no effect when nothing is subscribed to Completed.
         /// </summary>
-        public void RaiseCompletedEvent(bool completed)
+        public void RaiseCompletedEvent(bool completed = true)
         {
             if (Completed != null)
             {

@@ -59,7 +59,7 @@ namespace Assets.Scripts.Tutorials
             }
         }
 
-        public void AddObjToTop(Transform[] objs, bool pulsing)
+        public void AddObjToTop(Transform[] objs, bool pulsing = false)
         {
             for (var i = 0; i < objs.Length; i++)
             {
@@ -73,7 +73,7 @@ namespace Assets.Scripts.Tutorials
             }
         }
 
-        public void AddObjToTopWB(Transform[] objs)
+        public void AddObjToTopWB(params Transform[] objs)
         {
             for (var i = 0; i < objs.Length; i++)
             {
@@ -110,9 +110,22 @@ namespace Assets.Scripts.Tutorials
             _topContentWBPositions.Clear();
         }
 
-        public void AddArrow(Vector3 from, Vector3 to, Vector2 space)
+        public void AddArrow(Vector3 from, Vector3 to = default(Vector3), Vector2 space = default(Vector2))
         {
             AiFinger.SetData(from, to, space);
+        }
+
+        /// <summary>
+        /// Points at the target from the given direction: the finger starts offset units away on the
+        /// side the arrow comes from.
+        /// </summary>
+        public void AddArrow(Vector3 target, float offset, ArrowDirection direction)
+        {
+            var space = direction == ArrowDirection.Left ? new Vector2(offset, 0)
+                : direction == ArrowDirection.Right ? new Vector2(-offset, 0)
+                : direction == ArrowDirection.Up ? new Vector2(0, -offset)
+                : new Vector2(0, offset);
+            AiFinger.SetData(target, Vector3.zero, space);
         }
 
         public GlowAnimation AddGlowTo(TutorialContentType type, Transform obj)
@@ -242,7 +255,7 @@ namespace Assets.Scripts.Tutorials
             Collider.enabled = flag;
         }
 
-        public void Show(float time, Action onShowCompleteAction)
+        public void Show(float time = 0.3f, Action onShowCompleteAction = null)
         {
             // Dims to alpha 0.5 over time; the callback runs immediately, not when the tweens
             // finish.
@@ -271,7 +284,7 @@ namespace Assets.Scripts.Tutorials
             }
         }
 
-        public void Hide(float time, bool withBack, Action onHideCompleteAction)
+        public void Hide(float time = 0.2f, bool withBack = true, Action onHideCompleteAction = null)
         {
             if (withBack)
             {

@@ -45,11 +45,11 @@ namespace Battle.Skills.EffectInstances
         {
             // Sides are relative to the holder: Friends is the holder's side and Enemies is the
             // opposite side.
-            if (TargetSide == Motor.Shared.Enums.TargetSide.Both || TargetSide == Motor.Shared.Enums.TargetSide.Friends)
+            if (TargetSide == Motor.Shared.Enums.TargetSide.All || TargetSide == Motor.Shared.Enums.TargetSide.Friend)
             {
                 ChangeCardManaCost(_battleField.GetSideModel(EffectEvent.TargetAdditionalInfo.Holder.Model.BattleFieldSide).Player);
             }
-            if (TargetSide == Motor.Shared.Enums.TargetSide.Both || TargetSide == Motor.Shared.Enums.TargetSide.Enemies)
+            if (TargetSide == Motor.Shared.Enums.TargetSide.All || TargetSide == Motor.Shared.Enums.TargetSide.Enemy)
             {
                 ChangeCardManaCost(_battleField.GetSideModel(EffectEvent.TargetAdditionalInfo.Holder.Model.BattleFieldSide.GetOpponentSide()).Player);
             }

@@ -23,15 +23,15 @@ namespace Battle.Skills.Settings
 
             _skillTriggerSettingsCheckers = new Dictionary<SkillTriggerType, ISkillTriggerChecker>()
             {
-                { SkillTriggerType.Allies_Start_Turn,   turnTransitionChecker },
-                { SkillTriggerType.Allies_End_Turn,     turnTransitionChecker },
-                { SkillTriggerType.On_Unit_Died,        new DiesChecker(animationManager) },
-                { SkillTriggerType.Allies_Match_Stones, matchedStonesChecker },
-                { SkillTriggerType.Matches_N_Stones,    matchedStonesChecker },
+                { SkillTriggerType.StartOfTurn,         turnTransitionChecker },
+                { SkillTriggerType.EndOfTurn,           turnTransitionChecker },
+                { SkillTriggerType.Dies,                new DiesChecker(animationManager) },
+                { SkillTriggerType.MatchingStones,      matchedStonesChecker },
+                { SkillTriggerType.MatchingStonesGTE,   matchedStonesChecker },
                 { SkillTriggerType.Automatically,       new AutomaticallyChecker(animationManager) },
-                { SkillTriggerType.On_Unit_Heal,        new HealedChecker(animationManager) },
-                { SkillTriggerType.On_Takes_Damage_From, new DamageReceivedChecker(animationManager) },
-                { SkillTriggerType.Every_X_Turn_Start,  new AttacksChecker(animationManager) }
+                { SkillTriggerType.Healed,              new HealedChecker(animationManager) },
+                { SkillTriggerType.GetsDamage,          new DamageReceivedChecker(animationManager) },
+                { SkillTriggerType.Attacks,             new AttacksChecker(animationManager) }
             };
         }
 

@@ -10,7 +10,6 @@ using Minonix.Client.Battle.Unit;
 using UnityEngine;
 using Minonix.Client.Core;
 using Minonix.Client.Battle.Settings;
-using Minonix.Client.Battle.Skill;
 using Minonix.Client.Battle.Targets;
 using Minonix.Client.Battle.BattleFields;
 using Motor.Shared.Enums;
@@ -208,10 +207,10 @@ namespace Minonix.Client.Battle
             List<IUnitController> units = new List<IUnitController>();
             IBattleFieldSideModel model = GetSideModel(side);
 
-            if (targetType != UnitTargetType.Random && model.Champion != null)
+            if (targetType != UnitTargetType.Guardian && model.Champion != null)
                 units.Add(model.Champion);
 
-            if (targetType != UnitTargetType.Leader)
+            if (targetType != UnitTargetType.Champion)
             {
                 for (int i = 0; i < model.Units.Length; i++)
                 {

@@ -1,6 +1,5 @@
 using Minonix.Client.Battle.BattleFields;
 using Minonix.Client.Battle.Players;
-using Minonix.Client.Battle.Role;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Battle.Unit;
 using Minonix.Client.Battle.Unit.View;

@@ -186,7 +186,7 @@ namespace Minonix.Client.Battle
             var player = _battleGame.CurrentPlayer;
             // Listeners get an Any notice first, then one for the specific color, both with the
             // match size.
-            MatchedStonesTrigger(player, StoneColorType.Any, exchangeType);
+            MatchedStonesTrigger(player, StoneColorType.All, exchangeType);
             MatchedStonesTrigger(player, stoneColorType, exchangeType);
         }
        

@@ -6,7 +6,6 @@ using Minonix.Utils.Logger;
 using JetBrains.Annotations;
 using Motor.Shared.Enums;
 using UnityEngine;
-using Logger = Minonix.Client.Helpers.Logger;
 
 namespace Minonix.Client.Battle
 {

@@ -1,7 +1,5 @@
 using System;
-using Minonix.Client.Battle.UI;
 using Minonix.Client.Sounds;
-using Minonix.Client.Userdata;
 using UnityEngine;
 
 namespace Minonix.Client.Battle

@@ -1,6 +1,5 @@
 namespace Minonix.Client.Battle
 {
-	using Minonix.Client.Services;
 	using UnityEngine;
 	using UnityEngine.UI;
 

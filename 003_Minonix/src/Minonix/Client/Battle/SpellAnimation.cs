@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Minonix.Client.Battle.Unit;
 using UnityEngine;
 
 namespace Minonix.Client.Battle
@@ -38,17 +39,17 @@ namespace Minonix.Client.Battle
             get { return _effectDelay; }
         }
 
-        public void Init(Unit allyChampion, Unit enemyChampion, List<Unit> targets)
+        public void Init(IUnitController allyChampion, IUnitController enemyChampion, List<IUnitController> targets)
         {
             StartCoroutine(InitCoroutine(allyChampion, enemyChampion, targets));
         }
 
-        private IEnumerator InitCoroutine(Unit allyChampion, Unit enemyChampion, List<Unit> targets)
+        private IEnumerator InitCoroutine(IUnitController allyChampion, IUnitController enemyChampion, List<IUnitController> targets)
         {
             if (_commonAnimation != null)
             {
                 // Mirrors the shared animation when the ally champion plays from the right side.
-                if (!allyChampion.Player.IsLeftSide)
+                if (allyChampion.Player.BattleFieldSide != Type.BattleFieldSide.Left)
                 {
                     _commonAnimation.Rotate(0, 180, 0, Space.Self);
                 }
@@ -68,7 +69,7 @@ namespace Minonix.Client.Battle
                 {
                     // One leader among the targets cancels the whole animation when champions are
                     // to be ignored, not just that target.
-                    if (_ignoreChampionAsTarget && target.IsLeader)
+                    if (_ignoreChampionAsTarget && target.Model.IsLeader)
                     {
 						Debug.LogWarning("user doesn't use spell for champion");
 						Destroy(gameObject);

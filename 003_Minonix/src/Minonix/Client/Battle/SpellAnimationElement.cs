@@ -1,3 +1,4 @@
+using Minonix.Client.Battle.Unit;
 using UnityEngine;
 
 namespace Minonix.Client.Battle
@@ -12,23 +13,23 @@ namespace Minonix.Client.Battle
         /// Places the effect at the unit's top, half height or base, one unit toward the camera on
         /// z, and mirrors it for right-side units.
         /// </summary>
-        public void Init(Unit unit)
+        public void Init(IUnitController unit)
         {
             IsInited = true;
             switch (_height)
             {
                 case SpellAnimationHeight.Top:
-                    transform.position = unit.transform.position + new Vector3(0, unit.Height, -1f);
+                    transform.position = unit.Transform.position + new Vector3(0, unit.View.Height, -1f);
                     break;
                 case SpellAnimationHeight.Middle:
-                    transform.position = unit.transform.position + new Vector3(0, unit.Height * 0.5f, -1f);
+                    transform.position = unit.Transform.position + new Vector3(0, unit.View.Height * 0.5f, -1f);
                     break;
                 case SpellAnimationHeight.Bottom:
-                    transform.position = unit.transform.position + new Vector3(0, 0, -1f);
+                    transform.position = unit.Transform.position + new Vector3(0, 0, -1f);
                     break;
             }
 
-            if (!unit.Player.IsLeftSide)
+            if (unit.Player.BattleFieldSide != Type.BattleFieldSide.Left)
             {
                 transform.Rotate(0, 180, 0, Space.Self);
             }

@@ -1,4 +1,3 @@
-using Minonix.Core.Strings;
 using SmartLocalization;
 using UnityEngine;
 

@@ -6,6 +6,7 @@ using Minonix.Client.Utils.ActionQueue;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using ActionQueue = Minonix.Client.Utils.ActionQueue.ActionQueue;
+using Action = System.Action;
 
 namespace Minonix.Client.Common {
     public class LoadingNew : MonoBehaviour {
@@ -128,9 +129,9 @@ namespace Minonix.Client.Common {
 
         private static void LoadAssets() {
             _actions = new ActionQueue();
-            _actions.Add(Instanse.gameObject.AddComponent<LoadLanguageAction>());
-            _actions.Add(Instanse.gameObject.AddComponent<LoadAssetBundlesConfigAction>());
-            _actions.Add(Instanse.gameObject.AddComponent<LoadAssetBundlesAction>());
+            _actions.Add(new LoadLanguageAction());
+            _actions.Add(new LoadAssetBundlesConfigAction());
+            _actions.Add(new LoadAssetBundlesAction(null));
             _actions.Start(() => {
                 Instanse._downloadingProgressBar.SetProgress(100);
                 _async = SceneManager.LoadSceneAsync(_sceneName);

@@ -8,7 +8,6 @@ using Minonix.Client.Common.Models;
 using Minonix.Client.Common.Models.GameEvents.WorldBoss;
 using Minonix.Client.Common.Models.Progress;
 using Minonix.Client.Common.Models.Stats;
-using Minonix.Client.Compatibility;
 using Minonix.Client.Core.Domain;
 using Minonix.Client.Core.Services.OnlineAction;
 using Minonix.Client.Core.Singleton;
@@ -20,7 +19,12 @@ using Minonix.Client.Statistics.Signals;
 using Minonix.Utils.Logger;
 using JetBrains.Annotations;
 using Motor.Model;
-using Motor.Model.Admin;
+using MissionTestResponse = Minonix.Network.Responses.MissionTestResponse;
+using PvpInfo = Minonix.Client.Common.Models.PvpInfo;
+using LevelInfo = Minonix.Client.Common.Models.Progress.LevelInfo;
+using UserStatsInfo = Minonix.Client.Common.Models.Stats.UserStatsInfo;
+using BossInfo = Minonix.Client.Common.Models.GameEvents.WorldBoss.BossInfo;
+using ActiveBossInfo = Minonix.Client.Common.Models.GameEvents.WorldBoss.ActiveBossInfo;
 using Motor.Protocol.Authentication;
 using Motor.Protocol.Messages;
 using Motor.Shared;
@@ -399,7 +403,7 @@ namespace Minonix.Client.Core
             // This must come after Energy and MaxEnergy are set, because the refiller is given
             // those same values.
             EnergyRefiller.Instance.Init(UserInfo.Energy, UserInfo.MaxEnergy, Settings.GameSettings,
-                serverProfile.OneEnergyRechargeElapsedTime);
+                (float)serverProfile.OneEnergyRechargeElapsedTime);
 
             UserInfo.UserChampions.InitDeckSize(serverProfile.SpellsDeckSize, serverProfile.UnitsDeckSize);
 

@@ -1,14 +1,10 @@
 using Minonix.Client.Common;
-using Minonix.Client.Compatibility;
 using Minonix.Client.Core.Services.OnlineAction;
 using Minonix.Client.Gui;
 using Minonix.Client.Localization;
-using Minonix.Client.Localization.Observer;
-using Minonix.Client.Localization.ObserverSignal;
 using Minonix.Client.Network;
 using strange.extensions.context.impl;
 using strange.extensions.injector.api;
-using strange.framework.impl;
 using UnityEngine;
 using Minonix.Client.Scene;
 using Minonix.Client.Notifications.OneSignalNotification;

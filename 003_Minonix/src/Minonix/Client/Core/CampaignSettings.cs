@@ -241,7 +241,7 @@ namespace Minonix.Client.Core
 
                 // The placeholder is added first so index i exists. It is then overwritten with
                 // stored stars for a completed mission.
-                data.MissionStars.Add(MissionStar.NotStarted);
+                data.MissionStars.Add(MissionStar.None);
                 if (completedMissions.ContainsKey(data.Missions[i].Id))
                 {
                     data.MissionStars[i] = completedMissions[data.Missions[i].Id].Stars;

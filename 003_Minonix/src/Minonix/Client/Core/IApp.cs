@@ -9,14 +9,12 @@ using Minonix.Client.Core.Domain;
 using Minonix.Client.Core.Services;
 using Minonix.Client.Factory;
 using Minonix.Client.Localization.Locale;
-using Minonix.Client.Storage;
-using Motor.Model.Admin;
-using Motor.Model.Products;
+using MissionTestResponse = Minonix.Network.Responses.MissionTestResponse;
+using PvpInfo = Minonix.Client.Common.Models.PvpInfo;
 using Motor.Protocol.Authentication;
 using Motor.Protocol.Messages;
 using Motor.Shared;
 using UnityEngine;
-using SceneManager = Minonix.Client.Core.Services.SceneManager;
 using Common.Models.Clans;
 
 namespace Minonix.Client.Core

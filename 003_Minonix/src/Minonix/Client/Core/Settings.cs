@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Factory;
 using Minonix.Client.Localization;
-using Minonix.Client.Network.Models;
 using Minonix.Utils;
 using Minonix.Utils.Logger;
 using Motor.Model;

@@ -1,4 +1,3 @@
-using Minonix.Client.Gui.NPC;
 using Scripts.Common;
 using System;
 using System.Collections.Generic;

@@ -24,6 +24,7 @@ using Skill = Motor.Model.Skill;
 using Spell = Motor.Model.Spell;
 using Unit = Motor.Model.Unit;
 using UserChampion = Minonix.Client.Common.Models.UserChampion;
+using UserStatsInfo = Minonix.Client.Common.Models.Stats.UserStatsInfo;
 
 namespace Minonix.Client.Factory
 {
@@ -75,7 +76,7 @@ namespace Minonix.Client.Factory
         /// A clan boss player has no spells or units, only the boss champion; both lists are still
         /// created empty so callers can iterate without null checks.
         /// </summary>
-        public Player CreatePlayer(ClanBoss boss, int evolve)
+        public Player CreatePlayer(ClanBoss boss, int evolve = 0)
         {
             Player player = new Player();
 

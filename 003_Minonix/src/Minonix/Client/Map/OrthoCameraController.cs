@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Minonix.Client.Gui.Mediators.Popups;
 using DG.Tweening;
-using DG.Tweening.Core;
 using UnityEngine;
 
 namespace Minonix.Client.Map

@@ -12,7 +12,7 @@ namespace Minonix.Client.Map
 	/// Map marker for a campaign mission; a tap opens the mission popup or, for the locked last
 	/// mission, the reward popup.
 	/// </summary>
-	public class QuestMarker : Scripts.Common.View
+	public class QuestMarker : global::Scripts.Common.View
 	{
 		[SerializeField, UsedImplicitly]
 		private tk2dUIItem _uiItem;

@@ -13,7 +13,7 @@ namespace Minonix.Client.Map
 	/// Map marker for a special quest, showing a countdown to its end while active or to its next
 	/// start while locked.
 	/// </summary>
-	public class SpecialQuestMarker : Scripts.Common.View
+	public class SpecialQuestMarker : global::Scripts.Common.View
 	{
 		[UsedImplicitly, Inject]
 		public IApp App { get; set; }

@@ -1,5 +1,6 @@
 using System;
 using Minonix.Client.Battle;
+using Minonix.Client.Battle.Domain;
 using Minonix.Client.Common;
 using Minonix.Client.Core;
 using Minonix.Client.Core.Singleton;
@@ -85,7 +86,7 @@ namespace Minonix.Client.Network
             // A timeout during an unfinished PvE battle is ignored so the local fight can go on
             // without the server.
             if(sessionClosed.Reason == SessionClosed.ReasonClosed.SessionTimeout &&
-                SceneManager.GetActiveScene().name == "Battle" && App.Instance.BattleSettings.BattleType == BattleType.PvE &&
+                SceneManager.GetActiveScene().name == "Battle" && App.Instance.BattleSettings.BattleType == BattleType.Campaign &&
                 !BattleGame.Instance.BattleEnd)
             {
                 Debug.LogError("No internet.");

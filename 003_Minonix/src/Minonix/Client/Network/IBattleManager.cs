@@ -1,12 +1,9 @@
 using System;
 using Minonix.Client.Battle.StoneBoard;
-using Minonix.Client.Common.Account;
 using Minonix.Client.Core.Domain;
 using Minonix.Client.Localization;
 using Minonix.Client.Network.Proxy;
-using Minonix.Client.Plugin.License;
 using Motor.Protocol.Messages;
-using Motor.Protocol.Messages.Common;
 using Motor.Shared;
 using Motor.Shared.Enums;
 

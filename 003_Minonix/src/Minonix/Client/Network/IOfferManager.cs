@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Motor.Protocol.Messages;
 using UnityEngine.Analytics;
-using Utils;
 
 namespace Minonix.Client.Network
 {

@@ -21,12 +21,11 @@ using Network.Publisher;
 using Newtonsoft.Json;
 using System.Net.Sockets;
 using Assets.Scripts;
-using Assets.Scripts.Components.Services;
-using Assets.Scripts.Network.BattleManager.System;
 using Assets.Scripts.Network.Proxy;
-using Assets.Scripts.Network.Proxy.LevelUp;
+using AuthenticationProxy = Minonix.Client.Network.Proxy.AuthenticationProxy;
+using LoginProxy = Minonix.Client.Network.Proxy.LoginProxy;
+using StoreProxy = Minonix.Client.Network.Proxy.StoreProxy;
 using Core.Services.Domain;
-using Motor.Protocol.Messages.Shared;
 
 
 namespace Minonix.Client.Network
@@ -826,7 +825,7 @@ namespace Minonix.Client.Network
             SessionClosed.ReasonClosed reasonClosed = Minonix.Client.Network.SessionClosed.ReasonClosed.Bye;
             switch (message.Reason)
             {
-                case global::Motor.Protocol.Messages.Bye.ByeReason.Maintenance:
+                case global::Motor.Protocol.Messages.Bye.ByeReason.ServerMaintenance:
                     reasonClosed = Minonix.Client.Network.SessionClosed.ReasonClosed.Maintenance;
                     break;
             }

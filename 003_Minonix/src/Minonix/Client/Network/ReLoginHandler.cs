@@ -9,8 +9,9 @@ using Motor.Client.Network.Event;
 using Motor.Protocol.Authentication;
 using Motor.Protocol.Messages;
 using Motor.Shared;
-using Core.Services.Chat.ChatSignals;
+using static Core.Services.Chat.ChatSignals;
 using strange.framework.api;
+using LogType = Minonix.Core.Logger.LogType;
 
 namespace Minonix.Client.Network
 {
@@ -49,7 +50,7 @@ namespace Minonix.Client.Network
 
         private void OnAuthenticateSucceed(AuthenticationResponse response)
         {
-            if (response.Status != AuthenticationResponseStatus.Success)
+            if (response.Status != AuthenticationResponseStatus.Ok)
             {
                 Failed(true);
                 return;

@@ -3,10 +3,8 @@ using Minonix.Client.Sounds;
 using Minonix.Client.Statics;
 using Minonix.Core.Logger;
 using Minonix.Utils.Logger;
-using Motor.Shared.Extensions;
 using UnityEngine;
 using UnityEngine.Audio;
-using Logger = Motor.Shared.Logging.Logger;
 
 namespace Minonix.Client.Sounds
 {

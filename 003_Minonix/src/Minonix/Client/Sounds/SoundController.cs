@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using Minonix.Client.Gui.Views;
-using Minonix.Client.Skins;
 using Minonix.Core.Logger;
 using Minonix.Utils.Logger;
 using UnityEngine;
 using UnityEngine.Audio;
 using Minonix.Client.Statics;
 using Minonix.Client.Common;
+using LogType = Minonix.Core.Logger.LogType;
 
 namespace Minonix.Client.Sounds
 {
@@ -82,7 +82,7 @@ namespace Minonix.Client.Sounds
         public AudioClip GetAudioClip(AudioStatics audioClipKey)
         {
             // None yields null without logging. PlayOneShot then logs a warning and plays nothing.
-            if (audioClipKey == AudioStatics.None)
+            if (audioClipKey == AudioStatics.Null)
             {
                 return null;
             }

@@ -1,4 +1,3 @@
-using Minonix.Client.Store.Impl;
 using UnityEngine;
 
 namespace Minonix.Client.Store

@@ -9,7 +9,6 @@ using Minonix.Common.Models;
 using Minonix.Network;
 using Minonix.Network.Responses;
 using UnityEngine;
-using Heroes.Client.Data;
 using HeroesOfPuzzleStone;
 using Object = UnityEngine.Object;
 using Convert = System.Convert;
@@ -22,6 +21,8 @@ namespace Assets.Scripts.Network.Handlers
     /// </summary>
     public class UserInitHandler : BaseHandler<UserInitResponse>
     {
+        private static App App { get { return App.Instance; } }
+
         protected override void Process(UserInitResponse message)
         {
             // Reset runs before any value below is applied, so it cannot overwrite them.

@@ -1,27 +1,9 @@
 namespace Assets.Scripts.Tutorials.EvolveUnit
 {
     using System;
-    using Minonix.Client.Converting.Units;
-    using Minonix.Client.Converting.Units.Modules;
-    using Minonix.Client.Gui.Controllers.Screens;
-    using Minonix.Client.Gui.Controllers.UserData;
-    using Minonix.Client.Gui.Data;
-    using Minonix.Client.Gui.Models.Codex;
-    using Minonix.Client.Gui.Models.Screens;
-    using Minonix.Client.Gui.Requests.BackEnd;
-    using Minonix.Client.Gui.Responses;
-    using Minonix.Client.Gui.Responses.BackEnd;
-    using Minonix.Client.Gui.Views.Messages;
-    using Minonix.Client.Gui.Responses.EvolveUnit;
     using Minonix.Client.Gui.Views.Screens;
-    using Minonix.Client.Gui.Views.Screens.Evolve;
-    using Minonix.Framework.Minonix.Gui.Config;
-    using Minonix.Framework.Minonix.Gui.General.Abstract;
-    using Minonix.Client.Character.Managers;
     using Minonix.Client.Map;
     using Minonix.Client.Scripts.Core.Services;
-    using Minonix.Framework.Minonix.Gui.Api;
-    using Minonix.Framework.Extensions.StringExtension;
     using Minonix.Utils.Logger;
     using JetBrains.Annotations;
     using UnityEngine;

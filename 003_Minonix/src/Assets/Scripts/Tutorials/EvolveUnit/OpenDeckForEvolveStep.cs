@@ -1,25 +1,10 @@
 namespace Assets.Scripts.Tutorials.EvolveUnit
 {
-    using Minonix.Client.Bridge;
-    using Minonix.Client.Bridge.Map.Deck;
     using Minonix.Client.Core.Singleton;
-    using Minonix.Client.Converting.Units.Modules;
     using Minonix.Client.Dialogues;
-    using Minonix.Client.Gui.Controllers.Screens;
-    using Minonix.Client.Gui.Controllers.UserData;
-    using Minonix.Client.Gui.Data;
-    using Minonix.Client.Gui.Models.Codex;
-    using Minonix.Client.Gui.Models.Screens;
-    using Minonix.Client.Gui.Requests.BackEnd;
-    using Minonix.Client.Gui.Responses;
-    using Minonix.Client.Gui.Responses.BackEnd;
     using Minonix.Client.Gui.Views.Screens;
-    using Minonix.Client.Gui.Views.Screens.Evolve;
     using Minonix.Client.Scene;
     using Minonix.Client.Scripts.Core.Services;
-    using Minonix.Framework.Minonix.Gui.Config;
-    using Minonix.Framework.Minonix.Gui.General.Abstract;
-    using Minonix.Framework.Extensions.StringExtension;
     using Minonix.Utils.Logger;
     using System;
     using UnityEngine;

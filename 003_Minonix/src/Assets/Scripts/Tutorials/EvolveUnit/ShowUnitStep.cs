@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Core.Services;
-using Assets.Scripts.Helpers;
 using Assets.Scripts.Tutorials.EvolveUnit;
 using Motor.Shared;
 using Minonix.Client.Common.Models;
@@ -10,7 +8,6 @@ using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.New.GuardianDetails.Domain;
-using Minonix.Client.Helpers;
 using Motor.Protocol.Messages;
 using UnityEngine;
 using DialoguePlayer = Minonix.Client.Dialogues.DialoguePlayer;

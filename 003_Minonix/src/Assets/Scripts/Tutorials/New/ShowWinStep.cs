@@ -5,7 +5,6 @@ using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup.BattleEndPopup;
 using Minonix.Client.Gui.Views.Popup.BattleEndPopup.Win;
-using Minonix.Client.Helpers;
 using Minonix.Client.Scripts.Core.Services;
 using JetBrains.Annotations;
 using UnityEngine;

@@ -2,7 +2,6 @@ using Minonix.Client.Battle.Effects.Animation;
 using Battle.Skills.Settings.Domain;
 using Minonix.Client.Battle.Unit;
 using Minonix.Client.Common.ModelsExt;
-using Minonix.Client.Userdata;
 using Motor.Model;
 using Motor.Shared.Enums;
 
@@ -38,10 +37,10 @@ namespace Battle.Skills.Settings.Checker
 
             var isTheSameSideTarget = holder.Player.BattleFieldSide == target.Player.BattleFieldSide;
 
-            if (skillTrigger.TargetSide != TargetSide.Others)
+            if (skillTrigger.TargetSide != TargetSide.All)
             {
                 if (skillTrigger.TargetSide == TargetSide.Enemy && isTheSameSideTarget ||
-                    skillTrigger.TargetSide == TargetSide.Own && !isTheSameSideTarget)
+                    skillTrigger.TargetSide == TargetSide.Friend && !isTheSameSideTarget)
                 {
                     return false;
                 }
@@ -51,19 +50,19 @@ namespace Battle.Skills.Settings.Checker
 
             if (skillTrigger.TargetType != UnitTargetType.All)
             {
-                if (isLeader && skillTrigger.TargetType == UnitTargetType.Units ||
-                    skillTrigger.TargetType == UnitTargetType.Leader && !isLeader)
+                if (isLeader && skillTrigger.TargetType == UnitTargetType.Guardian ||
+                    skillTrigger.TargetType == UnitTargetType.Champion && !isLeader)
                 {
                     return false;
                 }
             }
 
-            if (isLeader && skillTrigger.TargetType == UnitTargetType.Leader)
+            if (isLeader && skillTrigger.TargetType == UnitTargetType.Champion)
             {
                 return true;
             }
 
-            ColorType? faction = skillTrigger.FactionType == FactionType.Others
+            ColorType? faction = skillTrigger.FactionType == FactionType.All
                                      ? null
                                      : skillTrigger.FactionType.GetColor();
             if (faction != null && faction.Value != target.Model.GameUnit.Color)

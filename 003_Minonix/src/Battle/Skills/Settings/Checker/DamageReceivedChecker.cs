@@ -29,14 +29,14 @@ namespace Battle.Skills.Settings.Checker
 
             if (skillTrigger.TargetType != UnitTargetType.All)
             {
-                var isLeader = skillTrigger.TargetType == UnitTargetType.Leader;
+                var isLeader = skillTrigger.TargetType == UnitTargetType.Champion;
                 if (attacker.Model.IsLeader != isLeader)
                 {
                     return false;
                 }
             }
 
-            if (skillTrigger.TargetSide != TargetSide.Others)
+            if (skillTrigger.TargetSide != TargetSide.All)
             {
                 // Passes only when Enemy is asked and sides differ, or Own is asked and sides
                 // match.
@@ -46,7 +46,7 @@ namespace Battle.Skills.Settings.Checker
                 }
             }
 
-            if (!attacker.Model.IsLeader && skillTrigger.FactionType != FactionType.Others)
+            if (!attacker.Model.IsLeader && skillTrigger.FactionType != FactionType.All)
             {
                 var faction = skillTrigger.FactionType.GetColor(); //Skill Faction Color
 

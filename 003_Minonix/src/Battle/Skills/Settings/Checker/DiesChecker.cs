@@ -3,7 +3,6 @@ using Minonix.Client.Battle.Effects.Animation;
 using Battle.Skills.Settings.Domain;
 using Minonix.Client.Battle.Unit;
 using Minonix.Client.Common.ModelsExt;
-using Minonix.Client.Userdata;
 using Motor.Model;
 using Motor.Shared.Enums;
 using UnityEngine;
@@ -37,7 +36,7 @@ namespace Battle.Skills.Settings.Checker
                 return false;
             }
 
-            if (skillTrigger.TargetSide != TargetSide.Others)
+            if (skillTrigger.TargetSide != TargetSide.All)
             {
                 if ((skillTrigger.TargetSide == TargetSide.Enemy) == (holder.Player.BattleFieldSide == killer.Player.BattleFieldSide))
                 {
@@ -45,7 +44,7 @@ namespace Battle.Skills.Settings.Checker
                 }
             }
 
-            ColorType? faction = skillTrigger.FactionType == FactionType.Others
+            ColorType? faction = skillTrigger.FactionType == FactionType.All
                                      ? null
                                      : skillTrigger.FactionType.GetColor();
 

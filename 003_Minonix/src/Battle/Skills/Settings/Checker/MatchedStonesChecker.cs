@@ -18,12 +18,12 @@ namespace Battle.Skills.Settings.Checker
         /// </summary>
         protected override bool Check(Motor.Model.SkillTrigger skillTrigger, MatchedStonesSettings settings)
         {
-            if (skillTrigger.TriggerType == SkillTriggerType.StoneMatched)
+            if (skillTrigger.TriggerType == SkillTriggerType.MatchingStonesGTE)
             {
-                if (skillTrigger.TargetSide != TargetSide.Others)
+                if (skillTrigger.TargetSide != TargetSide.All)
                 {
                     bool isTheSameSideTarget = settings.SkillHolder.Player.BattleFieldSide == settings.Player.BattleFieldSide;
-                    if (skillTrigger.TargetSide == TargetSide.Own && !isTheSameSideTarget ||
+                    if (skillTrigger.TargetSide == TargetSide.Friend && !isTheSameSideTarget ||
                         skillTrigger.TargetSide == TargetSide.Enemy && isTheSameSideTarget)
                     {
                         return false;
@@ -40,12 +40,12 @@ namespace Battle.Skills.Settings.Checker
 
             // Little stones need the exact amount; StoneMatched accepts the amount or more, e.g.
             // trigger 3 fires on a match of 4.
-            if (skillTrigger.TriggerType == SkillTriggerType.LittleStonesMatched)
+            if (skillTrigger.TriggerType == SkillTriggerType.MatchingStones)
             {
                 return settings.Color == skillTrigger.StoneColor && settings.Amount == skillTrigger.Amount;
             }
 
-            if (skillTrigger.TriggerType == SkillTriggerType.StoneMatched)
+            if (skillTrigger.TriggerType == SkillTriggerType.MatchingStonesGTE)
             {
                 return settings.Color == skillTrigger.StoneColor && settings.Amount >= skillTrigger.Amount;
             }

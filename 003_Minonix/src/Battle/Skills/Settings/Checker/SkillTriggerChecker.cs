@@ -1,6 +1,6 @@
 namespace Battle.Skills.Settings.Checker
 {
-    using Minonix.Client.Battle.BattleField;
+    using static Minonix.Client.Battle.BattleField;
     using Minonix.Client.Battle.Effects.Animation;
     using Battle.Skills.Settings.Domain;
     using Minonix.Client.Battle.Type;

@@ -1,6 +1,6 @@
 using Minonix.Client.Gui.Services;
 using Core.Services;
-using Core.Services.Chat.ChatSignals;
+using static Core.Services.Chat.ChatSignals;
 using JetBrains.Annotations;
 using Motor.Protocol.Messages;
 using Motor.Shared;

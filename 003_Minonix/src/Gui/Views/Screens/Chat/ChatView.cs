@@ -80,7 +80,7 @@ namespace Gui.Views.Screens.Chat
 		/// <summary>
 		/// The chatType argument is not used; the messages go to whichever tab view is current.
 		/// </summary>
-		public void ApplyMessages(ChatType chatType, List<ChatMessage> messages) {
+		public void ApplyMessages(ChatType chatType, List<Domain.ChatMessage> messages) {
 			NoInternetGameObject.SetActive(false);
 			_currentChatView.Initialize(messages);
 		}

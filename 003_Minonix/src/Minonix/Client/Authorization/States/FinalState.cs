@@ -14,7 +14,7 @@ namespace Minonix.Client.Authorization.States
         {
             base.OnInitialize();
             // Views are closed instantly so none outlive the scene swap to "First".
-            MonoSingleton<ViewManager>.Instance.CloseAllViews(closeInstantly: true);
+            MonoSingleton<ViewManager>.Instance.CloseAllViews(true);
             // Ends the authorization flow; the first scene is loaded without delay.
             MonoSingleton<SceneLoader>.Instance.LoadSceneImmediately("First");
         }

@@ -7,7 +7,6 @@ using Minonix.Client.Core.Singleton;
 using Minonix.Client.Gui;
 using Minonix.Client.Notifications;
 using Minonix.Utils.Logger;
-using LanraRel.Plugins.SupersonicAds;
 using UnityEngine;
 
 namespace Minonix.Client.Authorization.States

@@ -26,7 +26,7 @@ namespace Minonix.Client.Authorization.States
             // Cleared before showing so the popup appears once per disconnect.
             Core.App.Instance.ByeReason = null;
 
-            MonoSingleton<ViewManager>.Instance.CloseAllViews(closeInstantly: true);
+            MonoSingleton<ViewManager>.Instance.CloseAllViews(true);
             MonoSingleton<ViewManager>.Instance.SetView("ByePopup", new ByePopupVo(reason));
 
             var byePopup = MonoSingleton<ViewManager>.Instance.GetView("ByePopup") as ByePopupView;

@@ -18,6 +18,6 @@ namespace Minonix.Client.Battle.BattleFields
 
         IUnitController[] Units { get; }
 
-        IPlayerController Player { get; }
+        IPlayerController Player { get; set; }
     }
 }

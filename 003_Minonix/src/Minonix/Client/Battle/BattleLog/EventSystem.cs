@@ -196,9 +196,9 @@ namespace Minonix.Client.Battle.BattleLog
                     GameUnit createdGuardian = null;
                     GameSpell createdSpell = null;
 
-                    if (effect.EffectType == EffectType.CreateGuardian)
+                    if (effect.EffectType == EffectType.CreateUnitCard)
                         createdGuardian = App.Instance.GameFactory.CreateGameUnit(effect.CardId, effect.Evolve, effect.Level);
-                    else if (effect.EffectType == EffectType.CreateSpell)
+                    else if (effect.EffectType == EffectType.CreateSpellCard)
                     {
                         var spell = new Motor.Protocol.Messages.UserSpell()
                         {

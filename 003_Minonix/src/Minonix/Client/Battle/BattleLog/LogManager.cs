@@ -8,6 +8,7 @@ using Minonix.Client.Battle.Unit;
 using Minonix.Client.Common.Models;
 using Motor.Model;
 using Motor.Shared.Enums;
+using EffectType = Minonix.Client.Battle.BattleLog.Events.Models.EffectType;
 
 namespace Minonix.Client.Battle.BattleLog
 {

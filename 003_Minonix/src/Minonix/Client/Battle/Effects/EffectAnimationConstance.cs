@@ -91,10 +91,10 @@ namespace Minonix.Client.Battle.Effects
 
             switch (triggerType)
             {
-                case SkillTriggerType.Death:
+                case SkillTriggerType.Dies:
                     animationName = Dies;
                     break;
-                case SkillTriggerType.Aura:
+                case SkillTriggerType.Automatically:
                     animationName = Aura;
                     break;
                     default:

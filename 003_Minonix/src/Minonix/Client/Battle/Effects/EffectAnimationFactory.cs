@@ -1,6 +1,7 @@
 using Minonix.Client.Battle.Effects;
 using Minonix.Client.Battle.Effects.Animation;
 using Minonix.Client.Battle.Effects.Domain;
+using EffectAnimation = Minonix.Client.Battle.Effects.Animation.EffectAnimation;
 using Minonix.Client.Common;
 using Minonix.Client.Core.Pool;
 using Minonix.Client.Core.Pool.Strategies;

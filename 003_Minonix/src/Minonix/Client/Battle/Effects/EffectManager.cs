@@ -14,6 +14,7 @@ using Minonix.Utils.Logger;
 using Motor.Model;
 using Motor.Shared.Enums;
 using UnityEngine;
+using LogType = Minonix.Core.Logger.LogType;
 
 namespace Minonix.Client.Battle.Effects
 {
@@ -315,7 +316,7 @@ namespace Minonix.Client.Battle.Effects
                 {
                     // AddSkill effects with different skill ids are treated as distinct and both
                     // kept.
-                    if (existEffect.SupportedEffectTypes.Contains(EffectType.SkillDamageModifier) && existEffect.SupportedEffectTypes.Contains(EffectType.AddSkill))
+                    if (existEffect.SupportedEffectTypes.Contains(EffectType.SkillDamageModifier) && existEffect.SupportedEffectTypes.Contains(EffectType.AddSkillPositive))
                     {
                         var AddSkill1 = existEffect.Effect as AddSkillEffect;
                         var AddSkill2 = unitContEffInst.Effect as AddSkillEffect;
@@ -424,9 +425,9 @@ namespace Minonix.Client.Battle.Effects
         {
             switch (triggerType)
             {
-                case SkillTriggerType.OnCast:
-                case SkillTriggerType.OnHit:
-                case SkillTriggerType.OnHitReceived:
+                case SkillTriggerType.CastsSpell:
+                case SkillTriggerType.Attacks:
+                case SkillTriggerType.GetsDamage:
                     return true;
                 default:
                     return false;
@@ -443,7 +444,7 @@ namespace Minonix.Client.Battle.Effects
                 case EffectType.ChampionDodgeModifier:
                 case EffectType.Pacify:
                 case EffectType.Frostbite:
-                case EffectType.AddSkill:
+                case EffectType.AddSkillPositive:
                 case EffectType.RandomCast:
                 case EffectType.ZooStrengh:
                 case EffectType.RandomEmotion:

@@ -1,5 +1,6 @@
 using Minonix.Client.Battle.Effects.Animation;
 using Minonix.Client.Battle.Effects.Domain;
+using EffectAnimation = Minonix.Client.Battle.Effects.Animation.EffectAnimation;
 using Minonix.Client.Battle.Type;
 
 using Motor.Shared.Enums;

@@ -1,4 +1,3 @@
-using Motor.Shared.Repositories;
 
 namespace Minonix.Client.Battle.Emotions
 {

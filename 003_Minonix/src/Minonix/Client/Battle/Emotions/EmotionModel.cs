@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Minonix.Client.Battle.Type;
-using Motor.Shared.Repositories;
 
 namespace Minonix.Client.Battle.Emotions
 {

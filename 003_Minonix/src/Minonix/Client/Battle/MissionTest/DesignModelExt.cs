@@ -1,6 +1,5 @@
 using System;
 using Minonix.Client.Core;
-using Minonix.Client.Helpers;
 using Motor.Model;
 using UnityEngine;
 using Logger = Minonix.Utils.Logger.LogService;

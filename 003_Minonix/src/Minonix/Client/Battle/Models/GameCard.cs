@@ -1,8 +1,6 @@
 using Minonix.Client.Common.Models;
 using Motor.Shared;
 using Motor.Shared.Enums;
-using Motor.Shared.Skills;
-using Motor.Shared.Spells;
 
 namespace Minonix.Client.Battle.Models
 {

@@ -1,12 +1,10 @@
 using Minonix.Client.Battle.AI;
 using Minonix.Client.Battle.Card;
-using Minonix.Client.Battle.Played.Model;
 using Minonix.Client.Battle.Players.Domain;
 using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Battle.Unit;
 using Minonix.Client.Core;
 using Motor.Model;
-using Motor.Protocol.Identifiers;
 using Motor.Shared.Enums;
 using System.Collections;
 using System.Collections.Generic;
@@ -282,14 +280,14 @@ namespace Minonix.Client.Battle.Players
             Match move = null;
 
             var unitsOnFieldCount =
-                BattleGame.Instance.BattleField.GetUnits(UnitTargetType.Unit, BattleFieldSide).Count;
+                BattleGame.Instance.BattleField.GetUnits(UnitTargetType.Guardian, BattleFieldSide).Count;
             // The battlefield has 3 unit slots; with 2 units already on the field, availableCount
             // = 1 and unit cards still get the higher weight.
             var availableCount = 3 - unitsOnFieldCount;
 
 
             var weights = new Dictionary<ColorType, ColorWeight>();
-            var sideUnits = BattleGame.Instance.BattleField.GetUnits(UnitTargetType.Unit, BattleFieldSide);
+            var sideUnits = BattleGame.Instance.BattleField.GetUnits(UnitTargetType.Guardian, BattleFieldSide);
             for (int i = 0; i < sideUnits.Count; i++)
             {
                 var sideUnit = sideUnits[i];

@@ -1,12 +1,10 @@
 using Minonix.Client.Battle.AI;
 using Minonix.Client.Battle.Card;
-using Minonix.Client.Battle.Played.Model;
 using Minonix.Client.Battle.Players.Domain;
 using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Battle.Unit;
 using Minonix.Client.Core;
 using Motor.Model;
-using Motor.Protocol.Identifiers;
 using Motor.Shared.Enums;
 using System;
 using System.Collections;

@@ -8,7 +8,6 @@ using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Core.Singleton;
 using Minonix.Client.Network;
-using Minonix.Client.Network.Adapter.DependencyInjection;
 using Minonix.Core.Logger;
 using Minonix.Utils.Logger;
 using Motor.Protocol.Messages;
@@ -167,7 +166,7 @@ namespace Minonix.Client.Battle.Players
         /// Takes out the first target of this effect type, with a cell (CellIndex != -1) or without
         /// one (CellIndex == -1), so each target is used once.
         /// </summary>
-        public NetworkEffectTarget GetEffectTarget(EffectType effectType, bool waitCell)
+        public NetworkEffectTarget GetEffectTarget(EffectType effectType, bool waitCell = false)
         {
             for (int i = 0; i < _effectTargets.Count; i++)
             {
@@ -397,7 +396,7 @@ namespace Minonix.Client.Battle.Players
                 BattleGame.Instance.RestoreFreeze = false;
             }
             BattleGame.Instance.BattleManagerOnActorChanged(act.PvpActorChanged);
-            BattleFieldSide side = act.PvpActorChanged.YourTurn ? BattleFieldSide.Player : BattleFieldSide.Opponent;
+            BattleFieldSide side = act.PvpActorChanged.YourTurn ? BattleFieldSide.Left : BattleFieldSide.Right;
             // Continues the queue straight away when the change leaves the same side current and
             // the state is idle; otherwise a later event resumes it.
             if (side == BattleGame.Instance.CurrentPlayer.BattleFieldSide && BattleGame.Instance.State == BattleState.None)

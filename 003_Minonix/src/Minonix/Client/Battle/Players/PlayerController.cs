@@ -4,7 +4,6 @@ using System.Linq;
 using Minonix.Client.Battle.BattleFields;
 using Minonix.Client.Battle.Card;
 using Minonix.Client.Battle.Players.Domain;
-using Minonix.Client.Battle.Services;
 using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Battle.Models;
@@ -12,12 +11,8 @@ using Minonix.Client.Common;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Common.ModelsExt;
 using Minonix.Client.Core;
-using Minonix.Client.Services;
 using Minonix.Client.Sounds;
-using Minonix.Client.Views.Controls;
-using Minonix.Client.Views.Status;
 using Minonix.Core.Logger;
-using Minonix.Core.ObjectModel;
 using Minonix.Utils.Logger;
 using JetBrains.Annotations;
 using Motor.Model.Settings;
@@ -238,10 +233,10 @@ namespace Minonix.Client.Battle.Players
             if (!isLeftSide)
             {
                 var userStatsInfo = champion.StatsInfo;
-                ManaPool.SetMana(ColorType.Water, userStatsInfo.Water);
-                ManaPool.SetMana(ColorType.Earth, userStatsInfo.Earth);
-                ManaPool.SetMana(ColorType.Fire, userStatsInfo.Fire);
-                ManaPool.SetMana(ColorType.Wind, userStatsInfo.Wind);
+                ManaPool.SetMana(ColorType.Blue, userStatsInfo.Water);
+                ManaPool.SetMana(ColorType.Green, userStatsInfo.Earth);
+                ManaPool.SetMana(ColorType.Red, userStatsInfo.Fire);
+                ManaPool.SetMana(ColorType.Yellow, userStatsInfo.Wind);
             }
 
             // The field side model needs this player registered so that side-based lookups reach

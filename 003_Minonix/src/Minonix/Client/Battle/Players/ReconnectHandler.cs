@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Minonix.Client.Battle.BattleField;
+using static Minonix.Client.Battle.BattleField;
 using Minonix.Client.Battle.Effects;
 using Minonix.Client.Battle.Players.Domain;
 using Minonix.Client.Battle.StoneBoard;
@@ -13,7 +13,6 @@ using Minonix.Client.Network;
 using Minonix.Core.Logger;
 using Minonix.Utils.Logger;
 using Assets.Scripts.Common;
-using Minonix.Client.Userdata;
 using Motor.Protocol.Messages;
 using Motor.Shared;
 using Motor.Shared.Enums;
@@ -228,7 +227,7 @@ namespace Minonix.Client.Battle.Players
 		/// wants CellIndex other than -1, otherwise CellIndex must be -1. The match is removed so
 		/// each target is used once; null when none fits.
 		/// </summary>
-		public NetworkEffectTarget GetEffectTarget(EffectType effectType, bool waitCell)
+		public NetworkEffectTarget GetEffectTarget(EffectType effectType, bool waitCell = false)
 		{
 			for (int i = 0; i < _effectTargets.Count; i++)
 			{
@@ -436,7 +435,7 @@ namespace Minonix.Client.Battle.Players
 			// with the same side.
 			BattleFieldSide currentPlayerSide = BattleGame.Instance.CurrentPlayer.BattleFieldSide;
 			BattleGame.Instance.BattleManagerOnActorChanged(act.PvpActorChanged);
-			var actorSide = act.PvpActorChanged.YourTurn ? BattleFieldSide.Own : BattleFieldSide.Enemy;
+			var actorSide = act.PvpActorChanged.YourTurn ? BattleFieldSide.Left : BattleFieldSide.Right;
 			// When the same side keeps the turn and the state is already Idle, no state-change
 			// event may arrive to continue replay, so the next act is nudged after one physics
 			// step.

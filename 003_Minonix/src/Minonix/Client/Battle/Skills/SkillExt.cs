@@ -28,8 +28,8 @@ namespace Minonix.Client.Battle.Skills
         /// </summary>
         public static int GetRemainingTurnCount(this Skill skill, IUnitController holder, int currentRound)
         {
-            var triggerWithTurnCounter = skill.Trigger.TriggerType == SkillTriggerType.Allies_Start_Turn ||
-                                         skill.Trigger.TriggerType == SkillTriggerType.Allies_End_Turn;
+            var triggerWithTurnCounter = skill.Trigger.TriggerType == SkillTriggerType.StartOfTurn ||
+                                         skill.Trigger.TriggerType == SkillTriggerType.EndOfTurn;
 
             if (!triggerWithTurnCounter)
             {
@@ -66,7 +66,7 @@ namespace Minonix.Client.Battle.Skills
 
             // A start-of-turn skill on the side whose turn it is counts the coming turn, so the
             // count is shifted up by one round.
-            if (currentTurn == side && skill.Trigger.TriggerType == SkillTriggerType.Allies_Start_Turn)
+            if (currentTurn == side && skill.Trigger.TriggerType == SkillTriggerType.StartOfTurn)
             {
                 dif = 1;
             }

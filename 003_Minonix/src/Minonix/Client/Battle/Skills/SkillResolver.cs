@@ -94,7 +94,7 @@ namespace Minonix.Client.Battle.Skills
             TriggerHandler<ISkillTriggerSettings>(null, SkillTriggerType.Automatically, new AutomaticallySettings(null));
             var leftChampion = _battleField.GetSideModel(BattleFieldSide.Left).Champion;
 
-            TriggerHandler<ISkillTriggerSettings>(leftChampion, SkillTriggerType.At_First_Turn,null);
+            TriggerHandler<ISkillTriggerSettings>(leftChampion, SkillTriggerType.StartOfBattle,null);
 
 
         }
@@ -290,7 +290,7 @@ namespace Minonix.Client.Battle.Skills
 
             if (!BattleGame.Instance.IsInited)
                 return;
-            TriggerHandler<ISkillTriggerSettings>(unit, SkillTriggerType.On_Unit_Summon, null);
+            TriggerHandler<ISkillTriggerSettings>(unit, SkillTriggerType.Summoned, null);
         }
 
         private void UnitDyingHandler(UnitController unit)
@@ -302,7 +302,7 @@ namespace Minonix.Client.Battle.Skills
 
             var skillTriggerSettings = new DiesSettings(unit);
 
-            TriggerHandler(unit, SkillTriggerType.On_Unit_Died, skillTriggerSettings);
+            TriggerHandler(unit, SkillTriggerType.Dies, skillTriggerSettings);
         }
 
         private void AttackedHandler(UnitController unit, IUnitController target)
@@ -316,14 +316,14 @@ namespace Minonix.Client.Battle.Skills
 
             // Attacks are routed to the Every_X_Turn_Start trigger, which is mapped to the attack
             // checker.
-            TriggerHandler(unit, SkillTriggerType.Every_X_Turn_Start, skillTriggerSettings);
+            TriggerHandler(unit, SkillTriggerType.Attacks, skillTriggerSettings);
         }
 
         private void UnitStoneHealingHandler(UnitController unit)
         {
             if (unit.Model.GameUnit == null) return;
 
-            TriggerHandler(unit, SkillTriggerType.On_Unit_Heal, new HealedSettings(unit));
+            TriggerHandler(unit, SkillTriggerType.Healed, new HealedSettings(unit));
         }
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace Minonix.Client.Battle.Skills
 
             var skillTriggerSettings = new DamageReceivedSettings(unit);
 
-            TriggerHandler(unit, SkillTriggerType.On_Takes_Damage_From, skillTriggerSettings);
+            TriggerHandler(unit, SkillTriggerType.GetsDamage, skillTriggerSettings);
         }
 
         private void UnitCriticalHittedHandler(UnitController unit)
@@ -347,15 +347,15 @@ namespace Minonix.Client.Battle.Skills
             }
 
             // A critical hit is routed to the On_Match_4_Stones trigger.
-            TriggerHandler<ISkillTriggerSettings>(unit, SkillTriggerType.On_Match_4_Stones, null);
+            TriggerHandler<ISkillTriggerSettings>(unit, SkillTriggerType.Critical, null);
         }
 
         private void MatchedStonesTriggerHandler(IPlayerController player, StoneColorType stoneColor, int stoneCount)
         {
             var skillTriggerSettings = new MatchedStonesSettings(player, stoneCount, stoneColor);
             // No initiator is given, so private trigger types would reach no unit here.
-            TriggerHandler(null, SkillTriggerType.Allies_Match_Stones, skillTriggerSettings);
-            TriggerHandler(null, SkillTriggerType.Matches_N_Stones, skillTriggerSettings);
+            TriggerHandler(null, SkillTriggerType.MatchingStones, skillTriggerSettings);
+            TriggerHandler(null, SkillTriggerType.MatchingStonesGTE, skillTriggerSettings);
         }
 
         /// <summary>
@@ -413,8 +413,8 @@ namespace Minonix.Client.Battle.Skills
 
             
 
-            TriggerHandler(completedChampion, SkillTriggerType.Allies_End_Turn, completedSettings);
-            TriggerHandler(nextChampion,      SkillTriggerType.Allies_Start_Turn, nextSettings);
+            TriggerHandler(completedChampion, SkillTriggerType.EndOfTurn, completedSettings);
+            TriggerHandler(nextChampion,      SkillTriggerType.StartOfTurn, nextSettings);
         }
     }
 }

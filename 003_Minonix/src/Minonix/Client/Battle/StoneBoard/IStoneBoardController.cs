@@ -56,7 +56,7 @@ namespace Minonix.Client.Battle.StoneBoard
     /// </summary>
     public enum SwapResult
     {
-        Valid, Invalid, Forbidden
+        Valid, Invalid, Forbidden, Swapped = Valid, Successful = Valid
     }
 
     /// <summary>

@@ -12,5 +12,9 @@ namespace Minonix.Client.Battle.StoneBoard
         void Init(StoneColor color);
 
         void Play(Action<IStoneExplosionEffect> onComplete);
+
+        GameObject gameObject { get; }
+
+        Transform transform { get; }
     }
 }

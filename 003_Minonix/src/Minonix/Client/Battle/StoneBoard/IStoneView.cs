@@ -12,5 +12,7 @@ namespace Minonix.Client.Battle.StoneBoard
         void Init(StoneColor color, StoneType type);
 
         void SetDebugText(string text);
+
+        UnityEngine.GameObject gameObject { get; }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Minonix.Client.Battle.StoneBoard.Drawer;
 using Minonix.Client.Common;
 using Minonix.Client.Common.Pooling;
 using Minonix.Core.Logger;

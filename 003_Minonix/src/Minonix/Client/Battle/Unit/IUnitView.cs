@@ -72,7 +72,7 @@ namespace Minonix.Client.Battle.Unit
 
         void PlayHit();
 
-        void ShowDamageAnimation(int amount, bool isCritical, bool isDeflected);
+        void ShowDamageAnimation(int amount, bool isCritical, bool isDeflected = false);
 
         void PlayAnimation(string animationName);
     }

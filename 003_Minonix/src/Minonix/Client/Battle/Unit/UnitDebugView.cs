@@ -3,7 +3,6 @@ namespace Minonix.Client.Battle.Unit
     using System.Text;
     using Minonix.Client.Battle.Players;
     using Minonix.Client.Battle.Type;
-    using Minonix.Client.Battle.Unit.Managers;
     using Minonix.Client.Core;
     using Motor.Shared.Enums;
     using UnityEngine;

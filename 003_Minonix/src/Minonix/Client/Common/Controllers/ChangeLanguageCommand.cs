@@ -1,5 +1,4 @@
 using Minonix.Client.Actions;
-using Minonix.Client.Common.Managers;
 using Minonix.Client.Core;
 using Minonix.Client.Utils.ActionQueue;
 using SimpleJSON;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Minonix.Client.Battle.Domain;
-using Minonix.Client.Common.Managers;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Common.Models.Progress;
 using Minonix.Client.Core;
@@ -23,6 +22,7 @@ using strange.extensions.command.impl;
 using Motor.Protocol.Messages;
 using Minonix.Core.Logger;
 using Logger = Minonix.Utils.Logger.LogService;
+using LevelInfo = Minonix.Client.Common.Models.Progress.LevelInfo;
 
 namespace Minonix.Client.Common.Controllers
 {

@@ -11,6 +11,7 @@ using Minonix.Client.Scripts.Core.Services;
 using Minonix.Client.SocialNetwork.Interfaces;
 using Motor.Protocol.Messages;
 using Motor.Protocol.Statistics;
+using LeaderboardItem = Motor.Protocol.Statistics.LeaderboardItem;
 using strange.extensions.command.impl;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
-using Minonix.Client.Core.Server;
 using Minonix.Client.Gui.Views.Popup.MailBox;
 using Minonix.Client.Network;
 using Minonix.Client.Scene;
@@ -10,7 +9,6 @@ using Minonix.Client.Scripts.Core.Services;
 using Minonix.Client.SocialNetwork.Interfaces;
 using Minonix.Client.Statistics.Signals;
 using Motor.Protocol.Messages;
-using Motor.Protocol.Models;
 using Motor.Protocol.Statistics;
 using Motor.Shared;
 using strange.extensions.command.impl;
@@ -210,7 +208,7 @@ namespace Minonix.Client.Common.Controllers
                             AddClanRequestData();
                             OnGetMailBoxSignal.Dispatch();
                         }
-                    });
+                    }, null);
             }
         }
 

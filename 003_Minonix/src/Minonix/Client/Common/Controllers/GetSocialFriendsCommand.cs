@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
-using Minonix.Client.Gui.Views.Screens.SocialFriends;
 using Minonix.Client.Scripts.Core.Services;
 using Minonix.Client.SocialNetwork.Interfaces;
 using JetBrains.Annotations;

@@ -25,8 +25,8 @@ namespace Minonix.Client.Common.Controllers
                         // logged here and otherwise ignored.
                         switch (ByeMessage.Reason)
                         {
-                            case Bye.ByeReason.DuplicatedSession:
-                            case Bye.ByeReason.MaintenanceTime:
+                            case Bye.ByeReason.NewSessionOpened:
+                            case Bye.ByeReason.ServerMaintenance:
                             case Bye.ByeReason.ServerIsTooBusy:
                             case Bye.ByeReason.GuestLimitReached:
                                 App.ByeReason = ByeMessage.Reason;

@@ -91,7 +91,7 @@ namespace Minonix.Client.Common.Controllers
             if (App.UserInfo.IsTutorialComplete(TutorialGroup.DeckGuardian) == false 
                 && DataService.GetDeckGuardians(App.UserInfo.UserChampions.CurrentChampion).Count > 3)
             {
-                TutorialProxy.UpdateTutorial(TutorialGroup.DeckGuardian);
+                TutorialProxy.UpdateTutorial(TutorialGroup.DeckGuardian, null);
             }
 
             // More than two completed missions means the first battle is behind the player;
@@ -100,26 +100,26 @@ namespace Minonix.Client.Common.Controllers
                 && App.UserInfo.IsTutorialComplete
                     (TutorialGroup.EnterToFirstBattle) == false)
             {
-                TutorialProxy.UpdateTutorial(TutorialGroup.EnterToFirstBattle);
+                TutorialProxy.UpdateTutorial(TutorialGroup.EnterToFirstBattle, null);
             }
 
             if (App.UserInfo.CampaignProgress.CompletedMissionIds.Count == 2 && App.UserInfo.IsTutorialComplete
                     (TutorialGroup.StartSecondMission) == false)
             {
-                TutorialProxy.UpdateTutorial(TutorialGroup.StartSecondMission);
+                TutorialProxy.UpdateTutorial(TutorialGroup.StartSecondMission, null);
             }
             
             // PvpInfo may be null, so it is checked before reading the score.
             if (App.PvpInfo != null && App.PvpInfo.Score > 5 && App.UserInfo.IsTutorialComplete
                     (TutorialGroup.PvpTutorial) == false)
             {
-                TutorialProxy.UpdateTutorial(TutorialGroup.PvpTutorial);
+                TutorialProxy.UpdateTutorial(TutorialGroup.PvpTutorial, null);
             }
 
             if (App.UserInfo.TutorialComplete == false  
                 && App.UserInfo.BaseTutorialCompleted)
             {
-                TutorialProxy.CompleteBaseTutorial();
+                TutorialProxy.CompleteBaseTutorial(null, null);
             }
         }
 

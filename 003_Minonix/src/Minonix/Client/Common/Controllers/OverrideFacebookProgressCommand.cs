@@ -41,7 +41,7 @@ namespace Minonix.Client.Common.Controllers
 
             // The log above runs for every status, but only a successful status stores the linked
             // id.
-            if (connectResponse.Status == ConnectResponse.ConnectStatus.Success)
+            if (connectResponse.Status == ConnectResponse.ConnectStatus.Connected)
             {
                 App.UserData.LinkedSocialId = connectResponse.CharacterId.ToString();
                 // The flag is the inverse of the server's reward flag: a pending reward leaves it

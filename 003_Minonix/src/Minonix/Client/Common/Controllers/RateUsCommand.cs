@@ -102,7 +102,7 @@ namespace Minonix.Client.Common.Controllers
             {
                 var period = periods[i];
 
-                if (period.Type != Motor.Shared.Enums.PeriodType.App)
+                if (period.Type != Motor.Shared.Enums.PeriodType.Calendar)
                 {
                     continue;
                 }

@@ -1,4 +1,4 @@
-using Assets.Scripts.Statics;
+using Minonix.Client.Common.Models;
 using Common.Models.Clans;
 using Minonix.Client.Core;
 using Minonix.Client.Core.Singleton;
@@ -86,7 +86,7 @@ namespace Minonix.Client.Common.Controllers
                 ViewManager.SetView("NotEnoughResourcesPopup",
                 new NotEnoughResourcesVO
                 {
-                    Type = NotEnoughResources.NotEnoughResourcesType.Guardians,
+                    Type = Gui.Views.Popup.NotEnoughResources.NotEnoughResourcesType.Guardians,
                     GameChampion = App.PlayerChampion
                 });
             }

@@ -87,7 +87,7 @@ namespace Minonix.Client.Common.Controllers
                 ViewManager.SetView("NotEnoughResourcesPopup",
                     new NotEnoughResourcesVO()
                 {
-                    Type = NotEnoughResources.NotEnoughResourcesType.Guardians,
+                    Type = Gui.Views.Popup.NotEnoughResources.NotEnoughResourcesType.Guardians,
                     GameChampion = App.PlayerChampion
                 });
             }

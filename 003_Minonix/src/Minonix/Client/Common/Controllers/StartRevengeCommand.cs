@@ -1,7 +1,4 @@
 using Minonix.Client.Core;
-using Minonix.Client.Streaming;
-using Minonix.Client.Streaming.Services;
-using Motor.Protocol.Pvp;
 using strange.extensions.command.impl;
 
 namespace Minonix.Client.Common.Controllers

@@ -4,6 +4,7 @@ using Motor.Shared.Enums;
 using Motor.Protocol.Messages;
 using System.Linq;
 using Motor.Model;
+using UserStatsInfo = Minonix.Client.Common.Models.Stats.UserStatsInfo;
 
 namespace Minonix.Client.Common.Models
 {

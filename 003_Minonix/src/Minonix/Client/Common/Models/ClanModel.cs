@@ -1,6 +1,7 @@
 using Common.Models.Clans;
 using Motor.Protocol.Messages;
 using Motor.Protocol.Statistics;
+using ClanInfo = Motor.Protocol.Statistics.ClanInfo;
 using Motor.Shared;
 using Motor.Shared.Enums;
 using Motor.Model;

@@ -68,6 +68,14 @@ namespace Minonix.Client.Common.Models
 			}
 		}
 
+        /// <summary>
+        /// True on the last evolve (EvolveIndex is 1-based).
+        /// </summary>
+        public bool IsMaxEvolve()
+        {
+            return EvolveIndex >= Evolves.Count;
+        }
+
 		public bool IsInDeck { get; set; }
 		public bool Available { get; set; }
 	    public string RarityType { get; set; }

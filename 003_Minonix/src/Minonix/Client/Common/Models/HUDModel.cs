@@ -1,4 +1,3 @@
-using Minonix.Client.Gui.Views.Components;
 
 namespace Minonix.Client.Common.Models
 {

@@ -12,7 +12,7 @@ namespace Minonix.Client.Common.Models
         /// </summary>
         private const int TimeSynchroneСrutch = 2;
 
-        public HeroesChest(UserChest chest, bool dailyChest)
+        public HeroesChest(UserChest chest, bool dailyChest = false)
 		{
             Id = chest.Id;
 			Identifier = chest.Identifier;

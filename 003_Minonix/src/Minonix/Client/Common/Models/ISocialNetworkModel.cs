@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Minonix.Client.SocialNetwork.Data.Models;
-using Motor.Model.Social;
 using Motor.Protocol.Messages;
 using Motor.Protocol.Statistics;
 using Motor.Shared;

@@ -1,6 +1,5 @@
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Views.Screens.Models;
-using Stores.Settings;
 
 namespace Minonix.Client.Common.Models
 {

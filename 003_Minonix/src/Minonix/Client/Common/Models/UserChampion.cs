@@ -1,3 +1,4 @@
+using Minonix.Client.Core;
 using Motor.Protocol.Messages;
 
 namespace Minonix.Client.Common.Models
@@ -27,6 +28,15 @@ namespace Minonix.Client.Common.Models
         public UserChampion(int baseId)
         {
             BaseId = baseId;
+        }
+
+        /// <summary>
+        /// The slot's champion may be swapped for free once ChampionSlotFreeTime has passed since
+        /// the slot's last free swap.
+        /// </summary>
+        public bool IsFreeSwap()
+        {
+            return App.Instance.CurrentTime - UserChampionSlot.FreeSwapTimeStamp >= App.Instance.Settings.GameSettings.ChampionSlotFreeTime;
         }
     }
 }

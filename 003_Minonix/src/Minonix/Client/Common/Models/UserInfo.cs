@@ -1,22 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Battle.Factory;
-using Assets.Scripts.Notifications;
 using Assets.Scripts.Tutorials;
 using Minonix.Client.Battle.Domain;
 using Minonix.Client.Common.Models.Progress;
 using Minonix.Client.Common.Models.Stats;
-using Minonix.Client.Common.Utility;
 using Minonix.Client.Core;
 using Minonix.Client.Notifications.NewsNotification;
 using Minonix.Client.Statistics.Signals;
-using Minonix.Client.Time;
 using Minonix.Core.Logger;
 using Minonix.Utils.Logger;
 using Motor.Model;
 using Motor.Protocol.Messages;
 using Motor.Shared;
+using LevelInfo = Minonix.Client.Common.Models.Progress.LevelInfo;
+using UserStatsInfo = Minonix.Client.Common.Models.Stats.UserStatsInfo;
 
 namespace Minonix.Client.Common.Models
 {
@@ -510,6 +508,24 @@ namespace Minonix.Client.Common.Models
             {
                 Wallet.AddCurrency(CurrencyType.Coins, (int)reward.Coins);
             }
+        }
+
+        /// <summary>
+        /// Like UpdateReward, but a negative currency amount is applied too: it is a price paid
+        /// (a reward carrying Gems = -50 takes 50 gems off the wallet).
+        /// </summary>
+        public void ApplyReward(UserReward reward)
+        {
+            UpdateReward(reward);
+            if (reward == null)
+                return;
+
+            if (reward.Gems < 0)
+                Wallet.AddCurrency(CurrencyType.Gems, (int)reward.Gems);
+            if (reward.Dust < 0)
+                Wallet.AddCurrency(CurrencyType.Dust, (int)reward.Dust);
+            if (reward.Coins < 0)
+                Wallet.AddCurrency(CurrencyType.Coins, (int)reward.Coins);
         }
 
         public GameUnit UnitForEvolve { get; set; }

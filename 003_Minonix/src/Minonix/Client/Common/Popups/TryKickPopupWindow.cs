@@ -26,13 +26,13 @@ namespace Minonix.Client.Common.Popups
 
         void KickAcceptedButtonClickHandler()
         {
-            (ValueObject as PopupVO.TryKickVO).OnClose(true);
+            (ValueObject as Gui.Views.Popup.PopupVO.TryKickVO).OnClose(true);
             Close();
         }
 
         void KickRejectedButtonClickHandler()
         {
-            (ValueObject as PopupVO.TryKickVO).OnClose(false);
+            (ValueObject as Gui.Views.Popup.PopupVO.TryKickVO).OnClose(false);
             Close();
         }
     }

@@ -17,14 +17,11 @@ namespace Minonix.Client.Gui.Config
     using Minonix.Client.Core.Store;
     using Minonix.Client.Market;
     using Minonix.Client.Actions.Signals;
-    using Minonix.Client.Actions.Signals.PvpSignals;
     using Minonix.Client.Battle;
     using Minonix.Client.Common.Config;
     using Minonix.Client.Common.Controllers;
     using Minonix.Client.Core.Services;
     using Minonix.Client.Gui.Controllers;
-    using Minonix.Client.Gui.Factory;
-    using Minonix.Client.Gui.Services.Purchase;
     using Minonix.Client.Gui.Views;
     using Minonix.Client.Gui.Views.ChestReward;
     using Minonix.Client.Gui.Views.ClanBadges;
@@ -41,8 +38,6 @@ namespace Minonix.Client.Gui.Config
     using Minonix.Client.Gui.Views.Popup.BattleEndPopup.Win;
     using Minonix.Client.Gui.Views.Popup.BuySlot;
     using Minonix.Client.Gui.Views.Popup.CollectRewardPopup;
-    using Minonix.Client.Gui.Views.Popup.Dialog.Controllers;
-    using Minonix.Client.Gui.Views.Popup.Dialog.Signals;
     using Minonix.Client.Gui.Views.Popup.EnterPromoCodePopup;
     using Minonix.Client.Gui.Views.Popup.Facebook;
     using Minonix.Client.Gui.Views.Popup.InviteFriends;
@@ -60,7 +55,7 @@ namespace Minonix.Client.Gui.Config
     using Minonix.Client.Gui.Views.Popup.StartMission;
     using Minonix.Client.Gui.Views.Screens;
     using Minonix.Client.Gui.Views.Screens.Clans;
-    using Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
+    using static Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
     using Minonix.Client.Gui.Views.Screens.Pvp;
     using Minonix.Client.Gui.Views.Screens.Pvp.Leaderboard;
     using Minonix.Client.Gui.Views.Screens.SelectChampion;
@@ -69,7 +64,6 @@ namespace Minonix.Client.Gui.Config
     using Minonix.Client.Notifications;
     using Minonix.Client.Notifications.Commands;
     using Minonix.Client.Scripts.Core.Services;
-    using Minonix.Client.Gui.Views.New.FindIt.FindInPvp.Commands;
     using Minonix.Client.Gui.Views.New.FindIt.FindInPvp;
     using Minonix.Client.Gui.Views.New.FindIt.FindInPvpChest;
     using Minonix.Client.Gui.Views.New.FindIt.FindInMission;
@@ -86,7 +80,6 @@ namespace Minonix.Client.Gui.Config
     using Minonix.Client.Statistics;
     using Statistics.Commands;
     using Statistics.Signals;
-    using Minonix.Client.Gui.Views.Popup.AuthorizationExpiration;
     using Gui.Config.BindingConfigs;
     using Minonix.Client.SocialNetwork.Data;
     using Minonix.Client.Scripts.Map.LeftBar;

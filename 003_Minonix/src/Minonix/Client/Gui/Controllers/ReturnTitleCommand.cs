@@ -1,7 +1,6 @@
 using strange.extensions.command.impl;
 using Minonix.Client.Gui.Config;
 using Minonix.Client.Gui.Services;
-using Minonix.Client.Gui.Views.Screens.Components;
 using UnityEngine;
 
 namespace Minonix.Client.Gui.Controllers

@@ -13,13 +13,13 @@ namespace Minonix.Client.Gui.Services
         event Action<string, IValueObject, ViewLayer> OnAddView;
 
         void StartShowViews(UILayer layer);
-        AbstractView AddView(string viewName, IValueObject viewVo);
+        AbstractView AddView(string viewName, IValueObject viewVo = null);
         AbstractView AddViewToCurrent(string viewName, IValueObject viewVo);
         /// <summary>
         /// Queued views wait until the views before them close.
         /// </summary>
         AbstractView AddViewInQueque(string viewName, IValueObject viewVo);
-        AbstractView SetView(string viewName, IValueObject viewVo);
+        AbstractView SetView(string viewName, IValueObject viewVo = null);
         /// <summary>
         /// Fades the dimming overlay to the value over the given seconds.
         /// </summary>

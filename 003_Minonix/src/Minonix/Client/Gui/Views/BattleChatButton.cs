@@ -4,7 +4,7 @@ using Minonix.Client.Core;
 using Minonix.Client.Common;
 using Core.Services.Chat;
 using Minonix.Client.Gui.Services;
-using Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
+using static Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
 using Minonix.Client.Map;
 using Minonix.Client.Statistics.Events;
 using Minonix.Client.Statistics.Signals;

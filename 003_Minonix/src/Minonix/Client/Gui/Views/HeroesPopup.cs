@@ -148,6 +148,19 @@ namespace Minonix.Client.Gui.Views
             InvokeOnCloseView(this);
         }
 
+        public override string GetTitle()
+        {
+            return Name;
+        }
+
+        public override void OnLoad(System.Action onComplete = null)
+        {
+        }
+
+        public override void OnUnload(System.Action onComplete = null)
+        {
+        }
+
         [ContextMenu("Test Appear")]
         public void TestAppear()
         {

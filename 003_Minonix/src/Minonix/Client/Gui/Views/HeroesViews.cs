@@ -1,5 +1,3 @@
-using Minonix.Client.Common.Assets;
-using Motor.Protocol.Data;
 
 namespace Minonix.Client.Gui.Views
 {

@@ -1,4 +1,3 @@
-using HeroesGame.Core.Common;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 namespace Minonix.Client.Gui.Views {
-	public class TitleView : Scripts.Common.View {
+	public class TitleView : global::Scripts.Common.View {
 
         [SerializeField]
         private Text _title;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
-using Core.Services.Chat.ChatSignals;
+using static Core.Services.Chat.ChatSignals;
 using JetBrains.Annotations;
 using Motor.Protocol.Messages;
 using strange.extensions.mediation.impl;

@@ -1,6 +1,5 @@
 using System;
 using Minonix.Client.Gui.Core.tk2d;
-using GoKit;
 using UnityEngine;
 namespace Minonix.Client.Gui.Widgets {
 

@@ -26,8 +26,8 @@ namespace Minonix.Client.Hints.Handlers
 		public SelectTargetHintView Handle(SpellCardResolvedParams parameters)
 		{
 			// Left-side units come first, so they are tapped first.
-			var leftAreaUnits = _battleGame.BattleField.GetUnits(UnitTargetType.Unit, BattleFieldSide.Left);
-			var rightAreaUnits = _battleGame.BattleField.GetUnits(UnitTargetType.Unit, BattleFieldSide.Right);
+			var leftAreaUnits = _battleGame.BattleField.GetUnits(UnitTargetType.Guardian, BattleFieldSide.Left);
+			var rightAreaUnits = _battleGame.BattleField.GetUnits(UnitTargetType.Guardian, BattleFieldSide.Right);
 
 			var allUnits = new List<IUnitController>();
 			allUnits.AddRange(leftAreaUnits);

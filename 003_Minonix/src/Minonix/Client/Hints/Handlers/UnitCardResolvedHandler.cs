@@ -2,7 +2,6 @@ using System.Linq;
 using Minonix.Client.Battle;
 using Minonix.Client.Hints.Finger;
 using Minonix.Client.Hints.Views;
-using Motor.Core;
 using UnityEngine;
 
 namespace Minonix.Client.Hints.Handlers

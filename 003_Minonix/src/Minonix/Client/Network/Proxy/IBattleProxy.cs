@@ -1,7 +1,5 @@
 using System;
-using Motor.Protocol.Dto;
 using Motor.Protocol.Messages;
-using Motor.Protocol.Messages.Common;
 using Motor.Shared;
 using Motor.Shared.Enums;
 using CommonPoint = Motor.Protocol.Messages.PvpMatchStones.Point;

@@ -1,6 +1,5 @@
 using System;
 using Minonix.Client.Common.Models;
-using Minonix.Client.Common.Models.Domain;
 using Motor.Protocol.Messages;
 using Motor.Shared;
 using Motor.Shared.Enums;

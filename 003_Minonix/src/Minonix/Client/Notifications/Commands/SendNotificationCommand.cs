@@ -4,7 +4,6 @@ using Minonix.Client.Notifications.Messages;
 using JetBrains.Annotations;
 using Notifications.Messages;
 using strange.extensions.command.impl;
-using Motor.Protocol.WithEvent;
 using System;
 
 namespace Minonix.Client.Notifications.Commands

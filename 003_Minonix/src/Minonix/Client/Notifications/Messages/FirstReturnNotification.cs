@@ -1,6 +1,5 @@
 using System;
 using Minonix.Client.SmartLocalizationHelpers;
-using Motor.Built.Localization;
 
 namespace Minonix.Client.Notifications.Messages
 {

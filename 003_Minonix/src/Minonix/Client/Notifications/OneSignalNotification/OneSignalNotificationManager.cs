@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Minonix.Client.Core;
 using Minonix.Client.Core.Singleton;
 using Motor.Shared;
-using OneSignalPush.MiniJSON;
 
 namespace Minonix.Client.Notifications.OneSignalNotification
 {

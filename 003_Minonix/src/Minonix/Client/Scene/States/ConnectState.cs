@@ -4,7 +4,7 @@ using Minonix.Client.Core.Singleton;
 using Minonix.Client.Gui;
 using Minonix.Core.Logger;
 using Minonix.Utils.Logger;
-using global::Core.Services.Chat.ChatSignals;
+using static global::Core.Services.Chat.ChatSignals;
 using Minonix.Client.Network;
 using Minonix.Client.Scene;
 using Minonix.Client.Scene.States;

@@ -2,7 +2,6 @@ using System;
 using Minonix.Client.Actions;
 using Minonix.Client.Actions.Signals;
 using Minonix.Client.Core;
-using Minonix.Client.Core.Localization;
 using Minonix.Client.Core.Singleton;
 using Minonix.Client.Gui;
 using Minonix.Client.Network;

@@ -38,7 +38,7 @@ namespace Minonix.Client.Scene.States
             ProgressBar.Progress = 100;
             // Lets the device sleep again once loading is over.
             App.Instance.NeverSleep = false;
-            _doorLoaderView.Hide();
+            _doorLoaderView.Hide(null);
         }
     }
 }

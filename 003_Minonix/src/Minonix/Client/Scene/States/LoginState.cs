@@ -119,7 +119,7 @@ namespace Minonix.Client.Scene.States
         {
             // Any non-OK status goes to AuthenticationError, which may call this method again with
             // the status forced to OK.
-            if (response.Status != AuthenticationResponseStatus.OK)
+            if (response.Status != AuthenticationResponseStatus.Ok)
             {
                 AuthenticationError(response);
                 return;
@@ -198,12 +198,12 @@ namespace Minonix.Client.Scene.States
         {
             LogService.Error(this, Minonix.Core.Logger.LogType.Network, "Authentification Error {0}", response.Status);
 
-            if (response.Status == AuthenticationResponseStatus.UpdatingGameClient ||
-                response.Status == AuthenticationResponseStatus.NewClientVersionAvailable)
+            if (response.Status == AuthenticationResponseStatus.ClientOutdated ||
+                response.Status == AuthenticationResponseStatus.RecommendedUpdate)
             {
                 // UpdatingGameClient makes the update required; NewClientVersionAvailable lets the
                 // player skip it.
-                var isRequired = response.Status == AuthenticationResponseStatus.UpdatingGameClient;
+                var isRequired = response.Status == AuthenticationResponseStatus.ClientOutdated;
 
                 var appUrl = App.Instance.Endpoints.AppUrl;
                 string appUrlStr = null;
@@ -231,14 +231,14 @@ namespace Minonix.Client.Scene.States
                                 newVerPopup.Close();
                                 // Skipping an optional update changes the response status to OK
                                 // and goes on with login as if it had passed.
-                                response.Status = AuthenticationResponseStatus.OK;
+                                response.Status = AuthenticationResponseStatus.Ok;
                                 OnAuthenticateSucceed(response);
                             }
                         }
                     }
                 );
             }
-            else if (response.Status == AuthenticationResponseStatus.ServerBanned)
+            else if (response.Status == AuthenticationResponseStatus.AccessDenied)
             {
                 // The splash screen is hidden so the ban popup on the Loading layer shows; login
                 // goes no further.

@@ -3,7 +3,6 @@ using Motor.Protocol;
 using Motor.Model;
 using Minonix.Client.Core;
 using Minonix.Client.Core.Singleton;
-using Minonix.Client.Frameword.Handlers.Presentation;
 using Minonix.Client.Gui.Views.Screens.Pvp;
 using SmartLocalization;
 

@@ -4,6 +4,7 @@ using UnityEngine;
 using Minonix.Utils.Logger;
 using Minonix.Core.Logger;
 using Com.Client.Common.Build;
+using LogType = Minonix.Core.Logger.LogType;
 
 namespace Minonix.Client.Statistics.Adapters
 {

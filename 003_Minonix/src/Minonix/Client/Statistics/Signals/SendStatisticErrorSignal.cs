@@ -6,5 +6,14 @@ namespace Minonix.Client.Statistics.Signals
     /// <summary>
     /// Like the event signal, with an error level between type and arguments.
     /// </summary>
-    public sealed class SendStatisticErrorSignal : Signal<StatisticsEventType, StatisticErrorLevel, object[]> { }
+    public sealed class SendStatisticErrorSignal : Signal<StatisticsEventType, StatisticErrorLevel, object[]>
+    {
+        /// <summary>
+        /// Callers pass the event's parameters one by one; listeners get them as one array.
+        /// </summary>
+        public new void Dispatch(StatisticsEventType type, StatisticErrorLevel level, params object[] args)
+        {
+            base.Dispatch(type, level, args);
+        }
+    }
 }

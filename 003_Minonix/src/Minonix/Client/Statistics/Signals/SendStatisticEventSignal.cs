@@ -9,5 +9,13 @@ namespace Minonix.Client.Statistics.Signals
         /// Shared zero-length array, so events without arguments need not allocate one.
         /// </summary>
         public static readonly object[] EmptyArgs = new object[0];
+
+        /// <summary>
+        /// Callers pass the event's parameters one by one; listeners get them as one array.
+        /// </summary>
+        public new void Dispatch(StatisticsEventType type, params object[] args)
+        {
+            base.Dispatch(type, args);
+        }
     }
 }

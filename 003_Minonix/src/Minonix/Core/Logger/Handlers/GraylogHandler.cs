@@ -2,7 +2,6 @@ namespace Minonix.Core.Logger.Handlers
 {
     using Minonix.Client.Core.Domain;
     using Minonix.Client.Network.Environment;
-    using Minonix.Client.Network.Environment.Selection;
     using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;

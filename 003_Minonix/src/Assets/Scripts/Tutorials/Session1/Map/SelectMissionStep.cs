@@ -1,9 +1,9 @@
 using System;
-using Minonix.Client.Core.Services.Audio;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Animation;
 using Minonix.Client.Gui.Widgets;
 using Minonix.Client.Map;
+using Minonix.Client.Core;
 using Minonix.Client.Utils;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Minonix.Client.Battle.Card.View;
 
 namespace Minonix.Client.Battle.Card.State
 {

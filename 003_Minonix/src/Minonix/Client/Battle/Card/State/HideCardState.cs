@@ -1,4 +1,3 @@
-using Minonix.Client.Battle.Card.View;
 
 namespace Minonix.Client.Battle.Card.State
 {

@@ -1,4 +1,3 @@
-using Minonix.Client.Core.Input;
 using Minonix.Client.Core.StateMachine;
 using UnityEngine;
 

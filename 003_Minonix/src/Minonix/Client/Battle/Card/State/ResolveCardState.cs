@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Minonix.Client.Battle.Card.View;
 using Motor.Model.Effect;
 using Motor.Shared.Enums;
 using UnityEngine;
@@ -45,7 +44,7 @@ namespace Minonix.Client.Battle.Card.State
 
 		private bool SpellEffectTargetIsSpheres(EffectType effectType)
 		{
-			return effectType == EffectType.SpheresStrike;
+			return effectType == EffectType.RemoveStones;
 		}
 
 		public override void ReturnToHand()

@@ -1,4 +1,3 @@
-using Minonix.Client.Battle.Card.View;
 using Minonix.Client.Core;
 
 namespace Minonix.Client.Battle.Card.State

@@ -1,4 +1,3 @@
-using Motor.Client.Gameplay;
 using UnityEngine;
 
 namespace Minonix.Client.Battle.Card.State

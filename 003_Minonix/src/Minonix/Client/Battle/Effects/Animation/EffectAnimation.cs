@@ -103,7 +103,7 @@ namespace Minonix.Client.Battle.Effects.Animation
         /// When the target's view has not finished its common init, playback waits for
         /// CommonInitEvent; a null target plays at once.
         /// </summary>
-        public void PlayAnimation(string animationName, BattleFieldSide side, IUnitController target, Action<EffectAnimation> effectApplyAction = null)
+        public void PlayAnimation(string animationName, BattleFieldSide side, IUnitController target = null, Action<EffectAnimation> effectApplyAction = null)
         {
             AnimationName = animationName;
             // This replaces any callback left over from an earlier use of this pooled object.
@@ -115,7 +115,7 @@ namespace Minonix.Client.Battle.Effects.Animation
             }
             else
             {
-                Utils.Logger.LogService.Log(this, LogType.BattleLog, "Wait when unit {0} complete common init.", target.Transform.name);
+                Minonix.Utils.Logger.LogService.Log(this, LogType.BattleLog, "Wait when unit {0} complete common init.", target.Transform.name);
                 // The handler added here is never removed in this code, so it stays on the event
                 // after it runs.
                 target.View.CommonInitEvent += () => PlayAnimation(side, target);
@@ -202,7 +202,7 @@ namespace Minonix.Client.Battle.Effects.Animation
 
             if (this._effectAnimationPlayer == null)
             {
-                Utils.Logger.LogService.Error(this, LogType.Game,
+                Minonix.Utils.Logger.LogService.Error(this, LogType.Game,
                     string.Format("effect animation '{0}' effect animation player is missing.", name));
             }
         }

@@ -1,7 +1,6 @@
 using System;
 
 using Minonix.Client.Battle.Effects.Domain;
-using Minonix.Client.Battle.Effects.Parameter;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Battle.Unit;
 

@@ -67,6 +67,6 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
 			}
 		}
 
-		private readonly EffectType[] supportedEffectTypes = new[] { EffectType.CreateBossCard};
+		private readonly EffectType[] supportedEffectTypes = new[] { EffectType.CreateSpellCardBoss};
 	}
 }

@@ -40,7 +40,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
 			var effect = (CreateCardEffect)Effect;
 			// Only CreateCardAtBattle creates a unit card; every other supported type, AddCards
 			// included, creates a spell.
-			if (Effect.EffectType == EffectType.CreateCardAtBattle)
+			if (Effect.EffectType == EffectType.CreateUnitCard)
 			{
 				var existingCard = player.HandCards.FirstOrDefault(card => card != null &&
 				                                                           card.GameCard.Unit != null &&
@@ -82,8 +82,8 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
 
 		private readonly EffectType[] supportedEffectTypes = new[]
 			{
-				EffectType.AddCards,
-				EffectType.CreateCardAtBattle
+				EffectType.CreateSpellCard,
+				EffectType.CreateUnitCard
 			};
 	}
 }

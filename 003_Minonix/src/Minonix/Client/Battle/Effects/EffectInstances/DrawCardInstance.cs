@@ -1,7 +1,6 @@
 using Minonix.Core.Logger;
 using Minonix.Client.Battle.Effects.EffectInstances.Domain;
 using Minonix.Utils.Logger;
-using Motor.Model.Cards;
 using Motor.Shared.Enums;
 
 namespace Minonix.Client.Battle.Effects.EffectInstances

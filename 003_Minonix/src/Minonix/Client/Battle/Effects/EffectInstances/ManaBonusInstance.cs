@@ -24,7 +24,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
 
 		public override EffectType[] SupportedEffectTypes => new[]
 		{
-			EffectType.ManaBonus, EffectType.TemporaryManaBonus
+			EffectType.GiveMana, EffectType.ReduceMana
 		};
 
 		protected override void OnApply()

@@ -18,7 +18,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
 			AnimationName = parameters.Animation;
 		}
 
-		public override EffectType[] SupportedEffectTypes => new[] {EffectType.PlayUnitAnimation};
+		public override EffectType[] SupportedEffectTypes => new[] {EffectType.PlayBossUnitAnimation};
 
 		protected override void OnApply() { }
 

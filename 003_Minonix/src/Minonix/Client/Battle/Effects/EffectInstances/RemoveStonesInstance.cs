@@ -24,7 +24,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
 				: null;
 
 			var countOfRemoves =
-				Effect.TargetSettings.TargetAmount == TargetAmountType.AllTargets
+				Effect.TargetSettings.TargetAmount == TargetAmountType.All
 					? 0
 					: Effect.Amount;
 

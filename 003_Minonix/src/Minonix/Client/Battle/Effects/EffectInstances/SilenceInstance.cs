@@ -25,7 +25,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
         private readonly HashSet<EffectType> _positiveEffectTypes = new HashSet<EffectType>
         {
             EffectType.ChampionModifier,
-            EffectType.AddSkill,
+            EffectType.AddSkillPositive,
             EffectType.Pacify,
             EffectType.Frostbite
         };

@@ -39,7 +39,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
         public void RemoveSkillEffect(IUnitController skillHolder, Skill skill, EffectType effectType)
         {
             // Only AddSkill effects are held here, so other types cannot match.
-            if (_removedAddSkillEffects == null || effectType != EffectType.AddSkill)
+            if (_removedAddSkillEffects == null || effectType != EffectType.AddSkillPositive)
                 return;
 
             // Backwards so RemoveAt does not skip the next entry.
@@ -72,7 +72,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
             // Cast is safe only while every AddSkill instance in the manager is an
             // AddSkillInstance; another type would throw here.
             _removedAddSkillEffects = _effectManager.RemoveEffects(instance =>
-                ReferenceEquals(instance.Unit, Unit) && instance.Effect.EffectType == EffectType.AddSkill).Cast<AddSkillInstance>().ToList();
+                ReferenceEquals(instance.Unit, Unit) && instance.Effect.EffectType == EffectType.AddSkillPositive).Cast<AddSkillInstance>().ToList();
 
             // Each removed skill is reported to the resolver one by one; the additions on remove
             // are reported in one call.

@@ -9,7 +9,6 @@ using Minonix.Client.Battle.Players.Factory;
 using Minonix.Client.Battle.Players.Factory.Cards;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Battle.Unit.Boss.SkillCooldownCounter;
-using Minonix.Client.Clans.KarmaLevel;
 using Minonix.Client.Common;
 using Minonix.Client.Statistics.Events;
 using System;

@@ -86,7 +86,7 @@ namespace Minonix.Client.Battle.Game.Preparators
             InitEmotion();
             // On reconnect the turn side comes from the first history entry, which Restore stores
             // in BattleSettings.YourTurn before preparation starts.
-            var side = BattleSettings.YourTurn ? BattleFieldSide.First : BattleFieldSide.Second;
+            var side = BattleSettings.YourTurn ? BattleFieldSide.Left : BattleFieldSide.Right;
             BattleGame.ChangeState(BattleState.ActorChanged, side);
         }
 

@@ -32,7 +32,7 @@ namespace Minonix.Client.Battle.Targets.Domain
         /// Copies every targeting rule from the effect; StoneColor is never set here and keeps its
         /// default.
         /// </summary>
-        public TargetSettings(TargetEffect effect)
+        public TargetSettings(Motor.Model.Effect.TargetEffect effect)
         {
             TargetType = effect.TargetType;
             TargetSide = effect.TargetSide;

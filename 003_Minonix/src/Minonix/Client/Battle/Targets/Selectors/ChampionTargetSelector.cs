@@ -18,11 +18,11 @@ namespace Minonix.Client.Battle.Targets.Selectors
         {
             // The champion of the holder's own side is added for AnyAlly or All; with All both
             // champions are added, own side first.
-            if (settings.TargetSide == TargetSide.AnyAlly || settings.TargetSide == TargetSide.All) 
+            if (settings.TargetSide == TargetSide.Friend || settings.TargetSide == TargetSide.All) 
             {
                 targets.Add(BattleField.GetSideModel(targetAdditionalInfo.BattleFieldSide).Champion);
             }
-            if (settings.TargetSide == TargetSide.AnyEnemy || settings.TargetSide == TargetSide.All) 
+            if (settings.TargetSide == TargetSide.Enemy || settings.TargetSide == TargetSide.All) 
             {
                 var opponentSide = BattleField.GetSideModel(BattleFieldSideExt.GetOpponentSide(targetAdditionalInfo.BattleFieldSide));
                 var champion = opponentSide.Champion;
@@ -36,7 +36,7 @@ namespace Minonix.Client.Battle.Targets.Selectors
         /// </summary>
         public override bool CouldSelect(TargetSettings settings)
         {
-            return settings.TargetType == UnitTargetType.Self || settings.TargetType == UnitTargetType.All;
+            return settings.TargetType == UnitTargetType.Champion || settings.TargetType == UnitTargetType.All;
         }
     }
 }

@@ -5,7 +5,6 @@ using Battle.Targets.Domain;
 using Minonix.Client.Battle.Targets.Domain;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Battle.Unit;
-using Minonix.Client.Common.Models.Units;
 using Minonix.Client.Common.ModelsExt;
 using Motor.Shared.Enums;
 
@@ -48,12 +47,12 @@ namespace Minonix.Client.Battle.Targets.Selectors
 
             // Own side is filled before the opponent side, so with All the own guardians come
             // first in the list.
-            if (settings.TargetSide == TargetSide.AnyAlly || settings.TargetSide == TargetSide.All)
+            if (settings.TargetSide == TargetSide.Friend || settings.TargetSide == TargetSide.All)
             {
                 var units = BattleField.GetSideModel(targetAdditionalInfo.BattleFieldSide).Units;
                 FillTargets(units, targets, match);
             }
-            if (settings.TargetSide == TargetSide.AnyEnemy || settings.TargetSide == TargetSide.All)
+            if (settings.TargetSide == TargetSide.Enemy || settings.TargetSide == TargetSide.All)
             {
                 var units = BattleField.GetSideModel(BattleFieldSideExt.GetOpponentSide(targetAdditionalInfo.BattleFieldSide)).Units;
                 FillTargets(units, targets, match);
@@ -62,7 +61,7 @@ namespace Minonix.Client.Battle.Targets.Selectors
 
         public override bool CouldSelect(TargetSettings settings)
         {
-            return settings.TargetType == UnitTargetType.Unit || settings.TargetType == UnitTargetType.All;
+            return settings.TargetType == UnitTargetType.Guardian || settings.TargetType == UnitTargetType.All;
         }
         
         /// <summary>

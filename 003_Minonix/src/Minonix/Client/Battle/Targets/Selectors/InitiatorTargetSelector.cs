@@ -48,7 +48,7 @@ namespace Minonix.Client.Battle.Targets.Selectors
         private bool CorrectSide(BattleFieldSide initiatorSide, BattleFieldSide targetBattleFieldSide, TargetSide targetSide)
         {
             bool sideIsSame = targetBattleFieldSide == initiatorSide;
-            return targetSide == TargetSide.AnyAlly && sideIsSame || targetSide == TargetSide.AnyEnemy && !sideIsSame || targetSide == TargetSide.All;
+            return targetSide == TargetSide.Friend && sideIsSame || targetSide == TargetSide.Enemy && !sideIsSame || targetSide == TargetSide.All;
         }
     }
 }

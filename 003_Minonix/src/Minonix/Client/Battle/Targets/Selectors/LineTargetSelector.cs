@@ -30,7 +30,7 @@ namespace Minonix.Client.Battle.Targets.Selectors
                 {
                     // Enemy is accepted here as well as AnyEnemy and All, and it reaches only the
                     // opposite side.
-                    if (settings.TargetSide == TargetSide.AnyEnemy || 
+                    if (settings.TargetSide == TargetSide.Enemy || 
                         settings.TargetSide == TargetSide.All || 
                         settings.TargetSide == TargetSide.Enemy)
                     {
@@ -40,7 +40,7 @@ namespace Minonix.Client.Battle.Targets.Selectors
                         AddTarget(opponentTarget, settings.FactionType, targets);
                     }
             
-                    if (settings.TargetSide == TargetSide.AnyAlly ||
+                    if (settings.TargetSide == TargetSide.Friend ||
                         settings.TargetSide == TargetSide.All)
                     {
                         var opponentTarget = BattleField.GetSideModel(initiator.Model.BattleFieldSide).Units[holderIndex];
@@ -56,9 +56,9 @@ namespace Minonix.Client.Battle.Targets.Selectors
         public override bool CouldSelect(TargetSettings settings)
         {
             return settings.SpecificTargeType == SpecificTargetType.All ||
-                    settings.SpecificTargeType == SpecificTargetType.Center ||
-                   settings.SpecificTargeType == SpecificTargetType.First ||
-                   settings.SpecificTargeType == SpecificTargetType.Last;
+                    settings.SpecificTargeType == SpecificTargetType.Middle ||
+                   settings.SpecificTargeType == SpecificTargetType.Top ||
+                   settings.SpecificTargeType == SpecificTargetType.Bottom;
         }
 
         [Pure]
@@ -69,13 +69,13 @@ namespace Minonix.Client.Battle.Targets.Selectors
             int holderIndex = -1;
             switch (specificTargetType)
             {
-                case SpecificTargetType.First:
+                case SpecificTargetType.Top:
                     holderIndex = 2;
                     break;
-                case SpecificTargetType.Center:
+                case SpecificTargetType.Middle:
                     holderIndex = 1;
                     break;
-                case SpecificTargetType.Last:
+                case SpecificTargetType.Bottom:
                     holderIndex = 0;
                     break;
                 // All uses the holder's own column; a dead holder is no longer found among the

@@ -27,7 +27,7 @@ namespace Minonix.Client.Battle.Targets.Selectors
 
 			// With OnlyOne, a single target is drawn with the battle's random source; an empty
 			// list stays empty.
-			if (settings.TargetAmount == TargetAmountType.OnlyOne &&
+			if (settings.TargetAmount == TargetAmountType.Random &&
 				targets.Count > 0)
 			{
 				IUnitController selectedTarget = targets[BattleRandom.Instance.Next(0, targets.Count)];
@@ -42,7 +42,7 @@ namespace Minonix.Client.Battle.Targets.Selectors
 		/// </summary>
 		public override bool CouldSelect(TargetSettings settings)
 		{
-			return settings.TargetAmount == TargetAmountType.OnlyOne ||
+			return settings.TargetAmount == TargetAmountType.Random ||
 			       settings.TargetAmount == TargetAmountType.Random ||
 			       settings.TargetAmount == TargetAmountType.RandomWithoutMiss ||
 			       settings.TargetAmount == TargetAmountType.RandomWithoutMissAndInvisible;

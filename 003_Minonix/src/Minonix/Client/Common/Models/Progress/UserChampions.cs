@@ -413,7 +413,7 @@ namespace Minonix.Client.Common.Models.Progress
 
                 foreach (AutomaticLevelUp levelupAutomatic in levelup.AutomaticLevelUps)
                 {
-                    if (levelupAutomatic.RewardType != global::Motor.Shared.Enums.ChampionLevelUpAutomaticRewardType.DeckChampion)
+                    if (levelupAutomatic.RewardType != global::Motor.Shared.Enums.ChampionLevelUpAutomaticRewardType.ChampionSlot)
                         continue;
 
                     championSlots.Add(new ChampionListItemData

@@ -2,7 +2,6 @@ using Minonix.Client.Common;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
 using JetBrains.Annotations;
-using Motor.Protocol.Factory;
 using Motor.Protocol.Messages;
 using Scripts.Factory;
 using strange.extensions.mediation.impl;

@@ -4,7 +4,7 @@ namespace Minonix.Client.Gui.Views.DailyReward
   using System.Collections.Generic;
   using Animation;
   using Common.Models;
-  using Core;
+  using Minonix.Client.Core;
   using JetBrains.Annotations;
   using Motor.Model;
   using strange.extensions.mediation.impl;

@@ -2,7 +2,6 @@ using System;
 using Assets.Scripts.Framework.Utils;
 using Minonix.Client.Common;
 using Minonix.Client.Core;
-using Minonix.Client.Gui.Controller;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources;

@@ -1,7 +1,6 @@
 using System;
 using strange.extensions.mediation.impl;
 using Minonix.Client.Core;
-using Minonix.Client.Gui.Controller;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Scripts.Core.Services;

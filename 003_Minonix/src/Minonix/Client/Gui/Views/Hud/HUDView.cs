@@ -4,12 +4,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Minonix.Client.Core;
 using Minonix.Client.Store;
-using Minonix.Client.Gui.Models;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Common.Models.Progress;
 using Minonix.Utils;
 using Minonix.Utils.Logger;
-using Minonix.Utils.Ext;
 using strange.extensions.signal.impl;
 using LogType = Minonix.Core.Logger.LogType;
 

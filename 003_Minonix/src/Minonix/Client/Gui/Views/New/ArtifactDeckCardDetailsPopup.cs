@@ -4,7 +4,6 @@ using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.New.FindIt;
 using JetBrains.Annotations;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
-using tk2dRuntime.TileMap;
 using UnityEngine;
 using UnityEngine.UI;
 

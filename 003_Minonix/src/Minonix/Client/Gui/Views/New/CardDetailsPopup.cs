@@ -2,7 +2,6 @@ namespace Minonix.Client.Gui.Views.New
 {
 	using System;
 	using System.Collections;
-	using Core.Utils;
 	using Gui.Services;
 	using UnityEngine;
 

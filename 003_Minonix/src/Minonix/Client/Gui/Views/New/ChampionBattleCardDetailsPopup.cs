@@ -5,7 +5,7 @@ namespace Minonix.Client.Gui.Views.New
 	using Minonix.Client.Gui.Views.Popup.PopupVO;
 	using JetBrains.Annotations;
 	using Motor.Shared.Enums;
-	using Scripts.Factory;
+	using global::Scripts.Factory;
 	using SmartLocalization.Editor;
 	using UnityEngine;
 	using UnityEngine.Events;

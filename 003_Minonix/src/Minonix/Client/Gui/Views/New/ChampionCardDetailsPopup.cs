@@ -12,8 +12,7 @@ namespace Minonix.Client.Gui.Views.New
 	using Minonix.Client.Notifications.NewsNotification;
 	using Minonix.Client.Scene;
 	using JetBrains.Annotations;
-	using Models;
-	using Scripts.Factory;
+	using global::Scripts.Factory;
 	using UnityEngine;
     using UnityEngine.Events;
     using UnityEngine.SceneManagement;

@@ -5,7 +5,7 @@ namespace Minonix.Client.Gui.Views.New
 	using Minonix.Client.Gui.Views.Screens.SelectChampion.Domain;
 	using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 	using JetBrains.Annotations;
-	using Scripts.Factory;
+	using global::Scripts.Factory;
 	using UnityEngine;
 
 	/// <summary>

@@ -1,11 +1,10 @@
 namespace Minonix.Client.Gui.Views.New
 {
 	using Minonix.Client.Common.Models;
-	using Minonix.Client.Gui.Assets;
 	using Minonix.Client.Gui.Views.Champions;
 	using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 	using JetBrains.Annotations;
-	using Scripts.Factory;
+	using global::Scripts.Factory;
 	using UnityEngine;
 
 	/// <summary>

@@ -2,7 +2,7 @@ namespace Minonix.Client.Gui.Views.New
 {
     using UnityEngine;
     using JetBrains.Annotations;
-    using Scripts.Factory;
+    using global::Scripts.Factory;
     using Minonix.Client.Gui.Views.Champions;
     using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
     using Minonix.Client.Common.Models;

@@ -4,7 +4,6 @@ using SmartLocalization.Editor;
 using UnityEngine;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Gui.Views.New.DeckBuilder;
-using Motor.Client.Ui.Widget;
 using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 using Minonix.Client.Gui.Widgets.tk2d;
 using SmartLocalization;

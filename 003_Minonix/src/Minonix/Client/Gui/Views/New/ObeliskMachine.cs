@@ -1,4 +1,3 @@
-using Minonix.Client.Gui.Widgets.DragonBones;
 using UnityEngine;
 using DragonBones;
 

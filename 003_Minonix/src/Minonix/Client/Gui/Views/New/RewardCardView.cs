@@ -1,5 +1,4 @@
 using Minonix.Client.Gui.Animation;
-using Minonix.Client.Gui.Widgets.AssetManager;
 using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
 using Minonix.Client.Battle;
 using Minonix.Client.Common.Models;
-using Minonix.Client.Gui.Popup;
-using Minonix.Client.Gui.Popup.Dialog;
 using Minonix.Client.Gui.Views.Elements;
 using Minonix.Client.Gui.Views.Elements.PieceCounter;
 using Minonix.Client.Gui.Views.New.CardInfoHelper;

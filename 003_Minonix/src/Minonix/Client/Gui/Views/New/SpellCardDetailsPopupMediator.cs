@@ -1,4 +1,3 @@
-using Minonix.Client.Gui.Popup;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Screens;
 using strange.extensions.mediation.impl;

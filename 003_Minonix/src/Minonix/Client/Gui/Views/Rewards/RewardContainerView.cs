@@ -1,6 +1,5 @@
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
-using Minonix.Client.Gui.Extensions;
 using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.Popup.IslandReward;
 using JetBrains.Annotations;

@@ -10,7 +10,6 @@ namespace Minonix.Client.Gui.Views.Screens
     using Minonix.Client.Core;
     using Minonix.Client.Scripts.Core.Services;
 
-    using Motor.Protocol.Factory;
     using Motor.Shared;
 
     /// <summary>

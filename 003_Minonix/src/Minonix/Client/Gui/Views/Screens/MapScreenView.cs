@@ -14,12 +14,11 @@ namespace Minonix.Client.Gui.Views.Screens
     using Minonix.Client.Gui.Views.Hud;
     using Minonix.Client.Gui.Views.Popup;
     using Minonix.Client.Gui.Views.Popup.PopupVO;
-    using Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
+    using static Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
     using Minonix.Client.Gui.Views.Screens.Models;
     using Minonix.Client.Gui.Views.WorldBoss.Signals;
     using Minonix.Client.Gui.Widgets;
     using Minonix.Client.Map;
-    using Minonix.Client.Model.Map;
     using Minonix.Client.Network;
     using Minonix.Client.Notifications.NewsNotification;
     using Minonix.Client.Statistics.Events;

@@ -3,7 +3,6 @@ using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.New.GuardianDetails.Domain;
 using Minonix.Client.Gui.Views.New.Obelisk.Result;
-using Minonix.Client.Gui.Views.Popup.PopupNew;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using UnityEngine;
 using System;

@@ -3,7 +3,6 @@ using JetBrains.Annotations;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
-using Minonix.Client.Gui.Views.Popup.PopupNew;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Scripts.Core.Services;

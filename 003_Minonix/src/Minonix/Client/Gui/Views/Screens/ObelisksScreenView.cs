@@ -5,7 +5,6 @@ using Minonix.Client.Gui.Views.New.Obelisk;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Minonix.Client.Gui.Views.New.Navigation;
 using Minonix.Client.Notifications.NewsNotification;
 using Motor.Protocol.Messages;
 using strange.extensions.signal.impl;

@@ -1,6 +1,5 @@
 using System;
 using Minonix.Client.Gui.Services;
-using Minonix.Common.Controllers.Args;
 using UnityEngine;
 using strange.extensions.signal.impl;
 #if UNITY_IOS

@@ -1,4 +1,3 @@
-using Minonix.Client.Gui.Utility;
 using SmartLocalization;
 using SmartLocalization.Editor;
 using System;

@@ -1,6 +1,5 @@
 using System;
 using Minonix.Client.Common.Models;
-using Minonix.Client.Core.DesignData;
 using Minonix.Client.Gui.Widgets;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.New;
@@ -9,7 +8,6 @@ using Motor.Shared;
 using Scripts.Common;
 using strange.extensions.signal.impl;
 using System.Collections.Generic;
-using Minonix.Client.Audio;
 using UnityEngine;
 
 namespace Minonix.Client.Gui.Views.Screens

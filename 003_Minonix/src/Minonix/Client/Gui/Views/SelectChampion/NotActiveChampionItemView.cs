@@ -1,6 +1,4 @@
 using Minonix.Client.Common.Models;
-using Minonix.Client.Gui.Widgets.Decoration;
-using Minonix.Shared.Data;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using Assets.Gui.Scripts.Models.WorldBoss;
 using Minonix.Client.Network;
 
 namespace Minonix.Client.Gui.Views.WorldBoss

@@ -15,8 +15,8 @@ namespace Minonix.Client.Network.Proxy.Extensions
 			{
 				PlatformType.Android => Platform.Android,
 				PlatformType.Amazon => Platform.Amazon,
-				PlatformType.iOS => Platform.iOS,
-				_ => Platform.Pc,
+				PlatformType.iOS => Platform.Ios,
+				_ => Platform.Windows,
 			};
 		}
 	}

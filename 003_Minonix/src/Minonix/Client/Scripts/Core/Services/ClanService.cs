@@ -8,7 +8,7 @@ namespace Minonix.Client.Scripts.Core.Services {
 	using Minonix.Client.Core.Extensions;
 	using Minonix.Client.Network;
 	using Minonix.Client.Gui.Views.Popup.MailBox;
-	using Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
+	using static Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
 	using Minonix.Client.Statistics.Events;
 	using Minonix.Client.Statistics.Signals;
 	using Minonix.Core.Logger;
@@ -319,13 +319,13 @@ namespace Minonix.Client.Scripts.Core.Services {
 				// Only an open clan admits the user at once, so only then does the local clan info
 				// get created and the chat entered. For an application-based clan the user stays
 				// clanless until AcceptJoinClanNotification arrives.
-				if (clanEntryType == ClanEntry.Open) {
+				if (clanEntryType == ClanEntry.Opened) {
 					this.App.ClanInfo = new global::Common.Models.Clans.ClanInfo(App.Settings.ClanSettings.MaxArtifactVotesPerDay) {Id = clanId};
 					this.ChatService.EnterClanChat();
 					this.SendStatisticEventSignal.Dispatch(StatisticsEventType.ClanClickJoin,
 														   SendStatisticEventSignal.EmptyArgs);
 				}
-				else if (clanEntryType == ClanEntry.Application) {
+				else if (clanEntryType == ClanEntry.ByRequest) {
 					this.SendStatisticEventSignal.Dispatch(StatisticsEventType.ClanClickRequestJoin,
 														   SendStatisticEventSignal.EmptyArgs);
 				}
@@ -334,7 +334,7 @@ namespace Minonix.Client.Scripts.Core.Services {
 				// the user is already a member.
 				this.ClanModel.ClanRequestSent.Add(new ClanRequestSent() {
 					ClanId = clanId,
-					Status = ClanRequestStatus.New,
+					Status = ClanRequestStatus.Active,
 				});
 				this.OnRequestJoinClanSignal.Dispatch();
 			}, () => {

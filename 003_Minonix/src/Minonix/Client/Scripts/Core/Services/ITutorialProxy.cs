@@ -17,7 +17,7 @@ namespace Minonix.Client.Scripts.Core.Services
         /// </summary>
         void DropTutorial();
 
-        void UpdateTutorial(TutorialGroup tutorial, Action<bool> complete);
+        void UpdateTutorial(TutorialGroup tutorial, Action<bool> complete = null);
 
         void CompleteTutorialConsole(TutorialGroup tutorial, Action<bool> complete);
 

@@ -10,6 +10,7 @@ using Motor.Protocol.Messages;
 using UnityEngine;
 using Minonix.Utils.Logger;
 using Minonix.Core.Logger;
+using LogType = Minonix.Core.Logger.LogType;
 
 namespace Minonix.Client.Scripts.Core.Services
 {

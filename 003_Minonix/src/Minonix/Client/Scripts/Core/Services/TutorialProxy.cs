@@ -125,7 +125,7 @@ namespace Minonix.Client.Scripts.Core.Services {
                 });
         }
 
-        public void UpdateTutorial(TutorialGroup tutorial, Action<bool> complete) {
+        public void UpdateTutorial(TutorialGroup tutorial, Action<bool> complete = null) {
             // A group already completed is not sent again, and complete reports success.
             if (App.UserInfo.CompletedTutorials.Contains(tutorial)) {
                 if (complete != null) {

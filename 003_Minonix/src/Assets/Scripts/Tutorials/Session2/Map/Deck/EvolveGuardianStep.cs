@@ -1,5 +1,4 @@
 using System;
-using Minonix.Client.Core.Services.Audio;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Animation;
 using Minonix.Client.Gui.Services;
@@ -21,6 +20,9 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Deck
 		/// Counts dialogue frame changes; the first and second each move the highlight.
 		/// </summary>
 		private int _frameCounter;
+
+		[Inject]
+		public ITutorialProxy TutorialProxy { get; set; }
 		
 		public override void Run(Action action = null)
 		{
@@ -81,7 +83,7 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Deck
 			_evolveButton.OnClick -= OnEvolveClickHandler;
 			// Evolve is marked complete as soon as the button is clicked, before the details popup
 			// closes.
-			DataService.Instance.CompleteTutorial(TutorialGroup.Evolve);
+			TutorialProxy.UpdateTutorial(TutorialGroup.Evolve);
 			TutorialBackground.Hide(0.2f);
 			DialoguePlayer.SetWindowModePosition(DialoguePlayer.WindowNpcPosition.Bottom, -5.0f, true, OnMoveDialog);
 			
@@ -120,7 +122,7 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Deck
 		/// <summary>
 		/// Completes only after the details popup has finished hiding.
 		/// </summary>
-		private void OnHideViewComplete ()
+		private void OnHideViewComplete (AbstractView view)
 		{
 			_guardianCardDetailsPopup.OnHideViewComplete -= OnHideViewComplete;
 			TutorialBackground.Collider.enabled = true;

@@ -1,5 +1,4 @@
 using System;
-using Minonix.Client.Core.Services.Audio;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Animation;
 using Minonix.Client.Gui.Widgets;

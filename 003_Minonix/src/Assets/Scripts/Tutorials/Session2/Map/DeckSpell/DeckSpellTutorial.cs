@@ -1,5 +1,5 @@
 using System;
-using Minonix.Client.Core.App;
+using Minonix.Client.Core;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Views.Screens;
 using UnityEngine;
@@ -16,12 +16,15 @@ namespace Assets.Scripts.Tutorials.Session2.Map.DeckSpell
 		[SerializeField] private OrthoCameraController _mapCameraController;
 		[SerializeField] private TutorialServiceStarter _tutorialServiceStarter;
 		[SerializeField] private tk2dUIItem[] _disableUiItems;
+
+		[Inject]
+		public IApp App { get; set; }
 		
 		
 		public override void Run(Action action = null)
 		{
-			if (UserInfo.IsTutorialComplete(TutorialGroup.Evolve) &&
-			    !UserInfo.IsTutorialComplete(TutorialGroup.DeckSpell))
+			if (App.UserInfo.IsTutorialComplete(TutorialGroup.Evolve) &&
+			    !App.UserInfo.IsTutorialComplete(TutorialGroup.DeckSpell))
 			{
 				base.Run(action);
 			}

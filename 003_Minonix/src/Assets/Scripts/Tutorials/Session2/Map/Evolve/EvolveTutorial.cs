@@ -22,6 +22,9 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Evolve
 		[SerializeField]
 		private tk2dUIItem[] _disableUiItems;
 
+		[Inject]
+		public IApp App { get; set; }
+
 		public override void Run(Action action = null)
 		{
 			if (App.UserInfo.IsTutorialComplete(TutorialGroup.Upgrade) && !App.UserInfo.IsTutorialComplete(TutorialGroup.Evolve))

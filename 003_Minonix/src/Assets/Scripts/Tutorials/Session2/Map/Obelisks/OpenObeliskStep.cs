@@ -4,6 +4,7 @@ using Minonix.Client.Core;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup;
+using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Scripts.Core.Services;
 using JetBrains.Annotations;
 using Motor.Shared.Enums;
@@ -41,7 +42,7 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Obelisks
 
             if (obelisk == null)
             {
-                ViewManager.SetView("InfoPopup", new PopupVO.InfoVO
+                ViewManager.SetView("InfoPopup", new InfoVO
                 {
                     Type = InfoPopupStatics.CustomText,
                     Title = "ERROR",
@@ -69,7 +70,7 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Obelisks
             // ends.
             if (currencyValue < obelisk.Price)
             {
-                ViewManager.SetView("InfoPopup", new PopupVO.InfoVO
+                ViewManager.SetView("InfoPopup", new InfoVO
                 {
                     Type = InfoPopupStatics.CustomText,
                     Title = "ERROR",

@@ -58,7 +58,7 @@ namespace Assets.Scripts.Tutorials.Session3.Battle.Steps
             this.TutorialBackground.Collider.enabled = true;
             if (this._showDialog)
             {
-                Minonix.Client.Dialogues.DialoguePlayer.SetWindowModePosition(Minonix.Client.Dialogues.DialoguePlayer.WindowNpcPosition.Middle, 0f - App.Instance.BattleShift.y + this._windowShift, false);
+                DialoguePlayer.SetWindowModePosition(Minonix.Client.Dialogues.DialoguePlayer.WindowNpcPosition.Middle, 0f - App.Instance.BattleShift.y + this._windowShift, false);
             }
 
             // Inspector vectors hold x as column and y as row, while GridPosition takes row first.
@@ -94,10 +94,10 @@ namespace Assets.Scripts.Tutorials.Session3.Battle.Steps
             {
                 if (this._playNextDialog)
                 {
-                    Minonix.Client.Dialogues.DialoguePlayer.PlayNextFrame();
+                    DialoguePlayer.PlayNextFrame();
                 }
 
-                Minonix.Client.Dialogues.DialoguePlayer.ShowNpc();
+                DialoguePlayer.ShowNpc();
             }
             
             var array = new[] { this._gridPosition1, this._gridPosition2 };
@@ -138,7 +138,7 @@ namespace Assets.Scripts.Tutorials.Session3.Battle.Steps
         {
             if (this._showDialog)
             {
-                Minonix.Client.Dialogues.DialoguePlayer.HideNpc(true, true);
+                DialoguePlayer.HideNpc(true, true);
             }
 
             this._stoneBoardView.Matching -= this.StoneBoardViewOnMatching;

@@ -1,7 +1,6 @@
 using Assets.Scripts.Tutorials.New;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Views.New;
-using Minonix.GameObjects.Model;
 
 namespace Assets.Scripts.Tutorials.Session3.Battle.Steps
 {

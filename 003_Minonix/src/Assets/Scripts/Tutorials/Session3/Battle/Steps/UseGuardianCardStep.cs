@@ -3,7 +3,6 @@ namespace Assets.Scripts.Tutorials.Session3.Battle.Steps
     using System;
     using Minonix.Client.Dialogues;
     using Minonix.Client.Battle;
-    using Minonix.Client.Battle.Energy;
     using Minonix.Client.Core;
     using Minonix.Utils.Logger;
     using UnityEngine;

@@ -2,7 +2,6 @@ namespace Assets.Scripts.Tutorials.Session3.Battle.Steps
 {
     using System;
     using Minonix.Client.Battle;
-    using Minonix.Client.Battle.Graveyards;
     using Minonix.Client.Battle.Players;
     using Minonix.Client.Battle.StoneBoard;
     using Minonix.Client.Battle.Type;

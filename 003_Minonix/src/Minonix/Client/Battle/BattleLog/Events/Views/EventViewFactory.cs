@@ -9,6 +9,8 @@ using LogType = Minonix.Core.Logger.LogType;
 
 namespace Minonix.Client.Battle.BattleLog.Events.Views
 {
+    using Type = System.Type;
+
     /// <summary>
     /// Maps each event model type to its view prefab and keeps one instance per view type, so every
     /// event of the same kind reuses and re-inits a single view.

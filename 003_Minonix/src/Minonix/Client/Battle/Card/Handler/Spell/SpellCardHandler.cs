@@ -72,13 +72,13 @@ namespace Minonix.Client.Battle.Card.Handler.Spell
             // NoTarget.
             if (effects != null && effects.Count > 0)
             {
-                var effect = effects[0] as TargetEffect;
+                var effect = effects[0] as Motor.Model.Effect.TargetEffect;
                 // A first effect that needs no target always allows the spell.
                 if (effect == null)
                     return true;
                 
                 var targetSettings = new TargetSettings(effect);
-                if (targetSettings.TargetType == UnitTargetType.Any) return true;
+                if (targetSettings.TargetType == UnitTargetType.All) return true;
 
                 // Asks for every candidate so the check can see whether at least one exists. This
                 // mutates only this local settings object.
@@ -88,7 +88,7 @@ namespace Minonix.Client.Battle.Card.Handler.Spell
 				var availableTargets = _targetManager.GetTargets(targetSettings, additionalInfo);
                 // A heal counts as valid only if some target is below max HP. For example, a unit
                 // at 5/5 does not count, but one at 4/5 does.
-                if (effects[0].Type == EffectType.Heal)
+                if (effects[0].Type == EffectType.Healthpoints)
                 {
                     for (var i = 0; i < availableTargets.Count; i++)
                     {

@@ -45,7 +45,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 				// DEBUFF sign flip comes after rounding, so a buff and a debuff of equal amount
 				// differ only in sign.
 				int atkBonus = GetAtkBonus(targets[i], Effect.AmountValue, Effect.Amount);
-				if (Effect.EffectType == EffectType.DEBUFF)
+				if (Effect.EffectType == EffectType.ReduceAtk)
 				{
 					atkBonus = -atkBonus;
 				}

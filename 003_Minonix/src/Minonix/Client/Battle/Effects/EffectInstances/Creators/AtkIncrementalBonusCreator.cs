@@ -44,7 +44,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 				// Computed per target, since PERCENTAGE reads each target's BaseAtk. For DEBUFF
 				// the sign flips after rounding.
 				int atkBonus = GetAtkBonus(targets[i], Effect.AmountValue, Effect.Amount);
-				if (Effect.EffectType == EffectType.DEBUFF)
+				if (Effect.EffectType == EffectType.ReduceAtk)
 				{
 					atkBonus = -atkBonus;
 				}

@@ -27,7 +27,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
         {
             // Overwrites the effect's own target type, so it stays Self after this call whatever
             // was configured.
-            Effect.TargetSettings.TargetType = UnitTargetType.Self;
+            Effect.TargetSettings.TargetType = UnitTargetType.Champion;
             GetTargets();
         }
 
@@ -64,7 +64,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 
                 var value = Effect.Amount;
                 // Stealing is sent as a negative bonus, e.g. Amount 3 becomes -3.
-                if (Effect.EffectType == EffectType.ManaSteal)
+                if (Effect.EffectType == EffectType.ReduceMana)
                 {
                     value = -value;
                 }

@@ -139,9 +139,9 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
             // The opponent uses three field slots, one per Battlefield position. A slot is null
             // when no wave unit is assigned to that position.
             opponentFieldUnits = new Common.Models.GameUnit[3];
-            opponentFieldUnits[0] = GetUnit(UnitPosition.Battlefield1, opponent.Units, wave.Units);
-            opponentFieldUnits[1] = GetUnit(UnitPosition.Battlefield2, opponent.Units, wave.Units);
-            opponentFieldUnits[2] = GetUnit(UnitPosition.Battlefield3, opponent.Units, wave.Units);
+            opponentFieldUnits[0] = GetUnit(UnitPosition.Bottom, opponent.Units, wave.Units);
+            opponentFieldUnits[1] = GetUnit(UnitPosition.Middle, opponent.Units, wave.Units);
+            opponentFieldUnits[2] = GetUnit(UnitPosition.Top, opponent.Units, wave.Units);
 
             // A missing AI setting is only logged. The null value is still passed into the
             // returned cards.

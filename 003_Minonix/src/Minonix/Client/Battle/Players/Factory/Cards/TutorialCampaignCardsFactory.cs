@@ -1,7 +1,6 @@
 using Assets.Scripts.Tutorials;
 using Minonix.Client.Battle.Players.Domain;
 using Minonix.Client.Common.Models;
-using Minonix.Client.Common.Units.Effects;
 using Minonix.Client.Core;
 using Minonix.Client.Statistics.Signals;
 using Motor.Shared;

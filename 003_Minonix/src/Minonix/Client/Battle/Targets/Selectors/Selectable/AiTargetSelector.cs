@@ -30,7 +30,7 @@ namespace Minonix.Client.Battle.Targets.Selectors.Selectable
                         // the sort reorders the caller's list in place.
                         targets.Sort((u1, u2) => u1.Model.CurrentHp.CompareTo(u2.Model.CurrentHp));
                         break;
-                    case EffectType.Heal:
+                    case EffectType.Healthpoints:
                         // For a heal the lowest HP share is picked: 30/100 = 0.3 goes before 50/60
                         // = 0.83. A MaxHp of 0 gives NaN or infinity here.
                         targets.Sort((u1, u2) => (u1.Model.CurrentHp / (float)u1.Model.MaxHp).CompareTo(u2.Model.CurrentHp / (float)u2.Model.MaxHp));

@@ -9,7 +9,6 @@ using Minonix.Core.Logger;
 using Minonix.Utils.Logger;
 using Motor.Protocol.Messages;
 using Motor.Shared.Enums;
-using Newtonsoft.Json.Utilities;
 
 namespace Minonix.Client.Battle.Targets.Selectors.Selectable
 {
@@ -34,7 +33,7 @@ namespace Minonix.Client.Battle.Targets.Selectors.Selectable
         protected override void OnSelectUnit(bool succeed, IUnitController selectedUnit)
         {
              // The index sent is the unit's place in the target list; no unit gives -1.
-             int index = CollectionUtils.IndexOf(_targets, controller => controller == selectedUnit);
+             int index = _targets.FindIndex(controller => controller == selectedUnit);
 			// The local callback runs only after the server replies; a failure reports no
 			// selection, whatever the player chose.
 			MonoSingleton<NetworkManager>.Instance.BattleManager.TargetEffect(

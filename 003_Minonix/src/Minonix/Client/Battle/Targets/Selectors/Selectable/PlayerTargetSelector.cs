@@ -5,9 +5,6 @@ using Minonix.Client.Battle.Effects.Domain;
 using Minonix.Client.Battle.Players;
 using Minonix.Client.Battle.Unit;
 using Minonix.Client.Core;
-using Minonix.Client.Performancer;
-using Minonix.Client.Sound;
-using Minonix.Client.Sound.Enums;
 
 namespace Minonix.Client.Battle.Targets.Selectors.Selectable
 {

@@ -10,7 +10,6 @@ using Minonix.Client.Network;
 using Minonix.Core.Logger;
 using Minonix.Utils.Logger;
 using Motor.Protocol.Messages;
-using Newtonsoft.Json.Utilities;
 
 namespace Minonix.Client.Battle.Targets.Selectors.Selectable
 {
@@ -73,7 +72,7 @@ namespace Minonix.Client.Battle.Targets.Selectors.Selectable
         /// </summary>
         protected override void OnSelectUnit(bool succeed, IUnitController selectedUnit)
         {
-             int index = CollectionUtils.IndexOf(_targets, controller => controller == selectedUnit);
+             int index = _targets.FindIndex(controller => controller == selectedUnit);
             MonoSingleton<NetworkManager>.Instance.BattleManager.TargetEffect(
                 succeed,
                 _effect.EffectType,

@@ -5,7 +5,6 @@ using Minonix.Client.Battle.BattleFields;
 using Minonix.Client.Battle.Effects.Domain;
 using Minonix.Client.Battle.Players;
 using Minonix.Client.Battle.Unit;
-using Minonix.Client.Common.Controllers.Targets;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Views.ToastNotifications;
 using Motor.Shared.Enums;
@@ -39,7 +38,7 @@ namespace Minonix.Client.Battle.Targets.Selectors.Selectable
         public bool CouldSelect(TargetSettings settings)
         {
             // Only single-target effects are picked by hand; others are filled automatically.
-            return settings.TargetAmount == TargetAmountType.Single;
+            return settings.TargetAmount == TargetAmountType.Selectable;
         }
 
         public virtual void Dispose()

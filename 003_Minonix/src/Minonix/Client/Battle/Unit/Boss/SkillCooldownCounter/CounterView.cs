@@ -4,6 +4,7 @@ using Minonix.Utils.Logger;
 using JetBrains.Annotations;
 using Motor.Model;
 using UnityEngine;
+using LogType = Minonix.Core.Logger.LogType;
 using UnityEngine.UI;
 
 namespace Minonix.Client.Battle.Unit.Boss.SkillCooldownCounter

@@ -36,7 +36,7 @@ namespace Minonix.Client.Battle.Unit.Boss.SkillCooldownCounter
 
 			for (int i = 0; i < _unitController.Model.Skills.Count; ++ i)
 			{
-				if (_unitController.Model.Skills[i].Trigger.TriggerType == SkillTriggerType.TurnBased)
+				if (_unitController.Model.Skills[i].Trigger.TriggerType == SkillTriggerType.StartOfTurn)
 				{
 					List<BaseEffect> _skillEffects = _unitController.Model.Skills[i].SkillEffects;
 					// Skills with RemtimeOnTurn or RemainingExists effects get no counter.
@@ -107,7 +107,7 @@ namespace Minonix.Client.Battle.Unit.Boss.SkillCooldownCounter
 				return;
 			}
 
-			if (skill.Trigger.TriggerType != SkillTriggerType.TurnBased)
+			if (skill.Trigger.TriggerType != SkillTriggerType.StartOfTurn)
 			{
 				return;
 			}

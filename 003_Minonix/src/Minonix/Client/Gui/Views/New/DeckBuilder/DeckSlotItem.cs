@@ -3,7 +3,6 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder
     using UnityEngine;
     using UnityEngine.UI;
     using Minonix.Client.Gui.Views.Elements;
-    using Minonix.Client.Common.Extensions;
 
     /// <summary>
     /// Base class for a deck slot with a rarity frame, a level label and a dimming mask.

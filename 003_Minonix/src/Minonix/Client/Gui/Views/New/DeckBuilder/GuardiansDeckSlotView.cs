@@ -3,7 +3,7 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder
     using UnityEngine;
     using Newtonsoft.Json.Utilities;
     using JetBrains.Annotations;
-    using Scripts.Factory;
+    using global::Scripts.Factory;
     using Minonix.Client.Gui.Views.Popup;
     using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
     using Minonix.Client.Common.Models;

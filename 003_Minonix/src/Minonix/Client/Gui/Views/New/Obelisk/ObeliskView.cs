@@ -4,7 +4,6 @@ using System.Linq;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
 using Minonix.Client.Core.Singleton;
-using Minonix.Client.Gui.Components;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.New.GuardianDetails.Domain;
 using Minonix.Client.Gui.Views.New.Obelisk.Domain;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Tutorials;
-using Common.ModelsExt;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Views.New.Obelisk.Factory;
 using Minonix.Client.Gui.Widgets.tk2d.ScrollView;

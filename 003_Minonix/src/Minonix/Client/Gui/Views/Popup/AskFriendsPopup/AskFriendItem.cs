@@ -1,7 +1,6 @@
 using System;
 using Minonix.Client.Gui.Views.Popup.InviteFriends;
 
-using Minonix.Client.Gui.Views.ScrollView;
 using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 using Minonix.Client.SocialNetwork.Data.Models;
 

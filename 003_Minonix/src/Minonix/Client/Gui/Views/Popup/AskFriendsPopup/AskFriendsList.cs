@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 using Minonix.Client.SocialNetwork.Data.Models;
 using JetBrains.Annotations;
-using Motor.Model.Common;
-using tk2dUI;
 using UnityEngine;
 
 namespace Minonix.Client.Gui.Views.Popup.AskFriendsPopup {

@@ -5,16 +5,9 @@ using Minonix.Client.SmartLocalizationHelpers;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using JetBrains.Annotations;
-using Minonix.Client.Core.Models;
-using Minonix.Client.Gui.Models;
-using Minonix.Client.GUI.Models;
-using Minonix.Client.Gui.Signals;
-using Minonix.Client.Gui.Uis.Views.Popup;
-using Minonix.Client.Scripts.Core.Signals;
 using Minonix.Client.SocialNetwork.Data;
 using Minonix.Client.SocialNetwork.Data.Models;
 using Minonix.Client.SocialNetwork.Interfaces;
-using Motor.Model.Common;
 using Motor.Protocol.Messages;
 using UnityEngine;
 

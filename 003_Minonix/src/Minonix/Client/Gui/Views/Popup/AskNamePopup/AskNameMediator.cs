@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using Minonix.Client.Scripts.Core.Services;
-using Minonix.Client.Scripts.Core.Signals;
 using strange.extensions.mediation.impl;
 using JetBrains.Annotations;
-using Minonix.Client.Core.Models;
-using Minonix.Client.GUI.Models;
-using Minonix.Client.Scripts.Core.Models;
 using Motor.Protocol.Messages;
-using Motor.Protocol.Messages.Alert;
 
 namespace Minonix.Client.Gui.Views.Popup.AskNamePopup
 {

@@ -7,7 +7,6 @@ using SmartLocalization.Editor;
 using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.UI;
-using tk2dUI;
 
 namespace Minonix.Client.Gui.Views.Popup.AskNamePopup
 {

@@ -1,5 +1,4 @@
 using System;
-using Minonix.Client.Common.Analytics;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup.BattleEndPopup.Win;

@@ -4,7 +4,7 @@ using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.ClanBadges;
 using Minonix.Client.Gui.Views.Popup.YesNo;
 using Minonix.Client.Gui.Views.Screens.Clans;
-using Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
+using static Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
 using Minonix.Client.Scripts.Core.Services;
 using Minonix.Client.SmartLocalizationHelpers;
 using Motor.Model.Extensions;

@@ -1,11 +1,10 @@
 using Minonix.Client.Common;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
-using Minonix.Client.Gui.Controls;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.ClanBadges;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
-using Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
+using static Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
 using Minonix.Client.Scripts.Core.Services;
 using Minonix.Client.SmartLocalizationHelpers;
 using JetBrains.Annotations;

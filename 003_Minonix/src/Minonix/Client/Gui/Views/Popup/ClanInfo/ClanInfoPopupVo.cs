@@ -13,7 +13,7 @@ namespace Minonix.Client.Gui.Views.Popup.ClanInfo
     {
         public string Name { get; set; }
         public bool IsDebug { get; set; }
-        public ClanInfo ClanInfo { get; set; }
+        public global::Motor.Protocol.Statistics.ClanInfo ClanInfo { get; set; }
         public ClanMemberModel ClanMemberModel { get; set; }
     }
 }

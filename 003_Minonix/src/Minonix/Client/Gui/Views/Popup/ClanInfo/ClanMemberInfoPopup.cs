@@ -2,7 +2,7 @@ using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup.YesNo;
 using Minonix.Client.Gui.Views.Screens.Clans.ClanInfo;
-using Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
+using static Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
 using Minonix.Client.Scripts.Core.Services;
 using JetBrains.Annotations;
 using Motor.Model.Extensions;
@@ -11,8 +11,6 @@ using strange.extensions.injector.api;
 using strange.extensions.signal.impl;
 using UnityEngine;
 using Minonix.Client.Common.Models;
-using Minonix.Client.Common.Models.Data;
-using Minonix.Client.Gui.Views.Screens.Shop.ShopSignals;
 
 namespace Minonix.Client.Gui.Views.Popup.ClanInfo
 {

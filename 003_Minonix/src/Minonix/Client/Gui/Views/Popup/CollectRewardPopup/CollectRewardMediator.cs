@@ -3,7 +3,6 @@ using Minonix.Client.Scripts.Core.Services;
 using JetBrains.Annotations;
 using strange.extensions.injector.api;
 using strange.extensions.mediation.impl;
-using Motor.Protocol.Events;
 using Motor.Shared.Enums;
 using Minonix.Client.Gui.Services;
 

@@ -2,7 +2,6 @@ using Minonix.Client.Common;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Core;
 using JetBrains.Annotations;
-using Motor.Protocol.Events;
 using Motor.Shared.Enums;
 using SmartLocalization.Editor;
 using strange.extensions.signal.impl;

@@ -1,5 +1,4 @@
 using System;
-using Minonix.Client.Gui.Controls;
 using Minonix.Client.Gui.Services;
 using JetBrains.Annotations;
 using UnityEngine;

@@ -9,8 +9,6 @@ using strange.extensions.injector.api;
 using strange.extensions.mediation.impl;
 using Minonix.Client.SmartLocalizationHelpers;
 using Minonix.Client.Scripts.Core.Services;
-using Motor.Protocol.Notifications;
-using Motor.Shared.Network;
 using Minonix.Client.Core;
 using strange.extensions.context.api;
 

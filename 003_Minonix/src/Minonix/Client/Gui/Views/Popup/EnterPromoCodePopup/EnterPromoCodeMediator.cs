@@ -1,19 +1,11 @@
 using Minonix.Client.Common;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
-using Minonix.Client.Gui.Views.Screens.Shop.ShopSignals;
 using Minonix.Client.Scripts.Core.Services;
 using JetBrains.Annotations;
-using Motor.Protocol.Server.ClientToServer;
-using Motor.Protocol.Server.ServerToClient;
 using strange.extensions.injector.api;
 using strange.extensions.mediation.impl;
-using Minonix.Client.Gui.Views.Screens.Player.MailBoxSignals;
-using Motor.Protocol.Notifications;
-using Motor.Shared.Utilities;
-using Minonix.Client.Gui.Controls;
 using Minonix.Client.Common.Models;
-using Minonix.Client.Core.Analytics;
 
 namespace Minonix.Client.Gui.Views.Popup.EnterPromoCodePopup
 {

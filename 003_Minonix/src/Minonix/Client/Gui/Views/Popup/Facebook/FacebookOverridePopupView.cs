@@ -7,7 +7,6 @@ using SmartLocalization;
 using strange.extensions.mediation.api;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
-using Minonix.Client.Common.Config.Events;
 using JetBrains.Annotations;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Minonix.Client.Common;
-using Minonix.Client.Common.Helpers;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Core.tk2d;

@@ -1,5 +1,4 @@
 using Minonix.Client.Common.Models;
-using Minonix.Client.Gui.Infrastructure;
 using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Screens;

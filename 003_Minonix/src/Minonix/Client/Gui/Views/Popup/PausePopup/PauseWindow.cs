@@ -1,8 +1,7 @@
 using Minonix.Client.Battle;
-using Minonix.Client.Gui.Infrastructure;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
-using Minonix.Client.Sounds.SoundController;
+using static Minonix.Client.Sounds.SoundController;
 using JetBrains.Annotations;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Minonix.Client.Gui.Widgets.Button;
 using SmartLocalization.Editor;
 using UnityEngine;
 using UnityEngine.UI;

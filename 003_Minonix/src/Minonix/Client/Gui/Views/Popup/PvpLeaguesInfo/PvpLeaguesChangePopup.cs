@@ -2,7 +2,6 @@ using System;
 using Minonix.Client.Common;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
-using Minonix.Client.Effect;
 using Minonix.Client.Gui.Services.Transition;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Rewards;

@@ -1,6 +1,4 @@
 using System;
-using Minonix.Client.Battle.Reward;
-using Minonix.Client.Constants;
 using SmartLocalization.Editor;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using Minonix.Client.Common;
-using Minonix.Client.Constants;
 using Minonix.Client.Core;
 using Minonix.Client.Scripts.Core.Services;
 using strange.extensions.mediation.impl;

@@ -4,7 +4,7 @@ using Minonix.Client.Core;
 using Minonix.Client.Scripts.Core.Services;
 using Minonix.Utils.Logger;
 using JetBrains.Annotations;
-using Motor.Protocol.Messages.UserChampionSlot;
+using static Motor.Protocol.Messages.UserChampionSlot;
 using Motor.Shared;
 using Scripts.Core;
 using Scripts.Core.Services;

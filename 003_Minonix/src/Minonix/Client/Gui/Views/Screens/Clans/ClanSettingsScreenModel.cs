@@ -9,7 +9,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
     /// </summary>
     public class ClanSettingsScreenModel
     {
-        public ClanInfo ClanInfo { get; set; }
+        public global::Motor.Protocol.Statistics.ClanInfo ClanInfo { get; set; }
         public Badge Badge { get; set; }
     }
 }

@@ -86,7 +86,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
             _joinClanSubscreenView.SelectClanSignal.RemoveListener(OnClanClick);
         }
 
-        private void OnClanClick(ClanInfo clanInfo)
+        private void OnClanClick(global::Motor.Protocol.Statistics.ClanInfo clanInfo)
         {
             ViewManager.AddView(nameof(ClanInfoPopup), new ClanInfoPopupVo
             {

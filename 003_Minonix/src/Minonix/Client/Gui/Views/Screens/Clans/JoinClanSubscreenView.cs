@@ -31,7 +31,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
 		private Transform _preloaderContainer;
 
 		private GameObject _preloader;
-		public Signal<ClanInfo> SelectClanSignal = new Signal<ClanInfo>();
+		public Signal<global::Motor.Protocol.Statistics.ClanInfo> SelectClanSignal = new Signal<global::Motor.Protocol.Statistics.ClanInfo>();
 
 		[Inject]
 		public IServerStatistics ServerStatistics { get; set; }

@@ -14,7 +14,6 @@ using JetBrains.Annotations;
 using Scripts.Factory;
 using SmartLocalization.Editor;
 using UnityEngine;
-using Minonix.Client.Core.Sound;
 using strange.extensions.signal.impl;
 using UnityEngine.UI;
 using Text = UnityEngine.UI.Text;

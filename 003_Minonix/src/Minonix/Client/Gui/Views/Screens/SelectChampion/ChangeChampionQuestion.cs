@@ -1,5 +1,4 @@
 using Minonix.Client.Gui.Widgets;
-using GoEase;
 using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,15 +1,12 @@
 using System;
-using Minonix.Client.Analytics.AppsFlyerAnalytics;
 using Minonix.Client.Authorization;
 using Minonix.Client.Core;
-using Minonix.Client.External.LanguageManager;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Hud;
 using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Network;
 using Minonix.Client.Scene;
 using Minonix.Client.Sounds;
-using Minonix.Client.SocialNetwork.SignIn;
 using Minonix.Utils.Logger;
 using JetBrains.Annotations;
 using SmartLocalization.Editor;

@@ -12,7 +12,7 @@ namespace Minonix.Client.Gui.Views.SideBar.Achievement
     /// </summary>
     public class AchievementGoalItemView : BaseGoalItem
     {
-        [HideInInspector]
+        [field: HideInInspector]
         public HeroesAchievement Achieve { get; private set; }
 
         private Signal<string, int> _onRewardCollectClick;

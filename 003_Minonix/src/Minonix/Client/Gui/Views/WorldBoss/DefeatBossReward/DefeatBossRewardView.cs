@@ -1,4 +1,3 @@
-using Minonix.Client.Common.HeroesModel;
 using Minonix.Client.Core;
 using Minonix.Client.Core.Extensions;
 using Minonix.Client.Gui.Views.Rewards;

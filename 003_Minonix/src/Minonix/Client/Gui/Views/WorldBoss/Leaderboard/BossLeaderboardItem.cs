@@ -1,5 +1,4 @@
 using UnityEngine;
-using Minonix.Client.Common.Protocol.Extensions;
 using Minonix.Client.Gui.Views.Screens.Models;
 using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 

@@ -1,7 +1,6 @@
 namespace Minonix.Client.Gui.Views.WorldBoss.Leaderboard
 {
     using SmartLocalization;
-    using SmartLocalizationHelpers;
     using Client.Gui.Views.Screens.Models;
     using JetBrains.Annotations;
     using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using Minonix.Client.Core;
-using Minonix.Client.Services.WorldBossRefresh;
 using Minonix.Utils.Logger;
 using strange.extensions.mediation.impl;
 using JetBrains.Annotations;

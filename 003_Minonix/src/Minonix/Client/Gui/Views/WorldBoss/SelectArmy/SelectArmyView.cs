@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Minonix.Client.Gui.Core.tk2d;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Views.WorldBoss.SelectArmy.Domain;
-using Minonix.Client.Statistics.Domain;
 using Minonix.Client.Statistics.Events;
 using Minonix.Client.Statistics.Signals;
 using JetBrains.Annotations;

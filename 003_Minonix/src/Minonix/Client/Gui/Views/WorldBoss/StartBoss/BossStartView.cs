@@ -1,5 +1,4 @@
 using Minonix.Client.Common.Models.GameEvents.WorldBoss;
-using Minonix.Client.Gui.Services.Firefly.Widgets;
 using Minonix.Client.Gui.Views.Screens;
 using JetBrains.Annotations;
 using UnityEngine;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using Minonix.Framework.Events;
-using Minonix.Client.Gui.Animation.Widgets;
 
 namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using GoKit;
 using Scripts.Common;
 using UnityEngine;
 

@@ -32,7 +32,10 @@ namespace Minonix.Client.Battle.BattleLog.Events.Views.Targets
             /// <summary>
             /// Идущие цели
             /// </summary>
-            In = 1
+            In = 1,
+
+            FromLeftToRight = Out,
+            FromRightToLeft = In
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Minonix.Client.Assets.Scripts.ViewModels.DeckBuilder;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 using Motor.Protocol.Statistics;

@@ -1,5 +1,3 @@
-using Assets.Scripts.Services.Localization;
-using Assets.Scripts.Services.Localization.Domain;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using SmartLocalization.Editor;
 using UnityEngine;

@@ -1,6 +1,4 @@
 using System.Collections;
-using Assets.Scripts.Components.tween;
-using Assets.Scripts.Tween.GoKit;
 using Minonix.Client.Gui.Services;
 using UnityEngine;
 using UnityEngine.Events;

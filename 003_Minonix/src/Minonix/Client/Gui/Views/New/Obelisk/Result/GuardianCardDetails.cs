@@ -1,13 +1,9 @@
-using Assets.Scripts.Core.Services;
-using Assets.Scripts.Services.Localization;
-using Assets.Scripts.Services.Localization.Domain;
 using Minonix.Client.Core;
-using Minonix.Client.Gui.Components;
 using Minonix.Client.Gui.Services;
-using Minonix.Client.Gui.Views.Domain.Elements;
 using Minonix.Client.Gui.Views.Elements;
 using Minonix.Client.Gui.Views.New.GuardianDetails.Domain;
 using JetBrains.Annotations;
+using SmartLocalization.Editor;
 using Motor.Protocol.Messages;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using Minonix.Client.Common.Models;
-using Minonix.Client.Gui.Popup;
 using Minonix.Client.Gui.Views.Elements;
 using Minonix.Client.Gui.Views.New.CardInfoHelper;
 using Minonix.Client.Gui.Views.Popup.PopupVO;

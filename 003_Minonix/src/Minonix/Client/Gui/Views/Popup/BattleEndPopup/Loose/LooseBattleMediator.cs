@@ -1,7 +1,5 @@
 using Minonix.Client.Battle.Domain;
 using Minonix.Client.Common;
-using Minonix.Client.Common.Analytics;
-using Minonix.Client.Common.Models.Settings;
 using Minonix.Client.Core;
 using JetBrains.Annotations;
 using strange.extensions.mediation.impl;

@@ -1,4 +1,3 @@
-using Minonix.Client.Common.Analytics;
 using Minonix.Client.Statistics.Events;
 using Minonix.Client.Statistics.Signals;
 using JetBrains.Annotations;

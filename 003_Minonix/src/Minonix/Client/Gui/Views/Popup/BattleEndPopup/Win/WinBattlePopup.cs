@@ -1,5 +1,4 @@
 using System.Collections;
-using Minonix.Client.Common.Models.Static;
 using Minonix.Client.Sounds;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Minonix.Client.Core.Common.ApplicationSettings;
 using Minonix.Client.Gui.Views.Screens.Clans.Popup;
 using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 using UnityEngine;

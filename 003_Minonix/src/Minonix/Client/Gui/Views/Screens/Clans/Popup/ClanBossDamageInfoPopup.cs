@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
-using Minonix.Client.Core.Common.Logs;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Screens.Clans;
 using Minonix.Client.Gui.Views.Screens.Clans.Popup;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Minonix.Client.Core;
-using Minonix.Client.Core.Common.ApplicationSettings;
 using Minonix.Client.Gui.Views.Screens.Clans;
 using Minonix.Client.Gui.Views.Screens.Pvp.RankReward;
 using Minonix.Client.Statistics.Signals;
@@ -67,6 +66,19 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.Popup
         public ClansSingnals.OnLeaveClanSignal OnLeaveClanSignal { get; private set; }
 
         #endregion
+
+        /// <summary>
+        /// Shows the cards of the boss's defeat reward of the chosen tier (High is the first).
+        /// </summary>
+        protected override void Init()
+        {
+            var rewards = Settings.GetClanBoss(Data.BossId).Evolves[0].DefeatRewards[(int)Data.ClanBossRewardLevel].Reward;
+            SelectPosition(rewards.Count);
+            for (int i = 0; i < _cardRewardsList.Count; i++)
+            {
+                _cardRewardsList[i].Init(rewards[i], App);
+            }
+        }
 
         public override void OnInitComplete()
         {

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using Minonix.Client.Core;
-using Minonix.Client.Core.Common.ApplicationSettings;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Screens.Clans;
 using Minonix.Client.Gui.Views.Screens.Pvp.RankReward;
 using Minonix.Client.Scripts.Core.Services;
 using Minonix.Client.Statistics.Signals;
-using Minonix.Client.Statistics.Tracking.Enums;
 using JetBrains.Annotations;
 using Motor.Protocol.Messages;
 using Motor.Shared;
@@ -91,6 +89,23 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.Popup
         public ClansSingnals.OpenDefeatClanBossRewardPopupSignal OpenDefeatClanBossRewardPopupSignal { get; private set; }
 
         #endregion
+
+        /// <summary>
+        /// Shows the first pending clan boss reward: the player's place, name and damage and the
+        /// reward's cards.
+        /// </summary>
+        protected override void Init()
+        {
+            _clanBossRewardInfo = App.UserInfo.ClanBossRewardInfo[0];
+            _position.text = _clanBossRewardInfo.Rank.ToString();
+            _nickName.text = App.UserInfo.Name.Value;
+            _damage.text = _clanBossRewardInfo.TotalDamage.ToString();
+            SelectPosition(_clanBossRewardInfo.Items.Count);
+            for (int i = 0; i < _cardRewardsList.Count; i++)
+            {
+                _cardRewardsList[i].Init(_clanBossRewardInfo.Items[i], App);
+            }
+        }
 
         protected override void OnEnable()
         {

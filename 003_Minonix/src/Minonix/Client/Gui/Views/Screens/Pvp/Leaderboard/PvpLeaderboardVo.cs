@@ -14,7 +14,7 @@ namespace Minonix.Client.Gui.Views.Screens.Pvp.Leaderboard
         {
         }
 
-        public PvpLeaderboardVo(LeaderboardItem item)
+        public PvpLeaderboardVo(Motor.Protocol.Statistics.LeaderboardItem item)
         {
             Id = item.Id;
             Name = item.Name;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Minonix.Client.Core;
-using Minonix.Client.Core.Sound;
 using Minonix.Client.Gui.Widgets;
 using Minonix.Client.Scene;
 using DG.Tweening;

@@ -137,6 +137,20 @@ namespace Minonix.Client.Gui.Views.Screens.Pvp.RankReward
             }
         }
 
+        /// <summary>
+        /// Shows one reward item of the design model: its card, or its amount of gems, dust or coins.
+        /// </summary>
+        public void Init(GameItem item, IApp app)
+        {
+            if (item is UnitGameItem) Init(app.GameFactory.CreateGameUnit((UnitGameItem)item), 0);
+            else if (item is SpellGameItem) Init(app.GameFactory.CreateGameSpell((SpellGameItem)item), 0);
+            else if (item is ChampionGameItem) Init(app.GameFactory.CreateGameChampion(((ChampionGameItem)item).Id), 0);
+            else if (item is ArtifactGameItem) Init(app.Settings.BaseArtifacts[((ArtifactGameItem)item).Id], ((ArtifactGameItem)item).Amount);
+            else if (item is GemsGameItem) InitGems(((GemsGameItem)item).Amount);
+            else if (item is DustGameItem) InitDust(((DustGameItem)item).Amount);
+            else if (item is CoinsGameItem) InitCoins(((CoinsGameItem)item).Amount);
+        }
+
         public void InitGems(int gemsCount)
         {
             CheckPrev();

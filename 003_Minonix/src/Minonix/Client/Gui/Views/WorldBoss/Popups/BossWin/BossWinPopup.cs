@@ -5,7 +5,6 @@ namespace Minonix.Client.Gui.Views.WorldBoss.Popups.BossWin
     using Motor.Protocol.Messages;
     using Client.Common.Models;
     using Client.Core;
-    using Core.Singleton;
     using Gui.Views.WorldBoss.Popups.BossRewardsResult;
     using Services;
     using System.Collections;

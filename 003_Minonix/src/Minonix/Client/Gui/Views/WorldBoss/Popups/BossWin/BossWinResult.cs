@@ -1,9 +1,6 @@
 using Minonix.Client.Common;
-using Minonix.Client.Common.Device;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Gui.Core.tk2d;
-using Minonix.Client.Gui.Data.Descriptions;
-using Minonix.Client.Gui.Locale.Core;
 using Minonix.Client.Gui.Views.New.DeckBuilder;
 using strange.extensions.signal.impl;
 using JetBrains.Annotations;

@@ -1,0 +1,4 @@
+namespace Assets.Scripts.Tutorials
+{
+    public delegate void TutorialChangedHandler(TutorialArgs args);
+}

@@ -1,0 +1,9 @@
+namespace Minonix.Client.Core.Scene
+{
+    /// <summary>
+    /// An object a scene context holds, one per type.
+    /// </summary>
+    public interface IContextObject
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Minonix.Client.Core
+{
+    public static class Utilites
+    {
+        /// <summary>
+        /// Rounds halves away from zero (2.5 gives 3), unlike Mathf.RoundToInt, which rounds them
+        /// to even.
+        /// </summary>
+        public static int RoundToInt(float value)
+        {
+            return (int)Math.Round(value, MidpointRounding.AwayFromZero);
+        }
+    }
+}
