@@ -457,6 +457,11 @@ namespace Motor.Protocol.Messages {
         /// applies to it or to its opponent.
         /// </summary>
         [ProtoMember(2)]public TimeSpan TurnTime { get; set; }
+        /// <summary>
+        /// Rutc is not on the wire: it is the UTC time this instance was made, which for a received
+        /// message is when it was read, so the receiver can take the time since off TurnTime.
+        /// </summary>
+        public DateTime Rutc { get; set; } = DateTime.UtcNow;
         public PvpActorChanged() {
         }
         public static readonly PvpActorChanged Default = new PvpActorChanged();

@@ -31,6 +31,12 @@ namespace Motor.Shared.Enums
         IncrementalAttack,
 		CreateSpellCardBoss,
         PlayBossAnimation,
+		// Kinds that some client lists name; the client builds no effect of these kinds.
+		ChampionModifier, ChampionDodgeModifier, ChampionRangedDamageModifier, ControlledDamage, Pacify,
+		Frostbite, RandomCast, ZooStrengh, RandomEmotion, ChampionController, AddEmojiAnimation, BodyPoint,
+		Awake, Deblock, Stun, AlphaMale, RemtimeOnTurn, RemainingExists,
+		ExtraHpAmount, DebuffHpAmount, ExtraAtkAmount, BuffHpAmount, BuffAtkAmount, Stone, Sting, Block,
+		DoDamageAddSkill, GetDamageAddSkill,
 		// Other names the client uses for the same kinds; they share the values above.
 		AtkBonus = Attack,
 		ReduceAtk = ReduceAttack,

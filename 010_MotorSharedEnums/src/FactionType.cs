@@ -8,6 +8,7 @@ namespace Motor.Shared.Enums {
 		Green,
 		Blue,
 		Yellow,
+		Deck,
 		All = 100
 	}
 }

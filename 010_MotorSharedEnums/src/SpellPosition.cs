@@ -4,6 +4,7 @@ namespace Motor.Shared.Enums {
 	/// </summary>
 	public enum SpellPosition {
 		Deck,
-		Hand
+		Hand,
+		Discard
 	}
 }

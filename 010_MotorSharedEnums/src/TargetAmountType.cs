@@ -5,6 +5,6 @@ namespace Motor.Shared.Enums
 	/// </summary>
 	public enum TargetAmountType
 	{
-		None, Selectable, Random, All = 100
+		None, Selectable, Random, RandomWithoutMiss, RandomWithoutMissAndInvisible, All = 100
 	}
 }

@@ -8,6 +8,7 @@ namespace Motor.Shared.Enums
 		None,
 		Enemy,
 		Friend,
+		Ally,
 		All = 100
 	}
 }

@@ -3,5 +3,5 @@ namespace Motor.Shared.Enums
 	/// <summary>
 	/// Deck and Hand come before the three board lanes.
 	/// </summary>
-	public enum UnitPosition { Deck, Hand, Bottom, Middle, Top }
+	public enum UnitPosition { Deck, Hand, Bottom, Middle, Top, Discard }
 }

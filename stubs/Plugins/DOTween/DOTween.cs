@@ -1,5 +1,5 @@
 // Stand-in for DOTween, written from the program's calls: DOTween.To / ToAlpha / Sequence / Kill,
-// the DOMove/DOLocalMove/DOLocalMoveY/DOScale/DOFade shortcuts, ease, pause/play, kill, completion
+// the DOMove/DOLocalMove/DOLocalMoveY/DOScale/DOFade/DOFillAmount shortcuts, ease, pause/play, kill, completion
 // callbacks. A runner behaviour made on demand moves the tweens each frame by Time.deltaTime.
 using System;
 using System.Collections.Generic;
@@ -307,6 +307,15 @@ namespace DG.Tweening
 			{
 				var from = target.alpha;
 				return t => target.alpha = from + ((float)end - from) * t;
+			});
+		}
+
+		public static Tweener DOFillAmount(this UnityEngine.UI.Image target, float endValue, float duration)
+		{
+			return new Tweener(target, duration, endValue, end =>
+			{
+				var from = target.fillAmount;
+				return t => target.fillAmount = from + ((float)end - from) * t;
 			});
 		}
 	}

@@ -57,6 +57,23 @@ namespace Facebook.Unity
 		public UnityEngine.Texture2D Texture { get { return null; } }
 	}
 
+	public static class Utilities
+	{
+		/// <summary>The value of the key when it is there and of type T.</summary>
+		public static bool TryGetValue<T>(this IDictionary<string, object> dictionary, string key, out T value)
+		{
+			object found;
+			if (dictionary.TryGetValue(key, out found) && found is T)
+			{
+				value = (T)found;
+				return true;
+			}
+
+			value = default(T);
+			return false;
+		}
+	}
+
 	public class AccessToken
 	{
 		/// <summary>Always null: nobody is logged in.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for GoKit, written from the program's calls: Go.to / Go.from / addTween, tweens of
-// transform properties and of named float/colour properties (by reflection), ease types, delay,
+// transform properties (and the transform.scaleTo shortcut) and of named float/colour properties (by reflection), ease types, delay,
 // iterations with ping-pong, chains and flows, completion callbacks. The Go behaviour runs the tweens
 // each frame with Time.deltaTime.
 using System;
@@ -160,6 +160,15 @@ public class Go : MonoBehaviour
 	}
 }
 
+/// <summary>Shortcuts on a transform that start a tween at once.</summary>
+public static class GoKitTweenExtensions
+{
+	public static GoTween scaleTo(this Transform self, float duration, Vector3 endValue, bool isRelative = false)
+	{
+		return Go.to(self, duration, new GoTweenConfig().scale(endValue, isRelative));
+	}
+}
+
 /// <summary>The settings of a tween: its properties, ease, delay, iterations and callbacks.</summary>
 public class GoTweenConfig
 {
@@ -174,7 +183,7 @@ public class GoTweenConfig
 	internal Action<AbstractGoTween> onUpdateHandler;
 
 	public GoTweenConfig position(Vector3 endValue, bool isRelative = false) { return addTweenProperty(new PositionTweenProperty(endValue, isRelative)); }
-	public GoTweenConfig localPosition(Vector3 endValue, bool isRelative = false) { return addTweenProperty(new PositionTweenProperty(endValue, isRelative, true)); }
+	public GoTweenConfig localPosition(Vector3 endValue, bool isRelativeTo = false) { return addTweenProperty(new PositionTweenProperty(endValue, isRelativeTo, true)); }
 	public GoTweenConfig scale(Vector3 endValue, bool isRelative = false) { return addTweenProperty(new ScaleTweenProperty(endValue, isRelative)); }
 	public GoTweenConfig scale(float endValue, bool isRelative = false) { return scale(new Vector3(endValue, endValue, endValue), isRelative); }
 	public GoTweenConfig eulerAngles(Vector3 endValue, bool isRelative = false) { return addTweenProperty(new TransformTweenProperty("eulerAngles", endValue, isRelative)); }

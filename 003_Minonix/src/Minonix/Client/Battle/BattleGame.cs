@@ -907,7 +907,7 @@ namespace Minonix.Client.Battle
                 }
 
                 List<TargetEffect> effects = card.Spell.Effects.Where(effect => effect is TargetEffect).Cast<TargetEffect>().ToList();
-                bool canDamageEnemyChampion = effects.Exists(effect => effect.Type == EffectType.Unit &&
+                bool canDamageEnemyChampion = effects.Exists(effect => effect.Type == EffectType.Damage &&
                                                                        (effect.TargetSide == TargetSide.All || effect.TargetSide == TargetSide.Enemy) &&
                                                                        (effect.TargetType == UnitTargetType.Champion || effect.TargetType == UnitTargetType.All));
                 return canDamageEnemyChampion;
@@ -935,7 +935,7 @@ namespace Minonix.Client.Battle
 
         public void FinishPvpBattle(bool leftPlayerWon)
         {
-            PvpFinishBattle.BattleResult battleResult = (leftPlayerWon ? PvpFinishBattle.BattleResult.Won : PvpFinishBattle.BattleResult.Fail);
+            PvpFinishBattle.BattleResult battleResult = (leftPlayerWon ? PvpFinishBattle.BattleResult.Win : PvpFinishBattle.BattleResult.Loss);
             IUnitModel rightChampionModel = _battleField.GetSideModel(BattleFieldSide.Right).Champion.Model;
             // The damage sent is the right champion's lost HP: MaxHp 100 at CurrentHp 35 sends 65.
             NetworkManager.Instance.BattleManager.FinishBattle(battleResult, rightChampionModel.MaxHp - rightChampionModel.CurrentHp, _model.LeftPlayer.KilledEnemyUnits,
@@ -947,7 +947,7 @@ namespace Minonix.Client.Battle
                 App.PvpInfo.Update(result.Pvp);
                 App.UserInfo.LevelupRewards = result.LevelupRewards;
 
-                _sendStatisticEventSignal.Dispatch(leftPlayerWon ? StatisticsEventType.BattleWon : StatisticsEventType.BattleLose, App.BattleSettings.BattleType == BattleType.PvpAi ? "BOT" : "PLAYER");
+                _sendStatisticEventSignal.Dispatch(leftPlayerWon ? StatisticsEventType.PvpWin : StatisticsEventType.PvpLose, App.BattleSettings.BattleType == BattleType.PvpAi ? "BOT" : "PLAYER");
                 App.PvpInfo.SetLeagueReward(result.LeagueReward, result.LeagueProgressReward);
 
                 if (result.ChestReward != null)
@@ -1135,8 +1135,8 @@ namespace Minonix.Client.Battle
         #region Pvp
         public void BattleManagerOnActorChanged(PvpActorChanged pvpActorChanged)
         {
-            // Remaining turn time is measured from the server's Rutc stamp, so delivery delay is
-            // subtracted; e.g. a 30 s turn received 4 s late leaves 26 s. A zero or negative
+            // Remaining turn time is measured from when the message arrived (Rutc), so the wait
+            // before it is handled is subtracted; e.g. a 30 s turn handled 4 s late leaves 26 s. A zero or negative
             // remainder hides the timer instead of starting it.
             TimeSpan pastTime = DateTime.UtcNow - pvpActorChanged.Rutc;
             double remain = pvpActorChanged.TurnTime.TotalSeconds - pastTime.TotalSeconds;

@@ -1,5 +1,6 @@
 namespace Minonix.Client.Battle
 {
+	using Minonix.Client.Services;
 	using UnityEngine;
 	using UnityEngine.UI;
 

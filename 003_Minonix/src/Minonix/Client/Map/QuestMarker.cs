@@ -118,7 +118,7 @@ namespace Minonix.Client.Map
 			// start popup.
 			if (!(_lastMission && !_isUnlocked))
 			{
-				ViewManager.AddView("StartMissionPopup", new PopupVO.StartMissionVO
+				ViewManager.AddView("StartMissionPopup", new Gui.Views.Popup.PopupVO.StartMissionVO
 				{
 					MissionId = MissionId,
 					EnergyCost = EnergyCost
@@ -197,7 +197,7 @@ namespace Minonix.Client.Map
 			if (lastOpen)
 			{
 				_missionStars.gameObject.SetActive(true);
-				_missionStars.Init(MissionStar.Zero);
+				_missionStars.Init(MissionStar.None);
 			}
 			_index.text = PositionIndex.ToString();
 			CalculateRange();

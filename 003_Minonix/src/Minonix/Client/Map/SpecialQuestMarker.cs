@@ -105,7 +105,7 @@ namespace Minonix.Client.Map
 
 		private void ShowStartMissionPopup()
 		{
-			ViewManager.AddView("StartMissionPopup", new PopupVO.StartSpecialMissionVO
+			ViewManager.AddView("StartMissionPopup", new Gui.Views.Popup.PopupVO.StartSpecialMissionVO
 			{
 				MissionId = _mission.Id,
 				EnergyCost = _mission.EnergyCost,

@@ -20,5 +20,21 @@ namespace Minonix.Client.SmartLocalizationHelpers
         {
             return LanguageManager.Instance.GetTextValue(key);
         }
+
+        /// <summary>
+        /// The text of the key (the member's name) in the current language, or the key's name.
+        /// </summary>
+        public static string GetTextValueOrKeyname(this LocalizedTextKey key)
+        {
+            return key.ToString().GetTextValueOrKeyname();
+        }
+
+        /// <summary>
+        /// The text of the key (the member's name) in the current language, or null.
+        /// </summary>
+        public static string GetTextValue(this LocalizedTextKey key)
+        {
+            return key.ToString().GetTextValue();
+        }
     }
 }

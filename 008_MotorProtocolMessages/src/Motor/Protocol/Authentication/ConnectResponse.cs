@@ -13,7 +13,15 @@ namespace Motor.Protocol.Authentication
             AlreadyConnected,
             UsedByAnother,
             CantOverride,
-            Connected
+            Connected,
+            // Other names the client uses for the same statuses; they share the values above.
+            Failed = Unauthorized,
+            LINKED_TO_CURRENT = Connected,
+            LINKED_TO_CURRENT_REWARDED = AlreadyConnected,
+            LINKED_TO_OTHER = UsedByAnother,
+            STATUS_OK = Connected,
+            STATUS_OK_SAVED = AlreadyConnected,
+            STATUS_ALERT = UsedByAnother
         }
 
         public ConnectStatus Status { get; set; }

@@ -21,8 +21,6 @@ namespace Assets.Scripts.Network.Handlers
     /// </summary>
     public class UserInitHandler : BaseHandler<UserInitResponse>
     {
-        private static App App { get { return App.Instance; } }
-
         protected override void Process(UserInitResponse message)
         {
             // Reset runs before any value below is applied, so it cannot overwrite them.

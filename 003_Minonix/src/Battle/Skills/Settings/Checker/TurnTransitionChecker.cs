@@ -43,7 +43,7 @@ namespace Battle.Skills.Settings.Checker
                 case TargetSide.Ally:
                     check = !isSameSide;
                     break;
-                case TargetSide.AnyChamp:
+                case TargetSide.All:
                     check = true;
                     break;
             }

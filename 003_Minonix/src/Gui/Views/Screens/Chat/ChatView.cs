@@ -166,7 +166,7 @@ namespace Gui.Views.Screens.Chat
 			// Tab 0 is clan chat and any other index is private chat; the room signal uses the
 			// same mapping.
 			_currentChatView = buttonGroup.SelectedIndex == 0 ? _clanChatView : _privateChatView as IChatView;
-			_changeChatRoomSignal.Dispatch(buttonGroup.SelectedIndex == 0 ? ChatType.PlayerClan : ChatType.Private);
+			_changeChatRoomSignal.Dispatch(buttonGroup.SelectedIndex == 0 ? ChatType.Clan : ChatType.Private);
 		}
 	}
 }

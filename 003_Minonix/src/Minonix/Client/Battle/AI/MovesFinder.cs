@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Minonix.Client.Battle.SphereField;
 using Minonix.Client.Battle.StoneBoard;
 
 namespace Minonix.Client.Battle.AI
@@ -18,20 +17,7 @@ namespace Minonix.Client.Battle.AI
             CounToMatch = countToMatch;
         }
 
-        /// <summary>
-        /// For a sphere field of the given size; width counts columns (X), height rows (Y).
-        /// </summary>
-        public MovesFinder(int width, int height, int countToMatch) : this(countToMatch)
-        {
-            Width = width;
-            Height = height;
-        }
-
         public int CounToMatch { get; set; }
-
-        public int Width { get; private set; }
-
-        public int Height { get; private set; }
 
         public List<MoveResult> Find(IStoneModel[,] stones)
         {
@@ -41,26 +27,6 @@ namespace Minonix.Client.Battle.AI
                 for (int col = 0; col < colors.GetLength(1); col++)
                 {
                     colors[row, col] = stones[row, col] == null ? NoColor : (int)stones[row, col].Color;
-                }
-            }
-
-            return Find(colors);
-        }
-
-        /// <summary>
-        /// A sphere's colour is its Id; position X is the column and Y the row.
-        /// </summary>
-        public List<MoveResult> Find(Dictionary<SphereField.Models.GridPosition, Sphere> spheres)
-        {
-            var colors = new int[Height, Width];
-            for (int row = 0; row < Height; row++)
-            {
-                for (int col = 0; col < Width; col++)
-                {
-                    Sphere sphere;
-                    colors[row, col] = spheres.TryGetValue(new SphereField.Models.GridPosition(col, row), out sphere) && sphere != null
-                        ? sphere.Id
-                        : NoColor;
                 }
             }
 

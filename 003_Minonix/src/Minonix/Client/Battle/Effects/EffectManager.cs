@@ -316,7 +316,7 @@ namespace Minonix.Client.Battle.Effects
                 {
                     // AddSkill effects with different skill ids are treated as distinct and both
                     // kept.
-                    if (existEffect.SupportedEffectTypes.Contains(EffectType.SkillDamageModifier) && existEffect.SupportedEffectTypes.Contains(EffectType.AddSkillPositive))
+                    if (existEffect.SupportedEffectTypes.Contains(EffectType.AddSkillNegative) && existEffect.SupportedEffectTypes.Contains(EffectType.AddSkillPositive))
                     {
                         var AddSkill1 = existEffect.Effect as AddSkillEffect;
                         var AddSkill2 = unitContEffInst.Effect as AddSkillEffect;
@@ -456,7 +456,7 @@ namespace Minonix.Client.Battle.Effects
                 case EffectType.Deblock:
                 case EffectType.SkillSilence:
                 case EffectType.Stun:
-                case EffectType.SkillDamageModifier:
+                case EffectType.AddSkillNegative:
                 case EffectType.Silence:
                 case EffectType.AlphaMale:
                     return false;

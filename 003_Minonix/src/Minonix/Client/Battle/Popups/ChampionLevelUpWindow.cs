@@ -101,7 +101,7 @@ namespace Minonix.Client.Battle.Popups
 
 		#region Public methods
 
-		public void Show( Unit.IUnitController champion, ChampionUpgradeResponse response )
+		public void Show( Unit champion, ChampionUpgradeResponse response )
 		{
 			gameObject.SetActive( true );
 
@@ -119,7 +119,7 @@ namespace Minonix.Client.Battle.Popups
 
 		#endregion
 
-		private IEnumerator ShowCoroutine( Unit.IUnitController champion, ChampionUpgradeResponse response )
+		private IEnumerator ShowCoroutine( Unit champion, ChampionUpgradeResponse response )
 		{
 			// The continue button stays hidden until the fade-in and the counters have had time to
 			// run.

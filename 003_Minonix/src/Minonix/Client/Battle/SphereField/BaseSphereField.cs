@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Assets.Scripts.Client.Sphere;
 using Assets.Scripts.Tutorials;
 using Minonix.Client.Battle.SphereField.Models;
 using Minonix.Client.Core;

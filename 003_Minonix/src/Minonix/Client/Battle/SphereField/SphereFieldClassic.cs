@@ -3,7 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Minonix.Client.Battle.AI;
+using Minonix.Client.Battle.Enums.Essences;
 using Minonix.Client.Battle.SphereField.Models;
+using Minonix.Client.Core.Controllers;
 using UnityEngine;
 
 namespace Minonix.Client.Battle.SphereField

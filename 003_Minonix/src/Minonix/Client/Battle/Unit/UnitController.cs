@@ -20,7 +20,7 @@ using Scripts.Factory;
 namespace Minonix.Client.Battle.Unit
 {
     [AddComponentMenu("Minonix/Battle/Unit")]
-    [RequireComponent(typeof(Collider))]
+    [RequireComponent(typeof(Collider), typeof(UnitView))]
     public class UnitController : MonoBehaviour, IUnitController
     {
         public static event System.Action<UnitController> Dying;

@@ -138,13 +138,13 @@ namespace Minonix.Client.Battle.Unit
                     {
                         switch (effectData.AmountValue)
                         {
-                            case AmountValueType.Absolute:
+                            case AmountValueType.Number:
                                 amountValue = string.Empty;
                                 break;
-                            case AmountValueType.Percent:
+                            case AmountValueType.Percents:
                                 amountValue = "%";
                                 break;
-                            case AmountValueType.Hp:
+                            case AmountValueType.PercentMaxHp:
                                 amountValue = "%HP";
                                 break;
                             default:

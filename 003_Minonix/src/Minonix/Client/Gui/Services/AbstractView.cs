@@ -82,11 +82,11 @@ namespace Minonix.Client.Gui.Services
 			ViewStartPosition = new Vector3(ViewTransform.position.x, ViewTransform.position.y, PositionZ);
 		}
 
-		public void ChangeDepth(bool top)
+		public void ChangeDepth(bool isUp)
 		{
 			// Chooses only between top and normal depth; the SystemPopup depth is not applied
 			// here.
-			ViewTransform.position = new Vector3(ViewTransform.position.x, ViewTransform.position.y, top ? TopViewIndex : NormalViewIndex);
+			ViewTransform.position = new Vector3(ViewTransform.position.x, ViewTransform.position.y, isUp ? TopViewIndex : NormalViewIndex);
 		}
 
 		protected float PositionZ

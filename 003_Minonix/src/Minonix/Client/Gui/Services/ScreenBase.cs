@@ -1,5 +1,6 @@
 using System;
 using Minonix.Client.Gui.Widgets;
+using strange.extensions.signal.impl;
 
 namespace Minonix.Client.Gui.Services
 {
@@ -15,6 +16,11 @@ namespace Minonix.Client.Gui.Services
         public object[] Parametrs { get; set; }
 
         /// <summary>
+        /// Dispatched when the screen loads, for its mediator to fetch what the screen shows.
+        /// </summary>
+        public Signal RequestDataSignal { get; private set; } = new Signal();
+
+        /// <summary>
         /// Asks the screen to run its SpecialAction the next time it loads.
         /// </summary>
         public bool DoSpecialAction { get; set; }
@@ -23,6 +29,7 @@ namespace Minonix.Client.Gui.Services
 
         public virtual void OnLoad(Action onComplete = null)
         {
+            RequestDataSignal.Dispatch();
             if (onComplete != null) onComplete();
         }
 

@@ -43,7 +43,7 @@ namespace Minonix.Client.Gui.Views
 		{
 			if (_activeOffer != null)
 			{
-                Singleton.MonoSingleton<Services.ViewManager>.Instance.SetView("SpecialOfferPopup", new SpecialOfferPopupVo(_activeOffer));
+                global::Minonix.Client.Core.Singleton.MonoSingleton<Services.ViewManager>.Instance.SetView("SpecialOfferPopup", new SpecialOfferPopupVo(_activeOffer));
 			}
 		}
 

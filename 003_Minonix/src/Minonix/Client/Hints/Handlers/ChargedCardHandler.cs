@@ -59,4 +59,11 @@ namespace Minonix.Client.Hints.Handlers
 			return null;
 		}
 	}
+
+	/// <summary>
+	/// The charged-card hint needs nothing beyond the current battle, so it carries no data.
+	/// </summary>
+	public struct ChargedCardParams
+	{
+	}
 }

@@ -12,8 +12,8 @@ namespace Minonix.Client.Battle.Effects.Domain
             Amount = effect.Amount;
             AmountValue = effect.AmountValueType;
             // These overwrite whatever target settings the server effect carried.
-            TargetSettings.SpecificTargeType = SpecificTargetType.Champion;
-            TargetSettings.TargetSide = TargetSide.Right;
+            TargetSettings.TargetType = UnitTargetType.Champion;
+            TargetSettings.TargetSide = TargetSide.Friend;
         }
     }
 }

@@ -20,15 +20,15 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
 
 			switch (effect.AmountValue)
 			{
-				case AmountValueType.Point:
+				case AmountValueType.Number:
 					sb.AppendFormat(" ({0:+#;-#;0})", effect.Amount);
 					break;
 
-				case AmountValueType.Ratio:
+				case AmountValueType.Percents:
 					sb.AppendFormat(" ({0:+#;-#;0}%)", effect.Amount);
 					break;
 
-				case AmountValueType.RatioOfHp:
+				case AmountValueType.PercentMaxHp:
 					sb.AppendFormat(" ({0:+#;-#;0}%HP)", effect.Amount);
 					break;
 

@@ -19,13 +19,13 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
 		protected override void OnRemove()
 		{
 			// Only Ratio counts as a percent, so RatioOfHp is applied as points here.
-			bool isPercent = (Effect.AmountValue == AmountValueType.Ratio);
+			bool isPercent = (Effect.AmountValue == AmountValueType.Percents);
 			Unit.Model.ChangeDeflect(-Effect.Amount, isPercent);
 		}
 
 		protected override void OnApply()
 		{
-			bool isPercent = (Effect.AmountValue == AmountValueType.Ratio);
+			bool isPercent = (Effect.AmountValue == AmountValueType.Percents);
 			Unit.Model.ChangeDeflect(Effect.Amount, isPercent);
 		}
 	}

@@ -55,7 +55,7 @@ namespace Minonix.Client.Battle.Targets.Selectors
 
         public override bool CouldSelect(TargetSettings settings)
         {
-            return settings.SpecificTargeType == SpecificTargetType.All ||
+            return settings.SpecificTargeType == SpecificTargetType.Infront ||
                     settings.SpecificTargeType == SpecificTargetType.Middle ||
                    settings.SpecificTargeType == SpecificTargetType.Top ||
                    settings.SpecificTargeType == SpecificTargetType.Bottom;
@@ -80,7 +80,7 @@ namespace Minonix.Client.Battle.Targets.Selectors
                     break;
                 // All uses the holder's own column; a dead holder is no longer found among the
                 // units, so its DeathPosition stands in.
-                case SpecificTargetType.All:
+                case SpecificTargetType.Infront:
                     var holder = targetAdditionalInfo.Holder;
                     if (holder.Model.CurrentHp > 0)
                     {

@@ -112,7 +112,7 @@ namespace Minonix.Client.Gui.Views.Hud
             }
             else
             {
-                ViewManager.SetView("InfoPopup", new PopupVO.InfoVO() {Type = InfoPopupStatics.MaxEnergy});
+                ViewManager.SetView("InfoPopup", new Popup.PopupVO.InfoVO() {Type = InfoPopupStatics.MaxEnergy});
             }
         }
 

@@ -44,7 +44,7 @@ namespace Minonix.Client.Gui.Views.New
                     // a flat amount shows "15".
                     string strAmount = effect.Amount.ToString();
 
-                    if(effect.AmountValue == AmountValueType.Percentage)
+                    if(effect.AmountValue == AmountValueType.Percents)
                         strAmount += "%";
 
                     _effectText.UpdateValue(string.Format("{0}_EffectDesc", effect.EffectType), strAmount);

@@ -164,7 +164,7 @@ namespace Minonix.Client.Gui.Views.New
                     // back to the stored price read as cents. For example, 499 shows as "$4.99".
                     try
                     {
-                        var purchaseController = GuiBootstrap.Instance.GuiContext.injectionBinder.GetInstance<Core.Store.IPurchaseController>();
+                        var purchaseController = GuiBootstrap.Instance.GuiContext.injectionBinder.GetInstance<global::Minonix.Client.Core.Store.IPurchaseController>();
                         var product = purchaseController.GetProduct(item.GetProductId());
                         _productItemSettings.CurrencyCostText.text = $"{product.Metadata.LocalizedPrice} {product.Metadata.IsoCurrencyCode}";
                     }

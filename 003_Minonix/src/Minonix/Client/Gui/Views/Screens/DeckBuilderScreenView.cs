@@ -266,7 +266,7 @@ namespace Minonix.Client.Gui.Views.Screens
 
         private void ColorDamagesBtnOnClickHandler()
         {
-            ViewManager.SetView("ColorDamagesPopup", new ColorDamagesPopup.ColorDamagesPopupVo());
+            ViewManager.SetView("ColorDamagesPopup", new Popup.ColorDamagesPopup.ColorDamagesPopupVo());
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace Minonix.Client.Gui.Views.Screens
 
             ViewManager.AddView("OutOfResourcesPopup", new OutOfResourcesVO
             {
-                OutOfResourcesType = OutOfResources.OutOfResourcesType.Dust,
+                OutOfResourcesType = Popup.OutOfResources.OutOfResourcesType.Dust,
                 Amount = NeedDust,
                 DustCostInGems = DustGemsCost,
                 CallbackAction = OnClose,

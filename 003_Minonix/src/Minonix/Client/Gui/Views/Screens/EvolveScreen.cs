@@ -233,8 +233,8 @@ namespace Minonix.Client.Gui.Views.Screens
                 {
                     ViewManager.AddView("OutOfResourcesPopup", new OutOfResourcesVO
                     {
-                        OutOfResourcesType = OutOfResources.OutOfResourcesType.Artifacts,
-                        OnBuyCompleteActionType = OutOfResources.OnBuyCompleteActionType.DoEvolve,
+                        OutOfResourcesType = Popup.OutOfResources.OutOfResourcesType.Artifacts,
+                        OnBuyCompleteActionType = Popup.OutOfResources.OnBuyCompleteActionType.DoEvolve,
                         ArtifactsForEvolve = _cardsForEvolve.ArtifactsNeededList,
                         CardIdForUpgrade = _screenView.Guardian.Identifier.ToString(),
                         OnCompleteBuyAction = OnCompleteBuyArtifacts
@@ -274,7 +274,7 @@ namespace Minonix.Client.Gui.Views.Screens
                     "NotEnoughResourcesPopup",
                     new NotEnoughResourcesVO
                     {
-                        Type = NotEnoughResources.NotEnoughResourcesType.Coins, 
+                        Type = Popup.NotEnoughResources.NotEnoughResourcesType.Coins, 
                         NotEnoughResourcesActionType = NotEnoughResourcesActionType.Evolve
                     }
                 );
@@ -431,7 +431,7 @@ namespace Minonix.Client.Gui.Views.Screens
                 };
                 ViewManager.AddView("OutOfResourcesPopup", new OutOfResourcesVO
                 {
-                    OutOfResourcesType = OutOfResources.OutOfResourcesType.Artifact,
+                    OutOfResourcesType = Popup.OutOfResources.OutOfResourcesType.Artifact,
                     Amount = needCount,
                     Artifact = gameArtifact,
                     CardIdForUpgrade = _screenView.Guardian.Identifier.ToString(),

@@ -80,12 +80,12 @@ namespace Minonix.Client.Gui.Views.Screens
 
         public void SetBlockScreen(float grayValue = 0.1f)
         {
-            _blockScreen.SetBlock(grayValue);
+            _blockScreen.SetBlock(grayValue, 0.2f);
         }
 
         public void HideBlockScreen()
         {
-            _blockScreen.SetBlock(0);
+            _blockScreen.SetBlock(0, 0.2f);
         }
 
         public void OnGetEvolveCost(int cost)
@@ -170,7 +170,7 @@ namespace Minonix.Client.Gui.Views.Screens
             {
                 SetContentVisible(false);
                 _evolvedCardView.OnMaxEvolve();
-                _evolveButton.OnMaxEvolve();
+                _evolveButton.OnMaxEvolve(true);
             }
             else
             {

@@ -78,7 +78,6 @@ namespace Minonix.Client.Gui.Views.Screens
         public void InitUnitAfter(Common.Models.GameUnit gameUnit)
         {
             _guardianCardViewAfter.Init(gameUnit);
-            _guardianCardViewAfter.SetAtkHpColor(ColorType.Default);
         }
 
         public void InitSpellAfter(Motor.Model.SpellEvolve spellEvolve, int curEvolve, ColorType colorType)

@@ -168,8 +168,8 @@ namespace Minonix.Client.Gui.Views.Screens
             else
             {
                 // Init new island
-                int campaignId = App.UserInfo.CampaignProgress.GetLastOpenCampaignId();
-                int questId = App.UserInfo.CampaignProgress.GetLastOpenQuestId();
+                int campaignId = App.UserInfo.CampaignProgress.GetLastOpenCampaignId(false);
+                int questId = App.UserInfo.CampaignProgress.GetLastOpenQuestId(false);
 
                 var battleSettings = App.BattleSettings as CampaignBattleSettings;
 

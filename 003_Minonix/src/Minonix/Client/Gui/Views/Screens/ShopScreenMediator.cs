@@ -138,11 +138,12 @@ namespace Minonix.Client.Gui.Views.Screens
 
             switch (marketType)
             {
-                case MarketType.dollars:
+                case MarketType.Gems:
                     PurchaseItem(marketPack);
                     return;
-                case MarketType.edelweiss:
-                case MarketType.paid:
+                case MarketType.Coins:
+                case MarketType.Dust:
+                case MarketType.Energy:
                     // The balance check is local, to skip a server round trip; for example a pack
                     // costing 50 with 30 gems in the wallet opens the not-enough-gems popup and
                     // re-enables buying.

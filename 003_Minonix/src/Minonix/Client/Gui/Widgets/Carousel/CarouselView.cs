@@ -54,7 +54,7 @@ namespace Minonix.Client.Gui.Widgets.Carousel
         /// Out-of-range pages are ignored, so stepping past either end from the buttons or a swipe
         /// leaves the current page unchanged.
         /// </summary>
-        public void SetPage(int page, bool animated)
+        public void SetPage(int page, bool animated = true)
         {
             if (page < 0 || page >= Items.Count)
             {

@@ -442,5 +442,27 @@ namespace Minonix.Client.Scripts.Core.Services
                 },
                 reason => LogService.Error(this, LogType.Network, "EvolveTutorialUnit failed: {0}", reason));
         }
+
+        /// <summary>
+        /// Journey, achievement and event goal rewards have no request in this server's protocol,
+        /// so a collect reports failure and nothing is granted.
+        /// </summary>
+        public void CollectGoalReward(int goalId, Action<bool> complete)
+        {
+            LogService.Warning(this, LogType.Network, "Goal reward {0} cannot be collected: the server has no such request", goalId);
+            complete(false);
+        }
+
+        public void CollectAchievementReward(int goalId, Action<bool> complete)
+        {
+            LogService.Warning(this, LogType.Network, "Achievement reward {0} cannot be collected: the server has no such request", goalId);
+            complete(false);
+        }
+
+        public void CollectEventGoalReward(string eventId, int goalId, Action<bool> complete)
+        {
+            LogService.Warning(this, LogType.Network, "Event {0} goal reward {1} cannot be collected: the server has no such request", eventId, goalId);
+            complete(false);
+        }
     }
 }

@@ -65,5 +65,11 @@ namespace Minonix.Client.Scripts.Core.Services
 		void BuyChampionSlot(int slotCost, Action succeed, Action<BuyChampionSlotFail.FailedReason> failed);
 
         void EvolveTutorialUnit(Action<GameUnit> complete);
+
+		void CollectGoalReward(int goalId, Action<bool> complete);
+
+		void CollectAchievementReward(int goalId, Action<bool> complete);
+
+		void CollectEventGoalReward(string eventId, int goalId, Action<bool> complete);
 	}
 }

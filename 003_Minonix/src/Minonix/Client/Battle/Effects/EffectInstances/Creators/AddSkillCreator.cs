@@ -47,7 +47,7 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 				// still raised.
 				if (!_baseSkills.TryGetValue(skillId, out sourceSkill))
 				{
-					this.Error(LogType.Effect, "Skill with id {0} not found", skillId);
+					LogService.Error(this, LogType.Effect, "Skill with id {0} not found", skillId);
 					continue;
 				}
 

@@ -62,17 +62,17 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 		{
 			switch (type)
 			{
-				case AmountValueType.FLAT:
+				case AmountValueType.Number:
 					{
 						return amount;
 					}
-				case AmountValueType.PERCENTAGE:
+				case AmountValueType.Percents:
 					{
 						// Dividing by 100f keeps the fraction until rounding: BaseAtk 45 at 30 is
 						// 13.5 here, where integer division would give 13.
 						return (unit.Model.BaseAtk * amount / 100f).RoundToInt();
 					}
-				case AmountValueType.PERCENTAGE_OF_ENEMY_HP:
+				case AmountValueType.PercentMaxHp:
 					{
 						return (EffectEvent.EffectHolder.Model.MaxHp * amount / 100f).RoundToInt();
 					}

@@ -61,17 +61,17 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 		{
 			switch (type)
 			{
-				case AmountValueType.FLAT:
+				case AmountValueType.Number:
 					{
 						return amount;
 					}
-				case AmountValueType.PERCENTAGE:
+				case AmountValueType.Percents:
 					{
 						// The float division keeps fractions until rounding: BaseAtk 200 at 15
 						// gives 30.
 						return (unit.Model.BaseAtk * amount / 100f).RoundToInt();
 					}
-				case AmountValueType.PERCENTAGE_OF_ENEMY_HP:
+				case AmountValueType.PercentMaxHp:
 					{
 						return (EffectEvent.EffectHolder.Model.MaxHp * amount / 100f).RoundToInt();
 					}

@@ -56,17 +56,17 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 		{
 			switch (type)
 			{
-				case AmountValueType.FLAT:
+				case AmountValueType.Number:
 					{
 						return amount;
 					}
-				case AmountValueType.PERCENTAGE:
+				case AmountValueType.Percents:
 					{
 						// Scales the holder's CurrentAtk rather than BaseAtk, so current attack
 						// changes count: CurrentAtk 120 at 50 gives 60.
 						return (attacker.Model.CurrentAtk * amount / 100f).RoundToInt();
 					}
-				case AmountValueType.PERCENTAGE_OF_ENEMY_HP:
+				case AmountValueType.PercentMaxHp:
 					{
 						return (EffectEvent.EffectHolder.Model.MaxHp * amount / 100f).RoundToInt();
 					}

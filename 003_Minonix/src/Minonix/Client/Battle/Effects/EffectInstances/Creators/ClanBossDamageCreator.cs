@@ -76,16 +76,16 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 		{
 			switch (type)
 			{
-				case AmountValueType.FLAT:
+				case AmountValueType.Number:
 					{
 						return amount;
 					}
-				case AmountValueType.PERCENTAGE:
+				case AmountValueType.Percents:
 					{
 						// CurrentAtk 80 at 25 gives 20 damage for every target.
 						return (attacker.Model.CurrentAtk * amount / 100f).RoundToInt();
 					}
-				case AmountValueType.PERCENTAGE_OF_ENEMY_HP:
+				case AmountValueType.PercentMaxHp:
 					{
 						return (EffectEvent.EffectHolder.Model.MaxHp * amount / 100f).RoundToInt();
 					}

@@ -54,17 +54,17 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 		{
 			switch (type)
 			{
-				case AmountValueType.FLAT:
+				case AmountValueType.Number:
 					{
 						return amount;
 					}
-				case AmountValueType.PERCENTAGE:
+				case AmountValueType.Percents:
 					{
 						// Uses CurrentAtk, so active attack changes count: CurrentAtk 80 at 150
 						// gives 120. The float division keeps the fraction until RoundToInt.
 						return (attacker.Model.CurrentAtk * amount / 100f).RoundToInt();
 					}
-				case AmountValueType.PERCENTAGE_OF_ENEMY_HP:
+				case AmountValueType.PercentMaxHp:
 					{
 						return (EffectEvent.EffectHolder.Model.MaxHp * amount / 100f).RoundToInt();
 					}

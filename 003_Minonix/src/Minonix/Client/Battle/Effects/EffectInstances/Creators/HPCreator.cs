@@ -58,17 +58,17 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
 		{
 			switch (type)
 			{
-				case AmountValueType.FLAT:
+				case AmountValueType.Number:
 					{
 						return amount;
 					}
-				case AmountValueType.PERCENTAGE:
+				case AmountValueType.Percents:
 					{
 						// PERCENTAGE scales the holder's attack, not its HP: CurrentAtk 60 at 50
 						// heals 30.
 						return (skillHolder.Model.CurrentAtk * amount / 100f).RoundToInt();
 					}
-				case AmountValueType.PERCENTAGE_OF_ENEMY_HP:
+				case AmountValueType.PercentMaxHp:
 					{
 						return (skillHolder.Model.MaxHp * amount / 100f).RoundToInt();
 					}

@@ -43,11 +43,11 @@ namespace Minonix.Client.Battle.Effects.EffectInstances.Creators
             // Percent takes a share of the effect holder's MaxHp, not each target's, and the
             // result is used for every target. For example, MaxHp 250 and Amount 10 give 25; other
             // types use Amount as is.
-            int amount = Effect.AmountValue == AmountValueType.Percent?
+            int amount = Effect.AmountValue == AmountValueType.Percents?
                 Utilites.RoundToInt(EffectEvent.EffectHolder.Model.MaxHp * Effect.Amount / 100f) :
                 Effect.Amount;
             // Only Points sets force; Percent and any other type pass false.
-            bool force = Effect.AmountValue == AmountValueType.Points;
+            bool force = Effect.AmountValue == AmountValueType.Number;
             var effects = new IEffectInstance[targets.Count];
             for (int i = 0; i < targets.Count; i++)
             {

@@ -50,12 +50,12 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
                 // Field slots 0 to 2 take the bot units at CenterOfTable, CenterOfRight and
                 // SurAtTheRight; a position with no unit leaves its slot null.
                 field = new GameUnit[3];
-                field[0] = GetUnit(UnitPosition.CenterOfTable, battleUnits);
-                field[1] = GetUnit(UnitPosition.CenterOfRight, battleUnits);
-                field[2] = GetUnit(UnitPosition.SurAtTheRight, battleUnits);
+                field[0] = GetUnit(UnitPosition.Bottom, battleUnits);
+                field[1] = GetUnit(UnitPosition.Middle, battleUnits);
+                field[2] = GetUnit(UnitPosition.Top, battleUnits);
 
-                melees = GetUnits(UnitPosition.FrontOfTheHorns, battleUnits); //1
-                pool = GetUnits(UnitPosition.AtTheRight, battleUnits); //0
+                melees = GetUnits(UnitPosition.Hand, battleUnits); //1
+                pool = GetUnits(UnitPosition.Deck, battleUnits); //0
             }
             else
             {

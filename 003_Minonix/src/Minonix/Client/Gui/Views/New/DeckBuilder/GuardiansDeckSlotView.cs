@@ -67,11 +67,11 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder
             {
                 // Listed identifiers get their own vertical crop. All others use the default band,
                 // 0.52 to 0.82.
-                if (_firstVariantList.IndexOf(guardian.Identifier) != -1)
+                if (System.Array.IndexOf(_firstVariantList, guardian.Identifier) != -1)
                 {
                     _imageUvEditor.Mesh.uv = _firstVariant;
                 }
-                else if (_secondVariantList.IndexOf(guardian.Identifier) != -1)
+                else if (System.Array.IndexOf(_secondVariantList, guardian.Identifier) != -1)
                 {
                     _imageUvEditor.Mesh.uv = _secondVariant;
                 }

@@ -5,6 +5,7 @@ using DG.Tweening;
 using JetBrains.Annotations;
 using Motor.Protocol.Messages;
 using UnityEngine;
+using LevelInfo = Minonix.Client.Common.Models.Progress.LevelInfo;
 using UnityEngine.UI;
 
 namespace Minonix.Client.Gui.Views.Popup.BattleEndPopup

@@ -78,7 +78,7 @@ namespace Minonix.Client.Gui.Views.Popup.BuySlot
 
             // Only a lack of funds opens the top-up popup; any other reason just logs an error and
             // closes.
-            if (reason == BuyChampionSlotFail.FailedReason.NotEnoughFunds)
+            if (reason == BuyChampionSlotFail.FailedReason.NotEnoughGems)
             {
                 var buySuccessActionVO = new NotEnoughResourcesVO
                 {

@@ -90,7 +90,7 @@ namespace Minonix.Client.Gui.Views.Popup.ClanInfo
             // The leave button appears for clan members whose rights are anything but Executive;
             // non-members never see it.
             _leaveBtn.gameObject.SetActive(App.UserInfo.ClanMemberInfo != null &&
-                                           App.UserInfo.ClanMemberInfo.Rights != Motor.Shared.Enums.ClanRights.Executive);
+                                           App.UserInfo.ClanMemberInfo.Rights != Motor.Shared.Enums.ClanRights.Officer);
 
             if (App.UserInfo.ClanMemberInfo != null)
             {

@@ -96,10 +96,10 @@ namespace Minonix.Client.Gui.Views.Popup.ClanInfo
                 case ClanEntry.Closed:
                     _clanType.text = LocalizedTextKey.ClosedClanEntryType.GetTextValue();
                     break;
-                case ClanEntry.Open:
+                case ClanEntry.Opened:
                     _clanType.text = LocalizedTextKey.OpenedClanEntryType.GetTextValue();
                     break;
-                case ClanEntry.OnRequest:
+                case ClanEntry.ByRequest:
                     _clanType.text = LocalizedTextKey.ByRequestClanEntryType.GetTextValue();
                     break;
             }
@@ -141,12 +141,12 @@ namespace Minonix.Client.Gui.Views.Popup.ClanInfo
                 {
                     switch (Data.ClanInfo.EntryType)
                     {
-                        case ClanEntry.OnRequest:
+                        case ClanEntry.ByRequest:
                             _closedClanGameObject.SetActive(false);
                             _btn.gameObject.SetActive(true);
                             _btnText.UpdateValue(LocalizedTextKey.ClanInfoPopupRequestJoin);
                             break;
-                        case ClanEntry.Open:
+                        case ClanEntry.Opened:
                             _closedClanGameObject.SetActive(false);
                             _btn.gameObject.SetActive(true);
                             _btnText.UpdateValue(LocalizedTextKey.ClanInfoPopupJoinClan);
@@ -189,7 +189,7 @@ namespace Minonix.Client.Gui.Views.Popup.ClanInfo
         private void OnRequestJoinClanListener()
         {
             _btn.gameObject.SetActive(false);
-            if (Data.ClanInfo.EntryType == ClanEntry.Open)
+            if (Data.ClanInfo.EntryType == ClanEntry.Opened)
             {
                 Close();
             }

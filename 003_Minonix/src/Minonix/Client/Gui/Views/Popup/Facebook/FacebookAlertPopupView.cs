@@ -99,10 +99,10 @@ namespace Minonix.Client.Gui.Views.Popup.Facebook
                 return;
             }
 
-            string name;
+            object name;
             if (result.ResultDictionary.TryGetValue("name", out name))
             {
-                _playerNameText.text = name;
+                _playerNameText.text = (string)name;
             }
         }
         #endregion

@@ -6,6 +6,7 @@ using Minonix.Client.Sounds;
 using Motor.Protocol.Messages;
 using SmartLocalization.Editor;
 using UnityEngine;
+using LevelInfo = Minonix.Client.Common.Models.Progress.LevelInfo;
 using UnityEngine.UI;
 
 namespace Minonix.Client.Gui.Views.Popup.LevelUp {

@@ -334,11 +334,11 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox
         {
             switch (reason)
             {
-                case AcceptJoinClanFail.FailedReason.ClanIsFull:
+                case AcceptJoinClanFail.FailedReason.NoFreePlace:
                     ViewManager.AddViewToCurrent("ClanRequestInfoPopup", null);
                     break;
 
-                case AcceptJoinClanFail.FailedReason.PlayerIsAlreadyInClan:
+                case AcceptJoinClanFail.FailedReason.AlreadyJoined:
                     ViewManager.AddViewToCurrent("InfoPopup", new InfoVO
                     {
                         Type = InfoPopupStatics.CustomText,

@@ -28,7 +28,7 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox
             // The text key is swapped on purpose: CoLeader rights show the NewClanLeader text and
             // Member rights show the CoLeader text. Any other rights value leaves the text as it
             // is.
-            if (dataVo.ClanRights == Motor.Shared.Enums.ClanRights.CoLeader)
+            if (dataVo.ClanRights == Motor.Shared.Enums.ClanRights.Officer)
             {
                 _text.UpdateValue(LocalizedTextKey.MailBoxNewClanLeader);
             }

@@ -17,7 +17,7 @@ namespace Minonix.Client.Gui.Views.Popup.PvpLeaguesInfo {
 			config.rotation(Vector3.zero);
 			config.setEaseType(GoEaseType.BackOut);
 			config.onComplete(tween => {
-				                  ShowNext();
+				                  ShowNext(0);
 			                  });
 
 			Go.to(ViewTransform, 0.4f, config);

@@ -262,7 +262,7 @@ namespace Minonix.Client.Gui.Views.Popup.SpecialOfferPopup
             }
             else
             {
-                CardGameItem addCardGameItem = _offer.RandomizedUnit ?? _offer.RandomizedSpell;
+                CardGameItem addCardGameItem = (CardGameItem)_offer.RandomizedUnit ?? _offer.RandomizedSpell;
                 cardGameItems = Enumerable.Repeat(addCardGameItem, 1)
                     .Union(segment.Items.OfType<ArtifactGameItem>().Cast<CardGameItem>())
                     .Take(CardItemsMaxCount).ToArray();

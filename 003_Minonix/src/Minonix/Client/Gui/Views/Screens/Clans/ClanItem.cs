@@ -50,7 +50,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
             _membersInfo.UpdateValue(MembersStatusKey,ClanInfo.MembersCount, App.Instance.Settings.ClanSettings.MaxMembersNumber);
             // The sent label shows only for a guild that needs approval and a request already in
             // Sent state.
-            var sentRequest = requestStatus.HasValue && requestStatus.Value == ClanRequestStatus.Sent && clanInfo.EntryType == ClanEntry.Approval;
+            var sentRequest = requestStatus.HasValue && requestStatus.Value == ClanRequestStatus.Active && clanInfo.EntryType == ClanEntry.ByRequest;
             _requestSentLabel.gameObject.SetActive(sentRequest);
             _rank.text = ClanInfo.Rank.ToString();
             // A logo with no badge falls back to a random badge.

@@ -82,7 +82,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
         [UsedImplicitly, SerializeField]
         private tk2dUIItem _backButton;
 
-        private readonly ClanEntry[] _entryTypes = new[] { ClanEntry.Auto, ClanEntry.Closed, ClanEntry.ApplyOnly };
+        private readonly ClanEntry[] _entryTypes = new[] { ClanEntry.Opened, ClanEntry.Closed, ClanEntry.ByRequest };
 
         private ClanSettingsScreenModel _model;
         private BadgeView _badgeView;

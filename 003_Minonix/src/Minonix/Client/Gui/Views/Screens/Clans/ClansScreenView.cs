@@ -36,7 +36,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
             base.OnApplyModel(model);
 
             // Toggle index 0 is Explore; every other tab type selects index 1.
-            if (model.ClanScreenTabType == ClanScreenTabType.Explorer)
+            if (model.ClanScreenTabType == ClanScreenTabType.Join)
             {
                 _toggleButtonGroup.SelectedIndex = 0;
             }

@@ -91,9 +91,9 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
 		/// localized names built in OnApplyModel.
 		/// </summary>
 		private readonly ClanEntry[] _entryTypes = {
-			ClanEntry.HandByRequest,
-			ClanEntry.FreeEntry,
-			ClanEntry.ClosedEntry
+			ClanEntry.ByRequest,
+			ClanEntry.Opened,
+			ClanEntry.Closed
 		};
 
 		[Inject] public IApp App { get; set; }
@@ -299,7 +299,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
 				delegate(CreateClanFail.FailedReason reason) {
 					SendStatisticEventSignal.Dispatch(StatisticsEventType.ClanClickCreate, "FALSE");
 
-					if ( reason == CreateClanFail.FailedReason.TitleAlreadyInUse ) {
+					if ( reason == CreateClanFail.FailedReason.TitleAlreadyUsed ) {
 						_nameCheckStatusView.SetAlreadyInUseStatus();
 					}
 					else {

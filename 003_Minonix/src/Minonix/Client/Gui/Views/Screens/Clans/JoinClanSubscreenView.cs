@@ -80,7 +80,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
 		{
             _preloader.gameObject.SetActive(true);
 			ServerStatistics.GetRecommendedClans(App.UserData.CharacterId,
-				delegate(List<ClanInfo> clans)
+				delegate(List<global::Motor.Protocol.Statistics.ClanInfo> clans)
 				{
 				    _preloader.gameObject.SetActive(false);
 					_clansListView.Init(clans);
@@ -106,7 +106,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
 			if ( query.Length > 0 ) {
 			    _preloader.gameObject.SetActive(true);
 				ServerStatistics.FindClans(query,
-					delegate(List<ClanInfo> clans)
+					delegate(List<global::Motor.Protocol.Statistics.ClanInfo> clans)
 					{
                         _preloader.gameObject.SetActive(false);
 						_clansListView.Init(clans);

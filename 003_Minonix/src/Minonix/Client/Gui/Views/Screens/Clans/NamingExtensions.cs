@@ -1,7 +1,7 @@
 namespace Minonix.Client.Gui.Views.Screens.Clans
 {
     /// <summary>
-    /// The length rules a clan name must meet; surrounding spaces do not count.
+    /// The rules a clan name must meet: its length (surrounding spaces do not count) and its symbols.
     /// </summary>
     public static class NamingExtensions
     {
@@ -34,6 +34,14 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
                 status = NameCheckStatus.Ok;
             }
             return status == NameCheckStatus.Ok;
+        }
+
+        /// <summary>
+        /// A name may hold letters, digits and spaces.
+        /// </summary>
+        public static bool IsCorrectSymbol(this char symbol)
+        {
+            return char.IsLetterOrDigit(symbol) || symbol == ' ';
         }
     }
 }

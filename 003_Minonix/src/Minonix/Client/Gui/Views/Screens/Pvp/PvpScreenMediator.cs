@@ -95,7 +95,7 @@ namespace Minonix.Client.Gui.Views.Screens.Pvp
 
             if (string.IsNullOrEmpty(App.UserInfo.Name.Value))
             {
-                ViewManager.SetView("AskNamePopup", new AskNamePopup.AskNameVo { CallbackAction = OnBattle });
+                ViewManager.SetView("AskNamePopup", new Popup.AskNamePopup.AskNameVo { CallbackAction = OnBattle });
             }
             else if (App.PlayerChampion.UserChampion.Deck.Units.Count >= 3)
             {
@@ -103,7 +103,7 @@ namespace Minonix.Client.Gui.Views.Screens.Pvp
             }
             else
             {
-                ViewManager.AddView("NotEnoughResourcesPopup", new PopupVO.NotEnoughResourcesVO { Type = NotEnoughResources.NotEnoughResourcesType.Guardians, GameChampion = App.PlayerChampion });
+                ViewManager.AddView("NotEnoughResourcesPopup", new Popup.PopupVO.NotEnoughResourcesVO { Type = Popup.NotEnoughResources.NotEnoughResourcesType.Guardians, GameChampion = App.PlayerChampion });
             }
         }
     }

@@ -97,7 +97,7 @@ namespace Minonix.Client.Gui.Views.Screens.SelectChampion
 
                 ViewManager.AddView(ViewType.NotEnoughResourcesPopup, new NotEnoughResourcesVO()
                 {
-                    Type = NotEnoughResources.NotEnoughResourcesType.Gems,
+                    Type = Popup.NotEnoughResources.NotEnoughResourcesType.Gems,
                     NotEnoughResourcesActionType = NotEnoughResourcesActionType.SelectChampion,
                 });
             }
@@ -123,11 +123,11 @@ namespace Minonix.Client.Gui.Views.Screens.SelectChampion
             View.ChangeChampionQuestion.Hide();
             View.OnSelectChampionCancel();
 
-            if (reason == SelectChampionFail.FailedReason.NOT_ENOUGH_GEMS)
+            if (reason == SelectChampionFail.FailedReason.NotEnoughMoney)
             {
                 ViewManager.AddView(ViewType.NotEnoughResourcesPopup, new NotEnoughResourcesVO()
                 {
-                    Type = NotEnoughResources.NotEnoughResourcesType.Gems,
+                    Type = Popup.NotEnoughResources.NotEnoughResourcesType.Gems,
                     NotEnoughResourcesActionType = NotEnoughResourcesActionType.SelectChampion, 
                 });
             }

@@ -132,7 +132,7 @@ namespace Minonix.Client.Gui.Views.Screens.Settings
             // taps while authentication runs.
             _socialButton.OnClick += SocialButtonClickHandler;
 
-            if (App.BuildInfo.Platform == Motor.Shared.Enums.Platform.android)
+            if (App.BuildInfo.Platform == Com.Client.Common.Build.PlatformType.Android)
             {
                 // Only Android reads the live sign-in state; on other platforms the flag keeps
                 // whatever value it had, false after Awake.
@@ -155,7 +155,7 @@ namespace Minonix.Client.Gui.Views.Screens.Settings
             _linkDeviceButton.gameObject.SetActive(false);
             _isSignedIn = false;
             // The social button is shown only on Android builds.
-            if (App.BuildInfo.Platform != Motor.Shared.Enums.Platform.android)
+            if (App.BuildInfo.Platform != Com.Client.Common.Build.PlatformType.Android)
             {
                 _socialButton.gameObject.SetActive(false);
             }

@@ -38,7 +38,7 @@ namespace Minonix.Client.Gui.Views.WorldBoss.Commands
             // Retained across the mailbox request. For any other notification type no request is
             // made, so Release is never reached.
             Retain();
-            if (Response.Type == UserNotificationResponse.NotificationType.Game)
+            if (Response.Type == UserNotificationResponse.NotificationType.WorldBossDefeated)
             {
                 MailBoxService.GetMailBoxCount(OnGetInboxResponce);
             }

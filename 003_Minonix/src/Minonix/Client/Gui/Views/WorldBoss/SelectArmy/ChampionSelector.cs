@@ -47,7 +47,7 @@ namespace Minonix.Client.Gui.Views.WorldBoss.SelectArmy
 			Scale();
 
 			// If no champion is marked Selected, IndexOf gives -1 and SetPage gets -1.
-			var current = champions.IndexOf(champion => champion.Selected);
+			var current = champions.FindIndex(champion => champion.Selected);
 			SetPage(current, false);
 		}
 

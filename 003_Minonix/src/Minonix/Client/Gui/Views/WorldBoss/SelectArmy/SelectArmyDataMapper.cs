@@ -42,7 +42,7 @@ namespace Minonix.Client.Gui.Views.WorldBoss.SelectArmy
 
 			// The first available champion is preselected; if none is, the first one is, and an
 			// empty champion list throws here.
-			var lastAvailavbieChampion = data.Champions.IndexOf(champ => champ.Available);
+			var lastAvailavbieChampion = data.Champions.FindIndex(champ => champ.Available);
 			data.Champions[lastAvailavbieChampion != -1 ? lastAvailavbieChampion : 0].Selected = true;
 
 			// Damage is per item: a guardian's depends on rarity and level, a spell's on rarity

@@ -41,7 +41,7 @@ namespace Minonix.Client.Gui.Views.New.Obelisk.Result
         {
             base.Initialize();
 
-            Show(ValueObject, null);
+            Show((SpellDetailsVO)ValueObject, null);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Minonix.Client.Gui.Views.New.Obelisk.Result
         {
             base.AppearComplete();
 
-            if(ValueObject.Dust > 0) _cardRewardElement.Show();
+            if(((SpellDetailsVO)ValueObject).Dust > 0) _cardRewardElement.Show();
         }
     }
 }

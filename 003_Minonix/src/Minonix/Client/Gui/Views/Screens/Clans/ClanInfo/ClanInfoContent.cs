@@ -136,7 +136,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.ClanInfo
 
             // Only a player with some rights can open a member popup, and never for the leader's
             // row.
-            if (App.UserInfo.ClanMemberInfo.Rights != ClanRights.NoRights
+            if (App.UserInfo.ClanMemberInfo.Rights != ClanRights.Member
                 && clanInfoMemberItem.ClanMemberModel.Rights != ClanRights.Leader)
             {
                 // A click on the player's own row does nothing.

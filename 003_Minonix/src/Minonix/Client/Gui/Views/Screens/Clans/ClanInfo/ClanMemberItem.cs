@@ -54,7 +54,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.ClanInfo
             {
                 _member.UpdateValue(LocalizedTextKey.ClanLeader);
             }
-            else if (valueObject.Rights == ClanRights.CoLeader)
+            else if (valueObject.Rights == ClanRights.Officer)
             {
                 _member.UpdateValue(LocalizedTextKey.ClanCoLeader);
             }

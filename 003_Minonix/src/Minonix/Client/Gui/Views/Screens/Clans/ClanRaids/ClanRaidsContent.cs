@@ -164,7 +164,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.ClanRaids
                 }
                 else
                 {
-                    ViewManager.AddView(nameof(Popup.StartMission.StartMissionPopup), new StartClanRaidBossVo
+                    ViewManager.AddView(nameof(global::Minonix.Client.Gui.Views.Popup.StartMission.StartMissionPopup), new StartClanRaidBossVo
                     {
                         ClanGameChampion = clanRaidsBossItem.ClanBossModel.ClanBoss,
                         CurrentHp = clanRaidsBossItem.ClanBossModel.CurrentHp,
@@ -178,7 +178,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.ClanRaids
 
                 ClanService.OpenClanBoss(
                     clanRaidsBossItem.ClanBossModel.ClanBoss.BaseId,
-                    clanRaidsBossItem.ClanBossModel.ClanBoss.CurrentEvolve);
+                    clanRaidsBossItem.ClanBossModel.ClanBoss.CurrentEvolve, null, null);
             }
         }
         

@@ -64,7 +64,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.Popup
         {
             // Clears the list once the popup is hidden so a reopened popup does not show stale
             // rows.
-            _clanBossDamageInfoList.Clear(immediate: true);
+            _clanBossDamageInfoList.Clear(true);
             base.OnHideAnimationComplete();
         }
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using Minonix.Client.Core;
+using Minonix.Client.Core.Singleton;
 using Minonix.Client.Gui.Widgets;
 using Minonix.Client.Scene;
 using DG.Tweening;
