@@ -5,7 +5,11 @@ using System.Linq;
 using Assets.Scripts.Gui;
 using Minonix.Client.Authorization;
 using Minonix.Client.Battle;
+using Minonix.Client.Common;
+using Minonix.Client.Core;
 using Minonix.Client.Gui;
+using Minonix.Client.Gui.Services;
+using Minonix.Client.Network;
 using Minonix.Client.Scene.BossFight;
 using Minonix.Client.SocialNetwork;
 using Scripts.Core;
@@ -35,9 +39,13 @@ namespace Host
             switch (scene)
             {
                 case "Auth":
+                    EngineLoop.CreateRoot("ViewManager", typeof(ViewManager));
+                    EngineLoop.CreateRoot("EnergyRefiller", typeof(EnergyRefiller));
                     EngineLoop.CreateRoot("GuiBootstrap", typeof(GuiBootstrap));
                     EngineLoop.CreateRoot("SocialBootstrap", typeof(SocialBootstrap));
                     EngineLoop.CreateRoot("AuthBootstrap", typeof(AuthBootstrap));
+                    EngineLoop.CreateRoot("AppInit", typeof(AppInit));
+                    EngineLoop.CreateRoot("PingSingleton", typeof(PingSingleton));
                     break;
                 case "First":
                     EngineLoop.CreateRoot("SplashScreen", typeof(SplashScreen));

@@ -153,12 +153,12 @@ namespace UnityEngine
 
         /// <summary>Gives the game's components under root what Unity's loading would: empty strings, arrays and
         /// lists for missing ones, and for each missing reference to a component or GameObject a blank child object
-        /// named after the field carrying that component (one level: the blanks themselves are not filled).</summary>
+        /// named after the field carrying that component; the blanks are filled in turn, three levels deep, before they wake.</summary>
         internal static void FillBlanks(GameObject root)
         {
             foreach (var go in Tree(root).ToArray())
             {
-                if (go.m_Blank) continue;
+                if (go.m_Blank && go != root || go.m_BlankDepth >= 3) continue;
                 foreach (var c in go.m_Components.ToArray())
                 {
                     if (c is Transform) continue;
@@ -190,12 +190,14 @@ namespace UnityEngine
             if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
             if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.IsInterface && !ft.ContainsGenericParameters))
             {
-                var child = new GameObject(name, owner.m_InScene, owner.transform is RectTransform ? typeof(RectTransform) : typeof(Transform)) { m_Blank = true };
+                var child = new GameObject(name, owner.m_InScene, owner.transform is RectTransform ? typeof(RectTransform) : typeof(Transform)) { m_Blank = true, m_BlankDepth = owner.m_BlankDepth + 1, m_ActiveSelf = false };
                 child.transform.m_Parent = owner.transform;
                 owner.transform.m_Children.Add(child.transform);
-                if (ft == typeof(GameObject)) return child;
-                try { return child.AddComponent(ft); }
-                catch (Exception e) { Debug.LogException(e); return null; }
+                Component component = null;
+                try { if (ft != typeof(GameObject)) component = child.AddComponent(ft); FillBlanks(child); }
+                catch (Exception e) { Debug.LogException(e); }
+                child.SetActive(true);
+                return ft == typeof(GameObject) ? (object)child : component;
             }
             if (!typeof(Object).IsAssignableFrom(ft) && ft.IsClass && ft.GetConstructor(Type.EmptyTypes) != null && IsSerializableType(ft))
                 return Activator.CreateInstance(ft);
@@ -232,7 +234,7 @@ namespace UnityEngine
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        /// <summary>A text asset reads the shipped file; anything else is a blank placeholder named after the path.</summary>
+        /// <summary>A text asset reads the shipped file, a shipped .mixer file is a blank audio mixer; anything else is a blank placeholder named after the path.</summary>
         public static Object Load(string path, Type type)
         {
             string key = path + "|" + type.FullName;
@@ -242,7 +244,8 @@ namespace UnityEngine
             if (type == typeof(Object) || type == typeof(TextAsset))
             {
                 string file = FindFile(path);
-                if (file != null) o = new TextAsset(File.ReadAllBytes(file)) { name = last };
+                if (file != null && file.EndsWith(".mixer")) o = new UnityEngine.Audio.AudioMixer { name = last };
+                else if (file != null) o = new TextAsset(File.ReadAllBytes(file)) { name = last };
                 else if (type == typeof(TextAsset)) return null;
             }
             if (o == null) o = Placeholder(path, last, type);

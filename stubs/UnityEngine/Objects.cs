@@ -76,6 +76,7 @@ namespace UnityEngine
         [NonSerialized] internal bool m_InScene;   // false for loaded assets (prefab templates)
         [NonSerialized] internal bool m_Keep;      // DontDestroyOnLoad
         [NonSerialized] internal bool m_Blank;     // made as a placeholder for a missing serialized reference
+        [NonSerialized] internal int m_BlankDepth; // how many blanks deep (blanks are filled in turn, three levels)
         [NonSerialized] string m_Name;
 
         public GameObject() : this("New Game Object") { }

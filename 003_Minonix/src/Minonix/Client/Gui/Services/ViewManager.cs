@@ -14,6 +14,7 @@ namespace Minonix.Client.Gui.Services
     /// Routes each popup name to the layer it was registered on and owns the shared dim background
     /// that sits behind popups.
     /// </summary>
+    [RequireComponent(typeof(tk2dUILayout))]
     public class ViewManager : MonoSingleton<ViewManager>, IViewManager
     {
         /// <summary>

@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using GameServer;
+using Minonix.Client.Core;
+using Minonix.Client.Gui;
+using strange.extensions.injector.api;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Client.Tests
+{
+    /// <summary>
+    /// The GameServer stand-in on free ports and the program from its Host start, run on the engine
+    /// stand-in until the map is up; a fresh player each time.
+    /// </summary>
+    public sealed class StartedGame : IDisposable
+    {
+        public StartedGame()
+        {
+            EngineLoop.Reset();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
+            Server = new StandInServer();
+            Server.Start();
+            Environment.SetEnvironmentVariable("GAME_ENDPOINTS_URL", Server.EndpointsUrl);
+
+            Host.Scenes.Start();
+            if (!RunUntil(() => Host.Scenes.Tap("_agreeButton"), 60) ||
+                !RunUntil(() => SceneManager.GetActiveScene().name == "Map", 120))
+            {
+                throw new TimeoutException("The program did not reach the map.");
+            }
+            App = Injector.GetInstance<IApp>();
+        }
+
+        public StandInServer Server { get; private set; }
+
+        public IApp App { get; private set; }
+
+        public IInjectionBinder Injector
+        {
+            get { return GuiBootstrap.Instance.GuiContext.injectionBinder; }
+        }
+
+        public void RunFrames(int count)
+        {
+            for (var i = 0; i < count; i++)
+            {
+                EngineLoop.RunFrame();
+                Thread.Sleep(5);
+            }
+        }
+
+        public bool RunUntil(Func<bool> condition, double seconds = 20)
+        {
+            var clock = Stopwatch.StartNew();
+            while (clock.Elapsed.TotalSeconds < seconds)
+            {
+                if (condition())
+                {
+                    return true;
+                }
+                EngineLoop.RunFrame();
+                Thread.Sleep(5);
+            }
+            return condition();
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+            Server.Dispose();
+        }
+    }
+}
