@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Client.Tests
 {
-    public class StartTests : IClassFixture<StartedGame>
+    [Collection("Started game")]
+    public class StartTests
     {
         private readonly StartedGame _game;
 

@@ -12,8 +12,17 @@ using UnityEngine.SceneManagement;
 namespace Client.Tests
 {
     /// <summary>
+    /// The tests that need the started program share one: the program's App is a single instance
+    /// in a process.
+    /// </summary>
+    [Xunit.CollectionDefinition("Started game")]
+    public class StartedGameCollection : Xunit.ICollectionFixture<StartedGame>
+    {
+    }
+
+    /// <summary>
     /// The GameServer stand-in on free ports and the program from its Host start, run on the engine
-    /// stand-in until the map is up; a fresh player each time.
+    /// stand-in until the map is up, as a new guest.
     /// </summary>
     public sealed class StartedGame : IDisposable
     {
