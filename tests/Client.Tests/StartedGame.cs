@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using GameServer;
 using Minonix.Client.Core;
@@ -28,6 +29,8 @@ namespace Client.Tests
     {
         public StartedGame()
         {
+            // A new start as in a new process: the program's App is a single instance per process.
+            typeof(App).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             EngineLoop.Reset();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
             Server = new StandInServer();
