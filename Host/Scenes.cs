@@ -5,10 +5,21 @@ using System.Linq;
 using Assets.Scripts.Gui;
 using Minonix.Client.Authorization;
 using Minonix.Client.Battle;
+using Minonix.Client.Battle.Game;
 using Minonix.Client.Common;
 using Minonix.Client.Core;
 using Minonix.Client.Gui;
 using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.Hud;
+using Minonix.Client.Gui.Views.New;
+using Minonix.Client.Gui.Views.New.Obelisk.Result;
+using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Views.Screens.Pvp;
+using Minonix.Client.Gui.Views.Screens.Pvp.Leaderboard;
+using Minonix.Client.Gui.Views.Screens.SelectChampion;
+using Minonix.Client.Gui.Views.Screens.Settings;
+using Minonix.Client.Gui.Widgets;
+using Minonix.Client.Map;
 using Minonix.Client.Network;
 using Minonix.Client.Scene.BossFight;
 using Minonix.Client.SocialNetwork;
@@ -31,11 +42,14 @@ namespace Host
             SceneManager.SceneNames.Clear();
             SceneManager.SceneNames.AddRange(Names);
             SceneManager.SceneRootsFactory = MakeRoots;
+            AddPrefabs();
             SceneManager.LoadScene(Names[0]);
         }
 
         public static void MakeRoots(string scene)
         {
+            // Each scene has its camera, the tk2d one that the views ask for.
+            EngineLoop.CreateRoot("Main Camera", typeof(Camera), typeof(tk2dCamera)).tag = "MainCamera";
             switch (scene)
             {
                 case "Auth":
@@ -51,15 +65,36 @@ namespace Host
                     EngineLoop.CreateRoot("SplashScreen", typeof(SplashScreen));
                     break;
                 case "Map":
+                    EngineLoop.CreateRoot("ScreenBase", typeof(ScreenBaseHelper));
                     EngineLoop.CreateRoot("MapSceneController", typeof(MapSceneController));
                     break;
                 case "Battle":
-                    EngineLoop.CreateRoot("BattleGame", typeof(BattleGame));
+                    EngineLoop.CreateRoot("BattleGame", typeof(BattleGameView), typeof(BattleGame));
                     break;
                 case "BossFight":
                     EngineLoop.CreateRoot("BossFightSceneController", typeof(BossFightSceneController));
                     break;
             }
+        }
+
+        /// <summary>
+        /// What the prefabs carry that the code takes by a type their name doesn't tell: the map's UI (its screens,
+        /// the map screen first, whose injection makes the NavigationService that UiComponentsInitializer reads) and
+        /// the obelisk draw's detail popups.
+        /// </summary>
+        public static void AddPrefabs()
+        {
+            Resources.PrefabComponents["UI/Map"] = new[]
+            {
+                typeof(MapScreenView), typeof(HUDView), typeof(OrthoCameraController), typeof(MapNavigation), typeof(WindowView),
+                typeof(UiComponentsInitializer), typeof(MainMenuBarView), typeof(WorldMap), typeof(PvpScreenView),
+                typeof(PvpLeaderboardScreenView), typeof(DeckBuilderScreenView), typeof(UpgradeEvolveScreenView),
+                typeof(EvolveSpellScreenView), typeof(SelectChampionScreenView), typeof(ShopScreenView),
+                typeof(ObelisksScreenView), typeof(SettingsScreenView)
+            };
+            Resources.PrefabComponents["ObeliskGuardianDetails"] = new[] { typeof(GuardianCardDetails) };
+            Resources.PrefabComponents["ObeliskArtifactDetails"] = new[] { typeof(ArtifactCardDetails) };
+            Resources.PrefabComponents["ObeliskSpellDetails"] = new[] { typeof(ArtifactCardDetails).Assembly.GetType("Minonix.Client.Gui.Views.New.Obelisk.Result.SpellCardDetails") };
         }
 
         /// <summary>
@@ -74,12 +109,14 @@ namespace Host
         }
 
         /// <summary>
-        /// Taps the first active object of that name: its tk2dUIItem, Button or Toggle.
+        /// Taps the first active object of that name, one in a popup (under the ViewManager, drawn above the
+        /// screens) before one of the screens: its tk2dUIItem, Button or Toggle.
         /// </summary>
         public static bool Tap(string name)
         {
-            var target = EngineLoop.SceneObjects().FirstOrDefault(x => x.activeInHierarchy && x.name == name
-                && (x.GetComponent<tk2dUIItem>() != null || x.GetComponent<Button>() != null || x.GetComponent<Toggle>() != null));
+            var target = EngineLoop.SceneObjects().Where(x => x.activeInHierarchy && x.name == name
+                && (x.GetComponent<tk2dUIItem>() != null || x.GetComponent<Button>() != null || x.GetComponent<Toggle>() != null))
+                .OrderBy(x => x.transform.root.GetComponent<ViewManager>() == null).FirstOrDefault();
             if (target == null)
             {
                 return false;
@@ -88,9 +125,17 @@ namespace Host
             var item = target.GetComponent<tk2dUIItem>();
             var button = target.GetComponent<Button>();
             var toggle = target.GetComponent<Toggle>();
-            if (item != null) item.SimulateClick();
-            else if (button != null) button.onClick.Invoke();
-            else toggle.isOn = !toggle.isOn;
+            // As in the engine, an exception in a touch handler is logged and the frame goes on.
+            try
+            {
+                if (item != null) item.SimulateClick();
+                else if (button != null) button.onClick.Invoke();
+                else toggle.isOn = !toggle.isOn;
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
             return true;
         }
     }

@@ -27,6 +27,8 @@ namespace GameServer
         public int PvpWinScore { get; set; }
         public PvpChestRewardInfo PvpChest { get; set; }
         public PvpBotProfile Bot { get; set; }
+        /// <summary>Seconds a searcher waits for another player before it gets the bot (none: a timeout).</summary>
+        public int PvpBotWait { get; set; }
     }
 
     public class Character
@@ -51,9 +53,12 @@ namespace GameServer
         public UserDailyReward DailyReward = new UserDailyReward { CurrentDay = 1 };
         public UserChest DailyChest;
         public DateTime DailyChestDate;
+        /// <summary>When the chest now held was given; it opens TimeToOpen later.</summary>
+        public DateTime ChestTime;
         /// <summary>0 none, 1 searching, 2 in a battle, 3 ready.</summary>
         public int PvpState;
         public bool InClanChat;
+        public readonly List<int> ClanBossChampions = new List<int>();
         /// <summary>Names of the messages this character sent, in order.</summary>
         public readonly List<string> Received = new List<string>();
 
@@ -78,6 +83,10 @@ namespace GameServer
         public readonly List<ArtifactRequestInfo> ArtifactRequests = new List<ArtifactRequestInfo>();
         public readonly Dictionary<ObjectId, HashSet<ObjectId>> ArtifactVoters = new Dictionary<ObjectId, HashSet<ObjectId>>();
         public readonly List<ChatMessage> Chat = new List<ChatMessage>();
+        public readonly List<ActiveClanBossInfo> ActiveBosses = new List<ActiveClanBossInfo>();
+        public readonly List<KilledClanBossInfo> KilledBosses = new List<KilledClanBossInfo>();
+        /// <summary>Damage each member gave the bosses now open.</summary>
+        public readonly Dictionary<ObjectId, int> BossDamage = new Dictionary<ObjectId, int>();
     }
 
     public class GameState
@@ -137,7 +146,7 @@ namespace GameServer
             foreach (var spell in profile.Spells)
                 spell.Id = ObjectId.NewObjectId();
             foreach (var slot in profile.ChampionSlots)
-                slot.Deck = slot.ChampionId == null ? null : new UserChampionSlot.ChampionDeck
+                slot.Deck = slot.ChampionId == null ? new UserChampionSlot.ChampionDeck { Units = new List<ObjectId>(), Spells = new List<ObjectId>() } : new UserChampionSlot.ChampionDeck
                 {
                     Units = profile.Units.Take(profile.UnitsDeckSize).Select(u => u.Id).ToList(),
                     Spells = profile.Spells.Take(profile.SpellsDeckSize).Select(s => s.Id).ToList()

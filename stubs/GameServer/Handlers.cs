@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Motor.Model;
+using Motor.Model.Extensions;
 using Motor.Protocol.Messages;
 using Motor.Shared;
 using Motor.Shared.Enums;
@@ -21,6 +22,13 @@ namespace GameServer
             return session.Character;
         }
 
+        /// <summary>After a purchase for gems the server pushes the wallet it now holds (UserUpdateResponse).</summary>
+        private void PushWallet(Session session)
+        {
+            var profile = Me(session).Profile;
+            Push(session, new UserUpdateResponse { Coins = profile.Coins, Gems = profile.Gems, Dust = profile.Dust, Energy = profile.Energy });
+        }
+
         private void RegisterHandlers()
         {
             On<Login>(Login);
@@ -30,7 +38,6 @@ namespace GameServer
             On<UpdateTutorialProgress>((s, m) =>
             {
                 var profile = Me(s).Profile;
-                if (profile.TutorialCompleted) return UpdateTutorialProgressFail.AlreadyCompleted;
                 profile.TutorialProgress = m.Progress;
                 return new UpdateTutorialProgressSuccess();
             });
@@ -84,6 +91,7 @@ namespace GameServer
                 if (profile.Gems < m.Amount * State.Data.GemsPerEnergy) return BuyEnergyFail.NotEnoughGems;
                 profile.Gems -= m.Amount * State.Data.GemsPerEnergy;
                 profile.Energy += m.Amount;
+                PushWallet(s);
                 return new BuyEnergySuccess { ServerTime = DateTime.UtcNow };
             });
             On<BuyItem>(BuyItem);
@@ -94,6 +102,7 @@ namespace GameServer
                 if (m.Amount <= 0 || profile.Gems < gems) return BuyDustFail.NotEnoughGems;
                 profile.Gems -= gems;
                 profile.Dust += m.Amount;
+                PushWallet(s);
                 return new BuyDustSuccess();
             });
             On<BuyArtifact>((s, m) =>
@@ -104,6 +113,7 @@ namespace GameServer
                 if (profile.Gems < artifact.BuyPriceInGems * m.Amount) return BuyArtifactFail.NotEnoughGems;
                 profile.Gems -= artifact.BuyPriceInGems * m.Amount;
                 State.AddArtifact(Me(s), artifact.Id, m.Amount);
+                PushWallet(s);
                 return new BuyArtifactSuccess();
             });
             // Purchases are never paid here.
@@ -167,7 +177,7 @@ namespace GameServer
                 return LoginFail.AccessDenied;
             session.Character = character;
             character.PvpState = 0;
-            return new LoginSuccess { ServerTime = DateTime.UtcNow, DebugLogging = false, PendingPve = false, PendingPvp = null };
+            return new LoginSuccess { ServerTime = DateTime.UtcNow, DebugLogging = false, PendingPve = false, PendingPvp = PendingPvp(character) };
         }
 
         private IMessage InitUserProfile(Session session, InitUserProfile message)
@@ -177,7 +187,7 @@ namespace GameServer
             if (character.DailyChestDate != DateTime.UtcNow.Date)
             {
                 character.DailyChestDate = DateTime.UtcNow.Date;
-                character.DailyChest = new UserChest { Id = character.DailyReward.CurrentDay, TimeToOpen = TimeSpan.Zero, Identifier = "daily_" + character.DailyReward.CurrentDay };
+                character.DailyChest = new UserChest { Id = character.DailyReward.CurrentDay, TimeToOpen = TimeSpan.Zero, Identifier = "0" };
             }
             return new InitUserProfileSuccess
             {
@@ -344,8 +354,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A champion already in a slot becomes current; otherwise it takes a free slot, or the old champion's slot,
-        /// which costs ChampionChangePrice gems until the slot's free swap time has come.
+        /// A champion already in a slot becomes current; otherwise it takes the old champion's slot (a free slot when
+        /// no old champion is named), which costs ChampionChangePrice gems within ChampionSlotFreeTime of the slot's last swap.
         /// </summary>
         private IMessage SelectChampion(Session session, SelectChampion message)
         {
@@ -353,15 +363,14 @@ namespace GameServer
             if (!profile.Champions.Any(c => c.BaseId == message.NewChampionId)) return SelectChampionFail.ChampionNotFound;
             var current = profile.ChampionSlots.FirstOrDefault(s => s.IsCurrent);
             var slot = profile.ChampionSlots.FirstOrDefault(s => s.ChampionId == message.NewChampionId)
-                ?? profile.ChampionSlots.FirstOrDefault(s => s.ChampionId == null)
-                ?? profile.ChampionSlots.FirstOrDefault(s => message.OldChampionId != null && s.ChampionId == message.OldChampionId);
+                ?? profile.ChampionSlots.FirstOrDefault(s => s.ChampionId == message.OldChampionId);
             if (slot == null) return SelectChampionFail.ChampionSlotNotFound;
             if (slot.ChampionId != null && slot.ChampionId != message.NewChampionId)
             {
-                var price = slot.FreeSwapTimeStamp > DateTime.UtcNow ? Design.GameSettings.ChampionChangePrice : 0;
+                var price = DateTime.UtcNow - slot.FreeSwapTimeStamp < Design.GameSettings.ChampionSlotFreeTime ? Design.GameSettings.ChampionChangePrice : 0;
                 if (profile.Gems < price) return SelectChampionFail.NotEnoughMoney;
                 profile.Gems -= price;
-                slot.FreeSwapTimeStamp = DateTime.UtcNow + Design.GameSettings.ChampionSlotFreeTime;
+                slot.FreeSwapTimeStamp = DateTime.UtcNow;
             }
             slot.ChampionId = message.NewChampionId;
             if (slot.Deck == null && current != null && current.Deck != null)
@@ -379,7 +388,7 @@ namespace GameServer
             if (profile.Gems < costs[profile.BoughtChampionSlots]) return BuyChampionSlotFail.NotEnoughGems;
             profile.Gems -= costs[profile.BoughtChampionSlots];
             profile.BoughtChampionSlots++;
-            var slot = new UserChampionSlot { ChampionId = null, IsCurrent = false };
+            var slot = new UserChampionSlot { ChampionId = null, IsCurrent = false, Deck = new UserChampionSlot.ChampionDeck { Units = new List<ObjectId>(), Spells = new List<ObjectId>() } };
             profile.ChampionSlots.Add(slot);
             return new BuyChampionSlotSuccess { Slot = slot };
         }
@@ -467,9 +476,11 @@ namespace GameServer
             if (!AtMaxLevel(unit)) return EvolveUnitFail.MaxLevelNotGained;
             var coins = State.EvolveCost(next.Rarity);
             if (profile.Coins < coins) return EvolveUnitFail.NotEnoughCoins;
-            if (!HasArtifacts(character, next.Artifacts)) return EvolveUnitFail.NotEnoughArtifacts;
+            // The materials of an evolve are listed on the evolve the unit leaves, as the client reads them.
+            var materials = EvolveOf(unit, unit.Evolve).Artifacts;
+            if (!HasArtifacts(character, materials)) return EvolveUnitFail.NotEnoughArtifacts;
             profile.Coins -= coins;
-            TakeArtifacts(character, next.Artifacts);
+            TakeArtifacts(character, materials);
             unit.Evolve++;
             unit.Level = 1;
             State.SetStats(unit);
@@ -510,12 +521,14 @@ namespace GameServer
             if (spell == null) return EvolveSpellFail.SpellNotFound;
             var next = NextEvolveOf(spell);
             if (next == null) return EvolveSpellFail.MaxEvolutionGained;
-            if (profile.Level.CurrentLevel < next.MinHeroLevel) return EvolveSpellFail.InsufficientLevel;
+            // The level and materials are those of the evolve the spell leaves, as the client reads them.
+            var current = Design.Spells.First(s => s.Id == spell.BaseId).Evolves.First(e => e.Order == spell.Evolve);
+            if (profile.Level.CurrentLevel < current.MinHeroLevel) return EvolveSpellFail.InsufficientLevel;
             var coins = State.EvolveCost(next.Rarity);
             if (profile.Coins < coins) return EvolveSpellFail.NotEnoughCoins;
-            if (!HasArtifacts(character, next.Artifacts)) return EvolveSpellFail.NotEnoughArtifacts;
+            if (!HasArtifacts(character, current.Artifacts)) return EvolveSpellFail.NotEnoughArtifacts;
             profile.Coins -= coins;
-            TakeArtifacts(character, next.Artifacts);
+            TakeArtifacts(character, current.Artifacts);
             spell.Evolve++;
             return new EvolveSpellSuccess { Spell = spell };
         }
@@ -542,22 +555,23 @@ namespace GameServer
                 : new DrawObeliskSuccess { Spell = State.AddSpell(character, spells[pick - units.Count].BaseId, spells[pick - units.Count].Evolve) };
         }
 
-        /// <summary>The daily chest pays the DailyRewards item of the current day for the character's level.</summary>
+        /// <summary>The chest pays the DailyRewards item of the current day for the character's level; the next chest opens four hours later.</summary>
         private IMessage CollectChestReward(Session session, CollectChestReward message)
         {
             var character = Me(session);
             var profile = character.Profile;
             var chest = character.DailyChest;
             if (chest == null || chest.Id != message.ChestId) return CollectChestRewardFail.ThereIsNoChest;
-            if (chest.TimeToOpen > TimeSpan.Zero) return CollectChestRewardFail.ChestIsNotOpened;
+            if (chest.TimeToOpen > DateTime.UtcNow - character.ChestTime) return CollectChestRewardFail.ChestIsNotOpened;
             var daily = Design.DailyRewards.FirstOrDefault(d => profile.Level.CurrentLevel >= d.FromLevel && profile.Level.CurrentLevel <= d.ToLevel) ?? Design.DailyRewards.Last();
             var item = daily.RewardItems.FirstOrDefault(i => i.Day == character.DailyReward.CurrentDay) ?? daily.RewardItems.First();
             profile.Coins += item.Coins;
             profile.Gems += item.Gems;
             profile.Dust += item.Dust;
             character.DailyReward.CurrentDay = character.DailyReward.CurrentDay % daily.RewardItems.Count + 1;
-            character.DailyChest = null;
-            return new CollectChestRewardSuccess { Coins = item.Coins, Gems = item.Gems, Dust = item.Dust, Chest = null };
+            character.DailyChest = new UserChest { Id = chest.Id + 1, TimeToOpen = TimeSpan.FromHours(4), Identifier = "1" };
+            character.ChestTime = DateTime.UtcNow;
+            return new CollectChestRewardSuccess { Coins = item.Coins, Gems = item.Gems, Dust = item.Dust, Chest = character.DailyChest };
         }
 
         // ---- store and mail ----
@@ -571,7 +585,9 @@ namespace GameServer
             if (!(pack.Price is GemsPrice) && !(pack.Price is CoinsPrice)) return BuyItemFail.InvalidPrice;
             if ((pack.Price is GemsPrice ? profile.Gems : profile.Coins) < pack.Price.Amount) return BuyItemFail.NotEnoughMoney;
             if (pack.Price is GemsPrice) profile.Gems -= pack.Price.Amount; else profile.Coins -= pack.Price.Amount;
-            return new BuyItemSuccess { Reward = State.Give(character, pack.Items) };
+            var reward = State.Give(character, pack.Items);
+            PushWallet(session);
+            return new BuyItemSuccess { Reward = reward };
         }
 
         private IMessage TakeReward(Session session, TakeReward message)
@@ -619,8 +635,37 @@ namespace GameServer
 
         // ---- world boss ----
 
-        /// <summary>Damage: the champion deals ChampionDamageFactor x level, a unit its Atk x its rarity's UnitFactor,
-        /// a spell its mana cost x its rarity's SpellFactor; the reward is a coin per point of damage.</summary>
+        /// <summary>The boss's time is up (the test says when): each character who hit it finds the defeat reward of his total
+        /// damage in the mail, told by WorldBossDefeated, and the next boss spawns at once, told by BossSpawnedResponse.</summary>
+        public void SpawnBoss()
+        {
+            List<KeyValuePair<Session, IMessage>> pushes;
+            lock (State)
+            {
+                _pushes = new List<KeyValuePair<Session, IMessage>>();
+                var hit = State.Characters.Values.Where(c => c.Profile.Boss.BossId == State.ActiveBoss.Id && c.Profile.Boss.TotalDamage > 0)
+                    .OrderByDescending(c => c.Profile.Boss.TotalDamage).ToList();
+                foreach (var character in hit)
+                {
+                    var total = character.Profile.Boss.TotalDamage;
+                    var reward = Design.BossSettings.DefeatRewards.Where(r => total >= r.MinTotalDamage).OrderByDescending(r => r.MinTotalDamage).FirstOrDefault();
+                    if (reward == null) continue;
+                    character.Rewards.Add(new WorldBossRewardInfo { RewardId = ObjectId.NewObjectId(), Items = reward.Reward, LeagueId = reward.Id, Rank = hit.IndexOf(character) + 1, TotalDamage = total });
+                    Push(character, UserNotificationResponse.WorldBossDefeated);
+                }
+                State.ActiveBoss.Id = ObjectId.NewObjectId();
+                State.ActiveBoss.SpawnTime = DateTime.UtcNow;
+                State.ActiveBoss.DeathTime = DateTime.UtcNow + Design.BossSettings.Lifetime;
+                foreach (var character in State.Characters.Values)
+                    Push(character, new BossSpawnedResponse { Info = State.ActiveBoss });
+                pushes = _pushes;
+            }
+            foreach (var push in pushes)
+                push.Key.Send(push.Value, 0);
+        }
+
+        /// <summary>Damage by the design model's boss formulas (champion by the character's level, a unit by its rarity
+        /// and level, a spell by its rarity); the reward is a coin per point of damage.</summary>
         private IMessage AttackBoss(Session session, AttackBoss message)
         {
             var character = Me(session);
@@ -635,23 +680,31 @@ namespace GameServer
             boss.UsedChampions = boss.UsedChampions ?? new List<int>();
             boss.UsedUnits = boss.UsedUnits ?? new List<ObjectId>();
             boss.UsedSpells = boss.UsedSpells ?? new List<ObjectId>();
+            // The army is free again after the day's refresh time that follows the last attack, and for a new boss.
+            var refresh = boss.AttackTimestamp.AddDays(boss.AttackTimestamp.TimeOfDay <= settings.TroopsRefreshDayOffset ? 0 : 1).Date + settings.TroopsRefreshDayOffset;
+            if (boss.BossId != State.ActiveBoss.Id || DateTime.UtcNow > refresh)
+            {
+                boss.UsedChampions.Clear();
+                boss.UsedUnits.Clear();
+                boss.UsedSpells.Clear();
+            }
+            if (boss.BossId != State.ActiveBoss.Id)
+                boss.TotalDamage = boss.MaxDamage = 0;
             if (boss.UsedChampions.Contains(message.ChampionId)) return AttackBossFail.ChampionUsed;
             if (units.Any(id => !profile.Units.Any(u => u.Id == id))) return AttackBossFail.UnitNotFound;
             if (units.Any(boss.UsedUnits.Contains)) return AttackBossFail.UnitUsed;
             if (spells.Any(id => !profile.Spells.Any(x => x.Id == id))) return AttackBossFail.SpellNotFound;
             if (spells.Any(boss.UsedSpells.Contains)) return AttackBossFail.SpellUsed;
 
-            Func<int, Motor.Model.Boss.RarityDamageFactor> factor = rarity =>
-                settings.RarityDamageFactors.FirstOrDefault(f => f.Rarity == rarity) ?? new Motor.Model.Boss.RarityDamageFactor { UnitFactor = 1, SpellFactor = 1 };
             var reply = new AttackBossSuccess
             {
-                ChampionDamage = settings.ChampionDamageFactor * profile.Level.CurrentLevel,
+                ChampionDamage = settings.GetChampionDamage(profile.Level.CurrentLevel),
                 UnitsDamage = units.Select(id => profile.Units.First(u => u.Id == id)).Select(u =>
-                    new AttackBossSuccess.UnitDamage { UnitId = u.Id, Damage = u.Atk * factor(EvolveOf(u, u.Evolve).Rarity).UnitFactor }).ToList(),
+                    new AttackBossSuccess.UnitDamage { UnitId = u.Id, Damage = settings.GetUnitDamage(EvolveOf(u, u.Evolve).Rarity, u.Level) }).ToList(),
                 SpellsDamage = spells.Select(id => profile.Spells.First(x => x.Id == id)).Select(x =>
                 {
                     var evolve = Design.Spells.First(s => s.Id == x.BaseId).Evolves.First(e => e.Order == x.Evolve);
-                    return new AttackBossSuccess.SpellDamage { SpellId = x.Id, Damage = evolve.ManaCost * factor(evolve.Rarity).SpellFactor };
+                    return new AttackBossSuccess.SpellDamage { SpellId = x.Id, Damage = settings.GetSpellDamage(evolve.Rarity) };
                 }).ToList()
             };
             var total = reply.ChampionDamage + reply.UnitsDamage.Sum(d => d.Damage) + reply.SpellsDamage.Sum(d => d.Damage);

@@ -243,8 +243,11 @@ namespace GameServer
             if (path.StartsWith("leaderboard/global/pvp/league/"))
             {
                 var me = state.FindCharacter(ParseId(last));
-                var league = me == null ? null : state.Design.PvpLeagues.FirstOrDefault(l => me.Profile.Pvp.Score >= l.MinScore && me.Profile.Pvp.Score <= l.MaxScore);
-                return Leaderboard(league == null ? characters : characters.Where(c => c.Profile.Pvp.Score >= league.MinScore && c.Profile.Pvp.Score <= league.MaxScore), c => c.Profile.Pvp.Score);
+                var leagues = state.Design.PvpLeagues;
+                var at = me == null ? -1 : leagues.FindIndex(l => me.Profile.Pvp.Score >= l.MinScore && me.Profile.Pvp.Score <= l.MaxScore);
+                // The player's league with the leagues just below and above it.
+                var near = leagues.Where((l, i) => at < 0 || Math.Abs(i - at) <= 1).ToList();
+                return Leaderboard(characters.Where(c => near.Any(l => c.Profile.Pvp.Score >= l.MinScore && c.Profile.Pvp.Score <= l.MaxScore)), c => c.Profile.Pvp.Score);
             }
             if (path.StartsWith("leaderboard/global/pvp/friends"))
             {
@@ -258,7 +261,12 @@ namespace GameServer
             if (path.StartsWith("leaderboard/boss/reward"))
                 return state.Design.BossSettings.DefeatRewards.Select(r => new BossRewardRankItem { LeagueId = r.Id, MinTotalDamage = r.MinTotalDamage }).ToList();
             if (path.StartsWith("facebook/users/"))
-                return new List<FacebookUser>();
+            {
+                // "fb": the players of these Facebook ids; "ch": these characters; only Facebook-linked ones.
+                var ids = string.IsNullOrEmpty(body) ? new List<string>() : JsonConvert.DeserializeObject<List<string>>(body) ?? new List<string>();
+                return state.Characters.Values.Where(c => c.SocialId != null && ids.Contains(last == "ch" ? c.Id.ToString() : c.SocialId))
+                    .Select(c => FacebookUser.New(c.Id, c.SocialId)).ToList();
+            }
             return null;
         }
 

@@ -20,6 +20,7 @@ namespace GameServer
             {
                 if (Me(s).PvpState != PvpSearching) return CancelPvpSearchFail.NotInPvpSearch;
                 Me(s).PvpState = 0;
+                StopSearch(Me(s));
                 return new CancelPvpSearchSuccess();
             });
             On<PvpBattleReady>((s, m) =>
@@ -27,27 +28,27 @@ namespace GameServer
                 if (Me(s).PvpState < PvpInBattle) return PvpBattleReadyFail.NotInPvp;
                 if (Me(s).PvpState == PvpReady) return PvpBattleReadyFail.ReadySet;
                 Me(s).PvpState = PvpReady;
+                SetReady(Me(s));
                 return new PvpBattleReadySuccess();
             });
-            // The opponent is a bot the client plays itself, so moves are only acknowledged.
-            On<PvpMatchStones>((s, m) => Me(s).PvpState < PvpInBattle ? PvpMatchStonesFail.NotInPvp : (IMessage)new PvpMatchStonesSuccess());
-            On<PvpCastEntity>((s, m) => Me(s).PvpState < PvpInBattle ? PvpCastEntityFail.NotInPvp : (IMessage)new PvpCastEntitySuccess());
-            On<PvpTargetEffect>((s, m) => Me(s).PvpState < PvpInBattle ? PvpTargetEffectFail.NotInPvp : (IMessage)new PvpTargetEffectSuccess());
-            On<PvpEndTurn>((s, m) => Me(s).PvpState < PvpInBattle ? PvpEndTurnFail.NotInPvp : (IMessage)new PvpEndTurnSuccess());
-            On<PvpShowEmotion>((s, m) => Me(s).PvpState < PvpInBattle ? PvpShowEmotionFail.NotInPvp : (IMessage)new PvpShowEmotionSuccess());
+            // The moves go on to the opponent (a bot is played by the client itself).
+            On<PvpMatchStones>((s, m) => Me(s).PvpState < PvpInBattle ? PvpMatchStonesFail.NotInPvp : Relay(s, m, new PvpMatchStonesSuccess()));
+            On<PvpCastEntity>((s, m) => Me(s).PvpState < PvpInBattle ? PvpCastEntityFail.NotInPvp : Relay(s, m, new PvpCastEntitySuccess()));
+            On<PvpTargetEffect>((s, m) => Me(s).PvpState < PvpInBattle ? PvpTargetEffectFail.NotInPvp : Relay(s, m, new PvpTargetEffectSuccess()));
+            On<PvpEndTurn>((s, m) => Me(s).PvpState < PvpInBattle ? PvpEndTurnFail.NotInPvp : EndTurn(s));
+            On<PvpShowEmotion>((s, m) => Me(s).PvpState < PvpInBattle ? PvpShowEmotionFail.NotInPvp : Relay(s, m, new PvpShowEmotionSuccess(), false));
             On<PvpGiveUp>((s, m) =>
             {
                 if (Me(s).PvpState < PvpInBattle) return PvpGiveUpFail.NotInPvp;
                 EndPvp(Me(s), false);
-                return new PvpGiveUpSuccess();
+                return Relay(s, m, new PvpGiveUpSuccess(), false);
             });
             On<PvpFinishBattle>(PvpFinishBattle);
-            // No room is kept after a battle against a bot, so there is no revenge.
-            On<PvpAskRevenge>((s, m) => PvpAskRevengeFail.MissedRoom);
-            On<PvpAcceptRevenge>((s, m) => PvpAcceptRevengeFail.MissedRoom);
-            On<PvpCancelRevenge>((s, m) => PvpCancelRevengeFail.MissedRoom);
-            On<RestorePvpSession>((s, m) => RestorePvpSessionFail.NoPendingSession);
-            On<RestorePvpReplay>((s, m) => RestorePvpReplayFail.ReplayNotFound);
+            On<PvpAskRevenge>(AskRevenge);
+            On<PvpAcceptRevenge>(AcceptRevenge);
+            On<PvpCancelRevenge>(CancelRevenge);
+            On<RestorePvpSession>(RestorePvpSession);
+            On<RestorePvpReplay>(RestorePvpReplay);
 
             On<GetMyClanRequests>((s, m) =>
             {
@@ -62,9 +63,10 @@ namespace GameServer
                 {
                     ArtifactRequests = clan.ArtifactRequests,
                     ArtifactVotes = clan.ArtifactVoters.Where(v => v.Value.Contains(Me(s).Id)).Select(v => new ArtifactVoteInfo { RequestId = v.Key, Timestamp = DateTime.UtcNow }).ToList(),
-                    ActiveBosses = new List<ActiveClanBossInfo>(),
-                    KilledBosses = new List<KilledClanBossInfo>(),
-                    BossUsedChampions = new List<int>()
+                    ActiveBosses = clan.ActiveBosses,
+                    KilledBosses = clan.KilledBosses,
+                    MaxKnownBossOrder = clan.KilledBosses.Select(k => Design.ClanBossSettings.Bosses.First(b => b.Id == k.BossId).Order).DefaultIfEmpty(0).Max(),
+                    BossUsedChampions = Me(s).ClanBossChampions
                 };
             });
             On<CreateClan>(CreateClan);
@@ -104,7 +106,10 @@ namespace GameServer
                 if (m.CharacterId == Me(s).Id) return PromoteClanMemberFail.SelfPromote;
                 if (clan == null) return PromoteClanMemberFail.NotInClan;
                 if (!clan.Members.ContainsKey(m.CharacterId)) return PromoteClanMemberFail.MemberNotFound;
-                if (clan.Members[Me(s).Id] != ClanRights.Leader) return PromoteClanMemberFail.NoRights;
+                // The leader sets any rank; an officer only raises a member to officer.
+                var mine = clan.Members[Me(s).Id];
+                if (mine != ClanRights.Leader && !(mine == ClanRights.Officer && clan.Members[m.CharacterId] == ClanRights.Member && m.Rights == ClanRights.Officer))
+                    return PromoteClanMemberFail.NoRights;
                 clan.Members[m.CharacterId] = m.Rights;
                 if (m.Rights == ClanRights.Leader) clan.Members[Me(s).Id] = ClanRights.Officer;
                 Push(State.FindCharacter(m.CharacterId), new PromoteClanMemberNotification { Rights = m.Rights });
@@ -150,10 +155,9 @@ namespace GameServer
                 return new AskClanArtifactSuccess();
             });
             On<VoteForClanArtifact>(VoteForClanArtifact);
-            // The design model has no clan bosses.
-            On<OpenClanBoss>((s, m) => State.ClanOf(Me(s)) == null ? OpenClanBossFail.NotInClan : OpenClanBossFail.UnknownBoss);
-            On<StartClanBoss>((s, m) => State.ClanOf(Me(s)) == null ? StartClanBossFail.NotInClan : StartClanBossFail.BossNotFound);
-            On<FinishClanBoss>((s, m) => State.ClanOf(Me(s)) == null ? FinishClanBossFail.NotInClan : FinishClanBossFail.AttackNotStarted);
+            On<OpenClanBoss>(OpenClanBoss);
+            On<StartClanBoss>(StartClanBoss);
+            On<FinishClanBoss>(FinishClanBoss);
 
             On<JoinChat>((s, m) =>
             {
@@ -189,18 +193,7 @@ namespace GameServer
             if (!profile.ChampionSlots.Any(s => s.ChampionId == message.ChampionId)) return BeginPvpSearchFail.ChampionNotFound;
             if (!message.Tutorial && !profile.CompletedMissions.Any(c => c.Id == Design.PvpSettings.OpenAfterMission)) return BeginPvpSearchFail.MissionFinishRequired;
             if (!message.Tutorial && string.IsNullOrEmpty(profile.Name)) return BeginPvpSearchFail.NameNotSet;
-            // The search ends at once with a bot opponent.
-            character.PvpState = PvpInBattle;
-            Push(session, new PvpSearchCompleted
-            {
-                You = State.PvpProfileOf(character, message.ChampionId),
-                Opponent = State.NewBot(character),
-                Area = Design.Campaigns[Design.GameSettings.FirstCampaignId].Identifier,
-                Seed = State.Random.Next(),
-                FirstTurn = true,
-                PreparationTime = TimeSpan.FromSeconds(10),
-                DefaultTurnTime = TimeSpan.FromSeconds(30)
-            });
+            Search(session, character, message.ChampionId, message.Tutorial);
             return new BeginPvpSearchSuccess();
         }
 
@@ -209,7 +202,7 @@ namespace GameServer
         {
             var character = Me(session);
             if (character.PvpState < PvpInBattle) return PvpFinishBattleFail.NotInPvp;
-            var reply = new PvpFinishBattleSuccess { RevengeAvailabilityTime = TimeSpan.Zero };
+            var reply = new PvpFinishBattleSuccess { RevengeAvailabilityTime = RevengeTime };
             var won = message.Result == Motor.Protocol.Messages.PvpFinishBattle.BattleResult.Win;
             if (won)
             {
@@ -226,8 +219,13 @@ namespace GameServer
                     pvp.WinsForChest = 0;
                 }
             }
+            var topScore = character.Profile.Pvp.TopScore;
             EndPvp(character, won);
             reply.Pvp = character.Profile.Pvp;
+            // A league reached for the first time pays its reward.
+            var reached = Design.PvpLeagues.FirstOrDefault(l => reply.Pvp.Score >= l.MinScore && reply.Pvp.Score <= l.MaxScore);
+            if (won && reached != null && reached.MinScore > topScore)
+                reply.LeagueReward = State.Give(character, reached.Reward);
             return reply;
         }
 
@@ -237,6 +235,8 @@ namespace GameServer
             pvp.Score = Math.Max(0, pvp.Score + (won ? State.Data.PvpWinScore : -State.Data.PvpWinScore));
             pvp.TopScore = Math.Max(pvp.TopScore, pvp.Score);
             character.PvpState = 0;
+            var room = RoomOf(character);
+            if (room != null) room.Finished[room.SideOf(character)] = true;
         }
 
         private void PushToClan(Clan clan, IMessage message)
@@ -348,6 +348,72 @@ namespace GameServer
                 State.AddArtifact(State.FindCharacter(request.CharacterId), request.ArtifactId, 1);
             PushToClan(clan, new VoteForClanArtifactNotification { Request = request });
             return new VoteForClanArtifactSuccess();
+        }
+
+        /// <summary>An officer or the leader opens a boss at one of its evolves (from 1), with that evolve's health.</summary>
+        private IMessage OpenClanBoss(Session session, OpenClanBoss message)
+        {
+            var clan = State.ClanOf(Me(session));
+            var boss = Design.ClanBossSettings.Bosses.FirstOrDefault(b => b.Id == message.BossId);
+            if (clan == null) return OpenClanBossFail.NotInClan;
+            if (clan.Members[Me(session).Id] == ClanRights.Member) return OpenClanBossFail.NoRights;
+            if (boss == null) return OpenClanBossFail.UnknownBoss;
+            if (message.Evolve < 1 || message.Evolve > boss.Evolves.Count) return OpenClanBossFail.UnknownEvolve;
+            if (clan.ActiveBosses.Any(b => b.BossId == boss.Id)) return OpenClanBossFail.AlreadyOpened;
+            var active = new ActiveClanBossInfo { BossId = boss.Id, Evolve = message.Evolve, CurrentHp = boss.Evolves[message.Evolve - 1].Hp, AttackingCharacterId = ObjectId.Empty };
+            clan.ActiveBosses.Add(active);
+            PushToClan(clan, new OpenClanBossNotification { ActiveBoss = active });
+            return new OpenClanBossSuccess();
+        }
+
+        /// <summary>One member at a time attacks an open boss, each champion once.</summary>
+        private IMessage StartClanBoss(Session session, StartClanBoss message)
+        {
+            var character = Me(session);
+            var clan = State.ClanOf(character);
+            if (clan == null) return StartClanBossFail.NotInClan;
+            var active = clan.ActiveBosses.FirstOrDefault(b => b.BossId == message.BossId);
+            if (active == null) return StartClanBossFail.BossNotFound;
+            if (!character.Profile.Champions.Any(c => c.BaseId == message.ChampionId)) return StartClanBossFail.ChampionNotFound;
+            if (character.ClanBossChampions.Contains(message.ChampionId)) return StartClanBossFail.ChampionUsed;
+            if (clan.ActiveBosses.Any(b => b.AttackingCharacterId != ObjectId.Empty)) return StartClanBossFail.UnderAttack;
+            active.AttackingCharacterId = character.Id;
+            character.ClanBossChampions.Add(message.ChampionId);
+            PushToClan(clan, new StartClanBossNotification { ActiveBoss = active });
+            return new StartClanBossSuccess();
+        }
+
+        /// <summary>The attack pays a coin per point of damage; a killed boss leaves each member who hit it the evolve's defeat reward in the mail.</summary>
+        private IMessage FinishClanBoss(Session session, FinishClanBoss message)
+        {
+            var character = Me(session);
+            var clan = State.ClanOf(character);
+            if (clan == null) return FinishClanBossFail.NotInClan;
+            var active = clan.ActiveBosses.FirstOrDefault(b => b.AttackingCharacterId == character.Id);
+            if (active == null) return FinishClanBossFail.AttackNotStarted;
+            var damage = Math.Max(0, Math.Min(message.GivenDamage, active.CurrentHp));
+            int given;
+            clan.BossDamage.TryGetValue(character.Id, out given);
+            clan.BossDamage[character.Id] = given + damage;
+            active.CurrentHp -= damage;
+            active.AttackingCharacterId = ObjectId.Empty;
+            if (active.CurrentHp == 0)
+            {
+                var evolve = Design.ClanBossSettings.Bosses.First(b => b.Id == active.BossId).Evolves[active.Evolve - 1];
+                var reward = (evolve.DefeatRewards ?? new List<Motor.Model.Boss.DefeatReward>()).FirstOrDefault();
+                var rank = 0;
+                foreach (var hit in clan.BossDamage.OrderByDescending(d => d.Value))
+                {
+                    var member = State.FindCharacter(hit.Key);
+                    if (member != null && reward != null)
+                        member.Rewards.Add(new ClanBossRewardInfo { RewardId = ObjectId.NewObjectId(), Items = reward.Reward, BossId = active.BossId, LeagueId = reward.Id, Rank = ++rank, TotalDamage = hit.Value });
+                }
+                clan.ActiveBosses.Remove(active);
+                clan.KilledBosses.Add(new KilledClanBossInfo { BossId = active.BossId, TimeStamp = DateTime.UtcNow });
+                clan.BossDamage.Clear();
+            }
+            PushToClan(clan, new FinishClanBossNotification { ActiveBoss = active });
+            return new FinishClanBossSuccess { Reward = State.Give(character, new GameItem[] { new CoinsGameItem { Amount = damage } }) };
         }
 
         /// <summary>Sent to every chat connection: of the room's clan members in the clan chat, of the recipient, or of everyone.</summary>

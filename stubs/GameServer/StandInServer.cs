@@ -61,6 +61,25 @@ namespace GameServer
             _handlers.Add(typeof(T), (session, message) => handler(session, (T)message));
         }
 
+        /// <summary>Sends a message now, with correlation id 0, to the character's frontend sessions: what the server
+        /// pushes on its own (wallet updates, notices, Bye).</summary>
+        public void PushNow(ObjectId characterId, IMessage message)
+        {
+            var character = State.FindCharacter(characterId);
+            lock (_motor.Sessions)
+                foreach (var session in _motor.Sessions.Where(s => s.Character == character && !s.InChat).ToList())
+                    session.Send(message, 0);
+        }
+
+        /// <summary>Closes the character's frontend connections, as a lost network does.</summary>
+        public void Drop(ObjectId characterId)
+        {
+            var character = State.FindCharacter(characterId);
+            lock (_motor.Sessions)
+                foreach (var session in _motor.Sessions.Where(s => s.Character == character && !s.InChat).ToList())
+                    session.Close();
+        }
+
         /// <summary>Queues a message with correlation id 0, sent after the current reply.</summary>
         private void Push(Session session, IMessage message)
         {

@@ -81,10 +81,17 @@ namespace UnityEngine
             return dst;
         }
 
-        static object NewInstance(Type t)
+        /// <summary>By its parameterless constructor, else its first constructor given default values (as the engine
+        /// makes a component whatever its constructors), else uninitialised.</summary>
+        internal static object NewInstance(Type t)
         {
             try { return Activator.CreateInstance(t, true); }
-            catch (MissingMethodException) { return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t); }
+            catch (MissingMethodException)
+            {
+                var ctor = t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault();
+                if (ctor == null) return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                return ctor.Invoke(ctor.GetParameters().Select(p => p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray());
+            }
         }
 
         /// <summary>Copies the fields Unity would serialize: for engine types every field not marked [NonSerialized];
@@ -160,18 +167,23 @@ namespace UnityEngine
             {
                 if (go.m_Blank && go != root || go.m_BlankDepth >= 3) continue;
                 foreach (var c in go.m_Components.ToArray())
+                    if (!(c is Transform)) FillFields(c, go, false);
+            }
+        }
+
+        /// <summary>Fills the missing serialized fields of a component, or of a serializable class in one (nested).</summary>
+        static void FillFields(object o, GameObject go, bool nested)
+        {
+            for (var t = o.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+            {
+                if (t.Assembly == Engine) continue;
+                foreach (var f in t.GetFields(Fields))
                 {
-                    if (c is Transform) continue;
-                    for (var t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
-                    {
-                        if (t.Assembly == Engine) continue;
-                        foreach (var f in t.GetFields(Fields))
-                        {
-                            if (!IsSerialized(f, false) || f.GetValue(c) != null) continue;
-                            var v = Blank(f.FieldType, f.Name, go);
-                            if (v != null) f.SetValue(c, v);
-                        }
-                    }
+                    // An empty array or list is missing too: the class's initial one, which a prefab's data replaces.
+                    var old = f.GetValue(o);
+                    if (!IsSerialized(f, false) || old != null && !(old is ICollection && ((ICollection)old).Count == 0)) continue;
+                    var v = Blank(f.FieldType, f.Name, go, nested);
+                    if (v != null) f.SetValue(o, v);
                 }
             }
         }
@@ -183,25 +195,88 @@ namespace UnityEngine
                 foreach (var g in Tree(ch.gameObject)) yield return g;
         }
 
-        static object Blank(Type ft, string name, GameObject owner)
+        /// <summary>An array or list of engine objects or serializable classes gets three elements, each what a single field of
+        /// that type gets (asset kinds stay null); none when no blank of a component type can be made. A field named as
+        /// a prefab gets a blank prefab (outside the scene); a serializable class has its own fields filled, one level.</summary>
+        static object Blank(Type ft, string name, GameObject owner, bool nested)
         {
             if (ft == typeof(string)) return "";
-            if (ft.IsArray) return Array.CreateInstance(ft.GetElementType(), 0);
-            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
+            bool list = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
+            if (ft.IsArray || list)
+            {
+                var et = list ? ft.GetGenericArguments()[0] : ft.GetElementType();
+                bool filled = typeof(Object).IsAssignableFrom(et) || et.IsClass && et != typeof(string) && IsSerializableType(et);
+                var a = Array.CreateInstance(et, filled ? 3 : 0);
+                for (int i = 0; i < a.Length; i++)
+                {
+                    var v = Blank(et, name + "[" + i + "]", owner, nested);
+                    if (v == null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))) { a = Array.CreateInstance(et, 0); break; }
+                    a.SetValue(v, i);
+                }
+                return list ? Activator.CreateInstance(ft, a) : a;
+            }
             if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.IsInterface && !ft.ContainsGenericParameters))
             {
-                var child = new GameObject(name, owner.m_InScene, owner.transform is RectTransform ? typeof(RectTransform) : typeof(Transform)) { m_Blank = true, m_BlankDepth = owner.m_BlankDepth + 1, m_ActiveSelf = false };
-                child.transform.m_Parent = owner.transform;
-                owner.transform.m_Children.Add(child.transform);
+                if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
+                    return Resources.Placeholder(owner.name + "/" + name, ft == typeof(GameObject) ? name : ft.Name, ft);
+                // Two plain container objects above it, as a prefab's parts sit in layout groups: code that hides a
+                // part's container (x.transform.parent, .parent.parent) hides that part alone.
+                var holder = owner.transform;
+                for (int i = 0; i < 3; i++)
+                {
+                    var level = new GameObject(i < 2 ? "(" + name + ")" : name, owner.m_InScene, owner.transform is RectTransform ? typeof(RectTransform) : typeof(Transform)) { m_Blank = true, m_BlankDepth = owner.m_BlankDepth + 1, m_ActiveSelf = i < 2 };
+                    level.transform.m_Parent = holder;
+                    holder.m_Children.Add(level.transform);
+                    holder = level.transform;
+                }
+                var child = holder.gameObject;
                 Component component = null;
-                try { if (ft != typeof(GameObject)) component = child.AddComponent(ft); FillBlanks(child); }
+                try { if (ft != typeof(GameObject)) component = child.AddComponent(ft); Dress(child); FillBlanks(child); }
                 catch (Exception e) { Debug.LogException(e); }
                 child.SetActive(true);
                 return ft == typeof(GameObject) ? (object)child : component;
             }
             if (!typeof(Object).IsAssignableFrom(ft) && ft.IsClass && ft.GetConstructor(Type.EmptyTypes) != null && IsSerializableType(ft))
-                return Activator.CreateInstance(ft);
+            {
+                var o = Activator.CreateInstance(ft);
+                if (!nested) FillFields(o, owner, true);
+                return o;
+            }
             return null;
+        }
+
+        /// <summary>A placeholder object carries what a drawn, touchable object has: a box collider and a mesh renderer.</summary>
+        internal static void Dress(GameObject go)
+        {
+            if (go.GetComponent(typeof(Collider)) == null) go.AddComponent(typeof(BoxCollider));
+            if (go.GetComponent(typeof(Renderer)) == null) go.AddComponent(typeof(MeshRenderer));
+        }
+
+        /// <summary>Gives a blank prefab its registered parts: a child object per component, named after its type; a
+        /// part's missing reference to another part's type is set to that part, then the rest gets blanks.</summary>
+        internal static void AddParts(GameObject go, Type[] parts)
+        {
+            var made = new List<Component>();
+            foreach (var p in parts)
+            {
+                var ch = new GameObject(p.Name, go.m_InScene);
+                ch.transform.m_Parent = go.transform;
+                go.transform.m_Children.Add(ch.transform);
+                made.Add(ch.AddComponent(p));
+                Dress(ch);
+            }
+            foreach (var c in made)
+                for (var t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+                {
+                    if (t.Assembly == Engine) continue;
+                    foreach (var f in t.GetFields(Fields))
+                    {
+                        if (!IsSerialized(f, false) || f.GetValue(c) != null) continue;
+                        var part = made.FirstOrDefault(x => x != c && f.FieldType.IsInstanceOfType(x));
+                        if (part != null) f.SetValue(c, part);
+                    }
+                }
+            FillBlanks(go);
         }
     }
 
@@ -272,8 +347,14 @@ namespace UnityEngine
             return Directory.GetFiles(dir, Path.GetFileName(full) + ".*").FirstOrDefault(f => !f.EndsWith(".meta"));
         }
 
-        /// <summary>A blank asset: a prefab template (outside the scene) carrying the component asked for — a class
-        /// named like the asset when the asked type is abstract or has such a subclass — or a plain asset object.</summary>
+        /// <summary>Set by the host (the prefabs' content, which the tree lacks): the components a blank prefab carries,
+        /// by its path without extension or by its name; see Cloner.AddParts.</summary>
+        public static readonly Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>();
+
+        /// <summary>A blank asset: a prefab template (outside the scene) carrying the component asked for — its
+        /// registered part of that type, else a class named like the asset (see NamedSubclass) when the asked type is
+        /// abstract or has such a subclass; asked as a GameObject, it carries the behaviour named like it — or a plain
+        /// asset object.</summary>
         internal static Object Placeholder(string path, string last, Type type)
         {
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
@@ -284,10 +365,20 @@ namespace UnityEngine
                 else
                 {
                     go = new GameObject(last, false);
+                    Cloner.Dress(go);
                     s_Cache[path + "|" + typeof(GameObject).FullName] = go;
+                    Type[] parts;
+                    if (PrefabComponents.TryGetValue(Path.ChangeExtension(path, null), out parts) || PrefabComponents.TryGetValue(last, out parts))
+                        Cloner.AddParts(go, parts);
+                    else if (!typeof(Component).IsAssignableFrom(type))
+                    {
+                        var named = NamedSubclass(typeof(MonoBehaviour), last);
+                        if (named != null) { go.AddComponent(named); Cloner.FillBlanks(go); }
+                    }
                 }
                 if (!typeof(Component).IsAssignableFrom(type)) return go;
-                var c = go.GetComponent(type);
+                var c = go.GetComponent(type) ?? go.transform.m_Children.Where(x => !x.gameObject.m_Blank)
+                    .Select(x => x.gameObject.GetComponent(type)).FirstOrDefault(x => x != null);
                 if (c == null)
                 {
                     var concrete = NamedSubclass(type, last) ?? (type.IsAbstract || type.IsInterface ? null : type);
@@ -298,21 +389,21 @@ namespace UnityEngine
                 return c;
             }
             if (type.IsAbstract) return null;
-            var o = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (Object)Activator.CreateInstance(type, true);
+            var o = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (Object)Cloner.NewInstance(type);
             o.name = last;
             return o;
         }
 
+        /// <summary>The subclass named like the asset: "Name", else "NameView", else for "NamePopup" "NameView".</summary>
         static Type NamedSubclass(Type type, string name)
         {
-            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+            var names = new List<string> { name, name + "View" };
+            if (name.EndsWith("Popup")) names.Add(name.Substring(0, name.Length - 5) + "View");
+            var types = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a =>
             {
-                Type[] types;
-                try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
-                var t = types.FirstOrDefault(x => x.Name == name && type.IsAssignableFrom(x) && !x.IsAbstract && !x.ContainsGenericParameters);
-                if (t != null) return t;
-            }
-            return null;
+                try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); }
+            }).Where(x => type.IsAssignableFrom(x) && !x.IsAbstract && !x.ContainsGenericParameters).ToArray();
+            return names.Select(n => types.FirstOrDefault(x => x.Name == n)).FirstOrDefault(t => t != null);
         }
     }
 

@@ -216,7 +216,7 @@ namespace UnityEngine
         public static string ExtractStackTrace() { return Environment.StackTrace; }
     }
 
-    /// <summary>There is no Java side here: every call returns the default value.</summary>
+    /// <summary>There is no Java side here: every call returns the default value; a static Java object field is a handle that does nothing.</summary>
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
@@ -225,7 +225,7 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
         public T Get<T>(string fieldName) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T); }
         public void Set<T>(string fieldName, T val) { }
         public void Dispose() { }
     }

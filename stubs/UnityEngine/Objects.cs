@@ -125,7 +125,7 @@ namespace UnityEngine
                 return transform;
             }
             if (type.IsAbstract || type.IsInterface) { Debug.LogError("Cannot add component of abstract type " + type.Name); return null; }
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = (Component)Cloner.NewInstance(type);
             c.m_GameObject = this;
             m_Components.Add(c);
             EngineLoop.Reconcile(this, c);

@@ -4,8 +4,7 @@ using Xunit;
 
 namespace Client.Tests
 {
-    [Collection("Started game")]
-    public class StartTests
+    public class StartTests : IClassFixture<StartedGame>
     {
         private readonly StartedGame _game;
 

@@ -72,6 +72,7 @@ namespace SmartLocalization
 
 namespace SmartLocalization.Editor
 {
+	[RequireComponent(typeof(Text))]
 	public class LocalizedText : MonoBehaviour
 	{
 		public string localizedKey;

@@ -269,12 +269,13 @@ public class tk2dUIScrollableArea : MonoBehaviour
 		}
 	}
 
-	/// <summary>The scroll position, from 0 (start) to 1 (end); setting it raises OnScroll.</summary>
+	/// <summary>The scroll position, from 0 (start) to 1 (end); a change raises OnScroll.</summary>
 	public float Value
 	{
 		get { return _value; }
 		set
 		{
+			if (_value == Mathf.Clamp01(value)) return;
 			_value = Mathf.Clamp01(value);
 			if (scrollBar != null) scrollBar.SetScrollPercentWithoutEvent(_value);
 			if (OnScroll != null) OnScroll(this);

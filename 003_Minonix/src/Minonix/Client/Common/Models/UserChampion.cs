@@ -32,11 +32,11 @@ namespace Minonix.Client.Common.Models
 
         /// <summary>
         /// The slot's champion may be swapped for free once ChampionSlotFreeTime has passed since
-        /// the slot's last free swap.
+        /// the slot's last free swap; a champion in no slot (dragged in from the pool) swaps in free.
         /// </summary>
         public bool IsFreeSwap()
         {
-            return App.Instance.CurrentTime - UserChampionSlot.FreeSwapTimeStamp >= App.Instance.Settings.GameSettings.ChampionSlotFreeTime;
+            return UserChampionSlot == null || App.Instance.CurrentTime - UserChampionSlot.FreeSwapTimeStamp >= App.Instance.Settings.GameSettings.ChampionSlotFreeTime;
         }
     }
 }

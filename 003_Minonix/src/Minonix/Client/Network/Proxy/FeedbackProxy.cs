@@ -30,7 +30,7 @@ namespace Minonix.Client.Network.Proxy
 		{
 			// This message has no fields; the request itself is the signal.
 			var setFeedbackReceivedMessage = new SetFeedbackReceived();
-			Client.SendMessage<SetFeedbackReceivedSuccess, SetFeedbackReceivedFail>(setFeedbackReceivedMessage, (sender, message) => succeed(message), (sender, message) => failed(message));
+			Client.SendMessage<SetFeedbackReceivedSuccess, SetFeedbackReceivedFail>(setFeedbackReceivedMessage, (sender, message) => succeed?.Invoke(message), (sender, message) => failed?.Invoke(message));
 		}
 	}
 }

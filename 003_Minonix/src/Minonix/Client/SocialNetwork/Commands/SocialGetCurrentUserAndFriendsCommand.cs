@@ -1,6 +1,8 @@
 using Minonix.Client.SocialNetwork.Data;
 using Minonix.Client.SocialNetwork.Interfaces;
 using strange.extensions.command.impl;
+using strange.extensions.context.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 namespace Minonix.Client.SocialNetwork.Commands
 {
@@ -12,6 +14,10 @@ namespace Minonix.Client.SocialNetwork.Commands
     {
         [Inject]
         public ISocialServiceApi Social { get; set; }
+
+        /// <summary>Outcomes go to every context: the screens listen on their own dispatchers.</summary>
+        [Inject(ContextKeys.CROSS_CONTEXT_DISPATCHER)]
+        public IEventDispatcher CrossContextDispatcher { get; set; }
 
         [Inject]
         public IFriendManager FriendManager { get; set; }
@@ -35,7 +41,7 @@ namespace Minonix.Client.SocialNetwork.Commands
 
         private void Finish(SocialEvent socialEvent)
         {
-            dispatcher.Dispatch(socialEvent);
+            CrossContextDispatcher.Dispatch(socialEvent);
             Release();
         }
     }

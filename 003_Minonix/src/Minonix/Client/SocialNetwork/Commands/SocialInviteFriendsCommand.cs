@@ -2,6 +2,8 @@ using Minonix.Client.SocialNetwork.Data;
 using Minonix.Client.SocialNetwork.Data.Models;
 using Minonix.Client.SocialNetwork.Interfaces;
 using strange.extensions.command.impl;
+using strange.extensions.context.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 namespace Minonix.Client.SocialNetwork.Commands
 {
@@ -14,6 +16,10 @@ namespace Minonix.Client.SocialNetwork.Commands
         [Inject]
         public ISocialServiceApi Social { get; set; }
 
+        /// <summary>Outcomes go to every context: the screens listen on their own dispatchers.</summary>
+        [Inject(ContextKeys.CROSS_CONTEXT_DISPATCHER)]
+        public IEventDispatcher CrossContextDispatcher { get; set; }
+
         public override void Execute()
         {
             Retain();
@@ -25,7 +31,7 @@ namespace Minonix.Client.SocialNetwork.Commands
 
         private void Finish(SocialEvent socialEvent, object data)
         {
-            dispatcher.Dispatch(socialEvent, data);
+            CrossContextDispatcher.Dispatch(socialEvent, data);
             Release();
         }
     }

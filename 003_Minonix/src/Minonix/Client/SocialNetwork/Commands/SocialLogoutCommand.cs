@@ -1,6 +1,8 @@
 using Minonix.Client.SocialNetwork.Data;
 using Minonix.Client.SocialNetwork.Interfaces;
 using strange.extensions.command.impl;
+using strange.extensions.context.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
 
 namespace Minonix.Client.SocialNetwork.Commands
 {
@@ -12,6 +14,10 @@ namespace Minonix.Client.SocialNetwork.Commands
         [Inject]
         public ISocialServiceApi Social { get; set; }
 
+        /// <summary>Outcomes go to every context: the screens listen on their own dispatchers.</summary>
+        [Inject(ContextKeys.CROSS_CONTEXT_DISPATCHER)]
+        public IEventDispatcher CrossContextDispatcher { get; set; }
+
         [Inject]
         public IFriendManager FriendManager { get; set; }
 
@@ -21,7 +27,7 @@ namespace Minonix.Client.SocialNetwork.Commands
             FriendManager.User = null;
             FriendManager.AppFriends.Clear();
             FriendManager.InvitableFriends.Clear();
-            dispatcher.Dispatch(SocialEvent.LOGOUT_SUCCESS);
+            CrossContextDispatcher.Dispatch(SocialEvent.LOGOUT_SUCCESS);
         }
     }
 }
