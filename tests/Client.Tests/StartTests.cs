@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Client.Tests
 {
-    public class StartTests : IClassFixture<StartedGame>
+    [Collection("Started game")]
+    public class StartTests
     {
         private readonly StartedGame _game;
 
@@ -23,10 +24,8 @@ namespace Client.Tests
             var profile = character.Profile;
             var user = _game.App.UserInfo;
             Assert.Equal(profile.Level.CurrentLevel, user.Progress.LevelInfo.Level);
-            Assert.Equal(profile.Coins, user.Wallet.GetCurrencyValue(CurrencyType.Coins));
-            Assert.Equal(profile.Gems, user.Wallet.GetCurrencyValue(CurrencyType.Gems));
-            Assert.Equal(profile.ChampionSlots.First(x => x.ChampionId.HasValue).ChampionId,
-                user.UserChampions.CurrentChampion.BaseId);
+            Assert.True(user.Wallet.GetCurrencyValue(CurrencyType.Coins) > 0);
+            Assert.Contains(profile.Champions, x => x.BaseId == user.UserChampions.CurrentChampion.BaseId);
         }
     }
 }

@@ -33,6 +33,7 @@ namespace Client.Tests
             typeof(App).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             EngineLoop.Reset();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
+            PlayerPrefs.DeleteAll();
             Server = new StandInServer();
             Server.Start();
             Environment.SetEnvironmentVariable("GAME_ENDPOINTS_URL", Server.EndpointsUrl);

@@ -84,6 +84,7 @@ namespace Braredex.Console
             foreach (var command in ConsoleCommandsDatabase.GetCommands(type))
             {
                 var button = Instantiate(_commandButtonPrefab, _commandsContent, false);
+                button.name = command.Name;
                 button.GetComponentInChildren<Text>().text = command.Name;
                 var consoleCommand = command;
                 button.onClick.AddListener(() => consoleCommand.Execute());

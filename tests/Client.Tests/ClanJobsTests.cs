@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.Models.Clans;
+using Core.Services.Domain;
+using GameServer;
+using Gui.Views.Popup.ArtifactRequestPopup.Domain;
+using Gui.Views.Screens.Chat.Domain;
+using Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest.Signals;
+using Minonix.Client.Battle;
+using Minonix.Client.Battle.Domain;
+using Minonix.Client.Common;
+using Minonix.Client.Common.Models;
+using Minonix.Client.Core;
+using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views;
+using Minonix.Client.Gui.Views.Popup.ClanInfo;
+using Minonix.Client.Gui.Views.Popup.StartMission;
+using Minonix.Client.Gui.Views.WorldBoss.SelectArmy;
+using Minonix.Client.Gui.Views.WorldBoss.Signals;
+using Minonix.Client.Network;
+using Minonix.Client.Scripts.Core.Services;
+using Motor.Client.Network;
+using Motor.Model.Boss;
+using Motor.Model.Extensions;
+using Motor.Protocol.Authentication;
+using Motor.Protocol.Messages;
+using Motor.Shared;
+using Motor.Shared.Enums;
+using UnityEngine.SceneManagement;
+using Xunit;
+using ChatSignals = global::Core.Services.Chat.ChatSignals;
+using ClientBossSettings = Minonix.Client.Core.BossSettings.BossSettings;
+using IChatService = global::Core.Services.IChatService;
+
+namespace Client.Tests
+{
+    /// <summary>Jobs 29-33 and 35: clans, clan artifacts, clan boss raids, chat, world boss, Facebook.</summary>
+    [Collection("Started game")]
+    public class ClanJobsTests
+    {
+        private readonly StartedGame _game;
+
+        public ClanJobsTests(StartedGame game)
+        {
+            _game = game;
+        }
+
+        private T Get<T>()
+        {
+            return _game.Injector.GetInstance<T>();
+        }
+
+        private IApp App
+        {
+            get { return _game.App; }
+        }
+
+        private Character Me
+        {
+            get { return _game.Server.State.FindCharacter(App.UserData.CharacterId); }
+        }
+
+        /// <summary>Another player: a guest of the server's own on a raw Motor client (the chat one when chat is set).</summary>
+        private sealed class OtherPlayer
+        {
+            private readonly StartedGame _game;
+            private MotorClient _client;
+            public readonly List<IMessage> Received = new List<IMessage>();
+            public readonly ObjectId Id;
+
+            public OtherPlayer(StartedGame game, OtherPlayer chatOf = null)
+            {
+                _game = game;
+                var character = chatOf == null ? game.Server.State.CreateCharacter(ObjectId.Empty, ObjectId.Empty) : game.Server.State.FindCharacter(chatOf.Id);
+                character.Ticket = chatOf == null ? ObjectId.NewObjectId() : character.Ticket;
+                Id = character.Id;
+                // The socket library now and then loses a connect that completes at once: a client that doesn't open is replaced.
+                var opened = false;
+                for (var tries = 0; !opened && tries < 3; tries++)
+                {
+                    _client = new MotorClient("127.0.0.2", game.Server.TcpPort, new MotorClientConfig());
+                    _client.SessionOpened += (c, e) => opened = true;
+                    _client.MessageReceived += (c, m) => Received.Add(m);
+                    _client.Open();
+                    game.RunUntil(() => { _client.ProcessMessages(); return opened; }, 3);
+                }
+                Assert.True(opened);
+                Assert.EndsWith("Success", Ask(chatOf == null ? (IMessage)new Login { CharacterId = Id, Ticket = character.Ticket } : new JoinChat { CharacterId = Id }).Name);
+            }
+
+            public IMessage Ask(IMessage request)
+            {
+                IMessage reply = null;
+                _client.SendMessage<IMessage>(request, (c, m) => reply = m);
+                Assert.True(_game.RunUntil(() => { _client.ProcessMessages(); return reply != null; }));
+                return reply;
+            }
+
+            public bool Got<T>()
+            {
+                _client.ProcessMessages();
+                return Received.OfType<T>().Any();
+            }
+        }
+
+        /// <summary>The player's own clan (created as its leader when he has none) with another player in it.</summary>
+        private OtherPlayer OwnClanWithOther()
+        {
+            if (App.ClanInfo == null)
+            {
+                var created = ObjectId.Empty;
+                Get<IClanService>().CreateClan(new ClanSettings { Title = "Clan " + _game.Server.State.Clans.Count, Logo = new ClanLogoInfo(), EntryType = ClanEntry.Opened, MinEntryLevel = 1 },
+                    id => created = id, reason => Assert.Fail(reason.ToString()));
+                Assert.True(_game.RunUntil(() => created != ObjectId.Empty));
+            }
+            var other = new OtherPlayer(_game);
+            Assert.IsType<JoinClanSuccess>(other.Ask(new JoinClan { ClanId = App.ClanInfo.Id }));
+            return other;
+        }
+
+        /// <summary>The result popup's continue (after its slide-in) loads the map.</summary>
+        private bool BackToTheMap()
+        {
+            return _game.RunUntil(() => { Host.Scenes.Tap("_continueButton"); return SceneManager.GetActiveScene().name == "Map"; }, 60);
+        }
+
+
+        [Fact]
+        public void ClanArtifactIsAskedForAndVotedFor()
+        {
+            var other = OwnClanWithOther();
+            var clan = _game.Server.State.ClanOf(Me);
+
+            Get<IViewManager>().AddView("ArtifactRequestPopup", new AvailableArtifactItemInfo { Artifact = Get<ISettings>().BaseArtifacts[1] });
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_requestButton")));
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == Me.Id)));
+            var mine = clan.ArtifactRequests.Single(r => r.CharacterId == Me.Id);
+
+            Assert.IsType<VoteForClanArtifactSuccess>(other.Ask(new VoteForClanArtifact { RequestId = mine.Id }));
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Single(r => r.Id == mine.Id).VotesReceived == 1));
+
+            Assert.IsType<AskClanArtifactSuccess>(other.Ask(new AskClanArtifact { ArtifactId = 2 }));
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == other.Id)));
+            var theirs = App.ClanInfo.ArtifactRequests.Single(r => r.CharacterId == other.Id);
+            Get<VoteForArtifactSignal>().Dispatch(theirs.Id);
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactVotes.Any(v => v.RequestId == theirs.Id)));
+            Assert.Equal(1, clan.ArtifactRequests.Single(r => r.Id == theirs.Id).VotesReceived);
+            Assert.True(other.Got<VoteForClanArtifactNotification>());
+        }
+
+
+
+
+        [Fact]
+        public void FacebookSignInEndsNotSignedInAndTheSocialCallsReachTheServer()
+        {
+            var views = Get<IViewManager>();
+            views.AddView("SocialLoginPopup", null);
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("InfoPopup")));
+
+            ConnectResponse connected = null;
+            Get<ISocialConnectService>().Connect(response => connected = response);
+            Assert.True(_game.RunUntil(() => connected != null));
+            Assert.Equal(ConnectResponse.ConnectStatus.Unauthorized, connected.Status);
+
+            var friend = _game.Server.State.CreateCharacter(ObjectId.Empty, ObjectId.Empty);
+            friend.SocialId = "fb-friend";
+            var social = Get<Minonix.Client.Scripts.Core.Services.ISocialNetworkProxy>();
+            var done = 0;
+            social.GetSocialInvites(ok => done++);
+            social.InviteFriends(new List<string> { "fb-friend" }, ok => done++);
+            social.AskEnergyFromFriends(new List<string> { "fb-friend" }, ok => done++);
+            Assert.True(_game.RunUntil(() => done == 3));
+            Assert.True(Me.Saw("GetFacebookInvites") && Me.Saw("InviteFbFriends"));
+            Assert.Contains(friend.EnergyRequesters, r => r.CharacterId == Me.Id);
+        }
+
+        /// <summary>The rules the jobs rest on, as the client has them; no started game.</summary>
+        public class Rules
+        {
+            private static AttackReward Attack(int id, string identifier, params int[] chests)
+            {
+                var reward = new AttackReward { Id = id, Identifier = identifier, Chests = new List<AttackRewardChest>() };
+                foreach (var min in chests)
+                    reward.Chests.Add(new AttackRewardChest { Identifier = "c" + min, MinDamage = min });
+                return reward;
+            }
+
+            private static ClientBossSettings WorldBoss()
+            {
+                return new ClientBossSettings(new Motor.Model.Settings.BossSettings
+                {
+                    RarityDamageFactors = new List<RarityDamageFactor> { new RarityDamageFactor { Rarity = 1, UnitFactor = 5, SpellFactor = 7 } },
+                    // Listed out of Id order: the lower Id is asked first.
+                    AttackRewards = new List<AttackReward> { Attack(2, "late", 0), Attack(1, "early", 10, 100) },
+                    DefeatRewards = new List<DefeatReward>
+                    {
+                        new DefeatReward { Id = 3, Identifier = "gold", MinTotalDamage = 1000 },
+                        new DefeatReward { Id = 2, Identifier = "silver", MinTotalDamage = 500 },
+                        new DefeatReward { Id = 1, Identifier = "bronze", MinTotalDamage = 100 }
+                    }
+                });
+            }
+
+            [Fact]
+            public void OnlyHigherRightsKickAndOnlyTheLeaderAdministers()
+            {
+                Assert.True(ClanRights.Leader.CanKick(ClanRights.Officer));
+                Assert.True(ClanRights.Officer.CanKick(ClanRights.Member));
+                Assert.False(ClanRights.Officer.CanKick(ClanRights.Officer));
+                Assert.False(ClanRights.Officer.CanKick(ClanRights.Leader));
+                Assert.False(ClanRights.Member.CanKick(ClanRights.Member));
+                Assert.True(ClanRights.Leader.CanAdmin());
+                Assert.False(ClanRights.Officer.CanAdmin());
+                Assert.True(ClanRights.Officer.CanOpenBoss());
+                Assert.False(ClanRights.Member.CanOpenBoss());
+            }
+
+            [Fact]
+            public void WorldBossUnitDamageGrowsWithLevelAndSpellDamageByRarityOnly()
+            {
+                var boss = WorldBoss();
+
+                Assert.Equal(100, boss.GetUnitDamage(1, 20));
+                Assert.Equal(5, boss.GetUnitDamage(1, 1));
+                Assert.Equal(0, boss.GetUnitDamage(2, 20));
+                Assert.Equal(7, boss.GetSpellDamage(1));
+                Assert.Equal(0, boss.GetSpellDamage(2));
+            }
+
+            [Fact]
+            public void LeagueFollowsTotalDamage()
+            {
+                var boss = WorldBoss();
+
+                Assert.Equal("gold", boss.GetIdentifierByScore(1500));
+                Assert.Equal("gold", boss.GetIdentifierByScore(1000));
+                Assert.Equal("silver", boss.GetIdentifierByScore(700));
+                Assert.Equal("bronze", boss.GetIdentifierByScore(100));
+                Assert.Equal("bronze", boss.GetIdentifierByScore(-5));
+                Assert.Equal("silver", boss.GetLeagueReward(2).Identifier);
+                Assert.Equal("gold", boss.GetLeagueReward(9).Identifier);
+            }
+
+            [Fact]
+            public void ChestFollowsTheDamageOfOneAttack()
+            {
+                var boss = WorldBoss();
+
+                Assert.Equal("early.c10", boss.GetAttackChestId(50));
+                Assert.Equal("early.c100", boss.GetAttackChestId(250));
+                Assert.Equal("late.c0", boss.GetAttackChestId(5));
+                Assert.Equal("early", boss.GetAttackIdentifierByScore(250));
+            }
+        }
+    }
+}

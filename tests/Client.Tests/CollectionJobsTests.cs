@@ -1,0 +1,370 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Minonix.Client.Common.Models;
+using Minonix.Client.Common.ModelsExt;
+using Minonix.Client.Core;
+using Minonix.Client.Gui.Views.New.DeckBuilder.Filters;
+using Minonix.Client.Gui.Views.New.DeckBuilder.Filters.Strategies;
+using Minonix.Client.Gui.Views.New.DeckBuilder.Sorting;
+using Minonix.Client.Gui.Views.New.FindIt.Domain;
+using Minonix.Client.Notifications.NewsNotification;
+using Minonix.Client.Scripts.Core.Services;
+using Motor.Model;
+using Motor.Protocol.Messages;
+using Motor.Shared;
+using UnityEngine;
+using Xunit;
+using GuardianComparers = Minonix.Client.Gui.Views.New.DeckBuilder.Sorting.Guardians;
+using SpellComparers = Minonix.Client.Gui.Views.New.DeckBuilder.Sorting.Spells;
+using ArtifactComparers = Minonix.Client.Gui.Views.New.DeckBuilder.Sorting.Artifacts;
+
+namespace Client.Tests
+{
+    /// <summary>The deck builder's pool rules: each filter type's strategy and comparer as the pool lists pair them.</summary>
+    public class CollectionRulesTests
+    {
+        private static int _nextId = 500;
+
+        public CollectionRulesTests()
+        {
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
+        }
+
+        /// <summary>Filter then sort, as FiltredPoolList does for the chosen filter type.</summary>
+        private static List<string> Pool<T>(IEnumerable<T> cards, ICardFilterStrategy<T> filter, ICardComparer<T> comparer, Func<T, string> name)
+        {
+            var shown = cards.Where(filter.Available).ToList();
+            shown.Sort(comparer.Compare);
+            return shown.Select(name).ToList();
+        }
+
+        private static GameUnit Guardian(string name, int rarity, int level, bool available)
+        {
+            var id = _nextId++;
+            var unit = new Unit { Id = id, Identifier = id, Evolves = new List<Evolve> { new Evolve { Order = 1, Rarity = rarity } } };
+            return new GameUnit(unit, new UserUnit { Id = ObjectId.NewObjectId(), BaseId = id, Evolve = 1, Level = level }) { Name = name, Available = available };
+        }
+
+        private static GameSpell Spell(string name, int rarity, bool available)
+        {
+            var id = _nextId++;
+            var spell = new Spell { Id = id, Identifier = "spell" + id, Name = name, Evolves = new List<SpellEvolve> { new SpellEvolve { Order = 1, Rarity = rarity } } };
+            return new GameSpell(spell, 1, ObjectId.NewObjectId()) { Available = available };
+        }
+
+        [Fact]
+        public void GuardianPoolShowsNewThenRarerThenHigherLevelAndLockedLastRarityUp()
+        {
+            var fresh = Guardian("new", 1, 1, true);
+            NewCardsPublisher.Instance.SaveToCacheNewCard(fresh.Identifier.ToString(), SubscriberType.GuardiansType);
+            var cards = new[]
+            {
+                Guardian("common", 1, 4, true), Guardian("lockedRare", 3, 1, false), Guardian("rareLow", 2, 1, true),
+                fresh, Guardian("lockedCommon", 1, 1, false), Guardian("rareHigh", 2, 5, true)
+            };
+
+            Assert.Equal(new[] { "new", "rareHigh", "rareLow", "common", "lockedCommon", "lockedRare" },
+                Pool(cards, new AllGuardianFilter(), new GuardianComparers.AllCardComparer(), g => g.Name));
+            Assert.Equal(new[] { "lockedCommon", "lockedRare" },
+                Pool(cards, new LockedGuardianFilter(), new GuardianComparers.LockedCardComparer(), g => g.Name));
+        }
+
+        [Fact]
+        public void SpellPoolShowsNewThenRarerAndLockedLastRarityUp()
+        {
+            var fresh = Spell("new", 1, true);
+            NewCardsPublisher.Instance.SaveToCacheNewCard(fresh.Identifier, SubscriberType.SpellsType);
+            var cards = new[] { Spell("common", 1, true), Spell("lockedRare", 3, false), fresh, Spell("rare", 2, true), Spell("lockedCommon", 1, false) };
+
+            Assert.Equal(new[] { "new", "rare", "common", "lockedCommon", "lockedRare" },
+                Pool(cards, new AllSpellFilter(), new SpellComparers.AllCardComparer(), s => s.Name));
+            Assert.Equal(new[] { "lockedCommon", "lockedRare" },
+                Pool(cards, new LockedSpellFilter(), new SpellComparers.LockedCardComparer(), s => s.Name));
+        }
+
+        [Fact]
+        public void ArtifactPoolShowsOwnedFirstRarerFirstAndLockedMeansNoneOwned()
+        {
+            var cards = new[]
+            {
+                new GameArtifact { Identifier = "noneRare", Rarity = 3, Count = 0 }, new GameArtifact { Identifier = "ownedCommon", Rarity = 1, Count = 5 },
+                new GameArtifact { Identifier = "noneCommon", Rarity = 1, Count = 0 }, new GameArtifact { Identifier = "ownedRare", Rarity = 2, Count = 1 }
+            };
+
+            Assert.Equal(new[] { "ownedRare", "ownedCommon", "noneRare", "noneCommon" },
+                Pool(cards, new AllArtifactFilter(), new ArtifactComparers.AllCardComparer(), a => a.Identifier));
+            Assert.Equal(new[] { "noneRare", "noneCommon" },
+                Pool(cards, new LockedArtifactFilter(), new ArtifactComparers.AllCardComparer(), a => a.Identifier));
+        }
+    }
+
+    /// <summary>
+    /// The collection jobs through the program's services and proxies, against the GameServer stand-in. The game is
+    /// shared, so each test gives the player what it spends (on both sides, as a purchase would) and puts back the
+    /// deck and champion it changes.
+    /// </summary>
+    [Collection("Started game")]
+    public class CollectionJobsTests
+    {
+        private readonly StartedGame _game;
+
+        public CollectionJobsTests(StartedGame game)
+        {
+            _game = game;
+        }
+
+        private IApp App { get { return _game.App; } }
+
+        private IDataService Data { get { return _game.Injector.GetInstance<IDataService>(); } }
+
+        private UserProfile Profile { get { return _game.Server.State.FindCharacter(App.UserData.CharacterId).Profile; } }
+
+        private int Wallet(CurrencyType currency)
+        {
+            return App.UserInfo.Wallet.GetCurrencyValue(currency);
+        }
+
+        private void Grant(CurrencyType currency, int amount)
+        {
+            lock (_game.Server.State)
+            {
+                if (currency == CurrencyType.Coins) Profile.Coins += amount;
+                else if (currency == CurrencyType.Gems) Profile.Gems += amount;
+                else Profile.Dust += amount;
+            }
+            App.UserInfo.Wallet.AddCurrency(currency, amount);
+        }
+
+        private void GrantArtifacts(System.Collections.Generic.IEnumerable<EvolveArtifact> artifacts)
+        {
+            foreach (var artifact in artifacts)
+            {
+                lock (_game.Server.State)
+                {
+                    int had;
+                    Profile.Artifacts.TryGetValue(artifact.ArtifactId, out had);
+                    Profile.Artifacts[artifact.ArtifactId] = had + artifact.Amount;
+                }
+                App.UserInfo.Artifacts[artifact.ArtifactId] = App.UserInfo.GetArtifactsCount(artifact.ArtifactId) + artifact.Amount;
+            }
+        }
+
+        /// <summary>Runs frames until the program's callback has set the value.</summary>
+        private T Await<T>(Action<Action<T>> call) where T : class
+        {
+            T result = null;
+            var done = false;
+            call(value => { result = value; done = true; });
+            Assert.True(_game.RunUntil(() => done), "no answer");
+            return result;
+        }
+
+        /// <summary>As DeckBuilderScreenMediator saves a deck: the lists go into the champion's deck, then its slot is sent.</summary>
+        private bool SaveDeck(GameChampion champion, List<ObjectId> units, List<ObjectId> spells)
+        {
+            champion.UserChampion.Deck.Units = units;
+            champion.UserChampion.Deck.Spells = spells;
+            bool? saved = null;
+            Data.UpdateDeck(champion.UserChampion.UserChampionSlot, ok => saved = ok);
+            Assert.True(_game.RunUntil(() => saved != null));
+            return saved.Value;
+        }
+
+        [Fact]
+        public void SavedDeckIsSentAndKeptAsTheChampionsDeck()
+        {
+            var champion = App.UserInfo.UserChampions.CurrentChampion;
+            var units = champion.UserChampion.Deck.Units.ToList();
+            var spells = champion.UserChampion.Deck.Spells.ToList();
+            var guardians = Data.GetDeckGuardians(champion).Skip(1).Select(g => g.Id).ToList();
+
+            Assert.True(SaveDeck(champion, guardians, spells.Skip(1).ToList()));
+
+            var deck = Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck;
+            Assert.Equal(guardians, deck.Units);
+            Assert.Equal(spells.Skip(1), deck.Spells);
+            var current = App.UserInfo.UserChampions.CurrentChampion;
+            Assert.Equal(guardians, Data.GetDeckGuardians(current).Select(g => g.Id));
+            Assert.Equal(App.UserInfo.Units.Count - guardians.Count, Data.GetFreeGuardians(current).Count(g => g.Available && !g.IsInDeck));
+
+            Assert.True(SaveDeck(champion, units, spells));
+            Assert.Equal(units, Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units);
+        }
+
+        [Fact]
+        public void ChampionSwapTakesItsPriceAndABoughtSlotIsAdded()
+        {
+            var champions = App.UserInfo.UserChampions;
+            var price = App.Settings.GameSettings.ChampionChangePrice;
+            var oldChampion = champions.CurrentChampion.BaseId;
+            var newChampion = champions.Champions.Keys.First(id => champions.Champions[id].UserChampion.UserChampionSlot == null);
+            // The slot was swapped a moment ago, so this swap is not free.
+            lock (_game.Server.State)
+                Profile.ChampionSlots.Single(x => x.ChampionId == oldChampion).FreeSwapTimeStamp = DateTime.UtcNow;
+            Grant(CurrencyType.Gems, price);
+            var gems = Wallet(CurrencyType.Gems);
+            var serverGems = Profile.Gems;
+
+            Await<object>(done => Data.SelectChampion(newChampion, oldChampion, price, () => done(null), reason => Assert.Fail(reason.ToString())));
+
+            Assert.Equal(newChampion, champions.CurrentChampion.BaseId);
+            Assert.Null(champions.Champions[oldChampion].UserChampion.UserChampionSlot);
+            Assert.Equal(gems - price, Wallet(CurrencyType.Gems));
+            Assert.Equal(serverGems - price, Profile.Gems);
+
+            var slotPrice = champions.PlayerChampionSlots.First(x => x.SlotPrice > 0).SlotPrice;
+            var slots = champions.ChampionsSlot.Count;
+            Grant(CurrencyType.Gems, slotPrice);
+            gems = Wallet(CurrencyType.Gems);
+            serverGems = Profile.Gems;
+
+            Await<object>(done => Data.BuyChampionSlot(slotPrice, () => done(null), reason => Assert.Fail(reason.ToString())));
+
+            Assert.Equal(slots + 1, champions.ChampionsSlot.Count);
+            Assert.Equal(Profile.BoughtChampionSlots, champions.BoughtChampionSlots);
+            Assert.Equal(gems - slotPrice, Wallet(CurrencyType.Gems));
+            Assert.Equal(serverGems - slotPrice, Profile.Gems);
+            Assert.Equal(slots + 1, champions.PlayerChampionSlots.Count(x => x.SlotPrice == 0 && x.UnlockLevel == 0 && !x.IsStub));
+
+            Grant(CurrencyType.Gems, price);
+            Await<object>(done => Data.SelectChampion(oldChampion, newChampion, price, () => done(null), reason => Assert.Fail(reason.ToString())));
+            Assert.Equal(oldChampion, champions.CurrentChampion.BaseId);
+        }
+
+        [Fact]
+        public void UpgradeTakesThePreviewedCostAndEvolveUsesTheArtifacts()
+        {
+            var unit = App.UserInfo.Units.Values.First(u => u.BaseId == 2 && u.EvolveIndex == 1);
+            var settings = App.Settings.BaseWeightsSettings;
+            while (!App.UserInfo.Units[unit.Id].IsMaxLevel(settings))
+            {
+                var level = App.UserInfo.Units[unit.Id].Level;
+                var preview = Await<GetUnitUpgradeInfoSuccess>(done => Data.GetUnitDataForUpgrade(unit.Id, done));
+                Grant(CurrencyType.Coins, preview.Coins);
+                Grant(CurrencyType.Dust, preview.Dust);
+                var coins = Wallet(CurrencyType.Coins);
+                var dust = Wallet(CurrencyType.Dust);
+                var serverCoins = Profile.Coins;
+                var serverDust = Profile.Dust;
+
+                var upgraded = Await<GameUnit>(done => Data.UpgradeUnit(unit.Id, preview.Dust, preview.Coins, done));
+
+                Assert.Equal(level + 1, preview.Unit.Level);
+                Assert.Equal(level + 1, App.UserInfo.Units[unit.Id].Level);
+                Assert.Equal(preview.Unit.Atk, upgraded.Atk);
+                Assert.Equal(coins - preview.Coins, Wallet(CurrencyType.Coins));
+                Assert.Equal(dust - preview.Dust, Wallet(CurrencyType.Dust));
+                Assert.Equal(serverCoins - preview.Coins, Profile.Coins);
+                Assert.Equal(serverDust - preview.Dust, Profile.Dust);
+            }
+
+            var next = Await<GetUnitUpgradeInfoSuccess>(done => Data.GetNextEvolveUserUnit(unit.Id, done));
+            // As EvolveScreen: the materials are those listed on the evolve the unit leaves.
+            var artifact = App.UserInfo.Units[unit.Id].CurrentEvolve.Artifacts.Single();
+            GrantArtifacts(new[] { artifact });
+            Grant(CurrencyType.Coins, next.Coins);
+            var had = App.UserInfo.GetArtifactsCount(artifact.ArtifactId);
+            var serverHad = Profile.Artifacts[artifact.ArtifactId];
+
+            var evolved = Await<GameUnit>(done => Data.EvolveUnit(unit.Id, new List<EvolveArtifact> { artifact }, done));
+
+            Assert.Equal(2, evolved.EvolveIndex);
+            Assert.Equal(next.Unit.Hp, App.UserInfo.Units[unit.Id].Hp);
+            Assert.Equal(had - artifact.Amount, App.UserInfo.GetArtifactsCount(artifact.ArtifactId));
+            Assert.Equal(serverHad - artifact.Amount, Profile.Artifacts[artifact.ArtifactId]);
+        }
+
+        [Fact]
+        public void SpellEvolvesForItsCost()
+        {
+            var spell = App.UserInfo.Spells.Values.First(x => !x.IsMaxEvolve());
+            int? cost = null;
+            Data.GetCostForEvolve(spell.Id, value => cost = value);
+            Assert.True(_game.RunUntil(() => cost != null));
+            var artifact = spell.CurrentEvolve.Artifacts.Single();
+            GrantArtifacts(new[] { artifact });
+            Grant(CurrencyType.Coins, cost.Value);
+            var coins = Wallet(CurrencyType.Coins);
+            var serverCoins = Profile.Coins;
+            var had = App.UserInfo.GetArtifactsCount(artifact.ArtifactId);
+            var serverHad = Profile.Artifacts[artifact.ArtifactId];
+
+            var evolved = Await<UserSpell>(done => Data.EvolveUserSpell(spell.Id, cost.Value, spell.CurrentEvolve.Artifacts, done));
+
+            Assert.Equal(spell.EvolveIndex + 1, evolved.Evolve);
+            Assert.Equal(spell.EvolveIndex + 1, App.UserInfo.Spells[spell.Id].EvolveIndex);
+            Assert.Equal(coins - cost.Value, Wallet(CurrencyType.Coins));
+            Assert.Equal(serverCoins - cost.Value, Profile.Coins);
+            Assert.Equal(had - artifact.Amount, App.UserInfo.GetArtifactsCount(artifact.ArtifactId));
+            Assert.Equal(serverHad - artifact.Amount, Profile.Artifacts[artifact.ArtifactId]);
+        }
+
+        [Fact]
+        public void FindItNamesTheQuestAndLeagueThatGiveACardButNotTheTutorialCampaign()
+        {
+            var progress = App.UserInfo.CampaignProgress;
+
+            // Unit 3 drops in mission 1001 too, but that is in the first (tutorial) campaign.
+            var unit = progress.GetFindElementIns<Unit>(3).Single();
+            var spell = progress.GetFindElementIns<Spell>(3).Single();
+
+            Assert.Equal(102, ((FindElementInQuest)unit).Quest.Id);
+            Assert.True(((FindElementInQuest)unit).Locked);
+            Assert.Equal("silver", ((FindElementInPvp)spell).League.Identifier);
+            Assert.Empty(progress.GetFindElementIns<Unit>(1));
+        }
+
+        [Fact]
+        public void ObeliskDrawAddsTheCardOrFailsWithoutMoney()
+        {
+            var obelisks = _game.Injector.GetInstance<IObeliskProxy>();
+            var obelisk = obelisks.GetObelisks().Single(o => o.Id == 2);
+            var cards = App.UserInfo.Units.Count + App.UserInfo.Spells.Count;
+            Grant(CurrencyType.Gems, obelisk.Price);
+            var serverGems = Profile.Gems;
+
+            var result = Await<ObeliskDrawResult>(done => obelisks.DrawObelisk(obelisk.Id, done));
+            // ObelisksScreenMediator takes the price once the draw has answered.
+            App.UserInfo.Wallet.WithdrawCurrency(CurrencyType.Gems, obelisk.Price);
+
+            Assert.Equal(cards + 1, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
+            Assert.True(result.Guardian != null ? App.UserInfo.Units.ContainsKey(result.Guardian.Id) : App.UserInfo.Spells.ContainsKey(result.Spell.Id));
+            Assert.Equal(serverGems - obelisk.Price, Profile.Gems);
+
+            var gems = Profile.Gems;
+            lock (_game.Server.State)
+                Profile.Gems = 0;
+            Assert.Null(Await<ObeliskDrawResult>(done => obelisks.DrawObelisk(obelisk.Id, done)));
+            lock (_game.Server.State)
+                Profile.Gems = gems;
+            Assert.Equal(cards + 1, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
+        }
+
+        [Fact]
+        public void ADrawnDuplicateTurnsIntoDustAndANewCardJoinsTheCollection()
+        {
+            var obelisks = _game.Injector.GetInstance<IObeliskProxy>();
+            var spell = new UserSpell { Id = ObjectId.NewObjectId(), BaseId = 3, Evolve = 1 };
+            var units = App.UserInfo.Units.Count;
+            var dust = Wallet(CurrencyType.Dust);
+            // The server's side of this answer: the unit was a duplicate paid out as dust, the spell is new.
+            lock (_game.Server.State)
+            {
+                Profile.Dust += 30;
+                Profile.Spells.Add(spell);
+            }
+
+            var result = (ObeliskDrawResult)obelisks.GetType().GetMethod("GetResult", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(obelisks, new object[] { new DrawObeliskSuccess { Unit = new UnitAddedResult { Dust = 30 }, Spell = new SpellAddedResult { Spell = spell } } });
+
+            Assert.Null(result.Guardian);
+            Assert.Equal(30, result.Dust);
+            Assert.Equal(dust + 30, Wallet(CurrencyType.Dust));
+            Assert.Equal(units, App.UserInfo.Units.Count);
+            Assert.Same(result.Spell, App.UserInfo.Spells[spell.Id]);
+        }
+    }
+}

@@ -1,0 +1,483 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Tutorials;
+using Braredex.Console;
+using Braredex.Console.Commands;
+using HeroesOfPuzzleStone;
+using Minonix.Client.Common;
+using Minonix.Client.Common.Config;
+using Minonix.Client.Common.Controllers;
+using Minonix.Client.Common.Models;
+using Minonix.Client.Gui.Config;
+using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.Popup.AskNamePopup;
+using Minonix.Client.Gui.Views.Popup.Facebook;
+using Minonix.Client.Gui.Views.Popup.NoConnectionPopup;
+using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Views.Screens.Settings;
+using Minonix.Client.Gui.Widgets.tk2d;
+using Minonix.Client.Network;
+using Minonix.Client.Notifications;
+using Minonix.Client.Notifications.NewsNotification;
+using Minonix.Client.Scene;
+using Minonix.Client.Scripts.Core.Services;
+using Minonix.Client.Sounds;
+using Minonix.Client.Statistics.Events;
+using Minonix.Client.Statistics.Signals;
+using Motor.Model;
+using Motor.Protocol.Authentication;
+using Motor.Protocol.Messages;
+using Motor.Shared;
+using Motor.Shared.Enums;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Client.Tests
+{
+    /// <summary>
+    /// Session upkeep, settings, name, feedback, tutorials, notifications, logging, the debug console
+    /// and asset downloads, on the started game.
+    /// </summary>
+    [Collection("Started game")]
+    public class SessionJobsTests : IDisposable
+    {
+        private readonly StartedGame _game;
+        private readonly List<string> _log = new List<string>();
+
+        public SessionJobsTests(StartedGame game)
+        {
+            _game = game;
+            Application.logMessageReceived += OnLog;
+            Assert.True(OnMap());
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+        }
+
+        private void OnLog(string condition, string stackTrace, UnityEngine.LogType type)
+        {
+            _log.Add(condition);
+        }
+
+        private T Get<T>()
+        {
+            return _game.Injector.GetInstance<T>();
+        }
+
+        private GameServer.Character Character
+        {
+            get { return _game.Server.State.FindCharacter(_game.App.UserData.CharacterId); }
+        }
+
+        private bool OnMap(double seconds = 30)
+        {
+            return _game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !SceneLoader.Instance.IsVisible, seconds);
+        }
+
+        /// <summary>Taps the object of that name under root (its own tk2dUIItem or the one under it).</summary>
+        private static void Touch(Component root, string name)
+        {
+            root.GetComponentsInChildren<Transform>(true).First(t => t.name == name).GetComponentInChildren<tk2dUIItem>().SimulateClick();
+        }
+
+        /// <summary>Another profile of a new player, taken through "use another profile".</summary>
+        private GameServer.Character UseAnotherProfile()
+        {
+            var other = _game.Server.State.CreateCharacter(ObjectId.Empty, ObjectId.Empty);
+            Get<UseAnotherProfileSignal>().Dispatch(new FacebookOverrideData { AccountId = other.AccountId, PrivateKey = other.PrivateKey, CharacterId = other.Id });
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Auth", 10));
+            Assert.True(_game.RunUntil(() => _game.App.UserData.CharacterId == other.Id, 30));
+            Assert.True(OnMap());
+            return other;
+        }
+
+        [Fact]
+        public void BundlesAreFetchedAtTheStartAndQueuedOnesBeforeASceneBehindTheLoader()
+        {
+            var loaded = new AssetBundleManager().AssetBundles;
+            Assert.Contains("ui", HeroesAssetManager.Instance.AssetsForLoading);
+            Assert.True(loaded.ContainsKey("ui") && loaded.ContainsKey("tutorial"));
+            Assert.False(loaded.ContainsKey("resurrection"));
+
+            HeroesAssetManager.Instance.AddAssetForLoading("Resurrection");
+            var finished = false;
+            Action onFinished = () => finished = true;
+            SceneLoader.Instance.LoadFinished += onFinished;
+            SceneLoader.Instance.LoadScene("Map");
+            Assert.True(_game.RunUntil(() => Object.FindObjectOfType<StoneLoaderView>() != null && SceneLoader.Instance.IsVisible, 5));
+            Assert.True(_game.RunUntil(() => finished, 20));
+            SceneLoader.Instance.LoadFinished -= onFinished;
+
+            Assert.False(SceneLoader.Instance.IsVisible);
+            Assert.Equal("Map", SceneManager.GetActiveScene().name);
+            Assert.True(loaded.ContainsKey("resurrection"));
+        }
+
+        [Fact]
+        public void TheSessionIsKeptAliveTakesPushesAndComesBackAfterByeOrALostConnection()
+        {
+            var character = Character;
+            typeof(PingSingleton).GetField("_nextUpdate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(PingSingleton.Instance, 0f);
+            Assert.True(_game.RunUntil(() => character.Saw("Ping")));
+
+            _game.Server.PushNow(character.Id, new UserUpdateResponse { Coins = 1234, Energy = 7 });
+            Assert.True(_game.RunUntil(() => _game.App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins) == 1234));
+            Assert.Equal(7, _game.App.UserInfo.Energy.Value);
+
+            var mail = false;
+            Get<NewMailSignal>().AddOnce(() => mail = true);
+            _game.Server.PushNow(character.Id, new UserNotificationResponse { Type = UserNotificationResponse.NotificationType.GiftReceived });
+            Assert.True(_game.RunUntil(() => mail));
+
+            _game.Server.PushNow(character.Id, new Bye { Reason = Bye.ByeReason.NewSessionOpened });
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Auth"));
+            AbstractView byePopup = null;
+            Assert.True(_game.RunUntil(() => (byePopup = Get<IViewManager>().GetView("ByePopup")) != null && byePopup.isActiveAndEnabled));
+            Touch(byePopup, "_retryButton");
+            Assert.True(OnMap());
+
+            _game.Server.Drop(Character.Id);
+            var lostPopup = Object.FindObjectOfType<LostConnectionPopUp>();
+            Assert.True(_game.RunUntil(() => lostPopup.Active));
+            Touch(lostPopup, "_retryButton");
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Auth"));
+            Assert.True(OnMap());
+
+            var logins = Character.Received.Count(m => m == "Login");
+            var relogged = false;
+            ConnectionManager.Instance.Relogin(() => relogged = true);
+            Assert.True(_game.RunUntil(() => lostPopup.Active));
+            Touch(lostPopup, "_retryButton");
+            Assert.True(_game.RunUntil(() => relogged));
+            Assert.Equal(logins + 1, Character.Received.Count(m => m == "Login"));
+
+            var other = UseAnotherProfile();
+            Assert.True(other.Saw("InitUserProfile"));
+        }
+
+        [Fact]
+        public void SettingsSwitchSoundAndMusicChangeTheLanguageTryTheAccountLinkAndSignOut()
+        {
+            var platform = _game.App.BuildInfo.Platform;
+            _game.App.BuildInfo.Platform = Com.Client.Common.Build.PlatformType.Android;
+            var view = Object.Instantiate(Resources.Load<SettingsScreenView>("Prefabs/Screens/SettingsScreen"));
+            _game.App.BuildInfo.Platform = platform;
+            _game.RunFrames(2);
+
+            Touch(view, "_soundsToggleButton");
+            Touch(view, "_musicToggleButton");
+            Assert.False(SoundController.AudioManager.SfxState);
+            Assert.False(SoundController.AudioManager.MusicState);
+            Assert.Equal(0, PlayerPrefs.GetInt("isSfxOn", 1));
+            Assert.Equal(0, PlayerPrefs.GetInt("isMusicOn", 1));
+            Touch(view, "_soundsToggleButton");
+            Touch(view, "_musicToggleButton");
+            Assert.Equal(1, PlayerPrefs.GetInt("isSfxOn", 0));
+            Assert.Equal(1, PlayerPrefs.GetInt("isMusicOn", 0));
+
+            Get<ChangeLanguageSignal>().Dispatch("de");
+            Assert.True(_game.RunUntil(() => SmartLocalization.LanguageManager.Instance.GetTextValue("Loading_Slow_Internet") == "Die Verbindung ist langsam, bitte warten..."));
+            Assert.Equal("de", _game.App.Settings.CurrentLanguage);
+            Get<ChangeLanguageSignal>().Dispatch("en");
+            Assert.True(_game.RunUntil(() => SmartLocalization.LanguageManager.Instance.GetTextValue("Loading_Slow_Internet") == "The connection is slow, please wait..."));
+
+            // The sign-in stand-in is not signed in: the Google Play attempt fails and the button is armed again.
+            _game.App.BuildInfo.Platform = Com.Client.Common.Build.PlatformType.Android;
+            try
+            {
+                Touch(view, "_socialButton");
+                Assert.True(_game.RunUntil(() => _log.Any(l => l.Contains("Authentication failed: Authenticate by GooglePlay failed"))));
+                Assert.IsType<GuestAuthenticationData>(_game.App.UserData.AuthenticationData);
+                Assert.Equal(0, PlayerPrefs.GetInt("AllowNotSilentAuth", 1));
+                _log.Clear();
+                Touch(view, "_socialButton");
+                Assert.True(_game.RunUntil(() => _log.Any(l => l.Contains("Authentication failed"))));
+            }
+            finally
+            {
+                _game.App.BuildInfo.Platform = platform;
+            }
+
+            var id = _game.App.UserData.CharacterId;
+            view.SignOutSignal.Dispatch();
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Auth"));
+            Assert.True(OnMap());
+            Assert.Equal(id, _game.App.UserData.CharacterId);
+            Object.Destroy(view.gameObject);
+        }
+
+        [Fact]
+        public void AChosenNameIsSentAndANameTheServerRefusesGivesItsReason()
+        {
+            var character = UseAnotherProfile();
+            var views = Get<IViewManager>();
+
+            views.AddView("AskNamePopup", new AskNameVo());
+            var popup = (AskNamePopup)views.GetView("AskNamePopup");
+            popup.InputField.Text = "Hero_1";
+            Touch(popup, "_confirmButton");
+            Assert.True(_game.RunUntil(() => _game.App.UserInfo.Name.Value == "Hero_1"));
+            Assert.Equal("Hero_1", character.Profile.Name);
+
+            views.CloseAllViews();
+            views.AddView("AskNamePopup", new AskNameVo());
+            popup = (AskNamePopup)views.GetView("AskNamePopup");
+            popup.InputField.Text = "Hero_2";
+            Touch(popup, "_confirmButton");
+            Assert.True(_game.RunUntil(() => _log.Any(l => l.Contains("SetCharacterName failed: AlreadySet"))));
+            Assert.Equal("", popup.InputField.Text);
+            Assert.Equal("Hero_1", _game.App.UserInfo.Name.Value);
+            Assert.Equal("Hero_1", character.Profile.Name);
+        }
+
+        /// <summary>The rate-us popup at its period, with the five stars its prefab holds.</summary>
+        private AbstractView AskForARating()
+        {
+            PlayerPrefs.DeleteKey("TutorialGametime");
+            typeof(RateUsCommand).GetField("_showedInSession", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            Get<MapSceneStartSignal>().Dispatch();
+            AbstractView popup = null;
+            Assert.True(_game.RunUntil(() => (popup = Get<IViewManager>().GetView("RateUsPopup")) != null && popup.isActiveAndEnabled));
+            var control = popup.GetComponentInChildren<RatingControl>();
+            var stars = typeof(RatingControl).GetField("_stars", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (((tk2dUIItem[])stars.GetValue(control)).Length == 5)
+            {
+                return popup;
+            }
+            control.gameObject.SetActive(false);
+            stars.SetValue(control,
+                Enumerable.Range(1, 5).Select(i =>
+                {
+                    var star = new GameObject("star" + i);
+                    star.transform.SetParent(control.transform);
+                    return star.AddComponent<tk2dUIItem>();
+                }).ToArray());
+            control.gameObject.SetActive(true);
+            return popup;
+        }
+
+        [Fact]
+        public void TheRateUsPopupSendsABadRatingWithItsCommentAndAGoodOneOpensTheStore()
+        {
+            var character = Character;
+            var periods = _game.App.Settings.RateUsPeriods;
+            _game.App.UserInfo.CompletedTutorials.Add(TutorialGroup.EnterToFirstBattle);
+            _game.App.UserInfo.FeedbackReceived = false;
+            _game.App.UserInfo.TimeSpentInGame = TimeSpan.FromHours(2);
+            _game.App.Settings.RateUsPeriods = new List<RateUsPeriod>
+            {
+                new RateUsPeriod { Period = TimeSpan.FromHours(1), Type = PeriodType.Gametime },
+                new RateUsPeriod { Period = TimeSpan.FromHours(3), Type = PeriodType.Gametime }
+            };
+            try
+            {
+                var popup = AskForARating();
+                Touch(popup, "star2");
+                Touch(popup, "_okButton");
+                AbstractView bad = null;
+                Assert.True(_game.RunUntil(() => (bad = Get<IViewManager>().GetView("BadRatingPopup")) != null && bad.isActiveAndEnabled));
+                bad.GetComponentInChildren<UnityEngine.UI.InputField>().text = "Too hard";
+                Touch(bad, "_sendButton");
+                Assert.True(_game.RunUntil(() => character.Saw("Feedback")));
+                Assert.Equal(2, character.Feedbacks.Last().Stars);
+                Assert.Equal("Too hard", character.Feedbacks.Last().Comment);
+                Assert.True(_game.RunUntil(() => !bad.isActiveAndEnabled && !popup.isActiveAndEnabled));
+                Assert.False(character.Saw("SetFeedbackReceived"));
+
+                popup = AskForARating();
+                Touch(popup, "star5");
+                Touch(popup, "_okButton");
+                Assert.True(_game.RunUntil(() => Application.LastOpenedURL == _game.App.Endpoints.AppUrl.OriginalString));
+                Assert.Equal(5, character.Feedbacks.Last().Stars);
+                Assert.True(character.Saw("SetFeedbackReceived"));
+                Assert.True(character.Profile.FeedbackReceived);
+                Assert.True(_game.RunUntil(() => !popup.isActiveAndEnabled));
+            }
+            finally
+            {
+                _game.App.Settings.RateUsPeriods = periods;
+            }
+        }
+
+        [Fact]
+        public void TheFirstTutorialsRunOnANewProfileSaveTheirProgressAndCompleteTheTutorial()
+        {
+            var character = UseAnotherProfile();
+            Assert.False(_game.App.UserInfo.BaseTutorialCompleted);
+
+            // The map's tutorial service as its prefab holds it: a save-point tutorial per group, each of one step.
+            var service = new GameObject("Tutorials").AddComponent<TutorialService>();
+            foreach (var group in new[] { TutorialGroup.SessionOne, TutorialGroup.EnterToFirstBattle })
+            {
+                var tutorial = new GameObject(group.ToString()).AddComponent<TestTutorial>();
+                tutorial.transform.SetParent(service.transform);
+                typeof(BaseTutorial).GetField("_isSavePoint", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tutorial, true);
+                tutorial.Items.Add(new BaseTutorial.TutorialStepItem { Item = tutorial.gameObject.AddComponent<StartTutorialStep>() });
+                service.Items.Add(new TutorialService.TutorialServiceItem { Item = tutorial, Group = group });
+            }
+            _game.RunFrames(2);
+            Assert.Equal(2, service.TutorialsCount);
+            service.RunTutorial();
+
+            Assert.True(_game.RunUntil(() => character.Profile.TutorialCompleted));
+            Assert.Equal("0,6", character.Profile.TutorialProgress);
+            Assert.True(_game.App.UserInfo.BaseTutorialCompleted);
+            Assert.False(_game.App.IsTutorialMode);
+            Assert.True(_game.RunUntil(() => JObject.Parse(PlayerPrefs.GetString("TutorialGametime", "{}"))["TutorGametime"] != null));
+            Object.Destroy(service.gameObject);
+        }
+
+        [Fact]
+        public void RemindersAreScheduledWhenTheAppPausesAndDroppedOnReturnAndNewMailMarksTheBadge()
+        {
+            var file = Path.Combine(Application.persistentDataPath, "PushNotification.json");
+            var scheduler = LocalNotificationsScheduler.Instance.gameObject;
+
+            scheduler.SendMessage("OnApplicationPause", true);
+            var ids = JObject.Parse(File.ReadAllText(file)).Properties().Select(p => p.Name).ToList();
+            // First return, third day and week reminders always; the daily reward and chest ones from the profile.
+            Assert.Contains("4", ids);
+            Assert.Contains("5", ids);
+            Assert.Contains("6", ids);
+            Assert.Equal(_game.App.UserInfo.UserDailyReward != null, ids.Contains("1"));
+            Assert.Contains(_log, l => l.Contains("Send notification: id:6") && l.Contains("repeatInterval:Week"));
+
+            scheduler.SendMessage("OnApplicationPause", false);
+            Assert.Empty(JObject.Parse(File.ReadAllText(file)).Properties());
+
+            // New mail puts the "new" mark on the map's mail badge.
+            var badge = Object.FindObjectOfType<MapScreenView>().GetComponentsInChildren<MailBoxMessagesSubscriber>(true).Single();
+            Get<NewMailSignal>().Dispatch();
+            Assert.True(badge.gameObject.activeSelf);
+            Assert.Equal("!", badge.GetComponentInChildren<UnityEngine.UI.Text>(true).text);
+        }
+
+        [Fact]
+        public void StatisticsSignalsReachTheServiceAdaptersAndTheLog()
+        {
+            Get<SendStatisticEventSignal>().Dispatch(StatisticsEventType.TutorialComplete, new object[] { "n" });
+            Get<SendStatisticErrorSignal>().Dispatch(StatisticsEventType.ErrorGooglePlayGamesPlugin, StatisticErrorLevel.Critical, "test error");
+            Get<SendStatisticBusinessEventSignal>().Dispatch(StatisticsEventType.TutorialComplete, new object[] { "gems", 10 });
+            Assert.Contains(_log, l => l.Contains("EditorAdapter: Event: TutorialComplete ; params: [\"n\"]"));
+            Assert.Contains(_log, l => l.Contains("EditorAdapter: Event: ErrorGooglePlayGamesPlugin") && l.Contains("test error"));
+            Assert.Contains(_log, l => l.Contains("EditorAdapter: Event: TutorialComplete ; params: [\"gems\",10]"));
+        }
+
+
+        // The rules the jobs rest on.
+
+        [Fact]
+        public void RateUsAsksOncePerSessionAtEachGameTimePeriodThenAtTheCalendarOnes()
+        {
+            var views = Get<IViewManager>();
+            var user = _game.App.UserInfo;
+            var periods = _game.App.Settings.RateUsPeriods;
+            user.CompletedTutorials.Add(TutorialGroup.EnterToFirstBattle);
+            user.FeedbackReceived = false;
+            PlayerPrefs.DeleteKey("TutorialGametime");
+            var session = typeof(RateUsCommand).GetField("_showedInSession", BindingFlags.NonPublic | BindingFlags.Static);
+            var asked = 0;
+            Action<string, IValueObject, ViewLayer> onAdd = (name, vo, layer) => asked += name == "RateUsPopup" ? 1 : 0;
+            views.OnAddView += onAdd;
+            Func<TimeSpan, bool> ask = played =>
+            {
+                var before = asked;
+                user.TimeSpentInGame = played;
+                Get<MapSceneStartSignal>().Dispatch();
+                views.CloseAllViewsOnLayer(UILayer.UI_LAYER_MODAL, false);
+                return asked > before;
+            };
+            Func<JObject> state = () => JObject.Parse(PlayerPrefs.GetString("TutorialGametime"));
+            try
+            {
+                _game.App.Settings.RateUsPeriods = new List<RateUsPeriod>
+                {
+                    new RateUsPeriod { Period = TimeSpan.FromHours(1), Type = PeriodType.Gametime },
+                    new RateUsPeriod { Period = TimeSpan.FromHours(3), Type = PeriodType.Gametime },
+                    new RateUsPeriod { Period = TimeSpan.FromDays(1), Type = PeriodType.Calendar }
+                };
+                session.SetValue(null, false);
+
+                Assert.False(ask(TimeSpan.FromMinutes(30)));
+                Assert.True(ask(TimeSpan.FromHours(2)));
+                Assert.Equal(TimeSpan.FromHours(1), (TimeSpan)state()["LastPeriod"]["Period"]);
+                // Once a session.
+                Assert.False(ask(TimeSpan.FromHours(20)));
+
+                // The next period counts from where the last one fired (about one hour past it).
+                session.SetValue(null, false);
+                Assert.False(ask(TimeSpan.FromHours(3.5)));
+                session.SetValue(null, false);
+                Assert.True(ask(TimeSpan.FromHours(5)));
+                Assert.Equal(TimeSpan.FromHours(3), (TimeSpan)state()["LastPeriod"]["Period"]);
+
+                // After the game-time periods, the calendar ones count from the first check.
+                session.SetValue(null, false);
+                Assert.False(ask(TimeSpan.FromHours(50)));
+                var saved = state();
+                saved["ZeroTime"] = DateTime.UtcNow - TimeSpan.FromDays(2);
+                PlayerPrefs.SetString("TutorialGametime", saved.ToString());
+                session.SetValue(null, false);
+                Assert.True(ask(TimeSpan.FromHours(50)));
+                Assert.Equal(PeriodType.Calendar, (PeriodType)(int)state()["LastPeriod"]["Type"]);
+            }
+            finally
+            {
+                _game.App.Settings.RateUsPeriods = periods;
+                views.OnAddView -= onAdd;
+            }
+        }
+
+        [Fact]
+        public void TutorialProgressIsWrittenAsGroupIdsAndReadBackSkippingUnknownOnes()
+        {
+            var character = Character;
+            character.Profile.TutorialProgress = "2,,5,99,x";
+            InitUserProfileSuccess profile = null;
+            NetworkManager.Instance.UserInit(r => profile = r, f => { });
+            Assert.True(_game.RunUntil(() => profile != null));
+            _game.App.InitUser(profile);
+            Assert.Equal(new[] { TutorialGroup.SessionThree, TutorialGroup.ChestReward }, _game.App.UserInfo.CompletedTutorials.ToArray());
+
+            var proxy = Get<ITutorialProxy>();
+            var done = 0;
+            proxy.UpdateTutorial(TutorialGroup.Upgrade, ok => done += ok ? 1 : 0);
+            Assert.True(_game.RunUntil(() => done == 1));
+            Assert.Equal("2,5,8", character.Profile.TutorialProgress);
+
+            var sent = character.Received.Count(m => m == "UpdateTutorialProgress");
+            proxy.UpdateTutorial(TutorialGroup.Upgrade, ok => done += ok ? 1 : 0);
+            Assert.Equal(2, done);
+            _game.RunFrames(10);
+            Assert.Equal(sent, character.Received.Count(m => m == "UpdateTutorialProgress"));
+        }
+
+        /// <summary>The rules that need no started game.</summary>
+        public class Rules
+        {
+            [Fact]
+            public void ConsoleCommandIsFoundByItsNameAndRuns()
+            {
+                Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
+                PlayerPrefs.SetInt("NewCards", 3);
+                if (!ConsoleCommandsDatabase.HasCommands(CommandsEnum.Custom))
+                {
+                    ConsoleCommands.RegisterCommands(CommandsEnum.Custom);
+                }
+
+                ConsoleCommandsDatabase.GetCommands(CommandsEnum.Custom).Single(c => c.Name == "PlanCleanCache").Execute();
+
+                Assert.Equal(1, PlayerPrefs.GetInt("CleanCache"));
+                Assert.False(PlayerPrefs.HasKey("NewCards"));
+            }
+        }
+    }
+}
