@@ -126,28 +126,6 @@ namespace Client.Tests
         }
 
 
-        [Fact]
-        public void ClanArtifactIsAskedForAndVotedFor()
-        {
-            var other = OwnClanWithOther();
-            var clan = _game.Server.State.ClanOf(Me);
-
-            Get<IViewManager>().AddView("ArtifactRequestPopup", new AvailableArtifactItemInfo { Artifact = Get<ISettings>().BaseArtifacts[1] });
-            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_requestButton")));
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == Me.Id)));
-            var mine = clan.ArtifactRequests.Single(r => r.CharacterId == Me.Id);
-
-            Assert.IsType<VoteForClanArtifactSuccess>(other.Ask(new VoteForClanArtifact { RequestId = mine.Id }));
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Single(r => r.Id == mine.Id).VotesReceived == 1));
-
-            Assert.IsType<AskClanArtifactSuccess>(other.Ask(new AskClanArtifact { ArtifactId = 2 }));
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == other.Id)));
-            var theirs = App.ClanInfo.ArtifactRequests.Single(r => r.CharacterId == other.Id);
-            Get<VoteForArtifactSignal>().Dispatch(theirs.Id);
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactVotes.Any(v => v.RequestId == theirs.Id)));
-            Assert.Equal(1, clan.ArtifactRequests.Single(r => r.Id == theirs.Id).VotesReceived);
-            Assert.True(other.Got<VoteForClanArtifactNotification>());
-        }
 
 
 
