@@ -37,12 +37,8 @@ namespace GameServer
             On<PvpTargetEffect>((s, m) => Me(s).PvpState < PvpInBattle ? PvpTargetEffectFail.NotInPvp : Relay(s, m, new PvpTargetEffectSuccess()));
             On<PvpEndTurn>((s, m) => Me(s).PvpState < PvpInBattle ? PvpEndTurnFail.NotInPvp : EndTurn(s));
             On<PvpShowEmotion>((s, m) => Me(s).PvpState < PvpInBattle ? PvpShowEmotionFail.NotInPvp : Relay(s, m, new PvpShowEmotionSuccess(), false));
-            On<PvpGiveUp>((s, m) =>
-            {
-                if (Me(s).PvpState < PvpInBattle) return PvpGiveUpFail.NotInPvp;
-                EndPvp(Me(s), false);
-                return Relay(s, m, new PvpGiveUpSuccess(), false);
-            });
+            // The opponent is told; each side then sends its PvpFinishBattle (the one who gave up a loss).
+            On<PvpGiveUp>((s, m) => Me(s).PvpState < PvpInBattle ? PvpGiveUpFail.NotInPvp : Relay(s, m, new PvpGiveUpSuccess(), false));
             On<PvpFinishBattle>(PvpFinishBattle);
             On<PvpAskRevenge>(AskRevenge);
             On<PvpAcceptRevenge>(AcceptRevenge);

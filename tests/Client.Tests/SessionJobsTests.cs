@@ -372,6 +372,33 @@ namespace Client.Tests
         }
 
 
+        [Fact]
+        public void TheDebugConsoleComesUpAndACommandChosenInItRuns()
+        {
+            var character = Character;
+            // The console prefab as it is made: its top buttons and list, and a command button with its label.
+            Resources.PrefabComponents["Prefabs/Console/Console"] = new[] { typeof(TopButtonsPanel), typeof(ConsoleUI) };
+            _game.App.IsDebug = true;
+            UnityConsole.Instance.Initialize();
+            var ui = UnityConsole.Instance.GetComponentInChildren<ConsoleUI>();
+            var buttonPrefab = (UnityEngine.UI.Button)typeof(ConsoleUI).GetField("_commandButtonPrefab", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui);
+            buttonPrefab.gameObject.AddComponent<UnityEngine.UI.Text>();
+            try
+            {
+                Assert.True(Host.Scenes.Tap("TutorialButton"));
+                Assert.True(Host.Scenes.Tap("CompleteTutorial"));
+
+                var all = string.Join(",", Enum.GetValues(typeof(TutorialGroup)).Cast<int>());
+                Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress == all && character.Saw("CompleteTutorial")));
+                Assert.True(_game.App.UserInfo.AllTutorialCompleted);
+            }
+            finally
+            {
+                _game.App.IsDebug = false;
+                Object.Destroy(UnityConsole.Instance.gameObject);
+            }
+        }
+
         // The rules the jobs rest on.
 
         [Fact]
