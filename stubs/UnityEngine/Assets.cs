@@ -60,7 +60,7 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, bool inScene)
         {
             var dst = new GameObject(src.name, inScene, src.transform.GetType())
-            { m_ActiveSelf = src.m_ActiveSelf, tag = src.tag, layer = src.layer, m_Blank = src.m_Blank };
+            { m_ActiveSelf = src.m_ActiveSelf, tag = src.tag, layer = src.layer, m_Blank = src.m_Blank, m_Placeholder = src.m_Placeholder };
             map[src] = dst;
             map[src.transform] = dst.transform;
             foreach (var c in src.m_Components.Skip(1))
@@ -172,7 +172,7 @@ namespace UnityEngine
         }
 
         /// <summary>Fills the missing serialized fields of a component, or of a serializable class in one (nested).</summary>
-        static void FillFields(object o, GameObject go, bool nested)
+        internal static void FillFields(object o, GameObject go, bool nested)
         {
             for (var t = o.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
             {
@@ -206,10 +206,15 @@ namespace UnityEngine
             {
                 var et = list ? ft.GetGenericArguments()[0] : ft.GetElementType();
                 bool filled = typeof(Object).IsAssignableFrom(et) || et.IsClass && et != typeof(string) && IsSerializableType(et);
-                var a = Array.CreateInstance(et, filled ? 3 : 0);
+                // A table keyed by an enum (its entries name an enum value) holds one entry per value, the rest blank.
+                var key = typeof(Object).IsAssignableFrom(et) || et.IsPrimitive || et.IsEnum || et == typeof(string) || !IsSerializableType(et) ? null
+                    : et.GetFields(Fields).FirstOrDefault(f => f.FieldType.IsEnum && IsSerialized(f, false));
+                var keys = key != null ? Enum.GetValues(key.FieldType) : null;
+                var a = Array.CreateInstance(et, keys != null ? keys.Length : filled ? 3 : 0);
                 for (int i = 0; i < a.Length; i++)
                 {
-                    var v = Blank(et, name + "[" + i + "]", owner, nested);
+                    var v = keys != null ? NewInstance(et) : Blank(et, name + "[" + i + "]", owner, nested);
+                    if (keys != null) { key.SetValue(v, keys.GetValue(i)); FillFields(v, owner, true); }
                     if (v == null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))) { a = Array.CreateInstance(et, 0); break; }
                     a.SetValue(v, i);
                 }
@@ -243,6 +248,47 @@ namespace UnityEngine
                 return o;
             }
             return null;
+        }
+
+        static readonly Dictionary<Type, Type> s_Parts = new Dictionary<Type, Type>();
+
+        /// <summary>The part a blank lacks and the prefab would hold: for an interface the one game class implementing
+        /// it, for a game or plugin behaviour itself — not tk2dUIItem (what marks a tappable object), a ContextView or a
+        /// singleton (one a game); its missing references get blanks.</summary>
+        internal static Component AddMissingPart(GameObject go, Type type)
+        {
+            Type part;
+            if (!s_Parts.TryGetValue(type, out part))
+            {
+                var found = type.IsInterface ? GameTypes().Where(x => type.IsAssignableFrom(x)).ToArray() : new[] { type };
+                part = s_Parts[type] = found.Length == 1 && typeof(MonoBehaviour).IsAssignableFrom(found[0]) && !found[0].IsAbstract
+                    && (found[0].Assembly.GetName().Name == "Minonix" || found[0].Assembly.GetName().Name == "Plugins")
+                    && found[0].Name != "tk2dUIItem" && found[0].Name != "ContextView" && !IsSingleton(found[0]) ? found[0] : null;
+            }
+            if (part == null || go.m_Destroyed) return null;
+            return go.AddComponent(part, true);
+        }
+
+        static bool IsSingleton(Type t)
+        {
+            for (; t != null; t = t.BaseType) if (t.IsGenericType && t.Name == "MonoSingleton`1") return true;
+            return false;
+        }
+
+        static Type[] s_GameTypes;
+        static IEnumerable<Type> GameTypes()
+        {
+            return s_GameTypes ?? (s_GameTypes = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetName().Name == "Minonix")
+                .SelectMany(a => a.GetTypes()).Where(x => x.IsClass && !x.IsAbstract && !x.ContainsGenericParameters).ToArray());
+        }
+
+        internal static Transform BlankChild(GameObject owner, string name)
+        {
+            var child = new GameObject(name, owner.m_InScene, owner.transform is RectTransform ? typeof(RectTransform) : typeof(Transform)) { m_Blank = true, m_BlankDepth = owner.m_BlankDepth + 1 };
+            child.transform.m_Parent = owner.transform;
+            owner.transform.m_Children.Add(child.transform);
+            Dress(child);
+            return child.transform;
         }
 
         /// <summary>A placeholder object carries what a drawn, touchable object has: a box collider and a mesh renderer.</summary>
@@ -364,7 +410,7 @@ namespace UnityEngine
                 if (s_Cache.TryGetValue(path + "|" + typeof(GameObject).FullName, out t) && !Object.IsDead(t)) go = (GameObject)t;
                 else
                 {
-                    go = new GameObject(last, false);
+                    go = new GameObject(last, false) { m_Placeholder = true };
                     Cloner.Dress(go);
                     s_Cache[path + "|" + typeof(GameObject).FullName] = go;
                     Type[] parts;
@@ -377,8 +423,8 @@ namespace UnityEngine
                     }
                 }
                 if (!typeof(Component).IsAssignableFrom(type)) return go;
-                var c = go.GetComponent(type) ?? go.transform.m_Children.Where(x => !x.gameObject.m_Blank)
-                    .Select(x => x.gameObject.GetComponent(type)).FirstOrDefault(x => x != null);
+                var c = go.Part(type) ?? go.transform.m_Children.Where(x => !x.gameObject.m_Blank)
+                    .Select(x => x.gameObject.Part(type)).FirstOrDefault(x => x != null);
                 if (c == null)
                 {
                     var concrete = NamedSubclass(type, last) ?? (type.IsAbstract || type.IsInterface ? null : type);

@@ -77,6 +77,7 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Keep;      // DontDestroyOnLoad
         [NonSerialized] internal bool m_Blank;     // made as a placeholder for a missing serialized reference
         [NonSerialized] internal int m_BlankDepth; // how many blanks deep (blanks are filled in turn, three levels)
+        [NonSerialized] internal bool m_Placeholder; // a blank prefab or asset loaded (Resources.Placeholder), or a copy of one
         [NonSerialized] string m_Name;
 
         public GameObject() : this("New Game Object") { }
@@ -114,11 +115,13 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) { return AddComponent(type, false); }
+        /// <summary>With fill, its missing serialized references get blanks before it wakes.</summary>
+        internal Component AddComponent(Type type, bool fill)
         {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
+                    if (req != null && Part(req) == null) AddComponent(req);
             if (typeof(Transform).IsAssignableFrom(type))
             {
                 if (type == typeof(RectTransform) && !(transform is RectTransform)) ToRect();
@@ -128,6 +131,7 @@ namespace UnityEngine
             var c = (Component)Cloner.NewInstance(type);
             c.m_GameObject = this;
             m_Components.Add(c);
+            if (fill) Cloner.FillFields(c, this, false);
             EngineLoop.Reconcile(this, c);
             return c;
         }
@@ -142,7 +146,9 @@ namespace UnityEngine
             old.m_Destroyed = true;
         }
 
-        public Component GetComponent(Type type) { return m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed); }
+        /// <summary>On a blank (placeholder, its copy or a blank child) a game part it lacks is added, as the prefab holds it.</summary>
+        public Component GetComponent(Type type) { return Part(type) ?? (m_Blank || m_Placeholder ? Cloner.AddMissingPart(this, type) : null); }
+        internal Component Part(Type type) { return m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -164,8 +170,8 @@ namespace UnityEngine
             for (var t = transform; !ReferenceEquals(t, null); t = t.m_Parent)
             {
                 if (!t.gameObject.activeInHierarchy) continue;
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
+                var c = t.gameObject.Part(typeof(T));
+                if (c != null) return (T)(object)c;
             }
             return default(T);
         }
@@ -304,14 +310,17 @@ namespace UnityEngine
             EngineLoop.Reconcile(gameObject);
         }
         static float Div(float a, float b) { return b == 0f ? a : a / b; }
-        /// <summary>Finds a child by name or by a path of names ("a/b").</summary>
+        /// <summary>Finds a child by name or by a path of names ("a/b"); a blank gives a blank child of a name it lacks,
+        /// as the prefab holds it.</summary>
         public Transform Find(string n)
         {
             Transform t = this;
             foreach (var part in n.Split('/'))
             {
                 if (part.Length == 0) continue;
+                var go = t.gameObject;
                 t = t.m_Children.FirstOrDefault(c => c.name == part);
+                if (ReferenceEquals(t, null) && (go.m_Blank || go.m_Placeholder)) t = Cloner.BlankChild(go, part);
                 if (ReferenceEquals(t, null)) return null;
             }
             return t;
