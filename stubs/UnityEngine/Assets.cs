@@ -514,7 +514,8 @@ namespace UnityEngine
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
     }
 
-    /// <summary>Bundles hold no assets here: nothing of the art is shipped; an asset asked for is a blank placeholder.</summary>
+    /// <summary>Bundles hold no assets here: nothing of the art is shipped; an asset asked for is a blank placeholder
+    /// (a text file shipped with the client is read).</summary>
     public class AssetBundle : Object
     {
         public string[] GetAllAssetNames() { return new string[0]; }
@@ -522,7 +523,11 @@ namespace UnityEngine
         public bool Contains(string name) { return true; }
         public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
         public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { isDone = true, asset = LoadAsset(name, type) }; }
-        Object LoadAsset(string name, Type type) { return Resources.Placeholder(name, Path.GetFileNameWithoutExtension(name), type); }
+        /// <summary>A text asset shipped with the client is read as Resources.Load reads it.</summary>
+        Object LoadAsset(string name, Type type)
+        {
+            return (type == typeof(TextAsset) ? Resources.Load(Path.ChangeExtension(name, null), type) : null) ?? Resources.Placeholder(name, Path.GetFileNameWithoutExtension(name), type);
+        }
     }
 
     public class AssetBundleRequest : AsyncOperation
