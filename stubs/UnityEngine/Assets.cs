@@ -291,11 +291,14 @@ namespace UnityEngine
             return child.transform;
         }
 
-        /// <summary>A placeholder object carries what a drawn, touchable object has: a box collider and a mesh renderer.</summary>
+        /// <summary>A placeholder object carries what a drawn, touchable object has: a box collider and a mesh renderer;
+        /// a UI button its label, the child Text a default UI button has.</summary>
         internal static void Dress(GameObject go)
         {
             if (go.GetComponent(typeof(Collider)) == null) go.AddComponent(typeof(BoxCollider));
             if (go.GetComponent(typeof(Renderer)) == null) go.AddComponent(typeof(MeshRenderer));
+            if (go.Part(typeof(UI.Button)) != null && go.GetComponentInChildren<UI.Text>(true) == null)
+                BlankChild(go, "Text").gameObject.AddComponent(typeof(UI.Text));
         }
 
         /// <summary>Gives a blank prefab its registered parts: a child object per component, named after its type; a
@@ -430,6 +433,7 @@ namespace UnityEngine
                     var concrete = NamedSubclass(type, last) ?? (type.IsAbstract || type.IsInterface ? null : type);
                     if (concrete == null) return null;
                     c = go.AddComponent(concrete);
+                    Cloner.Dress(go);
                     Cloner.FillBlanks(go);
                 }
                 return c;
