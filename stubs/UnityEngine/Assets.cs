@@ -206,9 +206,10 @@ namespace UnityEngine
             {
                 var et = list ? ft.GetGenericArguments()[0] : ft.GetElementType();
                 bool filled = typeof(Object).IsAssignableFrom(et) || et.IsClass && et != typeof(string) && IsSerializableType(et);
-                // A table keyed by an enum (its entries name an enum value) holds one entry per value, the rest blank.
-                var key = typeof(Object).IsAssignableFrom(et) || et.IsPrimitive || et.IsEnum || et == typeof(string) || !IsSerializableType(et) ? null
-                    : et.GetFields(Fields).FirstOrDefault(f => f.FieldType.IsEnum && IsSerialized(f, false));
+                // A table keyed by an enum (its entries name an enum value, their one enum field) holds one entry per value, the rest blank.
+                var enums = typeof(Object).IsAssignableFrom(et) || et.IsPrimitive || et.IsEnum || et == typeof(string) || !IsSerializableType(et) ? new FieldInfo[0]
+                    : et.GetFields(Fields).Where(f => f.FieldType.IsEnum && IsSerialized(f, false)).ToArray();
+                var key = enums.Length == 1 ? enums[0] : null;
                 var keys = key != null ? Enum.GetValues(key.FieldType) : null;
                 var a = Array.CreateInstance(et, keys != null ? keys.Length : filled ? 3 : 0);
                 for (int i = 0; i < a.Length; i++)
