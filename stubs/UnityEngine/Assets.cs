@@ -167,12 +167,13 @@ namespace UnityEngine
             {
                 if (go.m_Blank && go != root || go.m_BlankDepth >= 3) continue;
                 foreach (var c in go.m_Components.ToArray())
-                    if (!(c is Transform)) FillFields(c, go, false);
+                    if (!(c is Transform)) FillFields(c, go, 0);
             }
         }
 
-        /// <summary>Fills the missing serialized fields of a component, or of a serializable class in one (nested).</summary>
-        internal static void FillFields(object o, GameObject go, bool nested)
+        /// <summary>Fills the missing serialized fields of a component, or of a serializable class or struct in one
+        /// (nesting: how many such classes deep; their own fields are filled three deep).</summary>
+        internal static void FillFields(object o, GameObject go, int nesting)
         {
             for (var t = o.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
             {
@@ -181,11 +182,18 @@ namespace UnityEngine
                 {
                     // An empty array or list is missing too: the class's initial one, which a prefab's data replaces.
                     var old = f.GetValue(o);
-                    if (!IsSerialized(f, false) || old != null && !(old is ICollection && ((ICollection)old).Count == 0)) continue;
-                    var v = Blank(f.FieldType, f.Name, go, nested);
+                    if (!IsSerialized(f, false)) continue;
+                    if (IsStruct(f.FieldType) && nesting < 3) { FillFields(old, go, nesting + 1); f.SetValue(o, old); continue; }
+                    if (old != null && !(old is ICollection && ((ICollection)old).Count == 0)) continue;
+                    var v = Blank(f.FieldType, f.Name, go, nesting);
                     if (v != null) f.SetValue(o, v);
                 }
             }
+        }
+
+        static bool IsStruct(Type t)
+        {
+            return t.IsValueType && !t.IsPrimitive && !t.IsEnum && t.Assembly != Engine && IsSerializableType(t);
         }
 
         static IEnumerable<GameObject> Tree(GameObject go)
@@ -197,8 +205,8 @@ namespace UnityEngine
 
         /// <summary>An array or list of engine objects or serializable classes gets three elements, each what a single field of
         /// that type gets (asset kinds stay null); none when no blank of a component type can be made. A field named as
-        /// a prefab gets a blank prefab (outside the scene); a serializable class has its own fields filled, one level.</summary>
-        static object Blank(Type ft, string name, GameObject owner, bool nested)
+        /// a prefab gets a blank prefab (outside the scene); a serializable class has its own fields filled, three deep.</summary>
+        static object Blank(Type ft, string name, GameObject owner, int nesting)
         {
             if (ft == typeof(string)) return "";
             bool list = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
@@ -214,13 +222,14 @@ namespace UnityEngine
                 var a = Array.CreateInstance(et, keys != null ? keys.Length : filled ? 3 : 0);
                 for (int i = 0; i < a.Length; i++)
                 {
-                    var v = keys != null ? NewInstance(et) : Blank(et, name + "[" + i + "]", owner, nested);
-                    if (keys != null) { key.SetValue(v, keys.GetValue(i)); FillFields(v, owner, true); }
+                    var v = keys != null ? NewInstance(et) : Blank(et, name + "[" + i + "]", owner, nesting);
+                    if (keys != null) { key.SetValue(v, keys.GetValue(i)); FillFields(v, owner, nesting + 1); }
                     if (v == null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))) { a = Array.CreateInstance(et, 0); break; }
                     a.SetValue(v, i);
                 }
                 return list ? Activator.CreateInstance(ft, a) : a;
             }
+            if (typeof(Component).IsAssignableFrom(ft) && (ft = Concrete(ft)) == null) return null;
             if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.IsInterface && !ft.ContainsGenericParameters))
             {
                 if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
@@ -245,10 +254,23 @@ namespace UnityEngine
             if (!typeof(Object).IsAssignableFrom(ft) && ft.IsClass && ft.GetConstructor(Type.EmptyTypes) != null && IsSerializableType(ft))
             {
                 var o = Activator.CreateInstance(ft);
-                if (!nested) FillFields(o, owner, true);
+                if (nesting < 3) FillFields(o, owner, nesting + 1);
                 return o;
             }
             return null;
+        }
+
+        static readonly Dictionary<Type, Type> s_Concrete = new Dictionary<Type, Type>();
+
+        /// <summary>For an abstract component type, the kind a prefab holds: its subclass named without "Base"
+        /// (tk2dBaseSprite: tk2dSprite), else its one concrete subclass.</summary>
+        static Type Concrete(Type t)
+        {
+            if (!t.IsAbstract) return t;
+            Type c;
+            if (s_Concrete.TryGetValue(t, out c)) return c;
+            var subs = t.Assembly.GetTypes().Where(x => t.IsAssignableFrom(x) && !x.IsAbstract && !x.ContainsGenericParameters).ToArray();
+            return s_Concrete[t] = subs.FirstOrDefault(x => x.Name == t.Name.Replace("Base", "")) ?? (subs.Length == 1 ? subs[0] : null);
         }
 
         static readonly Dictionary<Type, Type> s_Parts = new Dictionary<Type, Type>();

@@ -131,7 +131,7 @@ namespace UnityEngine
             var c = (Component)Cloner.NewInstance(type);
             c.m_GameObject = this;
             m_Components.Add(c);
-            if (fill) Cloner.FillFields(c, this, false);
+            if (fill) Cloner.FillFields(c, this, 0);
             EngineLoop.Reconcile(this, c);
             return c;
         }
