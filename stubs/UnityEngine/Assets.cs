@@ -165,11 +165,21 @@ namespace UnityEngine
         {
             foreach (var go in Tree(root).ToArray())
             {
-                if (go.m_Blank && go != root || go.m_BlankDepth >= 3) continue;
-                foreach (var c in go.m_Components.ToArray())
-                    if (!(c is Transform)) FillFields(c, go, 0);
+                if (go.m_Blank && go != root) continue;
+                // Past three levels only what makes no object in the scene: texts, serializable values, enum-keyed
+                // tables, prefab templates; other lists stay empty.
+                bool last = s_Last;
+                s_Last = go.m_BlankDepth >= 3;
+                try
+                {
+                    foreach (var c in go.m_Components.ToArray())
+                        if (!(c is Transform)) FillFields(c, go, 0);
+                }
+                finally { s_Last = last; }
             }
         }
+
+        [ThreadStatic] static bool s_Last;
 
         /// <summary>Fills the missing serialized fields of a component, or of a serializable class or struct in one
         /// (nesting: how many such classes deep; their own fields are filled three deep).</summary>
@@ -219,7 +229,7 @@ namespace UnityEngine
                     : et.GetFields(Fields).Where(f => f.FieldType.IsEnum && IsSerialized(f, false)).ToArray();
                 var key = enums.Length == 1 ? enums[0] : null;
                 var keys = key != null ? Enum.GetValues(key.FieldType) : null;
-                var a = Array.CreateInstance(et, keys != null ? keys.Length : filled ? 3 : 0);
+                var a = Array.CreateInstance(et, keys != null ? keys.Length : filled && !s_Last ? 3 : 0);
                 for (int i = 0; i < a.Length; i++)
                 {
                     var v = keys != null ? NewInstance(et) : Blank(et, name + "[" + i + "]", owner, nesting);
@@ -234,6 +244,7 @@ namespace UnityEngine
             {
                 if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
                     return Resources.Placeholder(owner.name + "/" + name, ft == typeof(GameObject) ? name : ft.Name, ft);
+                if (s_Last) return null;
                 // Two plain container objects above it, as a prefab's parts sit in layout groups: code that hides a
                 // part's container (x.transform.parent, .parent.parent) hides that part alone.
                 var holder = owner.transform;
