@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using Motor.Client.Network.Dispatcher;
 using Motor.Client.Network.Event;
 using Motor.Protocol.IO;
@@ -165,9 +166,33 @@ namespace Motor.Client.Network
             }
             else
             {
-                var session = new AsyncTcpSession();
+                var session = new ConnectingTcpSession();
                 session.ReceiveBufferSize = config.ReceiveBufferSize;
                 return session;
+            }
+        }
+
+        /// <summary>
+        /// The package's Connect ignores what Socket.ConnectAsync returns, so a connect that completes
+        /// at once (as on loopback now and then) never raised Connected; this one takes both ways.
+        /// </summary>
+        private class ConnectingTcpSession : AsyncTcpSession
+        {
+            public override void Connect(EndPoint remoteEndPoint)
+            {
+                var e = new SocketAsyncEventArgs();
+                e.RemoteEndPoint = remoteEndPoint;
+                e.Completed += OnConnectCompleted;
+                if (!Socket.ConnectAsync(SocketType.Stream, ProtocolType.Tcp, e))
+                {
+                    OnConnectCompleted(null, e);
+                }
+            }
+
+            private void OnConnectCompleted(object sender, SocketAsyncEventArgs e)
+            {
+                e.Completed -= OnConnectCompleted;
+                ProcessConnect(e.ConnectSocket, null, e, null);
             }
         }
 
