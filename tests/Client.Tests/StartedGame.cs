@@ -4,8 +4,12 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using GameServer;
+using Minonix.Client.Common;
 using Minonix.Client.Core;
+using Minonix.Client.Core.MonoBehaviourEvents;
 using Minonix.Client.Gui;
+using Minonix.Client.Scene;
+using Network.Chat;
 using strange.extensions.injector.api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -31,7 +35,16 @@ namespace Client.Tests
         {
             // A new start as in a new process: the program's App is a single instance per process.
             typeof(App).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(HeroesAssetManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // So is the chat client: unconnected, with no callbacks of an earlier game, and heard by
+            // the new frame loop's event manager (it subscribes itself once, when first made).
+            var chat = ChatClient.Instance;
+            chat.Dispose();
+            chat.OnSuccess = null;
+            chat.OnClosed = null;
+            chat.OnFail = null;
             EngineLoop.Reset();
+            MonoBehaviourEventManager.Instance.Subscribe(chat);
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
             PlayerPrefs.DeleteAll();
             Server = new StandInServer();
@@ -40,7 +53,7 @@ namespace Client.Tests
 
             Host.Scenes.Start();
             if (!RunUntil(() => Host.Scenes.Tap("_agreeButton"), 60) ||
-                !RunUntil(() => SceneManager.GetActiveScene().name == "Map", 120))
+                !RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !SceneLoader.Instance.IsVisible, 120))
             {
                 throw new TimeoutException("The program did not reach the map.");
             }
