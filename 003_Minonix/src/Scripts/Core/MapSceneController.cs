@@ -1,5 +1,8 @@
 using Minonix.Client.Common;
 using Minonix.Client.Core;
+using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Scene;
 using UnityEngine;
 using JetBrains.Annotations;
 
@@ -15,6 +18,14 @@ namespace Scripts.Core
                 (prefab) =>
                 {
                     HeroesAssetManager.Instantiate(prefab);
+                    // The map screen is the first screen; then what the load left for the map runs.
+                    NavigationService.Instance.SetBootstrap<MapScreenView>();
+                    NavigationService.Instance.OnBootstrap();
+                    var handler = SceneLoader.Instance.GetContext(SceneLoader.Map).PopHandler();
+                    if (handler != null)
+                    {
+                        handler.Run();
+                    }
                     // Scene activation is allowed only after the map prefab has been loaded and
                     // instantiated.
                     App.Instance.AllowSceneActivation = true;
