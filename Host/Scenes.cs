@@ -1,7 +1,10 @@
 // The start: does Unity's part and no more. It makes the root objects of the scene that the code
 // loads by name (the tree holds no scenes) and taps the objects a user names.
 using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using Braredex.Console;
 using Assets.Scripts.Gui;
 using Minonix.Client.Authorization;
 using Minonix.Client.Battle;
@@ -13,6 +16,9 @@ using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Hud;
 using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.New.Obelisk.Result;
+using Minonix.Client.Gui.Views.Popup.BattleEndPopup;
+using Minonix.Client.Gui.Views.Popup.BattleEndPopup.Loose;
+using Minonix.Client.Gui.Views.Popup.BattleEndPopup.Win;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Views.Screens.Pvp;
 using Minonix.Client.Gui.Views.Screens.Pvp.Leaderboard;
@@ -27,6 +33,7 @@ using Scripts.Core;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 namespace Host
 {
@@ -95,6 +102,50 @@ namespace Host
             Resources.PrefabComponents["ObeliskGuardianDetails"] = new[] { typeof(GuardianCardDetails) };
             Resources.PrefabComponents["ObeliskArtifactDetails"] = new[] { typeof(ArtifactCardDetails) };
             Resources.PrefabComponents["ObeliskSpellDetails"] = new[] { typeof(ArtifactCardDetails).Assembly.GetType("Minonix.Client.Gui.Views.New.Obelisk.Result.SpellCardDetails") };
+            Resources.PrefabComponents["Prefabs/Console/Console"] = new[] { typeof(TopButtonsPanel), typeof(ConsoleUI) };
+            AddPrefabValues();
+        }
+
+        /// <summary>
+        /// What the prefabs hold that the engine can't guess, set on the one copy of the prefab that its path loads:
+        /// the kind of each battle result content, and the number the HUD's energy label starts with.
+        /// </summary>
+        private static void AddPrefabValues()
+        {
+            const string battleEnd = "DefaultResources/Prefabs/Battle/BattleEnd/";
+            SetField(Prefab<PveWinContent>(battleEnd + "PveWinContent.prefab"), "_battleEndContentType", BattleEndContentType.PveWin);
+            SetField(Prefab<PveLooseContent>(battleEnd + "PveLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PveLoose);
+            SetField(Prefab<PvpWinContent>(battleEnd + "PvpWinContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpWin);
+            SetField(Prefab<PvpLooseContent>(battleEnd + "PvpLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpLoose);
+            SetField(Prefab<SpecialMissionWinContent>(battleEnd + "SpecialMissionWinContent.prefab"), "_battleEndContentType", BattleEndContentType.SpecialBattleWin);
+            var hud = Prefab<GameObject>("UI/Map.prefab").GetComponentInChildren<HUDView>(true);
+            ((Text)GetField(GetField(hud, "_energyButton"), "_count")).text = "0";
+        }
+
+        private static T Prefab<T>(string path) where T : Object
+        {
+            var prefab = Resources.Load<T>(path);
+            (prefab as GameObject ?? (prefab as Component).gameObject).name = Path.GetFileNameWithoutExtension(path);
+            return prefab;
+        }
+
+        private static FieldInfo Field(object target, string name)
+        {
+            for (var type = target.GetType(); ; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null) return field;
+            }
+        }
+
+        private static object GetField(object target, string name)
+        {
+            return Field(target, name).GetValue(target);
+        }
+
+        private static void SetField(object target, string name, object value)
+        {
+            Field(target, name).SetValue(target, value);
         }
 
         /// <summary>
