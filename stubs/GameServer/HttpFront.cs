@@ -291,7 +291,7 @@ namespace GameServer
         private IEnumerable<string> AssetBundleNames()
         {
             var design = _server.State.Design;
-            var names = new List<string> { "ui", "common", "worldmap", "tutorial", "bossfight", "clanbadges", "ea_resurrection", "defaultresources", "audio", "resurrection" };
+            var names = new List<string> { "ui", "common", "worldmap", "tutorial", "bossfight", "clanbadges", "ea_resurrection", "defaultresources", "audio", "resurrection", "ea_common", "ea_dies", "ea_aura", "standart", "christmas" };
             names.AddRange(design.Campaigns.Values.Select(c => "campaign_" + c.Identifier));
             names.AddRange(design.Champions.Values.SelectMany(c => new[] { "ci_" + c.Identifier, "ca_" + c.Identifier }));
             names.AddRange(design.Units.Values.SelectMany(u => u.Evolves.SelectMany(e => new[] { "ui_" + u.Identifier + "-" + e.Order, "ua_" + u.Identifier + "-" + e.Order })));
