@@ -90,7 +90,8 @@ namespace Minonix.Client.Gui.Services
         }
 
         /// <summary>
-        /// Starts the history afresh with the screen set by SetBootstrap.
+        /// Starts the history afresh with the screen set by SetBootstrap: the screens that are up
+        /// are registered (they can't be found once hidden) and hidden, all but that one.
         /// </summary>
         public void OnBootstrap()
         {
@@ -99,11 +100,15 @@ namespace Minonix.Client.Gui.Services
             {
                 return;
             }
-            while (Navigator.History.Count > 0)
+            foreach (var found in UnityEngine.Object.FindObjectsOfType<ScreenBase>())
             {
-                var shown = Navigator.History.Pop();
-                if (shown != screen) shown.gameObject.SetActive(false);
+                if (!Navigator.Screens.ContainsKey(found.GetType())) Navigator.Register(found.GetType(), found);
             }
+            foreach (var other in Navigator.Screens.Values)
+            {
+                if (other != screen) other.gameObject.SetActive(false);
+            }
+            Navigator.History.Clear();
             Navigate(screen);
         }
 
