@@ -97,7 +97,7 @@ namespace Host
                 typeof(UiComponentsInitializer), typeof(MainMenuBarView), typeof(WorldMap), typeof(PvpScreenView),
                 typeof(PvpLeaderboardScreenView), typeof(DeckBuilderScreenView), typeof(UpgradeEvolveScreenView),
                 typeof(EvolveSpellScreenView), typeof(SelectChampionScreenView), typeof(ShopScreenView),
-                typeof(ObelisksScreenView), typeof(SettingsScreenView)
+                typeof(ObelisksScreenView), typeof(SettingsScreenView), typeof(TabsController), typeof(UpgradeScreen), typeof(EvolveScreen)
             };
             Resources.PrefabComponents["ObeliskGuardianDetails"] = new[] { typeof(GuardianCardDetails) };
             Resources.PrefabComponents["ObeliskArtifactDetails"] = new[] { typeof(ArtifactCardDetails) };
@@ -108,7 +108,8 @@ namespace Host
 
         /// <summary>
         /// What the prefabs hold that the engine can't guess, set on the one copy of the prefab that its path loads:
-        /// the kind of each battle result content, and the number the HUD's energy label starts with.
+        /// the kind of each battle result content, the number the HUD's energy label starts with, and the map's
+        /// upgrade/evolve tabs.
         /// </summary>
         private static void AddPrefabValues()
         {
@@ -118,8 +119,27 @@ namespace Host
             SetField(Prefab<PvpWinContent>(battleEnd + "PvpWinContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpWin);
             SetField(Prefab<PvpLooseContent>(battleEnd + "PvpLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpLoose);
             SetField(Prefab<SpecialMissionWinContent>(battleEnd + "SpecialMissionWinContent.prefab"), "_battleEndContentType", BattleEndContentType.SpecialBattleWin);
-            var hud = Prefab<GameObject>("UI/Map.prefab").GetComponentInChildren<HUDView>(true);
-            ((Text)GetField(GetField(hud, "_energyButton"), "_count")).text = "0";
+            var map = Prefab<GameObject>("UI/Map.prefab");
+            ((Text)GetField(GetField(map.GetComponentInChildren<HUDView>(true), "_energyButton"), "_count")).text = "0";
+
+            // The upgrade/evolve screen's tabs, upgrade first: each toggle button shows its tab.
+            var screen = map.GetComponentInChildren<UpgradeEvolveScreenView>(true);
+            var buttons = ((tk2dUIToggleButtonGroup)GetField(screen, "_toggleButtonGroup")).ToggleBtns;
+            var controller = map.GetComponentInChildren<TabsController>(true);
+            controller.transform.SetParent(screen.transform);
+            SetField(controller, "_buttonGroup", GetField(screen, "_toggleButtonGroup"));
+            var contents = Array.CreateInstance(Field(controller, "_tabContents").FieldType.GetElementType(), 2);
+            var tabs = new Component[] { map.GetComponentInChildren<UpgradeScreen>(true), map.GetComponentInChildren<EvolveScreen>(true) };
+            for (var i = 0; i < tabs.Length; i++)
+            {
+                tabs[i].transform.SetParent(screen.transform);
+                tabs[i].gameObject.SetActive(false);
+                var content = Activator.CreateInstance(contents.GetType().GetElementType());
+                SetField(content, "TabButton", buttons[i]);
+                SetField(content, "Content", tabs[i].gameObject);
+                contents.SetValue(content, i);
+            }
+            SetField(controller, "_tabContents", contents);
         }
 
         private static T Prefab<T>(string path) where T : Object
