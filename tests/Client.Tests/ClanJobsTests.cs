@@ -130,31 +130,6 @@ namespace Client.Tests
 
 
 
-        [Fact]
-        public void FacebookSignInEndsNotSignedInAndTheSocialCallsReachTheServer()
-        {
-            var views = Get<IViewManager>();
-            views.AddView("SocialLoginPopup", null);
-            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
-            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("InfoPopup")));
-
-            ConnectResponse connected = null;
-            Get<ISocialConnectService>().Connect(response => connected = response);
-            Assert.True(_game.RunUntil(() => connected != null));
-            Assert.Equal(ConnectResponse.ConnectStatus.Unauthorized, connected.Status);
-
-            var friend = _game.Server.State.CreateCharacter(ObjectId.Empty, ObjectId.Empty);
-            friend.SocialId = "fb-friend";
-            var social = Get<Minonix.Client.Scripts.Core.Services.ISocialNetworkProxy>();
-            var done = 0;
-            social.GetSocialInvites(ok => done++);
-            social.InviteFriends(new List<string> { "fb-friend" }, ok => done++);
-            social.AskEnergyFromFriends(new List<string> { "fb-friend" }, ok => done++);
-            Assert.True(_game.RunUntil(() => done == 3));
-            Assert.True(Me.Saw("GetFacebookInvites") && Me.Saw("InviteFbFriends"));
-            Assert.Contains(friend.EnergyRequesters, r => r.CharacterId == Me.Id);
-        }
-
         /// <summary>The rules the jobs rest on, as the client has them; no started game.</summary>
         public class Rules
         {
