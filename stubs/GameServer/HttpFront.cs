@@ -292,7 +292,9 @@ namespace GameServer
         {
             var design = _server.State.Design;
             var names = new List<string> { "ui", "common", "worldmap", "tutorial", "bossfight", "clanbadges", "ea_resurrection", "defaultresources", "audio", "resurrection", "ea_common", "ea_dies", "ea_aura", "standart", "christmas" };
+            names.AddRange(new[] { "dmg", "hp", "atk", "reduce_atk", "command", "deflect", "shield", "freeze", "10_S_E_T1" }.Select(a => "ea_" + a));
             names.AddRange(design.Campaigns.Values.Select(c => "campaign_" + c.Identifier));
+            names.AddRange(design.Campaigns.Values.Select(c => c.Identifier));
             names.AddRange(design.Champions.Values.SelectMany(c => new[] { "ci_" + c.Identifier, "ca_" + c.Identifier }));
             names.AddRange(design.Units.Values.SelectMany(u => u.Evolves.SelectMany(e => new[] { "ui_" + u.Identifier + "-" + e.Order, "ua_" + u.Identifier + "-" + e.Order })));
             names.AddRange(design.Spells.SelectMany(s => s.Evolves.Select(e => "si_" + e.Identifier).Concat(new[] { s.Identifier, "ea_" + s.CommonAnimationId })));
