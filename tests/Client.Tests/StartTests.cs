@@ -19,11 +19,12 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void TheStartSignsInAGuestAndReachesTheMapWithItsProfile()
+        public void TheStartSignsInAGuestJoinsTheChatAndReachesTheMapWithItsProfile()
         {
             var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
             Assert.True(character.Saw("Login"));
             Assert.True(character.Saw("InitUserProfile"));
+            Assert.True(_game.RunUntil(() => character.Saw("JoinChat")));
 
             var profile = character.Profile;
             var user = _game.App.UserInfo;
@@ -48,6 +49,10 @@ namespace Client.Tests
         [Fact]
         public void TheMapOpensOnTheMapScreenThenOnTheScreenTheLoadAskedFor()
         {
+            // This start, too, joined the chat.
+            var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
+            Assert.True(_game.RunUntil(() => character.Saw("JoinChat")));
+
             var navigation = _game.Injector.GetInstance<INavigationService>();
             Assert.IsType<MapScreenView>(navigation.Navigator.GetCurrent());
 
