@@ -173,10 +173,7 @@ namespace Host
         /// </summary>
         public static string[] Tappable()
         {
-            return EngineLoop.SceneObjects()
-                .Where(x => x.activeInHierarchy && (x.GetComponent<tk2dUIItem>() != null
-                    || x.GetComponent<Button>() != null || x.GetComponent<Toggle>() != null))
-                .Select(x => x.name).Distinct().ToArray();
+            return Touchable().Select(x => x.name).Distinct().ToArray();
         }
 
         /// <summary>
@@ -185,17 +182,17 @@ namespace Host
         /// </summary>
         public static bool Tap(string name)
         {
-            var target = EngineLoop.SceneObjects().Where(x => x.activeInHierarchy && x.name == name
-                && (x.GetComponent<tk2dUIItem>() != null || x.GetComponent<Button>() != null || x.GetComponent<Toggle>() != null))
-                .OrderBy(x => x.transform.root.GetComponent<ViewManager>() == null).FirstOrDefault();
+            var views = Object.FindObjectOfType<ViewManager>();
+            var target = Touchable().Where(x => x.name == name)
+                .OrderBy(x => views == null || x.transform.root != views.transform).FirstOrDefault();
             if (target == null)
             {
                 return false;
             }
 
-            var item = target.GetComponent<tk2dUIItem>();
-            var button = target.GetComponent<Button>();
-            var toggle = target.GetComponent<Toggle>();
+            var item = target as tk2dUIItem;
+            var button = target as Button;
+            var toggle = target as Toggle;
             // As in the engine, an exception in a touch handler is logged and the frame goes on.
             try
             {
@@ -208,6 +205,15 @@ namespace Host
                 Debug.LogException(e);
             }
             return true;
+        }
+
+        /// <summary>
+        /// The touch parts of the active objects, found as the engine finds objects (asking an object for a part
+        /// it lacks would give a blank one).
+        /// </summary>
+        private static Behaviour[] Touchable()
+        {
+            return Object.FindObjectsOfType<Behaviour>().Where(x => x is tk2dUIItem || x is Button || x is Toggle).ToArray();
         }
     }
 }
