@@ -108,8 +108,8 @@ namespace Host
 
         /// <summary>
         /// What the prefabs hold that the engine can't guess, set on the one copy of the prefab that its path loads:
-        /// the kind of each battle result content, the number the HUD's energy label starts with, and the map's
-        /// upgrade/evolve tabs.
+        /// the kind of each battle result content, the number the HUD's energy label starts with, the map's
+        /// upgrade/evolve tabs and the deck builder's links between its decks and pools.
         /// </summary>
         private static void AddPrefabValues()
         {
@@ -140,6 +140,18 @@ namespace Host
                 contents.SetValue(content, i);
             }
             SetField(controller, "_tabContents", contents);
+
+            // The deck builder's decks and card pools feed each other.
+            var builder = map.GetComponentInChildren<DeckBuilderScreenView>(true);
+            foreach (var deck in new[] { "_guardiansDeckView", "_spellsDeckView" })
+            {
+                var settings = GetField(GetField(builder, deck), "_deckViewSettings");
+                SetField(settings, "GuardiansCollectionNew", GetField(builder, "_guardiansList"));
+                SetField(settings, "SpellsCollection", GetField(builder, "_spellsList"));
+                SetField(settings, "ArtifactsCollection", GetField(builder, "_artifactsPoolList"));
+            }
+            SetField(GetField(builder, "_guardiansList"), "_deck", GetField(builder, "_guardiansDeckView"));
+            SetField(GetField(builder, "_spellsList"), "_deck", GetField(builder, "_spellsDeckView"));
         }
 
         private static T Prefab<T>(string path) where T : Object
