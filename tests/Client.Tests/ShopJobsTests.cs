@@ -406,25 +406,29 @@ namespace Client.Tests
                 var model = _game.Injector.GetInstance<IMailBoxModel>();
                 var mail = _game.Injector.GetInstance<IMailBoxService>();
                 var energy = Me.Profile.Energy;
+                var views = Views;
+                views.CloseAllViews(true);
                 var sent = SentFromNow();
 
-                var loaded = false;
-                _game.Injector.GetInstance<OnGetMailBoxSignal>().AddOnce(() => loaded = true);
-                _game.Injector.GetInstance<GetMailBoxSignal>().Dispatch();
-                Assert.True(_game.RunUntil(() => loaded));
-                Assert.True(sent("GetInbox"));
+                // As the HUD's mailbox button opens it: the popup loads the inbox and lists a row for each.
+                views.AddView("MailBoxPopup", new MailBoxPopupVo());
                 var ids = new[] { ask.Id, given.Id, gift.Id, join.Id, reward.RewardId, message.MessageId };
                 Func<ObjectId, MailBoxType?> row = id => model.MailBoxValues.Where(x => x.Id == id).Select(x => (MailBoxType?)x.Type).SingleOrDefault();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("MailBoxPopup") && ids.All(id => row(id) != null)));
+                Assert.True(sent("GetInbox"));
                 Assert.Equal(new MailBoxType?[] { MailBoxType.EnergyRequest, MailBoxType.EnergyResponce, MailBoxType.GiftRequest, MailBoxType.ClanRequest,
                     MailBoxType.PromoGiftGems, MailBoxType.NewClanLeader }, ids.Select(row));
+                var popup = (MailBoxPopup)views.GetView("MailBoxPopup");
+                _game.RunFrames(5);
+                Action<ObjectId, string> tapRow = (id, button) => Tap(popup.MailBoxList.Items.Single(x => x.MailBoxVo.Id == id), button);
 
+                tapRow(ask.Id, "_tk2dUiItemBtn");
+                tapRow(given.Id, "_tk2dUiItemBtn");
+                tapRow(join.Id, "_refuseBtn");
                 var gifts = Await<List<GiftReward>>(done => mail.AcceptGift(new List<ObjectId> { gift.Id }, done));
                 Assert.Equal(state.Data.Gift.Coins, gifts.Single().Coins);
                 Assert.Equal(7, Await<UserReward>(done => mail.TakeReward(new List<ObjectId> { reward.RewardId }, done)).Gems);
-                mail.GiveEnergy(ask.Id);
-                mail.ConsumeEnergy(given.Id);
                 mail.ReadMessage(new List<ObjectId> { message.MessageId });
-                mail.RejectJoinClan(join.Id, () => { }, reason => Assert.Fail(reason.ToString()));
                 Assert.True(_game.RunUntil(() => ids.All(id => row(id) == null)));
                 Assert.True(sent("AcceptGift") && sent("TakeReward") && sent("GiveEnergy") && sent("ConsumeEnergy") && sent("ReadMessage") && sent("RejectJoinClan"));
                 Assert.Single(friend.EnergyResponders);
@@ -436,6 +440,7 @@ namespace Client.Tests
             }
             finally
             {
+                Views.CloseAllViews(true);
                 lock (state)
                 {
                     state.Clans.Remove(clan.Id);
