@@ -9,12 +9,14 @@ using Minonix.Client.Core.AsyncToken;
 using Minonix.Client.Core.Market;
 using Minonix.Client.Factory;
 using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views;
 using Minonix.Client.Gui.Views.Popup.EnterPromoCodePopup;
 using Minonix.Client.Gui.Views.Popup.MailBox;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources.Signals;
 using Minonix.Client.Gui.Views.Popup.OutOfResources;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
+using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Market.Items;
 using Minonix.Client.Network;
 using Minonix.Client.Scripts.Core.Services;
@@ -259,15 +261,18 @@ namespace Client.Tests
             var live = new ActiveOffer { PackageId = personal.Id, SegmentId = segment.Id, Timestamp = DateTime.UtcNow };
             var expired = new ActiveOffer { PackageId = personal.Id, SegmentId = segment.Id, Timestamp = DateTime.UtcNow - segment.Expiration - TimeSpan.FromMinutes(1) };
 
+            // The map shows the offer's button while an offer is live.
+            var button = UnityEngine.Object.FindObjectOfType<MapScreenView>().GetComponentsInChildren<SpecialOfferButton>(true).Single().transform.parent.gameObject;
+
             _game.Server.PushNow(Me.Id, new ActiveOffersUpdated { ActiveOffers = new List<ActiveOffer> { expired, live } });
-            Assert.True(_game.RunUntil(() => offers.ActiveOffer != null));
+            Assert.True(_game.RunUntil(() => offers.ActiveOffer != null && button.activeSelf));
             Assert.Equal(live.Timestamp, offers.ActiveOffer.Timestamp);
             // A personal pack takes its price and store product from the segment the offer names.
             Assert.Equal(segment.Price.Amount, ((MarketPack)personal).GetPrice().Amount);
             Assert.Equal(((DollarsPrice)segment.Price).ProductId, ((MarketPack)personal).GetProductId());
 
             _game.Server.PushNow(Me.Id, new ActiveOffersUpdated { ActiveOffers = new List<ActiveOffer>() });
-            Assert.True(_game.RunUntil(() => offers.ActiveOffer == null));
+            Assert.True(_game.RunUntil(() => offers.ActiveOffer == null && !button.activeSelf));
         }
 
         [Fact]
