@@ -60,7 +60,7 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, bool inScene)
         {
             var dst = new GameObject(src.name, inScene, src.transform.GetType())
-            { m_ActiveSelf = src.m_ActiveSelf, tag = src.tag, layer = src.layer, m_Blank = src.m_Blank };
+            { m_ActiveSelf = src.m_ActiveSelf, tag = src.tag, layer = src.layer, m_Blank = src.m_Blank, m_Placeholder = src.m_Placeholder };
             map[src] = dst;
             map[src.transform] = dst.transform;
             foreach (var c in src.m_Components.Skip(1))
@@ -172,7 +172,7 @@ namespace UnityEngine
         }
 
         /// <summary>Fills the missing serialized fields of a component, or of a serializable class in one (nested).</summary>
-        static void FillFields(object o, GameObject go, bool nested)
+        internal static void FillFields(object o, GameObject go, bool nested)
         {
             for (var t = o.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
             {
@@ -206,10 +206,15 @@ namespace UnityEngine
             {
                 var et = list ? ft.GetGenericArguments()[0] : ft.GetElementType();
                 bool filled = typeof(Object).IsAssignableFrom(et) || et.IsClass && et != typeof(string) && IsSerializableType(et);
-                var a = Array.CreateInstance(et, filled ? 3 : 0);
+                // A table keyed by an enum (its entries name an enum value) holds one entry per value, the rest blank.
+                var key = typeof(Object).IsAssignableFrom(et) || et.IsPrimitive || et.IsEnum || et == typeof(string) || !IsSerializableType(et) ? null
+                    : et.GetFields(Fields).FirstOrDefault(f => f.FieldType.IsEnum && IsSerialized(f, false));
+                var keys = key != null ? Enum.GetValues(key.FieldType) : null;
+                var a = Array.CreateInstance(et, keys != null ? keys.Length : filled ? 3 : 0);
                 for (int i = 0; i < a.Length; i++)
                 {
-                    var v = Blank(et, name + "[" + i + "]", owner, nested);
+                    var v = keys != null ? NewInstance(et) : Blank(et, name + "[" + i + "]", owner, nested);
+                    if (keys != null) { key.SetValue(v, keys.GetValue(i)); FillFields(v, owner, true); }
                     if (v == null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))) { a = Array.CreateInstance(et, 0); break; }
                     a.SetValue(v, i);
                 }
@@ -245,11 +250,55 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>A placeholder object carries what a drawn, touchable object has: a box collider and a mesh renderer.</summary>
+        static readonly Dictionary<Type, Type> s_Parts = new Dictionary<Type, Type>();
+
+        /// <summary>The part a blank lacks and the prefab would hold: for an interface the one game class implementing
+        /// it, for a game or plugin behaviour itself — not tk2dUIItem (what marks a tappable object), a ContextView or a
+        /// singleton (one a game); its missing references get blanks.</summary>
+        internal static Component AddMissingPart(GameObject go, Type type)
+        {
+            Type part;
+            if (!s_Parts.TryGetValue(type, out part))
+            {
+                var found = type.IsInterface ? GameTypes().Where(x => type.IsAssignableFrom(x)).ToArray() : new[] { type };
+                part = s_Parts[type] = found.Length == 1 && typeof(MonoBehaviour).IsAssignableFrom(found[0]) && !found[0].IsAbstract
+                    && (found[0].Assembly.GetName().Name == "Minonix" || found[0].Assembly.GetName().Name == "Plugins")
+                    && found[0].Name != "tk2dUIItem" && found[0].Name != "ContextView" && !IsSingleton(found[0]) ? found[0] : null;
+            }
+            if (part == null || go.m_Destroyed) return null;
+            return go.AddComponent(part, true);
+        }
+
+        static bool IsSingleton(Type t)
+        {
+            for (; t != null; t = t.BaseType) if (t.IsGenericType && t.Name == "MonoSingleton`1") return true;
+            return false;
+        }
+
+        static Type[] s_GameTypes;
+        static IEnumerable<Type> GameTypes()
+        {
+            return s_GameTypes ?? (s_GameTypes = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetName().Name == "Minonix")
+                .SelectMany(a => a.GetTypes()).Where(x => x.IsClass && !x.IsAbstract && !x.ContainsGenericParameters).ToArray());
+        }
+
+        internal static Transform BlankChild(GameObject owner, string name)
+        {
+            var child = new GameObject(name, owner.m_InScene, owner.transform is RectTransform ? typeof(RectTransform) : typeof(Transform)) { m_Blank = true, m_BlankDepth = owner.m_BlankDepth + 1 };
+            child.transform.m_Parent = owner.transform;
+            owner.transform.m_Children.Add(child.transform);
+            Dress(child);
+            return child.transform;
+        }
+
+        /// <summary>A placeholder object carries what a drawn, touchable object has: a box collider and a mesh renderer;
+        /// a UI button its label, the child Text a default UI button has.</summary>
         internal static void Dress(GameObject go)
         {
             if (go.GetComponent(typeof(Collider)) == null) go.AddComponent(typeof(BoxCollider));
             if (go.GetComponent(typeof(Renderer)) == null) go.AddComponent(typeof(MeshRenderer));
+            if (go.Part(typeof(UI.Button)) != null && go.GetComponentInChildren<UI.Text>(true) == null)
+                BlankChild(go, "Text").gameObject.AddComponent(typeof(UI.Text));
         }
 
         /// <summary>Gives a blank prefab its registered parts: a child object per component, named after its type; a
@@ -364,7 +413,7 @@ namespace UnityEngine
                 if (s_Cache.TryGetValue(path + "|" + typeof(GameObject).FullName, out t) && !Object.IsDead(t)) go = (GameObject)t;
                 else
                 {
-                    go = new GameObject(last, false);
+                    go = new GameObject(last, false) { m_Placeholder = true };
                     Cloner.Dress(go);
                     s_Cache[path + "|" + typeof(GameObject).FullName] = go;
                     Type[] parts;
@@ -377,13 +426,14 @@ namespace UnityEngine
                     }
                 }
                 if (!typeof(Component).IsAssignableFrom(type)) return go;
-                var c = go.GetComponent(type) ?? go.transform.m_Children.Where(x => !x.gameObject.m_Blank)
-                    .Select(x => x.gameObject.GetComponent(type)).FirstOrDefault(x => x != null);
+                var c = go.Part(type) ?? go.transform.m_Children.Where(x => !x.gameObject.m_Blank)
+                    .Select(x => x.gameObject.Part(type)).FirstOrDefault(x => x != null);
                 if (c == null)
                 {
                     var concrete = NamedSubclass(type, last) ?? (type.IsAbstract || type.IsInterface ? null : type);
                     if (concrete == null) return null;
                     c = go.AddComponent(concrete);
+                    Cloner.Dress(go);
                     Cloner.FillBlanks(go);
                 }
                 return c;
@@ -468,7 +518,8 @@ namespace UnityEngine
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
     }
 
-    /// <summary>Bundles hold no assets here: nothing of the art is shipped; an asset asked for is a blank placeholder.</summary>
+    /// <summary>Bundles hold no assets here: nothing of the art is shipped; an asset asked for is a blank placeholder
+    /// (a text file shipped with the client is read).</summary>
     public class AssetBundle : Object
     {
         public string[] GetAllAssetNames() { return new string[0]; }
@@ -476,7 +527,11 @@ namespace UnityEngine
         public bool Contains(string name) { return true; }
         public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
         public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { isDone = true, asset = LoadAsset(name, type) }; }
-        Object LoadAsset(string name, Type type) { return Resources.Placeholder(name, Path.GetFileNameWithoutExtension(name), type); }
+        /// <summary>A text asset shipped with the client is read as Resources.Load reads it.</summary>
+        Object LoadAsset(string name, Type type)
+        {
+            return (type == typeof(TextAsset) ? Resources.Load(Path.ChangeExtension(name, null), type) : null) ?? Resources.Placeholder(name, Path.GetFileNameWithoutExtension(name), type);
+        }
     }
 
     public class AssetBundleRequest : AsyncOperation
