@@ -10,6 +10,8 @@ using Minonix.Client.Core.Market;
 using Minonix.Client.Factory;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
+using Minonix.Client.Gui.Views.Hud;
+using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.Popup.EnterPromoCodePopup;
 using Minonix.Client.Gui.Views.Popup.MailBox;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
@@ -324,6 +326,40 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(WalletIsTheServers));
             Assert.Equal(energy + 5, App.UserInfo.Energy.Value);
             Assert.Equal(gems - 5 * _game.Server.State.Data.GemsPerEnergy, Wallet(CurrencyType.Gems));
+        }
+
+        [Fact]
+        public void TheDailyRewardFromTheLoginIsCollectedIntoTheWallet()
+        {
+            var views = Views;
+            views.CloseAllViews(true);
+            var daily = App.UserInfo.UserDailyReward;
+            Assert.NotNull(daily);
+            var level = App.UserInfo.Progress.LevelInfo.Level;
+            var day = App.Settings.DailyRewards.First(d => d.FromLevel <= level && d.ToLevel >= level).RewardItems.Single(i => i.Day == daily.CurrentDay);
+            var coins = Wallet(CurrencyType.Coins);
+            var gems = Wallet(CurrencyType.Gems);
+            var dust = Wallet(CurrencyType.Dust);
+            try
+            {
+                // As the map screen shows it when it loads.
+                views.SetView("DailyRewardPopup");
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup")));
+                _game.RunFrames(5);
+                Tap(views.GetView("DailyRewardPopup"), "_collectButton");
+                Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DailyRewardPopup")), "the reward was not collected");
+                Assert.Null(App.UserInfo.UserDailyReward);
+                Assert.Equal(coins + day.Coins, Wallet(CurrencyType.Coins));
+                Assert.Equal(gems + day.Gems, Wallet(CurrencyType.Gems));
+                Assert.Equal(dust + day.Dust, Wallet(CurrencyType.Dust));
+            }
+            finally
+            {
+                // The server granted the reward at the login; the shared game's wallet goes back to what the server holds.
+                App.UserInfo.UserDailyReward = daily;
+                _game.Server.PushNow(Me.Id, new UserUpdateResponse { Coins = Me.Profile.Coins, Gems = Me.Profile.Gems, Dust = Me.Profile.Dust });
+                _game.RunUntil(WalletIsTheServers);
+            }
         }
 
         [Fact]
