@@ -308,13 +308,22 @@ namespace Client.Tests
             var views = Views;
             views.CloseAllViews(true);
             GrantGems(10);
+            // Five energy spent (as a battle would): the server pushes what is left.
+            var max = App.UserInfo.MaxEnergy.Value;
+            int energy;
+            lock (_game.Server.State)
+                energy = Me.Profile.Energy = max - 5;
+            _game.Server.PushNow(Me.Id, new UserUpdateResponse { Energy = energy });
+            Assert.True(_game.RunUntil(() => App.UserInfo.Energy.Value == energy));
             var sent = SentFromNow();
             var gems = Me.Profile.Gems;
-            var energy = Me.Profile.Energy;
 
-            var data = new NotEnoughEnergyData { Amount = 5 };
-            _game.Injector.GetInstance<NoEnergySignal>().Dispatch(data);
+            // The HUD's energy button asks for what is missing up to the maximum.
+            NotEnoughEnergyData data = null;
+            _game.Injector.GetInstance<NoEnergySignal>().AddOnce(x => data = x);
+            Tap(UnityEngine.Object.FindObjectOfType<HUDView>(), "_energyButton");
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("NotEnoughEnergyPopup") && sent("GetEnergyCost")));
+            Assert.Equal(5, data.Amount);
             // The ads stand-in has none, so asking friends is offered instead of a video.
             Assert.True(sent("TryViewAdForEnergy"));
             Assert.True(data.IsFriendRequest);
@@ -324,7 +333,7 @@ namespace Client.Tests
             Tap(views.GetView("NotEnoughEnergyPopup"), "_refillButton");
             Assert.True(_game.RunUntil(() => sent("BuyEnergy") && !views.IsViewActiveAndEnabled("NotEnoughEnergyPopup")));
             Assert.True(_game.RunUntil(WalletIsTheServers));
-            Assert.Equal(energy + 5, App.UserInfo.Energy.Value);
+            Assert.Equal(max, App.UserInfo.Energy.Value);
             Assert.Equal(gems - 5 * _game.Server.State.Data.GemsPerEnergy, Wallet(CurrencyType.Gems));
         }
 
