@@ -19,6 +19,7 @@ using Minonix.Client.Gui.Views.Popup.NotEnoughResources.Signals;
 using Minonix.Client.Gui.Views.Popup.OutOfResources;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Views.Screens.Settings;
 using Minonix.Client.Market.Items;
 using Minonix.Client.Network;
 using Minonix.Client.Scripts.Core.Services;
@@ -402,26 +403,40 @@ namespace Client.Tests
         {
             var views = Views;
             views.CloseAllViews(true);
+            var navigation = _game.Injector.GetInstance<INavigationService>();
             var sent = SentFromNow();
-            views.SetView("EnterPromoCodePopup", new EnterPromoCodeVo());
-            var popup = (EnterPromoCodePopup)views.GetView("EnterPromoCodePopup");
-            var result = popup.GetComponentsInChildren<LocalizedText>(true).Single(x => x.name == "_onEnteredCodeText");
+            try
+            {
+                // From the main menu's settings screen, as a user enters a code.
+                Tap(UnityEngine.Object.FindObjectOfType<MainMenuBarView>(), "_settingsButton");
+                var settings = navigation.GetScreen<SettingsScreenView>();
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == settings));
+                Tap(settings, "_openEnterPromoCodeButton");
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("EnterPromoCodePopup")));
+                var popup = (EnterPromoCodePopup)views.GetView("EnterPromoCodePopup");
+                var result = popup.GetComponentsInChildren<LocalizedText>(true).Single(x => x.name == "_onEnteredCodeText");
 
-            popup.InputField.Text = "NOSUCH1";
-            Tap(popup, "_uiItem", "_confirmButton");
-            Assert.True(_game.RunUntil(() => !string.IsNullOrEmpty(result.localizedKey)));
-            Assert.True(sent("UsePromoCode"));
-            Assert.Equal("EnterPromoCodeFail" + UsePromoCodeFail.FailedReason.NotFound, result.localizedKey);
+                popup.InputField.Text = "NOSUCH1";
+                Tap(popup, "_uiItem", "_confirmButton");
+                Assert.True(_game.RunUntil(() => !string.IsNullOrEmpty(result.localizedKey)));
+                Assert.True(sent("UsePromoCode"));
+                Assert.Equal("EnterPromoCodeFail" + UsePromoCodeFail.FailedReason.NotFound, result.localizedKey);
 
-            var mail = _game.Injector.GetInstance<IMailBoxModel>();
-            Await<bool>(done => _game.Injector.GetInstance<IMailBoxService>().GetMailBoxCount(done));
-            var count = mail.MailBoxValuesCount;
-            popup.InputField.Text = "WELCOME";
-            Tap(popup, "_uiItem", "_confirmButton");
-            Assert.True(_game.RunUntil(() => result.localizedKey == "EnterPromoCodeSuccess"));
-            // The code's reward comes as mail, which the mediator counts before it shows success.
-            Assert.Equal(count + 1, mail.MailBoxValuesCount);
-            views.CloseAllViews(true);
+                var mail = _game.Injector.GetInstance<IMailBoxModel>();
+                Await<bool>(done => _game.Injector.GetInstance<IMailBoxService>().GetMailBoxCount(done));
+                var count = mail.MailBoxValuesCount;
+                popup.InputField.Text = "WELCOME";
+                Tap(popup, "_uiItem", "_confirmButton");
+                Assert.True(_game.RunUntil(() => result.localizedKey == "EnterPromoCodeSuccess"));
+                // The code's reward comes as mail, which the mediator counts before it shows success.
+                Assert.Equal(count + 1, mail.MailBoxValuesCount);
+            }
+            finally
+            {
+                views.CloseAllViews(true);
+                navigation.GoBack();
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
+            }
         }
 
         [Fact]
