@@ -7,18 +7,24 @@ using Assets.Scripts.Tutorials;
 using Braredex.Console;
 using Braredex.Console.Commands;
 using HeroesOfPuzzleStone;
+using Minonix.Client.Battle;
+using Minonix.Client.Battle.Type;
 using Minonix.Client.Common;
 using Minonix.Client.Common.Config;
 using Minonix.Client.Common.Controllers;
 using Minonix.Client.Common.Models;
+using Minonix.Client.Core;
 using Minonix.Client.Gui.Config;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup.AskNamePopup;
+using Minonix.Client.Gui.Views;
 using Minonix.Client.Gui.Views.Popup.Facebook;
 using Minonix.Client.Gui.Views.Popup.NoConnectionPopup;
+using Minonix.Client.Gui.Views.Popup.StartMission;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Views.Screens.Settings;
 using Minonix.Client.Gui.Widgets.tk2d;
+using Minonix.Client.Hints.Finger;
 using Minonix.Client.Network;
 using Minonix.Client.Notifications;
 using Minonix.Client.Notifications.NewsNotification;
@@ -376,13 +382,9 @@ namespace Client.Tests
         public void TheDebugConsoleComesUpAndACommandChosenInItRuns()
         {
             var character = Character;
-            // The console prefab as it is made: its top buttons and list, and a command button with its label.
-            Resources.PrefabComponents["Prefabs/Console/Console"] = new[] { typeof(TopButtonsPanel), typeof(ConsoleUI) };
+            // What InitializeState does in a debug build.
             _game.App.IsDebug = true;
             UnityConsole.Instance.Initialize();
-            var ui = UnityConsole.Instance.GetComponentInChildren<ConsoleUI>();
-            var buttonPrefab = (UnityEngine.UI.Button)typeof(ConsoleUI).GetField("_commandButtonPrefab", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui);
-            buttonPrefab.gameObject.AddComponent<UnityEngine.UI.Text>();
             try
             {
                 Assert.True(Host.Scenes.Tap("TutorialButton"));
@@ -485,6 +487,52 @@ namespace Client.Tests
             Assert.Equal(2, done);
             _game.RunFrames(10);
             Assert.Equal(sent, character.Received.Count(m => m == "UpdateTutorialProgress"));
+        }
+
+        /// <summary>A campaign battle in a game of its own (it stays in the battle).</summary>
+        public class InABattle : IClassFixture<StartedGame>
+        {
+            private readonly StartedGame _game;
+
+            public InABattle(StartedGame game)
+            {
+                _game = game;
+            }
+
+            [Fact]
+            public void TheHintPointsAtAChargedCardAndACardWithoutItsManaGivesItsToast()
+            {
+                // A player past the tutorials whose last open campaign is the second, where the hints show.
+                _game.App.UserInfo.CompletedTutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
+                typeof(CampaignSettings).GetProperty("CampaignsOrder").SetValue(_game.App.Settings.CampaignSettings, new List<int> { 0, 1 }.AsReadOnly());
+                _game.Injector.GetInstance<StartMissionSignal>().Dispatch(1001);
+                Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
+                var battle = BattleGame.Instance;
+                Assert.True(_game.RunUntil(() => battle.State == BattleState.Wait && battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left, 40));
+                var player = battle.CurrentPlayer;
+                foreach (ColorType color in Enum.GetValues(typeof(ColorType)))
+                {
+                    player.ManaPool.SetMana(color, 12);
+                }
+                player.ShowCards();
+
+                // After a while the finger shows over a charged card's sphere.
+                var finger = Object.FindObjectOfType<FingerController>().GetComponentInChildren<FingerView>(true);
+                var spheres = Enumerable.Range(0, player.HandCards.Length).Select(i => player.ChargeSpherePanel.GetSpherePos(i)).ToList();
+                Func<bool> pointing = () => finger.gameObject.activeSelf
+                    && spheres.Any(p => p.x == finger.transform.position.x && Mathf.Approximately(p.y + 0.7f, finger.transform.position.y));
+                Assert.False(pointing());
+                Assert.True(_game.RunUntil(pointing, 5));
+
+                var card = player.HandCards.First(c => c != null);
+                player.ManaPool.SetMana(card.GameCard.Color, 0);
+                player.ShowCards();
+                card.ThrowCard();
+                var toast = ToastNotification.Instance;
+                Assert.True(_game.RunUntil(() => toast.GetComponentInChildren<UnityEngine.UI.Text>() != null, 5));
+                Assert.Equal("Not enough mana!", toast.GetComponentInChildren<UnityEngine.UI.Text>().text);
+                Assert.True(_game.RunUntil(() => toast.GetComponentInChildren<UnityEngine.UI.Text>() == null, 5));
+            }
         }
 
         /// <summary>The rules that need no started game.</summary>
