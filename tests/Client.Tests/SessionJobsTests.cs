@@ -346,8 +346,12 @@ namespace Client.Tests
         {
             var file = Path.Combine(Application.persistentDataPath, "PushNotification.json");
             var scheduler = LocalNotificationsScheduler.Instance.gameObject;
+            var user = _game.App.UserInfo;
+            var energy = user.Energy.Value;
+            user.Energy.Change(user.MaxEnergy.Value - 5);
 
             scheduler.SendMessage("OnApplicationPause", true);
+            user.Energy.Change(energy);
             var ids = JObject.Parse(File.ReadAllText(file)).Properties().Select(p => p.Name).ToList();
             // First return, third day and week reminders always; the daily reward and chest ones from the profile.
             Assert.Contains("4", ids);
@@ -355,6 +359,10 @@ namespace Client.Tests
             Assert.Contains("6", ids);
             Assert.Equal(_game.App.UserInfo.UserDailyReward != null, ids.Contains("1"));
             Assert.Contains(_log, l => l.Contains("Send notification: id:6") && l.Contains("repeatInterval:Week"));
+            // Energy short of its maximum: refilled when all but one unit are back (and 10 s), and a day after; each 300 s later.
+            var refilled = 4 * _game.App.Settings.GameSettings.EnergyRechargeTime + 10 + 300;
+            Assert.Contains(_log, l => l.Contains("Send notification: id:3") && l.Contains(" delay:" + refilled));
+            Assert.Contains(_log, l => l.Contains("Send notification: id:2") && l.Contains(" delay:" + (refilled + 86400)));
 
             scheduler.SendMessage("OnApplicationPause", false);
             Assert.Empty(JObject.Parse(File.ReadAllText(file)).Properties());
