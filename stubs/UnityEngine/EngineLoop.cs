@@ -16,6 +16,9 @@ namespace UnityEngine
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
+        // What the lists above hold, for a quick look-up; destroyed entries leave the lists at the end of the frame.
+        static readonly HashSet<Object> s_Listed = new HashSet<Object>(ReferenceEqualityComparer.Instance);
+        static int s_Killed;
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
@@ -45,6 +48,12 @@ namespace UnityEngine
             s_InEndOfFrame = false;
             foreach (var d in s_Destroys.ToArray())
                 if (d.Value <= Time.time) { s_Destroys.Remove(d); DestroyNow(d.Key); }
+            if (s_Killed > 0)
+            {
+                s_Killed = 0;
+                s_Objects.RemoveAll(g => g.m_Destroyed && s_Listed.Remove(g));
+                s_Behaviours.RemoveAll(b => b.m_Destroyed && s_Listed.Remove(b));
+            }
             Input.EndFrame();
             Time.m_FrameCount++;
         }
@@ -53,7 +62,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in s_Objects) { go.m_Destroyed = true; foreach (var c in go.m_Components) c.m_Destroyed = true; }
-            s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Coroutines.Clear();
+            s_Objects.Clear(); s_Behaviours.Clear(); s_PendingStart.Clear(); s_Coroutines.Clear(); s_Listed.Clear();
             s_Invokes.Clear(); s_Destroys.Clear();
             Resources.ClearCache();
             SceneManager.ResetScenes();
@@ -75,7 +84,7 @@ namespace UnityEngine
         /// <summary>All objects in the scene (not loaded prefab templates), alive.</summary>
         public static IEnumerable<GameObject> SceneObjects() { return s_Objects.Where(g => !g.m_Destroyed).ToArray(); }
 
-        internal static void Register(GameObject go) { if (!s_Objects.Contains(go)) s_Objects.Add(go); }
+        internal static void Register(GameObject go) { if (s_Listed.Add(go)) s_Objects.Add(go); }
 
         internal static IEnumerable<Object> FindObjects(Type type)
         {
@@ -97,7 +106,7 @@ namespace UnityEngine
                 if (active && !b.m_Awoken)
                 {
                     b.m_Awoken = true;
-                    if (!s_Behaviours.Contains(b)) s_Behaviours.Add(b);
+                    if (s_Listed.Add(b)) s_Behaviours.Add(b);
                     s_PendingStart.Add(b);
                     Call(b, "Awake");
                     if (b.m_Destroyed || go.m_Destroyed || !go.activeInHierarchy) continue;
@@ -118,12 +127,10 @@ namespace UnityEngine
         static void RunStarts()
         {
             foreach (var b in s_PendingStart.ToArray())
-            {
-                if (b.m_Destroyed || b.m_Started) { s_PendingStart.Remove(b); continue; }
-                if (b.m_Live) RunStart(b);
-            }
+                if (!b.m_Destroyed && !b.m_Started && b.m_Live) RunStart(b);
+            s_PendingStart.RemoveAll(b => b.m_Destroyed || b.m_Started);
         }
-        static void RunStart(MonoBehaviour b) { b.m_Started = true; s_PendingStart.Remove(b); Call(b, "Start"); }
+        static void RunStart(MonoBehaviour b) { b.m_Started = true; Call(b, "Start"); }
 
         /// <summary>Calls a life-cycle or named method (private or public, no arguments, or one when a value is
         /// given) if the object's class declares one; an IEnumerator result runs as a coroutine. Exceptions are logged.</summary>
@@ -269,7 +276,7 @@ namespace UnityEngine
             foreach (var c in go.m_Components.ToArray()) KillComponent(c);
             foreach (var ch in go.transform.m_Children.ToArray()) KillTree(ch.gameObject);
             go.m_Destroyed = true;
-            s_Objects.Remove(go);
+            s_Killed++;
         }
         static void KillComponent(Component c)
         {
@@ -280,10 +287,9 @@ namespace UnityEngine
                 if (b.m_Awoken) Call(b, "OnDestroy");
                 StopCoroutines(b, x => true);
                 CancelInvoke(b, null);
-                s_Behaviours.Remove(b);
-                s_PendingStart.Remove(b);
             }
             c.m_Destroyed = true;
+            s_Killed++;
         }
     }
 
