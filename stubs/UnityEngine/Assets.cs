@@ -166,8 +166,8 @@ namespace UnityEngine
             foreach (var go in Tree(root).ToArray())
             {
                 if (go.m_Blank && go != root) continue;
-                // Past three levels only what makes no object in the scene: texts, serializable values, enum-keyed
-                // tables, prefab templates; other lists stay empty.
+                // Past three levels no game parts: texts, serializable values, enum-keyed tables, prefab templates and
+                // bare objects (see Blank); other lists stay empty.
                 bool last = s_Last;
                 s_Last = go.m_BlankDepth >= 3;
                 try
@@ -244,7 +244,13 @@ namespace UnityEngine
             {
                 if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
                     return Resources.Placeholder(owner.name + "/" + name, ft == typeof(GameObject) ? name : ft.Name, ft);
-                if (s_Last) return null;
+                if (s_Last && ft != typeof(GameObject) && ft.Assembly != Engine && ft.Assembly.GetName().Name != "Plugins") return null;
+                if (s_Last)
+                {
+                    // Past three levels an object or engine/library part gets a bare blank: one object, its references left missing.
+                    var bare = BlankChild(owner, name).gameObject;
+                    return ft == typeof(GameObject) ? bare : (object)bare.AddComponent(ft);
+                }
                 // Two plain container objects above it, as a prefab's parts sit in layout groups: code that hides a
                 // part's container (x.transform.parent, .parent.parent) hides that part alone.
                 var holder = owner.transform;
@@ -287,8 +293,8 @@ namespace UnityEngine
         static readonly Dictionary<Type, Type> s_Parts = new Dictionary<Type, Type>();
 
         /// <summary>The part a blank lacks and the prefab would hold: for an interface the one game class implementing
-        /// it, for a game or plugin behaviour itself — not tk2dUIItem (what marks a tappable object), a ContextView or a
-        /// singleton (one a game); its missing references get blanks.</summary>
+        /// it, for a game or plugin behaviour itself — not a ContextView or a singleton (one a game); its missing
+        /// references get blanks.</summary>
         internal static Component AddMissingPart(GameObject go, Type type)
         {
             Type part;
@@ -297,7 +303,7 @@ namespace UnityEngine
                 var found = type.IsInterface ? GameTypes().Where(x => type.IsAssignableFrom(x)).ToArray() : new[] { type };
                 part = s_Parts[type] = found.Length == 1 && typeof(MonoBehaviour).IsAssignableFrom(found[0]) && !found[0].IsAbstract
                     && (found[0].Assembly.GetName().Name == "Minonix" || found[0].Assembly.GetName().Name == "Plugins")
-                    && found[0].Name != "tk2dUIItem" && found[0].Name != "ContextView" && !IsSingleton(found[0]) ? found[0] : null;
+                    && found[0].Name != "ContextView" && !IsSingleton(found[0]) ? found[0] : null;
             }
             if (part == null || go.m_Destroyed) return null;
             return go.AddComponent(part, true);
