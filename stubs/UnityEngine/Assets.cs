@@ -149,7 +149,7 @@ namespace UnityEngine
                 foreach (var x in (IList)v) n.Add(CopyValue(x, map, depth));
                 return n;
             }
-            if (t.IsClass && t != typeof(string) && depth < 10 && t.Assembly != Engine && IsSerializableType(t))
+            if ((t.IsClass && t != typeof(string) || IsStruct(t)) && depth < 10 && t.Assembly != Engine && IsSerializableType(t))
             {
                 var copy = MemberwiseCloneMethod.Invoke(v, null);
                 CopyFields(v, copy, map, false, depth + 1);
@@ -213,7 +213,7 @@ namespace UnityEngine
                 foreach (var g in Tree(ch.gameObject)) yield return g;
         }
 
-        /// <summary>An array or list of engine objects or serializable classes gets three elements, each what a single field of
+        /// <summary>An array or list of engine objects or values or of serializable classes gets three elements, each what a single field of
         /// that type gets (asset kinds stay null); none when no blank of a component type can be made. A field named as
         /// a prefab gets a blank prefab (outside the scene); a serializable class has its own fields filled, three deep.</summary>
         static object Blank(Type ft, string name, GameObject owner, int nesting)
@@ -223,7 +223,8 @@ namespace UnityEngine
             if (ft.IsArray || list)
             {
                 var et = list ? ft.GetGenericArguments()[0] : ft.GetElementType();
-                bool filled = typeof(Object).IsAssignableFrom(et) || et.IsClass && et != typeof(string) && IsSerializableType(et);
+                bool filled = typeof(Object).IsAssignableFrom(et) || et.IsClass && et != typeof(string) && IsSerializableType(et)
+                    || et.IsValueType && et.Assembly == Engine;
                 // A table keyed by an enum (its entries name an enum value, their one enum field) holds one entry per value, the rest blank.
                 var enums = typeof(Object).IsAssignableFrom(et) || et.IsPrimitive || et.IsEnum || et == typeof(string) || !IsSerializableType(et) ? new FieldInfo[0]
                     : et.GetFields(Fields).Where(f => f.FieldType.IsEnum && IsSerialized(f, false)).ToArray();
