@@ -1,17 +1,441 @@
-using Xunit;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Tutorials;
+using Minonix.Client.Battle;
+using Minonix.Client.Battle.AI;
+using Minonix.Client.Battle.Domain;
+using Minonix.Client.Battle.Emotions;
+using Minonix.Client.Battle.Game;
+using Minonix.Client.Battle.StoneBoard;
+using Minonix.Client.Battle.Type;
+using Minonix.Client.Battle.Unit;
+using Minonix.Client.Core;
+using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.Popup.BattleEndPopup;
+using Minonix.Client.Gui.Views.Popup.NotEnoughResources.Signals;
+using Minonix.Client.Gui.Views.Popup.PopupVO;
+using Minonix.Client.Gui.Views.Popup.StartMission;
+using Motor.Shared.Enums;
 using UnityEngine.SceneManagement;
+using Xunit;
 
 namespace Client.Tests
 {
+    /// <summary>
+    /// Jobs 5-11: a mission previewed and started from the campaign map, its battle played by the
+    /// calls the touch input makes, the computer's turn, and the finish with its reward; then the
+    /// battle rules they rest on.
+    /// </summary>
     [Collection("Started game")]
-    public class BattleJobsTests
+    public class BattleJobsTests : IClassFixture<BattleJobsTests.Leaving>
     {
-        private readonly StartedGame _game;
-
-        public BattleJobsTests(StartedGame game)
+        /// <summary>
+        /// After the last test: back on the map with the tutorials the player had, for the other
+        /// tests on the started game.
+        /// </summary>
+        public sealed class Leaving : IDisposable
         {
-            _game = game;
+            public Action Leave { get; set; }
+
+            public void Dispose()
+            {
+                Leave();
+            }
         }
 
+        private static readonly Dictionary<char, StoneColor> Colors = new Dictionary<char, StoneColor>
+        {
+            { 'R', StoneColor.Red }, { 'G', StoneColor.Green }, { 'B', StoneColor.Blue }, { 'Y', StoneColor.Yellow }, { 'H', StoneColor.Heal }
+        };
+
+        // No line of three; swapping (0,2) and (0,3) makes one, swapping (4,0) and (4,1) none.
+        private static readonly string[] Board1 = { "RRGRBYBG", "GBYGYHGB", "BYHBRGYH", "YGRYHBRY", "HBYHGRHB" };
+
+        private readonly StartedGame _game;
+
+        public BattleJobsTests(StartedGame game, Leaving leaving)
+        {
+            _game = game;
+            var tutorials = _game.App.UserInfo.CompletedTutorials;
+            if (leaving.Leave == null)
+            {
+                var had = tutorials.ToList();
+                leaving.Leave = () =>
+                {
+                    ToMap();
+                    tutorials.Clear();
+                    tutorials.UnionWith(had);
+                };
+            }
+            // A player past the tutorials, so missions start as plain campaign battles.
+            tutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
+        }
+
+        // Job 5
+        [Fact]
+        public void MissionPreviewShowsTheDropsTheServerNames()
+        {
+            var popup = OpenPreview(1001);
+
+            Assert.True(Saw("GetMissionRewardInfo"));
+            // Mission 1001 drops the guardian 3 and the artifact 1.
+            Assert.Equal(2, popup.MayDropContent.GetComponent<CampaignMayDropContent>().RewardInfoList.Items.Count);
+            popup.Close();
+        }
+
+        // Job 6
+        [Fact]
+        public void PlayChecksTheEnergyStartsTheMissionFromItsFirstWaveAndTakesTheEnergy()
+        {
+            OpenPreview(1001);
+            var noEnergy = 0;
+            _game.Injector.GetInstance<NoEnergySignal>().AddListener(data => noEnergy++);
+            var energy = _game.App.UserInfo.Energy.Value;
+            _game.App.UserInfo.Energy.Change(1);
+            Assert.True(Host.Scenes.Tap("_playButton"));
+            Assert.Equal(1, noEnergy);
+
+            _game.App.UserInfo.Energy.Change(energy);
+            Assert.True(Host.Scenes.Tap("_playButton"));
+            Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
+
+            Assert.True(Saw("StartMission"));
+            var settings = Assert.IsType<CampaignBattleSettings>(_game.App.BattleSettings);
+            Assert.Equal(1001, settings.CurrentMission.MissionId);
+            // The opponent is the first wave's champion.
+            Assert.Equal(20, BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion.Model.MaxHp);
+            Assert.Equal(energy - 2, _game.App.UserInfo.Energy.Value);
+        }
+
+        // Jobs 7 and 9
+        [Fact]
+        public void AMatchChargesTheGuardiansOfItsColourAndTheManaPoolAndTheGuardianAttacks()
+        {
+            var battle = Battle();
+            var unit = battle.BattleField.GetSideModel(BattleFieldSide.Left).Units.First(u => u != null);
+            var color = (StoneColor)(int)unit.Model.ColorType.Value;
+            var board = battle.StoneBoardController;
+            board.SetStone(0, 0, color);
+            board.SetStone(0, 1, color);
+            board.SetStone(0, 2, color == StoneColor.Blue ? StoneColor.Red : StoneColor.Blue);
+            board.SetStone(0, 3, color);
+            var mana = battle.CurrentPlayer.ManaPool.GetAmount(unit.Model.ColorType.Value);
+            var results = new List<SwapResult>();
+            board.Swapped += (p1, p2, result) => results.Add(result);
+            IUnitController target = null;
+            var damage = 0;
+            UnitController.Attacked += (attacker, attacked) =>
+            {
+                if (attacker == unit)
+                {
+                    target = attacked;
+                    damage = attacked.Model.MaxHp - attacked.Model.CurrentHp;
+                }
+            };
+
+            battle.SwapStones(new GridPosition(0, 2), new GridPosition(0, 3));
+            Assert.True(_game.RunUntil(() => battle.BattleEnd || battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Right, 30));
+
+            Assert.Equal(new[] { SwapResult.Valid }, results);
+            Assert.True(battle.BattleField.GetSideModel(BattleFieldSide.Left).Player.ManaPool.GetAmount(unit.Model.ColorType.Value) >= mana + 3);
+            // The charged guardian struck the enemy in its slot, or the champion behind an empty one.
+            Assert.NotNull(target);
+            Assert.True(_game.RunUntil(() => target.Model.MaxHp - target.Model.CurrentHp > damage, 5), "the hit lands");
+        }
+
+        // Job 8
+        [Fact]
+        public void AReadySpellIsCastWithItsManaOnItsTarget()
+        {
+            var battle = Battle();
+            var player = battle.CurrentPlayer;
+            while (player.Deck.Count > 0 && !player.HandCards.Any(c => c != null && c.GameCard.Name == "Fireball"))
+            {
+                player.DrawCard(false);
+            }
+            var fireball = player.HandCards.First(c => c != null && c.GameCard.Name == "Fireball");
+            player.ManaPool.SetMana(ColorType.Red, 4);
+            player.ShowCards();
+            var champion = battle.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
+            var hp = champion.Model.CurrentHp;
+
+            Assert.True(fireball.IsCharged);
+            fireball.ThrowCard();
+            Assert.True(_game.RunUntil(() => !player.HandCards.Contains(fireball), 10));
+
+            Assert.Equal(hp - 5, champion.Model.CurrentHp);
+            Assert.Equal(1, player.ManaPool.GetAmount(ColorType.Red));
+        }
+
+        // Job 10
+        [Fact]
+        public void TheComputerGreetsSummonsItsReadyGuardianAndSwapsAMove()
+        {
+            var battle = Battle(1001, true);
+            var right = battle.BattleField.GetSideModel(BattleFieldSide.Right);
+            Assert.True(_game.RunUntil(() => RightBubble().activeSelf, 5), "the bot greets at the start");
+
+            var units = right.Units.Count(u => u != null);
+            var results = new List<SwapResult>();
+            battle.StoneBoardController.Swapped += (p1, p2, result) => { if (battle.CurrentPlayer == right.Player) results.Add(result); };
+            // Its guardian comes into its hand on its second turn; its mana is made plenty.
+            for (var turn = 0; turn < 2; turn++)
+            {
+                right.Player.ManaPool.SetMana(ColorType.Green, 12);
+                var move = new MovesFinder(3).Find(battle.StoneBoardController.Model.Stones)[0];
+                battle.SwapStones(move.position1, move.position2);
+                Assert.True(_game.RunUntil(() => battle.CurrentPlayer == right.Player, 30));
+                Assert.True(_game.RunUntil(() => battle.State == BattleState.Wait && battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left, 40));
+            }
+
+            Assert.Equal(new[] { SwapResult.Valid, SwapResult.Valid }, results);
+            Assert.Equal(units + 1, right.Units.Count(u => u != null));
+        }
+
+        // Job 11
+        [Fact]
+        public void AWonMissionGoesToTheServerAndItsRewardsLandInTheProfile()
+        {
+            var battle = Battle(1003);
+            var coins = _game.App.UserInfo.Wallet.GetCurrencyValue(Minonix.Client.Common.Models.CurrencyType.Coins);
+            var units = _game.App.UserInfo.Units.Count;
+            bool? won = null;
+            battle.OnBattleEnd += w => won = w;
+            var opened = new List<string>();
+            _game.Injector.GetInstance<IViewManager>().OnAddView += (name, data, layer) => opened.Add(name);
+
+            var champion = battle.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
+            champion.Damage(champion.Model.CurrentHp);
+            Assert.True(_game.RunUntil(() => _game.App.UserInfo.QuestReward != null, 20), "the quest's reward comes with its last mission");
+
+            Assert.True(won);
+            Assert.True(Saw("FinishMission"));
+            // 60 coins, the guardian 4 and 30 xp for mission 1003, which completes the quest.
+            Assert.Equal(coins + 60, _game.App.UserInfo.Wallet.GetCurrencyValue(Minonix.Client.Common.Models.CurrencyType.Coins));
+            Assert.Equal(units + 1, _game.App.UserInfo.Units.Count);
+            Assert.True(_game.App.UserInfo.CampaignProgress.CompletedMissionIds.ContainsKey(1003));
+            Assert.NotNull(_game.App.UserInfo.LevelupRewards);
+
+            // On from the win popup through the level-up popup to the map.
+            ToMap();
+            Assert.Equal(new[] { "WinBattlePopup", "LevelUpPopup" }, opened.Intersect(new[] { "WinBattlePopup", "LevelUpPopup" }));
+            Assert.Equal(2, _game.App.UserInfo.Progress.LevelInfo.Level);
+        }
+
+        [Fact]
+        public void ASwapThatMakesNoMatchIsRefusedAndUndone()
+        {
+            var model = Board(Board1);
+            var results = new List<SwapResult>();
+            model.Swapped += (p1, p2, result) => results.Add(result);
+
+            Assert.False(model.IsAllowedSwap(new GridPosition(0, 0), new GridPosition(1, 1)));
+            model.SwapStones(new GridPosition(4, 0), new GridPosition(4, 1));
+            model.SwapStones(new GridPosition(0, 0), new GridPosition(0, 2));
+
+            Assert.Equal(new[] { SwapResult.Invalid, SwapResult.Forbidden }, results);
+            Assert.Equal(Board1, Rows(model));
+        }
+
+        [Fact]
+        public void AnLComboCountsAsOneBaseMatchEvenInACascade()
+        {
+            // Swapping (2,2) and (2,3) gives B at (2,0..2) and (2..4,2).
+            var model = Board("RGYRGYRG", "YRGYHRGY", "BBRBYHYR", "GHBRGYRG", "RGBYRGYR");
+            List<Match> found = null;
+            model.Matched += (isCascade, matches) => { if (!isCascade) found = matches; };
+
+            model.SwapStones(new GridPosition(2, 2), new GridPosition(2, 3));
+
+            var match = Assert.Single(found);
+            Assert.Equal(5, match.ElementCount);
+            var battle = Battle();
+            var processor = new BattleSpheresProcessor(_game.App, _game.App.Settings, battle, battle.BattleField);
+            processor.ProcessMatch(match, true, BattleFieldSide.Right);
+            Assert.Equal(new[] { match }, processor.BaseMatches);
+            var fresh = new Match(Enumerable.Range(0, 3).Select(col => new GridStone(Stone(StoneColor.Blue, false), new GridPosition(0, col))), 1);
+            processor.ProcessMatch(fresh, true, BattleFieldSide.Right);
+            Assert.Equal(1, processor.CascadeMatchesCount);
+        }
+
+        [Fact]
+        public void ACascadeRefillsFromTheSeedTheSameWayTwice()
+        {
+            Func<string> play = () =>
+            {
+                BattleRandom.Instance.Initialize(7);
+                var model = _game.Injector.GetInstance<IStoneBoardModel>();
+                var fallen = new List<StoneColor>();
+                model.Fell += (shifts, stones) => fallen.AddRange(stones.Where(c => c != null).SelectMany(c => c).Select(s => s.Color));
+                model.RowCount = Board1.Length;
+                model.ColCount = Board1[0].Length;
+                model.Init(new Dictionary<StoneColor, int> { { StoneColor.Heal, 10 }, { StoneColor.Yellow, 20 }, { StoneColor.Red, 20 }, { StoneColor.Green, 25 }, { StoneColor.Blue, 25 } });
+                model.Fill(Set(Board1));
+                model.SwapStones(new GridPosition(0, 2), new GridPosition(0, 3));
+                Assert.NotEmpty(fallen);
+                return string.Join(",", fallen) + "|" + string.Join("/", Rows(model));
+            };
+
+            Assert.Equal(play(), play());
+        }
+
+        [Fact]
+        public void DamageAppliesTheCriticalHitThenDeflectsAndProtects()
+        {
+            var battle = Battle();
+            var target = battle.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
+            var attacker = battle.BattleField.GetSideModel(BattleFieldSide.Left).Champion;
+            target.Model.MaxHp = attacker.Model.MaxHp = 100;
+            target.Model.CurrentHp = attacker.Model.CurrentHp = 100;
+            target.Model.ChangeDeflect(50, true);
+            target.Model.ChangeDeflect(1, false);
+            target.Model.ChangeProtection(20, true);
+            target.Model.ChangeProtection(2, false);
+
+            // 10 critical = 15; 50% + 1 of it (9) goes back; 20% (3) and 2 are blocked.
+            target.Damage(10, false, true, attacker);
+            Assert.Equal(90, target.Model.CurrentHp);
+            Assert.Equal(91, attacker.Model.CurrentHp);
+
+            // Protection above the hit leaves 0, never a heal.
+            target.Damage(3, false, false, null);
+            Assert.Equal(90, target.Model.CurrentHp);
+            target.Model.ChangeDeflect(-50, true);
+            target.Model.ChangeDeflect(-1, false);
+            target.Model.ChangeProtection(-20, true);
+            target.Model.ChangeProtection(-2, false);
+        }
+
+        [Fact]
+        public void AChampionAtZeroHpLosesTheBattle()
+        {
+            var battle = Battle();
+            bool? won = null;
+            battle.OnBattleEnd += w => won = w;
+
+            var champion = battle.BattleField.GetSideModel(BattleFieldSide.Left).Champion;
+            champion.Damage(champion.Model.CurrentHp - 1);
+            Assert.False(battle.BattleEnd);
+            champion.Damage(1);
+
+            Assert.True(battle.BattleEnd);
+            Assert.False(won);
+            Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("LooseBattlePopup"), 20), "the loss popup opens");
+        }
+
+        private bool Saw(string message)
+        {
+            return _game.Server.State.FindCharacter(_game.App.UserData.CharacterId).Saw(message);
+        }
+
+        private StartMissionPopup OpenPreview(int missionId)
+        {
+            ToMap();
+            // What a mission's marker on the map does when it is tapped.
+            var popup = (StartMissionPopup)_game.Injector.GetInstance<IViewManager>().AddView("StartMissionPopup",
+                new StartMissionVO { MissionId = missionId, EnergyCost = _game.App.Settings.CampaignSettings.Missions[missionId].EnergyCost });
+            Assert.True(_game.RunUntil(() => !popup.IsDisable), "the preview gets its drops");
+            return popup;
+        }
+
+        private void ToMap()
+        {
+            if (SceneManager.GetActiveScene().name == "Battle")
+            {
+                if (!BattleGame.Instance.BattleEnd)
+                {
+                    // Quit from the pause menu.
+                    ((BattleGameView)BattleGame.Instance.View).OnBackToMapClickHandler();
+                }
+                var views = _game.Injector.GetInstance<IViewManager>();
+                BattleEndContent content = null;
+                Assert.True(_game.RunUntil(() => (content = UnityEngine.Object.FindObjectOfType<BattleEndContent>()) != null, 20), "the result popup opens");
+                // The content's prefab tells which battle it ends; the art is not shipped, so the
+                // test gives it what the campaign prefabs hold.
+                typeof(BattleEndContent).GetField("_battleEndContentType", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(content, BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion.Model.CurrentHp > 0 ? BattleEndContentType.PveLoose : BattleEndContentType.PveWin);
+            }
+            // Taps on through the result popup, new cards' details and a level-up popup once their
+            // buttons take taps.
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" || Tap("GuardianCardDetailsPopup", "_closeButton")
+                || Tap("SpellCardDetailsPopup", "_closeButton") || Tap("LevelUpPopup", "_continueButton") || Tap("WinBattlePopup", "_continueButton")
+                || Tap("LooseBattlePopup", "_continueButton"), 40), "back on the map");
+        }
+
+        private bool Tap(string view, string button)
+        {
+            var popup = _game.Injector.GetInstance<IViewManager>().GetView(view);
+            if (popup != null)
+            {
+                foreach (var item in popup.GetComponentsInChildren<tk2dUIItem>().Where(i => i.name == button))
+                {
+                    item.SimulateClick();
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The running battle of that mission at the player's turn, else one started from the map.
+        /// </summary>
+        private BattleGame Battle(int missionId = 1001, bool fresh = false)
+        {
+            var settings = _game.App.BattleSettings as CampaignBattleSettings;
+            if (fresh || SceneManager.GetActiveScene().name != "Battle" || BattleGame.Instance.BattleEnd || settings.CurrentMission.MissionId != missionId)
+            {
+                ToMap();
+                _game.Injector.GetInstance<StartMissionSignal>().Dispatch(missionId);
+                Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle" && BattleGame.Instance != null && BattleGame.Instance.IsInited, 40), "the battle starts");
+            }
+            var battle = BattleGame.Instance;
+            Assert.True(_game.RunUntil(() => battle.State == BattleState.Wait && battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left, 40), "the player's turn");
+            return battle;
+        }
+
+        private UnityEngine.GameObject RightBubble()
+        {
+            var view = UnityEngine.Object.FindObjectOfType<EmotionView>();
+            var container = (SideEmotionContainer)typeof(EmotionView).GetField("_rightSideContainer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            return container.Container;
+        }
+
+        private IStoneModel Stone(StoneColor color, bool visible = true)
+        {
+            var stone = _game.Injector.GetInstance<IStoneModel>();
+            stone.Color = color;
+            stone.IsVisible = visible;
+            return stone;
+        }
+
+        private IStoneModel[,] Set(string[] rows)
+        {
+            var set = new IStoneModel[rows.Length, rows[0].Length];
+            for (var row = 0; row < rows.Length; row++)
+            {
+                for (var col = 0; col < rows[row].Length; col++)
+                {
+                    set[row, col] = Stone(Colors[rows[row][col]]);
+                }
+            }
+            return set;
+        }
+
+        private IStoneBoardModel Board(params string[] rows)
+        {
+            var model = _game.Injector.GetInstance<IStoneBoardModel>();
+            model.RowCount = rows.Length;
+            model.ColCount = rows[0].Length;
+            model.Init(null);
+            model.Fill(Set(rows));
+            return model;
+        }
+
+        private static string[] Rows(IStoneBoardModel model)
+        {
+            return Enumerable.Range(0, model.RowCount).Select(row => new string(Enumerable.Range(0, model.ColCount)
+                .Select(col => Colors.First(c => c.Value == model.Stones[row, col].Color).Key).ToArray())).ToArray();
+        }
     }
 }

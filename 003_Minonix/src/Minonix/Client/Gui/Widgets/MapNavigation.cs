@@ -58,6 +58,8 @@ namespace Minonix.Client.Gui.Widgets
         {
             _island.CampaignId = questData.Campaign.Id;
             _island.QuestId = questData.Quest.Id;
+            // The island shown is the one whose reward its last marker opens (OpenIslandRewardPopupCommand).
+            Minonix.Client.Core.MapInfo.CurrentQuestId = questData.Quest.Id;
 
             var bounds = _island.Background.bounds;
             _camera.SetViewZone(bounds.center, bounds.size);

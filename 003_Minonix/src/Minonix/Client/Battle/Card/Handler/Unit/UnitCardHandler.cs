@@ -56,13 +56,13 @@ namespace Minonix.Client.Battle.Card.Handler.Unit
         protected abstract void ChooseCell(BaseCard card);
 
         /// <summary>
-        /// The card counts as resolved first, then the guardian appears and the card flies away,
-        /// as spell cards do.
+        /// The guardian appears first, then the card counts as resolved (as a spell card's effects
+        /// come before it) and flies away; the battle's card count then sees the guardian on the field.
         /// </summary>
         protected void PlaceUnit(BaseCard card, int cellIndex)
         {
-            ResolveCard(card);
             BattleField.CreateUnit(card.GameCard.Unit, card.Player, cellIndex);
+            ResolveCard(card);
             card.Disappear();
         }
 
