@@ -14,9 +14,12 @@ using Minonix.Client.Battle.Unit;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup.BattleEndPopup;
+using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources.Signals;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Popup.StartMission;
+using Minonix.Client.Map;
+using Minonix.Client.Scene;
 using Motor.Shared.Enums;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -29,22 +32,8 @@ namespace Client.Tests
     /// battle rules they rest on.
     /// </summary>
     [Collection("Started game")]
-    public class BattleJobsTests : IClassFixture<BattleJobsTests.Leaving>
+    public class BattleJobsTests : IDisposable
     {
-        /// <summary>
-        /// After the last test: back on the map with the tutorials the player had, for the other
-        /// tests on the started game.
-        /// </summary>
-        public sealed class Leaving : IDisposable
-        {
-            public Action Leave { get; set; }
-
-            public void Dispose()
-            {
-                Leave();
-            }
-        }
-
         private static readonly Dictionary<char, StoneColor> Colors = new Dictionary<char, StoneColor>
         {
             { 'R', StoneColor.Red }, { 'G', StoneColor.Green }, { 'B', StoneColor.Blue }, { 'Y', StoneColor.Yellow }, { 'H', StoneColor.Heal }
@@ -54,28 +43,31 @@ namespace Client.Tests
         private static readonly string[] Board1 = { "RRGRBYBG", "GBYGYHGB", "BYHBRGYH", "YGRYHBRY", "HBYHGRHB" };
 
         private readonly StartedGame _game;
+        private readonly List<TutorialGroup> _tutorials;
 
-        public BattleJobsTests(StartedGame game, Leaving leaving)
+        public BattleJobsTests(StartedGame game)
         {
             _game = game;
             var tutorials = _game.App.UserInfo.CompletedTutorials;
-            if (leaving.Leave == null)
-            {
-                var had = tutorials.ToList();
-                leaving.Leave = () =>
-                {
-                    ToMap();
-                    tutorials.Clear();
-                    tutorials.UnionWith(had);
-                };
-            }
+            _tutorials = tutorials.ToList();
             // A player past the tutorials, so missions start as plain campaign battles.
             tutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
         }
 
+        /// <summary>
+        /// Back on the map with the tutorials the player had, for the other tests on the started game.
+        /// </summary>
+        public void Dispose()
+        {
+            ToMap();
+            _game.Injector.GetInstance<IViewManager>().CloseAllViews();
+            _game.App.UserInfo.CompletedTutorials.Clear();
+            _game.App.UserInfo.CompletedTutorials.UnionWith(_tutorials);
+        }
+
         // Job 5
         [Fact]
-        public void MissionPreviewShowsTheDropsTheServerNames()
+        public void AMissionTappedOnTheMapOpensItsPreviewWithTheDropsTheServerNames()
         {
             var popup = OpenPreview(1001);
 
@@ -91,10 +83,12 @@ namespace Client.Tests
         {
             OpenPreview(1001);
             var noEnergy = 0;
-            _game.Injector.GetInstance<NoEnergySignal>().AddListener(data => noEnergy++);
+            Action<NotEnoughEnergyData> onNoEnergy = data => noEnergy++;
+            _game.Injector.GetInstance<NoEnergySignal>().AddListener(onNoEnergy);
             var energy = _game.App.UserInfo.Energy.Value;
             _game.App.UserInfo.Energy.Change(1);
             Assert.True(Host.Scenes.Tap("_playButton"));
+            _game.Injector.GetInstance<NoEnergySignal>().RemoveListener(onNoEnergy);
             Assert.Equal(1, noEnergy);
 
             _game.App.UserInfo.Energy.Change(energy);
@@ -115,6 +109,8 @@ namespace Client.Tests
         {
             var battle = Battle();
             var unit = battle.BattleField.GetSideModel(BattleFieldSide.Left).Units.First(u => u != null);
+            // Its passive skill (Thorns) fired when it came onto the field.
+            Assert.Equal(1, unit.Model.AmountDeflect);
             var color = (StoneColor)(int)unit.Model.ColorType.Value;
             var board = battle.StoneBoardController;
             board.SetStone(0, 0, color);
@@ -126,7 +122,7 @@ namespace Client.Tests
             board.Swapped += (p1, p2, result) => results.Add(result);
             IUnitController target = null;
             var damage = 0;
-            UnitController.Attacked += (attacker, attacked) =>
+            Action<UnitController, IUnitController> onAttacked = (attacker, attacked) =>
             {
                 if (attacker == unit)
                 {
@@ -134,9 +130,11 @@ namespace Client.Tests
                     damage = attacked.Model.MaxHp - attacked.Model.CurrentHp;
                 }
             };
+            UnitController.Attacked += onAttacked;
 
             battle.SwapStones(new GridPosition(0, 2), new GridPosition(0, 3));
             Assert.True(_game.RunUntil(() => battle.BattleEnd || battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Right, 30));
+            UnitController.Attacked -= onAttacked;
 
             Assert.Equal(new[] { SwapResult.Valid }, results);
             Assert.True(battle.BattleField.GetSideModel(BattleFieldSide.Left).Player.ManaPool.GetAmount(unit.Model.ColorType.Value) >= mana + 3);
@@ -173,7 +171,7 @@ namespace Client.Tests
         [Fact]
         public void TheComputerGreetsSummonsItsReadyGuardianAndSwapsAMove()
         {
-            var battle = Battle(1001, true);
+            var battle = Battle();
             var right = battle.BattleField.GetSideModel(BattleFieldSide.Right);
             Assert.True(_game.RunUntil(() => RightBubble().activeSelf, 5), "the bot greets at the start");
 
@@ -194,17 +192,23 @@ namespace Client.Tests
             Assert.Equal(units + 1, right.Units.Count(u => u != null));
         }
 
-        // Job 11
+        // Job 11, and job 5's quest reward
         [Fact]
-        public void AWonMissionGoesToTheServerAndItsRewardsLandInTheProfile()
+        public void AWonMissionGoesToTheServerItsRewardsLandAndTheQuestRewardIsClaimedOnTheMap()
         {
             var battle = Battle(1003);
             var coins = _game.App.UserInfo.Wallet.GetCurrencyValue(Minonix.Client.Common.Models.CurrencyType.Coins);
             var units = _game.App.UserInfo.Units.Count;
+            // The player is this mission's 30 xp short of the next level on the server.
+            var profile = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId).Profile;
+            var next = _game.App.Settings.UserProgressSettings.Levelups.First(l => l.Level == profile.Level.CurrentLevel + 1);
+            profile.Xp = next.Xp - 30;
             bool? won = null;
             battle.OnBattleEnd += w => won = w;
             var opened = new List<string>();
-            _game.Injector.GetInstance<IViewManager>().OnAddView += (name, data, layer) => opened.Add(name);
+            Action<string, IValueObject, ViewLayer> onAdd = (name, data, layer) => opened.Add(name);
+            var views = _game.Injector.GetInstance<IViewManager>();
+            views.OnAddView += onAdd;
 
             var champion = battle.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
             champion.Damage(champion.Model.CurrentHp);
@@ -216,12 +220,21 @@ namespace Client.Tests
             Assert.Equal(coins + 60, _game.App.UserInfo.Wallet.GetCurrencyValue(Minonix.Client.Common.Models.CurrencyType.Coins));
             Assert.Equal(units + 1, _game.App.UserInfo.Units.Count);
             Assert.True(_game.App.UserInfo.CampaignProgress.CompletedMissionIds.ContainsKey(1003));
-            Assert.NotNull(_game.App.UserInfo.LevelupRewards);
 
-            // On from the win popup through the level-up popup to the map.
+            // On from the win popup through the level-up popup to the map, whose island then
+            // offers the quest's reward, the guardian 1, after the day's reward (put away here:
+            // its collect waits for the reward's art).
             ToMap();
-            Assert.Equal(new[] { "WinBattlePopup", "LevelUpPopup" }, opened.Intersect(new[] { "WinBattlePopup", "LevelUpPopup" }));
-            Assert.Equal(2, _game.App.UserInfo.Progress.LevelInfo.Level);
+            var daily = views.GetView("DailyRewardPopup");
+            if (daily != null)
+            {
+                daily.Close();
+            }
+            Assert.True(_game.RunUntil(() => Tap("IslandRewardPopup", "_claimRewardButton") || _game.App.UserInfo.QuestReward == null, 20), "the quest's reward is claimed");
+            views.OnAddView -= onAdd;
+            Assert.Equal(new[] { "WinBattlePopup", "LevelUpPopup", "IslandRewardPopup" }, opened.Intersect(new[] { "WinBattlePopup", "LevelUpPopup", "IslandRewardPopup" }));
+            Assert.Equal(next.Level, _game.App.UserInfo.Progress.LevelInfo.Level);
+            Assert.Equal(units + 2, _game.App.UserInfo.Units.Count);
         }
 
         [Fact]
@@ -282,9 +295,11 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void DamageAppliesTheCriticalHitThenDeflectsAndProtects()
+        public void DamageTakesTheCriticalHitDeflectAndProtectionAndAChampionAtZeroHpLoses()
         {
             var battle = Battle();
+            bool? won = null;
+            battle.OnBattleEnd += w => won = w;
             var target = battle.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
             var attacker = battle.BattleField.GetSideModel(BattleFieldSide.Left).Champion;
             target.Model.MaxHp = attacker.Model.MaxHp = 100;
@@ -302,24 +317,10 @@ namespace Client.Tests
             // Protection above the hit leaves 0, never a heal.
             target.Damage(3, false, false, null);
             Assert.Equal(90, target.Model.CurrentHp);
-            target.Model.ChangeDeflect(-50, true);
-            target.Model.ChangeDeflect(-1, false);
-            target.Model.ChangeProtection(-20, true);
-            target.Model.ChangeProtection(-2, false);
-        }
 
-        [Fact]
-        public void AChampionAtZeroHpLosesTheBattle()
-        {
-            var battle = Battle();
-            bool? won = null;
-            battle.OnBattleEnd += w => won = w;
-
-            var champion = battle.BattleField.GetSideModel(BattleFieldSide.Left).Champion;
-            champion.Damage(champion.Model.CurrentHp - 1);
+            attacker.Damage(90);
             Assert.False(battle.BattleEnd);
-            champion.Damage(1);
-
+            attacker.Damage(1);
             Assert.True(battle.BattleEnd);
             Assert.False(won);
             Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("LooseBattlePopup"), 20), "the loss popup opens");
@@ -332,11 +333,14 @@ namespace Client.Tests
 
         private StartMissionPopup OpenPreview(int missionId)
         {
-            ToMap();
-            // What a mission's marker on the map does when it is tapped.
-            var popup = (StartMissionPopup)_game.Injector.GetInstance<IViewManager>().AddView("StartMissionPopup",
-                new StartMissionVO { MissionId = missionId, EnergyCost = _game.App.Settings.CampaignSettings.Missions[missionId].EnergyCost });
-            Assert.True(_game.RunUntil(() => !popup.IsDisable), "the preview gets its drops");
+            var views = _game.Injector.GetInstance<IViewManager>();
+            // What the map opened by itself (the daily reward) is put away first.
+            views.CloseAllViews();
+            // The touch on the mission's marker on the island.
+            var marker = UnityEngine.Object.FindObjectsOfType<QuestMarker>().Single(m => m.MissionId == missionId);
+            ((tk2dUIItem)typeof(QuestMarker).GetField("_uiItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(marker)).SimulateClick();
+            StartMissionPopup popup = null;
+            Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && !popup.IsDisable), "the preview gets its drops");
             return popup;
         }
 
@@ -349,7 +353,6 @@ namespace Client.Tests
                     // Quit from the pause menu.
                     ((BattleGameView)BattleGame.Instance.View).OnBackToMapClickHandler();
                 }
-                var views = _game.Injector.GetInstance<IViewManager>();
                 BattleEndContent content = null;
                 Assert.True(_game.RunUntil(() => (content = UnityEngine.Object.FindObjectOfType<BattleEndContent>()) != null, 20), "the result popup opens");
                 // The content's prefab tells which battle it ends; the art is not shipped, so the
@@ -359,7 +362,7 @@ namespace Client.Tests
             }
             // Taps on through the result popup, new cards' details and a level-up popup once their
             // buttons take taps.
-            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" || Tap("GuardianCardDetailsPopup", "_closeButton")
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !SceneLoader.Instance.IsVisible || Tap("GuardianCardDetailsPopup", "_closeButton")
                 || Tap("SpellCardDetailsPopup", "_closeButton") || Tap("LevelUpPopup", "_continueButton") || Tap("WinBattlePopup", "_continueButton")
                 || Tap("LooseBattlePopup", "_continueButton"), 40), "back on the map");
         }
@@ -378,17 +381,12 @@ namespace Client.Tests
         }
 
         /// <summary>
-        /// The running battle of that mission at the player's turn, else one started from the map.
+        /// A battle of that mission started from the map, at the player's turn.
         /// </summary>
-        private BattleGame Battle(int missionId = 1001, bool fresh = false)
+        private BattleGame Battle(int missionId = 1001)
         {
-            var settings = _game.App.BattleSettings as CampaignBattleSettings;
-            if (fresh || SceneManager.GetActiveScene().name != "Battle" || BattleGame.Instance.BattleEnd || settings.CurrentMission.MissionId != missionId)
-            {
-                ToMap();
-                _game.Injector.GetInstance<StartMissionSignal>().Dispatch(missionId);
-                Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle" && BattleGame.Instance != null && BattleGame.Instance.IsInited, 40), "the battle starts");
-            }
+            _game.Injector.GetInstance<StartMissionSignal>().Dispatch(missionId);
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle" && BattleGame.Instance != null && BattleGame.Instance.IsInited, 40), "the battle starts");
             var battle = BattleGame.Instance;
             Assert.True(_game.RunUntil(() => battle.State == BattleState.Wait && battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left, 40), "the player's turn");
             return battle;
