@@ -340,7 +340,8 @@ namespace Client.Tests
             var marker = UnityEngine.Object.FindObjectsOfType<QuestMarker>().Single(m => m.MissionId == missionId);
             ((tk2dUIItem)typeof(QuestMarker).GetField("_uiItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(marker)).SimulateClick();
             StartMissionPopup popup = null;
-            Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && !popup.IsDisable), "the preview gets its drops");
+            Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && !popup.IsDisable
+                && popup.MayDropContent.GetComponent<CampaignMayDropContent>().RewardInfoList.Items.Count > 0), "the preview gets its drops");
             return popup;
         }
 

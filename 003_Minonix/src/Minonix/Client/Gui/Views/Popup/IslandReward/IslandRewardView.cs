@@ -100,11 +100,12 @@ namespace Minonix.Client.Gui.Views.Popup.IslandReward {
         }
 
         protected override void Awake() {
-            base.Awake();
-
+            // The signals exist before base.Awake joins the context, whose mediator listens to them.
             ContinueSignal = new Signal();
             ClaimRewardSignal = new Signal();
             CardDetailsSignal = new Signal<IslandRewardData>();
+
+            base.Awake();
         }
 
         /// <summary>
