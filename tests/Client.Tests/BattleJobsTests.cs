@@ -219,7 +219,8 @@ namespace Client.Tests
             // 60 coins, the guardian 4 and 30 xp for mission 1003, which completes the quest.
             Assert.Equal(coins + 60, _game.App.UserInfo.Wallet.GetCurrencyValue(Minonix.Client.Common.Models.CurrencyType.Coins));
             Assert.Equal(units + 1, _game.App.UserInfo.Units.Count);
-            Assert.True(_game.App.UserInfo.CampaignProgress.CompletedMissionIds.ContainsKey(1003));
+            // Its first star: none of its guardians was killed.
+            Assert.Equal(MissionStar.First, _game.App.UserInfo.CampaignProgress.CompletedMissionIds[1003].Stars);
 
             // On from the win popup through the level-up popup to the map, whose island then
             // offers the quest's reward, the guardian 1, after the day's reward (put away here:
