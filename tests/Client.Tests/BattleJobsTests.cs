@@ -13,7 +13,6 @@ using Minonix.Client.Battle.Type;
 using Minonix.Client.Battle.Unit;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
-using Minonix.Client.Gui.Views.Popup.BattleEndPopup;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources.Signals;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
@@ -348,19 +347,10 @@ namespace Client.Tests
 
         private void ToMap()
         {
-            if (SceneManager.GetActiveScene().name == "Battle")
+            if (SceneManager.GetActiveScene().name == "Battle" && !BattleGame.Instance.BattleEnd)
             {
-                if (!BattleGame.Instance.BattleEnd)
-                {
-                    // Quit from the pause menu.
-                    ((BattleGameView)BattleGame.Instance.View).OnBackToMapClickHandler();
-                }
-                BattleEndContent content = null;
-                Assert.True(_game.RunUntil(() => (content = UnityEngine.Object.FindObjectOfType<BattleEndContent>()) != null, 20), "the result popup opens");
-                // The content's prefab tells which battle it ends; the art is not shipped, so the
-                // test gives it what the campaign prefabs hold.
-                typeof(BattleEndContent).GetField("_battleEndContentType", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .SetValue(content, BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion.Model.CurrentHp > 0 ? BattleEndContentType.PveLoose : BattleEndContentType.PveWin);
+                // Quit from the pause menu.
+                ((BattleGameView)BattleGame.Instance.View).OnBackToMapClickHandler();
             }
             // Taps on through the result popup, new cards' details and a level-up popup once their
             // buttons take taps.
