@@ -162,7 +162,8 @@ namespace Client.Tests
             fireball.ThrowCard();
             Assert.True(_game.RunUntil(() => !player.HandCards.Contains(fireball), 10));
 
-            Assert.Equal(hp - 5, champion.Model.CurrentHp);
+            // 5 damage, or 8 once the spell has evolved.
+            Assert.Equal(hp - ((Motor.Model.Effect.DamageEffect)fireball.GameCard.Spell.Effects[0]).Amount, champion.Model.CurrentHp);
             Assert.Equal(1, player.ManaPool.GetAmount(ColorType.Red));
         }
 
@@ -222,7 +223,7 @@ namespace Client.Tests
             Assert.Equal(MissionStar.First, _game.App.UserInfo.CampaignProgress.CompletedMissionIds[1003].Stars);
 
             // On from the win popup through the level-up popup to the map, whose island then
-            // offers the quest's reward, the guardian 1, after the day's reward (put away here:
+            // offers the quest's reward, the guardian 2, after the day's reward (put away here:
             // its collect waits for the reward's art).
             ToMap();
             var daily = views.GetView("DailyRewardPopup");
