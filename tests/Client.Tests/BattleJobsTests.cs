@@ -90,7 +90,13 @@ namespace Client.Tests
             _game.Injector.GetInstance<NoEnergySignal>().RemoveListener(onNoEnergy);
             Assert.Equal(1, noEnergy);
 
+            // The player leaves the energy offer once it shows, and taps the mission again with the
+            // energy back.
+            var views = _game.Injector.GetInstance<IViewManager>();
+            _game.RunUntil(() => views.IsViewActiveAndEnabled("NotEnoughEnergyPopup"), 5);
+            views.CloseAllViews();
             _game.App.UserInfo.Energy.Change(energy);
+            OpenPreview(1001);
             Assert.True(Host.Scenes.Tap("_playButton"));
             Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
 
