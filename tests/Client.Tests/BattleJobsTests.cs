@@ -205,10 +205,15 @@ namespace Client.Tests
             var battle = Battle(1003);
             var coins = _game.App.UserInfo.Wallet.GetCurrencyValue(Minonix.Client.Common.Models.CurrencyType.Coins);
             var units = _game.App.UserInfo.Units.Count;
-            // The player is this mission's 30 xp short of the next level on the server.
+            // On the server the player is this mission's 30 xp short of the next level, and has not
+            // won it yet (tests that open the clans mark it won).
             var profile = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId).Profile;
             var next = _game.App.Settings.UserProgressSettings.Levelups.First(l => l.Level == profile.Level.CurrentLevel + 1);
-            profile.Xp = next.Xp - 30;
+            lock (_game.Server.State)
+            {
+                profile.Xp = next.Xp - 30;
+                profile.CompletedMissions.RemoveAll(m => m.Id == 1003);
+            }
             bool? won = null;
             battle.OnBattleEnd += w => won = w;
             var opened = new List<string>();
@@ -229,7 +234,7 @@ namespace Client.Tests
             Assert.Equal(MissionStar.First, _game.App.UserInfo.CampaignProgress.CompletedMissionIds[1003].Stars);
 
             // On from the win popup through the level-up popup to the map, whose island then
-            // offers the quest's reward, the guardian 2, after the day's reward (put away here:
+            // offers the quest's reward, the guardian 4, after the day's reward (put away here:
             // its collect waits for the reward's art).
             ToMap();
             var daily = views.GetView("DailyRewardPopup");
