@@ -6,6 +6,8 @@ using System.Reflection;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Common.ModelsExt;
 using Minonix.Client.Core;
+using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.Popup.BuySlot;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters.Strategies;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Sorting;
@@ -221,7 +223,13 @@ namespace Client.Tests
             gems = Wallet(CurrencyType.Gems);
             serverGems = Profile.Gems;
 
-            Await<object>(done => Data.BuyChampionSlot(slotPrice, () => done(null), reason => Assert.Fail(reason.ToString())));
+            // As ChampionSelector offers a slot for sale: its popup with the price, then the buy button.
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var bought = false;
+            views.SetView("BuySlotPopup", new BuySlotVo { SlotCost = slotPrice, CallbackAction = () => bought = true });
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("BuySlotPopup")));
+            views.GetView("BuySlotPopup").GetComponentsInChildren<tk2dUIItem>(true).Single(x => x.name == "_buyButton").SimulateClick();
+            Assert.True(_game.RunUntil(() => bought && !views.IsViewActiveAndEnabled("BuySlotPopup")));
 
             Assert.Equal(slots + 1, champions.ChampionsSlot.Count);
             Assert.Equal(Profile.BoughtChampionSlots, champions.BoughtChampionSlots);
@@ -303,18 +311,23 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void FindItNamesTheQuestAndLeagueThatGiveACardButNotTheTutorialCampaign()
+        public void FindItNamesTheMissionQuestLeagueAndPvpChestThatGiveACardButNotTheTutorialCampaign()
         {
             var progress = App.UserInfo.CampaignProgress;
 
+            // Unit 1 drops in mission 2001 of the second campaign and in the gold league's progress chest.
+            var places = progress.GetFindElementIns<Unit>(1);
             // Unit 3 drops in mission 1001 too, but that is in the first (tutorial) campaign.
             var unit = progress.GetFindElementIns<Unit>(3).Single();
             var spell = progress.GetFindElementIns<Spell>(3).Single();
 
+            Assert.Equal(2, places.Count);
+            Assert.Equal(2001, ((FindElementInMission)places[0]).Missions.Single().Id);
+            Assert.Equal("gold", ((FindElementInPvpChest)places[1]).League.Identifier);
             Assert.Equal(102, ((FindElementInQuest)unit).Quest.Id);
             Assert.True(((FindElementInQuest)unit).Locked);
             Assert.Equal("silver", ((FindElementInPvp)spell).League.Identifier);
-            Assert.Empty(progress.GetFindElementIns<Unit>(1));
+            Assert.Empty(progress.GetFindElementIns<Unit>(2));
         }
 
         [Fact]
