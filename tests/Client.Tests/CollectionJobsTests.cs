@@ -7,7 +7,11 @@ using Minonix.Client.Common.Models;
 using Minonix.Client.Common.ModelsExt;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.New.Obelisk;
 using Minonix.Client.Gui.Views.Popup.BuySlot;
+using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
+using Minonix.Client.Gui.Views.Popup.PopupVO;
+using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters.Strategies;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Sorting;
@@ -18,6 +22,7 @@ using Motor.Model;
 using Motor.Protocol.Messages;
 using Motor.Shared;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using GuardianComparers = Minonix.Client.Gui.Views.New.DeckBuilder.Sorting.Guardians;
 using SpellComparers = Minonix.Client.Gui.Views.New.DeckBuilder.Sorting.Spells;
@@ -286,33 +291,58 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void SpellEvolvesForItsCost()
+        public void SpellEvolvesOnItsScreenForTheCostItAsked()
         {
             var spell = App.UserInfo.Spells.Values.First(x => !x.IsMaxEvolve());
-            int? cost = null;
-            Data.GetCostForEvolve(spell.Id, value => cost = value);
-            Assert.True(_game.RunUntil(() => cost != null));
             var artifact = spell.CurrentEvolve.Artifacts.Single();
             GrantArtifacts(new[] { artifact });
-            Grant(CurrencyType.Coins, cost.Value);
-            var coins = Wallet(CurrencyType.Coins);
-            var serverCoins = Profile.Coins;
-            var had = App.UserInfo.GetArtifactsCount(artifact.ArtifactId);
-            var serverHad = Profile.Artifacts[artifact.ArtifactId];
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var map = navigation.GetScreen<MapScreenView>();
+            if (NavigationService.Instance.Navigator.History.Count == 0)
+                navigation.Navigate(map);
+            // As the deck builder opens a spell that can evolve.
+            var screen = navigation.GetScreen<EvolveSpellScreenView>();
+            screen.Initialize(spell);
+            navigation.Navigate(screen);
+            try
+            {
+                var button = screen.GetComponentsInChildren<EvolveButton>(true).Single();
+                Assert.True(_game.RunUntil(() => button.Cost > 0));
+                var cost = App.UserInfo.SpellEvolvePrices[spell.Id];
+                Grant(CurrencyType.Coins, cost);
+                var coins = Wallet(CurrencyType.Coins);
+                var serverCoins = Profile.Coins;
+                var had = App.UserInfo.GetArtifactsCount(artifact.ArtifactId);
+                var serverHad = Profile.Artifacts[artifact.ArtifactId];
 
-            var evolved = Await<UserSpell>(done => Data.EvolveUserSpell(spell.Id, cost.Value, spell.CurrentEvolve.Artifacts, done));
+                button.SimulateClick();
 
-            Assert.Equal(spell.EvolveIndex + 1, evolved.Evolve);
-            Assert.Equal(spell.EvolveIndex + 1, App.UserInfo.Spells[spell.Id].EvolveIndex);
-            Assert.Equal(coins - cost.Value, Wallet(CurrencyType.Coins));
-            Assert.Equal(serverCoins - cost.Value, Profile.Coins);
-            Assert.Equal(had - artifact.Amount, App.UserInfo.GetArtifactsCount(artifact.ArtifactId));
-            Assert.Equal(serverHad - artifact.Amount, Profile.Artifacts[artifact.ArtifactId]);
+                Assert.True(_game.RunUntil(() => App.UserInfo.Spells[spell.Id].EvolveIndex == spell.EvolveIndex + 1));
+                Assert.Equal(cost, button.Cost);
+                Assert.Equal(coins - cost, Wallet(CurrencyType.Coins));
+                Assert.Equal(serverCoins - cost, Profile.Coins);
+                Assert.Equal(had - artifact.Amount, App.UserInfo.GetArtifactsCount(artifact.ArtifactId));
+                Assert.Equal(serverHad - artifact.Amount, Profile.Artifacts[artifact.ArtifactId]);
+            }
+            finally
+            {
+                navigation.Navigate(map);
+            }
         }
 
         [Fact]
-        public void FindItNamesTheMissionQuestLeagueAndPvpChestThatGiveACardButNotTheTutorialCampaign()
+        public void CardDetailsShowTheCardsStatsAndFindItNamesTheMissionQuestLeagueAndPvpChestButNotTheTutorial()
         {
+            // As the deck builder opens a spell's details.
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var owned = App.UserInfo.Spells.Values.First();
+            views.SetView("SpellCardDetailsPopup", new SpellDetailsVO { GameSpell = owned, IsCanEvolve = true, CanShowCardPiecesCounter = true });
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("SpellCardDetailsPopup")));
+            var shown = views.GetView("SpellCardDetailsPopup").GetComponentsInChildren<Text>(true).GroupBy(t => t.name).ToDictionary(g => g.Key, g => g.First().text);
+            views.CloseAllViews();
+            Assert.Equal(owned.Name, shown["Name"]);
+            Assert.Equal(owned.CurrentEvolve.ManaCost.ToString(), shown["ManaCost"]);
+
             var progress = App.UserInfo.CampaignProgress;
 
             // Unit 1 drops in mission 2001 of the second campaign and in the gold league's progress chest.
@@ -331,29 +361,44 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ObeliskDrawAddsTheCardOrFailsWithoutMoney()
+        public void ObeliskDrawOnItsScreenAsksForGemsWhenShortThenAddsTheCardForItsPrice()
         {
-            var obelisks = _game.Injector.GetInstance<IObeliskProxy>();
-            var obelisk = obelisks.GetObelisks().Single(o => o.Id == 2);
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var map = navigation.GetScreen<MapScreenView>();
+            if (NavigationService.Instance.Navigator.History.Count == 0)
+                navigation.Navigate(map);
+            var screen = navigation.GetScreen<ObelisksScreenView>();
+            navigation.Navigate(screen);
+            ObeliskView row = null;
+            Assert.True(_game.RunUntil(() => (row = screen.ObelisksListView.Items.FirstOrDefault(x => x.CurrentObelisk.Id == 2)) != null));
+            var spin = row.GetComponentsInChildren<tk2dUIItem>(true).Single(x => x.name == "_spinButton");
+            var price = row.CurrentObelisk.Price;
             var cards = App.UserInfo.Units.Count + App.UserInfo.Spells.Count;
-            Grant(CurrencyType.Gems, obelisk.Price);
-            var serverGems = Profile.Gems;
+            try
+            {
+                var had = Wallet(CurrencyType.Gems);
+                App.UserInfo.Wallet.WithdrawCurrency(CurrencyType.Gems, had - price + 1);
+                spin.SimulateClick();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("NotEnoughResourcesPopup")));
+                Assert.Equal(NotEnoughResourcesType.Gems, ((NotEnoughResourcesPopup)views.GetView("NotEnoughResourcesPopup")).Data.Type);
+                views.CloseAllViews();
+                App.UserInfo.Wallet.AddCurrency(CurrencyType.Gems, had - price + 1);
+                Assert.Equal(cards, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
 
-            var result = Await<ObeliskDrawResult>(done => obelisks.DrawObelisk(obelisk.Id, done));
-            // ObelisksScreenMediator takes the price once the draw has answered.
-            App.UserInfo.Wallet.WithdrawCurrency(CurrencyType.Gems, obelisk.Price);
+                Grant(CurrencyType.Gems, price);
+                var gems = Wallet(CurrencyType.Gems);
+                var serverGems = Profile.Gems;
+                spin.SimulateClick();
 
-            Assert.Equal(cards + 1, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
-            Assert.True(result.Guardian != null ? App.UserInfo.Units.ContainsKey(result.Guardian.Id) : App.UserInfo.Spells.ContainsKey(result.Spell.Id));
-            Assert.Equal(serverGems - obelisk.Price, Profile.Gems);
-
-            var gems = Profile.Gems;
-            lock (_game.Server.State)
-                Profile.Gems = 0;
-            Assert.Null(Await<ObeliskDrawResult>(done => obelisks.DrawObelisk(obelisk.Id, done)));
-            lock (_game.Server.State)
-                Profile.Gems = gems;
-            Assert.Equal(cards + 1, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
+                Assert.True(_game.RunUntil(() => Wallet(CurrencyType.Gems) == gems - price));
+                Assert.Equal(cards + 1, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
+                Assert.Equal(serverGems - price, Profile.Gems);
+            }
+            finally
+            {
+                navigation.Navigate(map);
+            }
         }
 
         [Fact]
