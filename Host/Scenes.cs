@@ -97,7 +97,7 @@ namespace Host
                 typeof(UiComponentsInitializer), typeof(MainMenuBarView), typeof(WorldMap), typeof(PvpScreenView),
                 typeof(PvpLeaderboardScreenView), typeof(DeckBuilderScreenView), typeof(UpgradeEvolveScreenView),
                 typeof(EvolveSpellScreenView), typeof(SelectChampionScreenView), typeof(ShopScreenView),
-                typeof(ObelisksScreenView), typeof(SettingsScreenView)
+                typeof(ObelisksScreenView), typeof(SettingsScreenView), typeof(TabsController), typeof(UpgradeScreen), typeof(EvolveScreen)
             };
             Resources.PrefabComponents["ObeliskGuardianDetails"] = new[] { typeof(GuardianCardDetails) };
             Resources.PrefabComponents["ObeliskArtifactDetails"] = new[] { typeof(ArtifactCardDetails) };
@@ -108,7 +108,8 @@ namespace Host
 
         /// <summary>
         /// What the prefabs hold that the engine can't guess, set on the one copy of the prefab that its path loads:
-        /// the kind of each battle result content, and the number the HUD's energy label starts with.
+        /// the kind of each battle result content, the number the HUD's energy label starts with, the map's
+        /// upgrade/evolve tabs and the deck builder's links between its decks and pools.
         /// </summary>
         private static void AddPrefabValues()
         {
@@ -118,8 +119,39 @@ namespace Host
             SetField(Prefab<PvpWinContent>(battleEnd + "PvpWinContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpWin);
             SetField(Prefab<PvpLooseContent>(battleEnd + "PvpLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpLoose);
             SetField(Prefab<SpecialMissionWinContent>(battleEnd + "SpecialMissionWinContent.prefab"), "_battleEndContentType", BattleEndContentType.SpecialBattleWin);
-            var hud = Prefab<GameObject>("UI/Map.prefab").GetComponentInChildren<HUDView>(true);
-            ((Text)GetField(GetField(hud, "_energyButton"), "_count")).text = "0";
+            var map = Prefab<GameObject>("UI/Map.prefab");
+            ((Text)GetField(GetField(map.GetComponentInChildren<HUDView>(true), "_energyButton"), "_count")).text = "0";
+
+            // The upgrade/evolve screen's tabs, upgrade first: each toggle button shows its tab.
+            var screen = map.GetComponentInChildren<UpgradeEvolveScreenView>(true);
+            var buttons = ((tk2dUIToggleButtonGroup)GetField(screen, "_toggleButtonGroup")).ToggleBtns;
+            var controller = map.GetComponentInChildren<TabsController>(true);
+            controller.transform.SetParent(screen.transform);
+            SetField(controller, "_buttonGroup", GetField(screen, "_toggleButtonGroup"));
+            var contents = Array.CreateInstance(Field(controller, "_tabContents").FieldType.GetElementType(), 2);
+            var tabs = new Component[] { map.GetComponentInChildren<UpgradeScreen>(true), map.GetComponentInChildren<EvolveScreen>(true) };
+            for (var i = 0; i < tabs.Length; i++)
+            {
+                tabs[i].transform.SetParent(screen.transform);
+                tabs[i].gameObject.SetActive(false);
+                var content = Activator.CreateInstance(contents.GetType().GetElementType());
+                SetField(content, "TabButton", buttons[i]);
+                SetField(content, "Content", tabs[i].gameObject);
+                contents.SetValue(content, i);
+            }
+            SetField(controller, "_tabContents", contents);
+
+            // The deck builder's decks and card pools feed each other.
+            var builder = map.GetComponentInChildren<DeckBuilderScreenView>(true);
+            foreach (var deck in new[] { "_guardiansDeckView", "_spellsDeckView" })
+            {
+                var settings = GetField(GetField(builder, deck), "_deckViewSettings");
+                SetField(settings, "GuardiansCollectionNew", GetField(builder, "_guardiansList"));
+                SetField(settings, "SpellsCollection", GetField(builder, "_spellsList"));
+                SetField(settings, "ArtifactsCollection", GetField(builder, "_artifactsPoolList"));
+            }
+            SetField(GetField(builder, "_guardiansList"), "_deck", GetField(builder, "_guardiansDeckView"));
+            SetField(GetField(builder, "_spellsList"), "_deck", GetField(builder, "_spellsDeckView"));
         }
 
         private static T Prefab<T>(string path) where T : Object
@@ -153,10 +185,7 @@ namespace Host
         /// </summary>
         public static string[] Tappable()
         {
-            return EngineLoop.SceneObjects()
-                .Where(x => x.activeInHierarchy && (x.GetComponent<tk2dUIItem>() != null
-                    || x.GetComponent<Button>() != null || x.GetComponent<Toggle>() != null))
-                .Select(x => x.name).Distinct().ToArray();
+            return Touchable().Select(x => x.name).Distinct().ToArray();
         }
 
         /// <summary>
@@ -165,17 +194,17 @@ namespace Host
         /// </summary>
         public static bool Tap(string name)
         {
-            var target = EngineLoop.SceneObjects().Where(x => x.activeInHierarchy && x.name == name
-                && (x.GetComponent<tk2dUIItem>() != null || x.GetComponent<Button>() != null || x.GetComponent<Toggle>() != null))
-                .OrderBy(x => x.transform.root.GetComponent<ViewManager>() == null).FirstOrDefault();
+            var views = Object.FindObjectOfType<ViewManager>();
+            var target = Touchable().Where(x => x.name == name)
+                .OrderBy(x => views == null || x.transform.root != views.transform).FirstOrDefault();
             if (target == null)
             {
                 return false;
             }
 
-            var item = target.GetComponent<tk2dUIItem>();
-            var button = target.GetComponent<Button>();
-            var toggle = target.GetComponent<Toggle>();
+            var item = target as tk2dUIItem;
+            var button = target as Button;
+            var toggle = target as Toggle;
             // As in the engine, an exception in a touch handler is logged and the frame goes on.
             try
             {
@@ -188,6 +217,15 @@ namespace Host
                 Debug.LogException(e);
             }
             return true;
+        }
+
+        /// <summary>
+        /// The touch parts of the active objects, found as the engine finds objects (asking an object for a part
+        /// it lacks would give a blank one).
+        /// </summary>
+        private static Behaviour[] Touchable()
+        {
+            return Object.FindObjectsOfType<Behaviour>().Where(x => x is tk2dUIItem || x is Button || x is Toggle).ToArray();
         }
     }
 }
