@@ -480,7 +480,6 @@ namespace GameServer
             var materials = EvolveOf(unit, unit.Evolve).Artifacts;
             if (!HasArtifacts(character, materials)) return EvolveUnitFail.NotEnoughArtifacts;
             profile.Coins -= coins;
-            PushWallet(session);
             TakeArtifacts(character, materials);
             unit.Evolve++;
             unit.Level = 1;

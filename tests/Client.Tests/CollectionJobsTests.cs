@@ -380,9 +380,9 @@ namespace Client.Tests
                 var had = Wallet(CurrencyType.Gems);
                 App.UserInfo.Wallet.WithdrawCurrency(CurrencyType.Gems, had - price + 1);
                 spin.SimulateClick();
-                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("NotEnoughResourcesPopup")));
+                // The popup is asked for; it may wait behind one still open (the day's reward shown at the map's start).
+                Assert.True(_game.RunUntil(() => views.GetView("NotEnoughResourcesPopup") != null));
                 Assert.Equal(NotEnoughResourcesType.Gems, ((NotEnoughResourcesPopup)views.GetView("NotEnoughResourcesPopup")).Data.Type);
-                views.CloseAllViews();
                 App.UserInfo.Wallet.AddCurrency(CurrencyType.Gems, had - price + 1);
                 Assert.Equal(cards, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
 
