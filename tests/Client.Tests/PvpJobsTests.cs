@@ -3,6 +3,9 @@ using System.Linq;
 using Assets.Scripts.Tutorials;
 using GameServer;
 using Minonix.Client.Battle;
+using Minonix.Client.Battle.AI;
+using Minonix.Client.Battle.Emotions;
+using Minonix.Client.Battle.Players;
 using Minonix.Client.Battle.Settings;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Common;
@@ -12,6 +15,7 @@ using Minonix.Client.Core.Singleton;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
 using Minonix.Client.Gui.Views.Screens.Models;
+using Minonix.Client.Gui.Views.Screens.Pvp;
 using Minonix.Client.Gui.Views.Screens.Pvp.Leaderboard;
 using Minonix.Client.Scene;
 using Minonix.Client.Scripts.Core.Services;
@@ -19,6 +23,7 @@ using Motor.Client.Network;
 using Motor.Model;
 using Motor.Protocol.Messages;
 using Motor.Shared;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using PvpInfo = Minonix.Client.Common.Models.PvpInfo;
@@ -130,12 +135,75 @@ namespace Client.Tests
         private Opponent PairedBattle()
         {
             ReadyForPvp();
+            var ready = Sent("PvpBattleReady");
             var opponent = new Opponent(_game);
             Assert.IsType<BeginPvpSearchSuccess>(opponent.Ask(new BeginPvpSearch { ChampionId = 1 }));
             MonoSingleton<SceneLoader>.Instance.LoadPvp();
-            Assert.True(_game.RunUntil(() => Me.Saw("PvpBattleReady"), 60));
+            Assert.True(_game.RunUntil(() => Sent("PvpBattleReady") > ready, 60));
             Assert.IsType<PvpBattleSettings>(App.BattleSettings);
             return opponent;
+        }
+
+        /// <summary>The opponent gives up (if still fighting), the player's battle ends, and the player goes back to the map.</summary>
+        private void EndBattle(Opponent opponent)
+        {
+            if (opponent.Character.PvpState >= 2)
+            {
+                opponent.Ask(new PvpGiveUp());
+                opponent.Ask(new PvpFinishBattle { Result = PvpFinishBattle.BattleResult.Loss });
+            }
+            _game.RunUntil(() => Me.PvpState == 0, 10);
+            ToMap();
+        }
+
+        private bool Turn(bool mine)
+        {
+            return _game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.CurrentPlayer != null
+                && BattleGame.Instance.IsLeftSide == mine && BattleGame.Instance.State == BattleState.Wait, 30);
+        }
+
+        /// <summary>A swap that makes a match on the player's board (the opponent's, from the same seed and moves, is the same).</summary>
+        private static MoveResult AMove()
+        {
+            return new MovesFinder(3).Find(BattleGame.Instance.StoneBoardController.Model.Stones)[0];
+        }
+
+        private static PvpMatchStones Swap(MoveResult move)
+        {
+            return new PvpMatchStones
+            {
+                PositionSrc = new PvpMatchStones.Point { X = move.position1.Col, Y = move.position1.Row },
+                PositionDst = new PvpMatchStones.Point { X = move.position2.Col, Y = move.position2.Row }
+            };
+        }
+
+        private static string Board()
+        {
+            var stones = BattleGame.Instance.StoneBoardController.Model.Stones;
+            return string.Join("/", Enumerable.Range(0, stones.GetLength(0)).Select(row =>
+                string.Concat(Enumerable.Range(0, stones.GetLength(1)).Select(col => (int)stones[row, col].Color))));
+        }
+
+        /// <summary>Taps the button held under the named object (a DisableableButton's item).</summary>
+        private static bool TapIn(string name)
+        {
+            var holder = EngineLoop.SceneObjects().FirstOrDefault(o => o.activeInHierarchy && o.name == name);
+            var item = holder == null ? null : holder.GetComponentInChildren<tk2dUIItem>();
+            if (item != null)
+                item.SimulateClick();
+            return item != null;
+        }
+
+        private int Sent(string message)
+        {
+            lock (Me.Received)
+                return Me.Received.Count(m => m == message);
+        }
+
+        private List<string> SentSince(int count)
+        {
+            lock (Me.Received)
+                return Me.Received.Skip(count).ToList();
         }
 
         /// <summary>Other players on the server, with these scores.</summary>
@@ -175,7 +243,7 @@ namespace Client.Tests
             return held();
         }
 
-        /// <summary>The player past the mission that opens PvP and the PvP tutorial, with a name.</summary>
+        /// <summary>The player past the mission that opens PvP and the tutorials up to PvP's, with a name.</summary>
         private void ReadyForPvp()
         {
             var opens = App.Settings.PvpSettings.OpenAfterMission;
@@ -183,8 +251,11 @@ namespace Client.Tests
                 if (!Me.Profile.CompletedMissions.Any(m => m.Id == opens))
                     Me.Profile.CompletedMissions.Add(new CompletedMission { Id = opens });
             App.UserInfo.CampaignProgress.CompletedMissionIds[opens] = new CompletedMission { Id = opens };
-            if (!App.UserInfo.IsTutorialComplete(TutorialGroup.PvpTutorial))
-                App.UserInfo.CompletedTutorials.Add(TutorialGroup.PvpTutorial);
+            foreach (TutorialGroup done in System.Enum.GetValues(typeof(TutorialGroup)))
+                if (done <= TutorialGroup.PvpTutorial && !App.UserInfo.IsTutorialComplete(done))
+                    App.UserInfo.CompletedTutorials.Add(done);
+            lock (_game.Server.State)
+                Me.Profile.TutorialProgress = string.Join(",", App.UserInfo.CompletedTutorials.Select(t => ((int)t).ToString()));
             if (string.IsNullOrEmpty(App.UserInfo.Name.Value))
             {
                 _game.Injector.GetInstance<IDataService>().SetCharacterName("Tester", () => { }, () => { });
@@ -192,8 +263,11 @@ namespace Client.Tests
             }
         }
 
+        /// <summary>Back to the map; a battle left unfinished there is over for the server too.</summary>
         private void ToMap()
         {
+            lock (_game.Server.State)
+                Me.PvpState = 0;
             if (SceneManager.GetActiveScene().name != "Map")
                 MonoSingleton<SceneLoader>.Instance.LoadScene("Map");
             Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !MonoSingleton<SceneLoader>.Instance.IsVisible, 60));
@@ -203,10 +277,11 @@ namespace Client.Tests
         public void APlayerWithoutThePvpTutorialSearchesATutorialBotAndGoesToBattle()
         {
             App.UserInfo.CompletedTutorials.Remove(TutorialGroup.PvpTutorial);
+            var searches = Sent("BeginPvpSearch");
             MonoSingleton<SceneLoader>.Instance.LoadPvp();
 
             Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 60));
-            Assert.True(Me.Saw("BeginPvpSearch"));
+            Assert.Equal(searches + 1, Sent("BeginPvpSearch"));
             var settings = Assert.IsType<PvpAiBattleSettings>(App.BattleSettings);
             Assert.Equal(_game.Server.State.Data.Bot.Name, settings.OpponentName);
             ToMap();
@@ -216,11 +291,13 @@ namespace Client.Tests
         public void ASearchEndsWhenThePlayerCancelsItOrTheServerFindsNobody()
         {
             ReadyForPvp();
+            var settings = App.BattleSettings;
             var loader = MonoSingleton<SceneLoader>.Instance;
             loader.LoadPvp();
             Assert.True(_game.RunUntil(() => Me.PvpState == 1));
+            var cancels = Sent("CancelPvpSearch");
             Assert.True(Host.Scenes.Tap("_cancelButton"));
-            Assert.True(_game.RunUntil(() => Me.Saw("CancelPvpSearch") && !loader.IsVisible));
+            Assert.True(_game.RunUntil(() => Sent("CancelPvpSearch") > cancels && !loader.IsVisible));
             Assert.Equal(0, Me.PvpState);
 
             var bot = _game.Server.State.Data.Bot;
@@ -236,7 +313,211 @@ namespace Client.Tests
                 _game.Server.State.Data.Bot = bot;
             }
             Assert.Equal("Map", SceneManager.GetActiveScene().name);
-            Assert.Null(App.BattleSettings as PvpBattleSettings);
+            Assert.Same(settings, App.BattleSettings);
+        }
+
+        [Fact]
+        public void APvpBattleSharesTheSeedAndPassesMovesTurnsAndEmotionsBetweenTheSides()
+        {
+            var seeds = new List<int>();
+            BattleRandom.Instance.InitializeSeedEvent += seeds.Add;
+            var opponent = PairedBattle();
+            try
+            {
+                BattleRandom.Instance.InitializeSeedEvent -= seeds.Add;
+                Assert.Equal(opponent.Got<PvpSearchCompleted>().Seed, seeds.Last());
+                Assert.IsType<PvpBattleReadySuccess>(opponent.Ask(new PvpBattleReady()));
+                Assert.True(Turn(false));
+
+                var board = Board();
+                Assert.IsType<PvpMatchStonesSuccess>(opponent.Ask(Swap(AMove())));
+                Assert.True(_game.RunUntil(() => Board() != board));
+                Assert.IsType<PvpShowEmotionSuccess>(opponent.Ask(new PvpShowEmotion { Emotion = (int)Emotion.Laugh }));
+                Assert.True(_game.RunUntil(() => EngineLoop.SceneObjects().Any(o => o.name == "_container" && o.activeInHierarchy)));
+                Assert.IsType<PvpEndTurnSuccess>(opponent.Ask(new PvpEndTurn()));
+                Assert.True(Turn(true));
+
+                var mine = AMove();
+                BattleGame.Instance.CurrentPlayer.SwapStone(mine.position1, mine.position2);
+                Assert.True(_game.RunUntil(() => opponent.Got<PvpMatchStones>() != null));
+                Assert.Equal(mine.position2.Row, opponent.Got<PvpMatchStones>().PositionDst.Y);
+                Assert.True(Turn(false));
+                Assert.True(Host.Scenes.Tap("_emotionMenuButton"));
+                Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_emotionButtons[0]") && opponent.Got<PvpShowEmotion>() != null));
+            }
+            finally
+            {
+                EndBattle(opponent);
+            }
+        }
+
+        [Fact]
+        public void ABotOpponentPlaysOnTheClientAndOnlyTheResultGoesToTheServer()
+        {
+            ReadyForPvp();
+            var sent = SentSince(0).Count;
+            MonoSingleton<SceneLoader>.Instance.LoadPvp();
+            try
+            {
+                Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 60));
+                Assert.IsType<NetworkAiPlayerController>(BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Player);
+                var botSwaps = 0;
+                BattleGame.Instance.StoneBoardController.Swapped += (from, to, result) => botSwaps += BattleGame.Instance.IsLeftSide ? 0 : 1;
+                for (var turn = 0; turn < 3 && botSwaps == 0; turn++)
+                {
+                    Assert.True(_game.RunUntil(() => BattleGame.Instance.CurrentPlayer != null && BattleGame.Instance.State == BattleState.Wait, 30));
+                    if (!BattleGame.Instance.IsLeftSide)
+                        continue;
+                    var move = AMove();
+                    BattleGame.Instance.CurrentPlayer.SwapStone(move.position1, move.position2);
+                    Assert.True(Turn(false));
+                }
+                Assert.True(_game.RunUntil(() => botSwaps > 0, 30));
+
+                Assert.True(Host.Scenes.Tap("_capitulationButton"));
+                Assert.True(_game.RunUntil(() => SentSince(sent).Contains("PvpFinishBattle")));
+                Assert.Empty(SentSince(sent).Intersect(new[] { "PvpMatchStones", "PvpEndTurn", "PvpBattleReady", "PvpCastEntity" }));
+                Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("LooseBattlePopup")));
+            }
+            finally
+            {
+                ToMap();
+            }
+        }
+
+        [Fact]
+        public void AWonBattleRaisesTheScoreIntoTheNextLeagueWithItsRewardAndTheChest()
+        {
+            Score(App.Settings.PvpLeagues[1].MinScore - _game.Server.State.Data.PvpWinScore);
+            lock (_game.Server.State)
+                Me.Profile.Pvp.WinsForChest = App.Settings.PvpSettings.WinsForChest - 1;
+            var wallet = App.UserInfo.Wallet;
+            var gems = wallet.GetCurrencyValue(CurrencyType.Gems);
+            var coins = wallet.GetCurrencyValue(CurrencyType.Coins);
+            var opponent = PairedBattle();
+            try
+            {
+                Assert.IsType<PvpGiveUpSuccess>(opponent.Ask(new PvpGiveUp()));
+
+                Assert.True(_game.RunUntil(() => App.PvpInfo.Score == App.Settings.PvpLeagues[1].MinScore));
+                Assert.Equal(App.Settings.PvpLeagues[1].Id, App.PvpInfo.UserLeague.Id);
+                Assert.Equal(PvpLeagueState.Up, App.PvpInfo.PvpLeagueState);
+                var chest = _game.Server.State.Data.PvpChest;
+                var leagueGems = ((GemsGameItem)App.Settings.PvpLeagues[1].Reward[0]).Amount;
+                Assert.Equal(gems + leagueGems + chest.Gems, wallet.GetCurrencyValue(CurrencyType.Gems));
+                Assert.Equal(coins + chest.Coins, wallet.GetCurrencyValue(CurrencyType.Coins));
+                Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("WinBattlePopup")));
+            }
+            finally
+            {
+                EndBattle(opponent);
+            }
+        }
+
+        [Fact]
+        public void ARevengeAskedAfterAWinIsAcceptedAndPlayed()
+        {
+            var opponent = PairedBattle();
+            try
+            {
+                opponent.Ask(new PvpGiveUp());
+                opponent.Ask(new PvpFinishBattle { Result = PvpFinishBattle.BattleResult.Loss });
+                Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("WinBattlePopup")));
+                var ready = Sent("PvpBattleReady");
+
+                var asked = Sent("PvpAskRevenge");
+                Assert.True(_game.RunUntil(() => TapIn("_revengeButton") && Sent("PvpAskRevenge") > asked));
+                Assert.True(_game.RunUntil(() => opponent.Got<PvpRevengeAsked>() != null));
+                Assert.Equal(App.UserInfo.Name.Value, opponent.Got<PvpRevengeAsked>().OpponentName);
+                Assert.IsType<PvpAcceptRevengeSuccess>(opponent.Ask(new PvpAcceptRevenge()));
+
+                Assert.True(_game.RunUntil(() => Sent("PvpBattleReady") > ready, 60));
+                Assert.IsType<PvpBattleSettings>(App.BattleSettings);
+            }
+            finally
+            {
+                EndBattle(opponent);
+            }
+        }
+
+        [Fact]
+        public void AnAskedRevengeOpensItsPopupAndARefusalReachesTheAsker()
+        {
+            var opponent = PairedBattle();
+            try
+            {
+                var finished = Sent("PvpFinishBattle");
+                Assert.True(Host.Scenes.Tap("_capitulationButton"));
+                Assert.True(_game.RunUntil(() => Sent("PvpFinishBattle") > finished));
+                opponent.Ask(new PvpFinishBattle { Result = PvpFinishBattle.BattleResult.Win });
+                Assert.IsType<PvpAskRevengeSuccess>(opponent.Ask(new PvpAskRevenge()));
+
+                Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("AskRevengePopup")));
+                Assert.True(Host.Scenes.Tap("_refuseBtn"));
+                Assert.True(_game.RunUntil(() => opponent.Got<PvpRevengeCanceled>() != null));
+                Assert.Equal(PvpRevengeCanceled.CancelReason.Canceled, opponent.Got<PvpRevengeCanceled>().Reason);
+            }
+            finally
+            {
+                EndBattle(opponent);
+            }
+        }
+
+        [Fact]
+        public void ABotRefusesRevengeAndThePlayerIsBackOnThePvpScreen()
+        {
+            ReadyForPvp();
+            MonoSingleton<SceneLoader>.Instance.LoadPvp();
+            try
+            {
+                Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 60));
+                Assert.True(Host.Scenes.Tap("_capitulationButton"));
+                Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("LooseBattlePopup")));
+                var sent = SentSince(0).Count;
+                Assert.True(_game.RunUntil(() => TapIn("_revengeButton") && MonoSingleton<SceneLoader>.Instance.IsVisible));
+
+                // The bot's answer comes after 45 to 57 s of game time.
+                Time.timeScale = 20;
+                Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !MonoSingleton<SceneLoader>.Instance.IsVisible, 60));
+                Time.timeScale = 1;
+                Assert.True(_game.RunUntil(() => Object.FindObjectOfType<PvpScreenView>() != null && Object.FindObjectOfType<PvpScreenView>().gameObject.activeInHierarchy));
+                Assert.DoesNotContain("PvpAskRevenge", SentSince(sent));
+            }
+            finally
+            {
+                Time.timeScale = 1;
+                ToMap();
+            }
+        }
+
+        [Fact]
+        public void AnInterruptedBattleResumesByReplayingItsHistoryIntoTheSameBoard()
+        {
+            var opponent = PairedBattle();
+            try
+            {
+                opponent.Ask(new PvpBattleReady());
+                Assert.True(Turn(false));
+                opponent.Ask(Swap(AMove()));
+                opponent.Ask(new PvpEndTurn());
+                Assert.True(Turn(true));
+                var mine = AMove();
+                BattleGame.Instance.CurrentPlayer.SwapStone(mine.position1, mine.position2);
+                Assert.True(Turn(false));
+                var board = Board();
+
+                _game.Server.PushNow(Me.Id, new Bye());
+
+                Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name != "Battle"));
+                Assert.True(_game.RunUntil(() => Sent("RestorePvpSession") > 0 && SceneManager.GetActiveScene().name == "Battle"
+                    && BattleGame.Instance != null && BattleGame.Instance.IsInited && !BattleGame.Instance.Reconnect, 120));
+                Assert.Equal(board, Board());
+                Assert.False(BattleGame.Instance.IsLeftSide);
+            }
+            finally
+            {
+                EndBattle(opponent);
+            }
         }
 
         [Fact]
