@@ -14,6 +14,7 @@ using Minonix.Client.Core;
 using Minonix.Client.Core.Singleton;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
+using Minonix.Client.Gui.Views.Popup.AskNamePopup;
 using Minonix.Client.Gui.Views.Screens.Models;
 using Minonix.Client.Gui.Views.Screens.Pvp;
 using Minonix.Client.Gui.Views.Screens.Pvp.Leaderboard;
@@ -274,13 +275,23 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void APlayerWithoutThePvpTutorialSearchesATutorialBotAndGoesToBattle()
+        public void ANewPlayerNamesHimselfOnThePvpScreenAndFightsTheTutorialBot()
         {
+            ReadyForPvp();
+            lock (_game.Server.State)
+                Me.Profile.Name = null;
+            App.UserInfo.Name.Change(null);
             App.UserInfo.CompletedTutorials.Remove(TutorialGroup.PvpTutorial);
             var searches = Sent("BeginPvpSearch");
-            MonoSingleton<SceneLoader>.Instance.LoadPvp();
+            Assert.True(Host.Scenes.Tap("_pvpButton"));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_battleButton")));
+            AskNamePopup popup = null;
+            Assert.True(_game.RunUntil(() => (popup = (AskNamePopup)_game.Injector.GetInstance<IViewManager>().GetView("AskNamePopup")) != null && popup.isActiveAndEnabled));
+            popup.InputField.Text = "Tester";
+            Assert.True(TapIn("_confirmButton"));
 
             Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 60));
+            Assert.Equal("Tester", Me.Profile.Name);
             Assert.Equal(searches + 1, Sent("BeginPvpSearch"));
             var settings = Assert.IsType<PvpAiBattleSettings>(App.BattleSettings);
             Assert.Equal(_game.Server.State.Data.Bot.Name, settings.OpponentName);
@@ -317,7 +328,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void APvpBattleSharesTheSeedAndPassesMovesTurnsAndEmotionsBetweenTheSides()
+        public void APvpBattleSharesTheSeedAndPassesCastsMovesTurnsAndEmotionsBetweenTheSides()
         {
             var seeds = new List<int>();
             BattleRandom.Instance.InitializeSeedEvent += seeds.Add;
@@ -329,6 +340,11 @@ namespace Client.Tests
                 Assert.IsType<PvpBattleReadySuccess>(opponent.Ask(new PvpBattleReady()));
                 Assert.True(Turn(false));
 
+                var theirs = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Player;
+                var card = theirs.HandCards.First(c => c != null);
+                theirs.ManaPool.SetMana(card.GameCard.Color, 20);
+                Assert.IsType<PvpCastEntitySuccess>(opponent.Ask(new PvpCastEntity { CardId = card.GameCard.Id }));
+                Assert.True(_game.RunUntil(() => !theirs.HandCards.Contains(card)));
                 var board = Board();
                 Assert.IsType<PvpMatchStonesSuccess>(opponent.Ask(Swap(AMove())));
                 Assert.True(_game.RunUntil(() => Board() != board));
@@ -337,8 +353,17 @@ namespace Client.Tests
                 Assert.IsType<PvpEndTurnSuccess>(opponent.Ask(new PvpEndTurn()));
                 Assert.True(Turn(true));
 
+                var me = BattleGame.Instance.CurrentPlayer;
+                while (me.Deck.Count > 0 && !me.HandCards.Any(c => c != null && c.GameCard.Name == "Fireball"))
+                    me.DrawCard(false);
+                var fireball = me.HandCards.First(c => c != null && c.GameCard.Name == "Fireball");
+                me.ManaPool.SetMana(fireball.GameCard.Color, 20);
+                me.ShowCards();
+                fireball.ThrowCard();
+                Assert.True(_game.RunUntil(() => opponent.Got<PvpCastEntity>() != null && !me.HandCards.Contains(fireball)));
+                Assert.Equal(fireball.GameCard.Id, opponent.Got<PvpCastEntity>().CardId);
                 var mine = AMove();
-                BattleGame.Instance.CurrentPlayer.SwapStone(mine.position1, mine.position2);
+                me.SwapStone(mine.position1, mine.position2);
                 Assert.True(_game.RunUntil(() => opponent.Got<PvpMatchStones>() != null));
                 Assert.Equal(mine.position2.Row, opponent.Got<PvpMatchStones>().PositionDst.Y);
                 Assert.True(Turn(false));
@@ -417,6 +442,8 @@ namespace Client.Tests
         [Fact]
         public void ARevengeAskedAfterAWinIsAcceptedAndPlayed()
         {
+            lock (_game.Server.State)
+                Me.Profile.Pvp.WinsForChest = 0;
             var opponent = PairedBattle();
             try
             {
