@@ -295,6 +295,7 @@ namespace Client.Tests
             Assert.Equal(searches + 1, Sent("BeginPvpSearch"));
             var settings = Assert.IsType<PvpAiBattleSettings>(App.BattleSettings);
             Assert.Equal(_game.Server.State.Data.Bot.Name, settings.OpponentName);
+            App.UserInfo.CompletedTutorials.Add(TutorialGroup.PvpTutorial);
             ToMap();
         }
 
