@@ -454,7 +454,7 @@ namespace Client.Tests
                 var ready = Sent("PvpBattleReady");
 
                 var asked = Sent("PvpAskRevenge");
-                Assert.True(_game.RunUntil(() => TapIn("_revengeButton") && Sent("PvpAskRevenge") > asked));
+                Assert.True(_game.RunUntil(() => { TapIn("_revengeButton"); return Sent("PvpAskRevenge") > asked; }));
                 Assert.True(_game.RunUntil(() => opponent.Got<PvpRevengeAsked>() != null));
                 Assert.Equal(App.UserInfo.Name.Value, opponent.Got<PvpRevengeAsked>().OpponentName);
                 Assert.IsType<PvpAcceptRevengeSuccess>(opponent.Ask(new PvpAcceptRevenge()));
@@ -502,7 +502,7 @@ namespace Client.Tests
                 Assert.True(Host.Scenes.Tap("_capitulationButton"));
                 Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("LooseBattlePopup")));
                 var sent = SentSince(0).Count;
-                Assert.True(_game.RunUntil(() => TapIn("_revengeButton") && MonoSingleton<SceneLoader>.Instance.IsVisible));
+                Assert.True(_game.RunUntil(() => { TapIn("_revengeButton"); return MonoSingleton<SceneLoader>.Instance.IsVisible; }));
 
                 // The bot's answer comes after 45 to 57 s of game time.
                 Time.timeScale = 20;
