@@ -119,6 +119,18 @@ namespace Client.Tests
             return other;
         }
 
+        /// <summary>Closes the popup with its own close button.</summary>
+        private void Close(string view)
+        {
+            var views = Get<IViewManager>();
+            Assert.True(_game.RunUntil(() =>
+            {
+                var button = views.GetView(view).GetComponentsInChildren<tk2dUIItem>(true).FirstOrDefault(b => b.name == "_closeButton");
+                if (button != null) button.SimulateClick();
+                return !views.IsViewActiveAndEnabled(view);
+            }));
+        }
+
         /// <summary>The result popup's continue (after its slide-in) loads the map.</summary>
         private bool BackToTheMap()
         {
@@ -131,12 +143,65 @@ namespace Client.Tests
 
 
         [Fact]
+        public void ClanArtifactIsAskedForAndVotedFor()
+        {
+            var other = OwnClanWithOther();
+            var clan = _game.Server.State.ClanOf(Me);
+
+            Get<IViewManager>().AddView("ArtifactRequestPopup", new AvailableArtifactItemInfo { Artifact = Get<ISettings>().BaseArtifacts[1] });
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_requestButton")));
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == Me.Id)));
+            var mine = clan.ArtifactRequests.Single(r => r.CharacterId == Me.Id);
+
+            Assert.IsType<VoteForClanArtifactSuccess>(other.Ask(new VoteForClanArtifact { RequestId = mine.Id }));
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Single(r => r.Id == mine.Id).VotesReceived == 1));
+
+            Assert.IsType<AskClanArtifactSuccess>(other.Ask(new AskClanArtifact { ArtifactId = 2 }));
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == other.Id)));
+            var theirs = App.ClanInfo.ArtifactRequests.Single(r => r.CharacterId == other.Id);
+            Get<VoteForArtifactSignal>().Dispatch(theirs.Id);
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactVotes.Any(v => v.RequestId == theirs.Id)));
+            Assert.Equal(1, clan.ArtifactRequests.Single(r => r.Id == theirs.Id).VotesReceived);
+            Assert.True(other.Got<VoteForClanArtifactNotification>());
+        }
+
+        [Fact]
+        public void ChatCarriesGeneralClanAndPrivateMessages()
+        {
+            Assert.True(Me.Saw("JoinChat"));
+            var other = OwnClanWithOther();
+            var chat = Get<IChatService>();
+            var received = new List<Motor.Protocol.Messages.ChatMessage>();
+            Get<ChatSignals.MessageRecievedSignal>().AddListener(received.Add);
+            Assert.True(_game.RunUntil(() => Get<IClanModel>().InClanChatNow));
+
+            var sent = false;
+            chat.SendMessage(ChatType.Global, null, "hello all", () => sent = true);
+            Assert.True(_game.RunUntil(() => sent && chat.GetMessages(ChatType.Global).Any(m => m.Body == "hello all" && m.IsUser)));
+
+            var otherChat = new OtherPlayer(_game, other);
+            Assert.IsType<EnterClanChatSuccess>(otherChat.Ask(new EnterClanChat()));
+            Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "clan hi" }));
+            Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Global, RecipientId = Me.Id, Body = "psst" }));
+            Assert.True(_game.RunUntil(() => received.Count == 3));
+            Assert.Contains(chat.GetMessages(ChatType.Clan), m => m.Body == "clan hi" && m.SenderId == other.Id);
+            Assert.Contains(chat.GetMessages(ChatType.Private), m => m.Body == "psst");
+
+            chat.LeaveClanChat();
+            Assert.True(_game.RunUntil(() => !Get<IClanModel>().InClanChatNow));
+            Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "gone?" }));
+            _game.RunFrames(20);
+            Assert.Equal(3, received.Count);
+        }
+
+        [Fact]
         public void FacebookSignInEndsNotSignedInAndTheSocialCallsReachTheServer()
         {
             var views = Get<IViewManager>();
             views.AddView("SocialLoginPopup", null);
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("InfoPopup")));
+            Close("InfoPopup");
 
             ConnectResponse connected = null;
             Get<ISocialConnectService>().Connect(response => connected = response);
