@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Scripts.Tutorials;
 using Common.Models.Clans;
 using Core.Services.Domain;
 using GameServer;
@@ -9,13 +10,17 @@ using Gui.Views.Screens.Chat.Domain;
 using Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest.Signals;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.Domain;
+using Minonix.Client.Battle.Game;
+using Minonix.Client.Battle.Type;
 using Minonix.Client.Common;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
 using Minonix.Client.Gui.Views.Popup.ClanInfo;
+using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Popup.StartMission;
+using Minonix.Client.Gui.Views.Screens.Clans;
 using Minonix.Client.Gui.Views.WorldBoss.SelectArmy;
 using Minonix.Client.Gui.Views.WorldBoss.Signals;
 using Minonix.Client.Network;
@@ -141,6 +146,119 @@ namespace Client.Tests
 
 
 
+
+
+
+        [Fact]
+        public void ClanIsCreatedItsMemberPromotedAndKickedAndTheClanDisbanded()
+        {
+            var clans = Get<IClanService>();
+            if (App.ClanInfo != null)
+            {
+                var left = false;
+                clans.DisbandClan(() => left = true, reason => Assert.Fail(reason.ToString()));
+                Assert.True(_game.RunUntil(() => left));
+            }
+            var views = Get<IViewManager>();
+            // Clans open after a mission the new guest hasn't played.
+            var opens = Get<ISettings>().ClanSettings.OpensAfterMission;
+            if (!Me.Profile.CompletedMissions.Any(m => m.Id == opens))
+                Me.Profile.CompletedMissions.Add(new CompletedMission { Id = opens });
+            App.UserInfo.CampaignProgress.CompletedMissionIds[opens] = new CompletedMission { Id = opens };
+            var screens = Get<INavigationService>();
+            screens.Navigate(screens.GetScreen<BaseClansScreenView>());
+            Get<ClansSingnals.OpenClansViewSignal>().Dispatch(new ClansScreenViewModel { ClanScreenTabType = ClanScreenTabType.Create, ResetPrevInput = true });
+            var create = UnityEngine.Object.FindObjectOfType<CreateClanSubscreenView>();
+            create.GetComponentsInChildren<UnityEngine.UI.InputField>(true).Single(f => f.name == "_nameInputField").text = "Clan " + _game.Server.State.Clans.Count;
+            _game.RunFrames(1);
+            // The entry picker's next choice: an open clan.
+            create.GetComponentsInChildren<Minonix.Client.Gui.Widgets.Pickers.TextPicker>(true).Single(p => p.name == "_entryPicker")
+                .GetComponentsInChildren<tk2dUIItem>(true).Single(b => b.name == "_nextItemBtn").SimulateClick();
+            Assert.True(Host.Scenes.Tap("_createButton"));
+            Assert.True(_game.RunUntil(() => App.ClanInfo != null));
+            var clan = _game.Server.State.ClanOf(Me);
+            Assert.Equal(ClanRights.Leader, clan.Members[Me.Id]);
+
+            var other = new OtherPlayer(_game);
+            Assert.IsType<JoinClanSuccess>(other.Ask(new JoinClan { ClanId = App.ClanInfo.Id }));
+            List<ClanMemberModel> members = null;
+            clans.GetClanMembers(App.ClanInfo.Id, list => members = list);
+            Assert.True(_game.RunUntil(() => members != null));
+            var member = members.Single(m => m.CharacterId == other.Id);
+
+            views.AddView("ClanMemberInfoPopup", new ClanInfoPopupVo { ClanMemberModel = member });
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_promoteBtn")));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_yesBtn")));
+            Assert.True(_game.RunUntil(() => clan.Members[other.Id] == ClanRights.Officer && member.Rights == ClanRights.Officer));
+            Assert.True(other.Got<PromoteClanMemberNotification>());
+            Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("YesNoPopup")));
+
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_kickBtn")));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_yesBtn")));
+            Assert.True(_game.RunUntil(() => !clan.Members.ContainsKey(other.Id) && !views.IsViewActiveAndEnabled("ClanMemberInfoPopup")));
+            Assert.True(other.Got<KickClanMemberNotification>());
+
+            views.AddView("DismissClanPopup", new DismissClanPopupViewModel(Get<IClanModel>().MyClanInfo));
+            _game.RunFrames(1);
+            Assert.True(Host.Scenes.Tap("_dismissBtn"));
+            Assert.True(_game.RunUntil(() => App.ClanInfo == null && UnityEngine.Object.FindObjectOfType<ClansScreenView>() != null));
+            Assert.Null(_game.Server.State.ClanOf(Me));
+            screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
+        }
+
+
+        [Fact]
+        public void ClanBossIsOpenedWaitsForItsAttackerAndTakesTheDamageOfTheFight()
+        {
+            // A player past the tutorials, whose first battle isn't the tutorial's fixed board.
+            var tutorials = App.UserInfo.CompletedTutorials;
+            var had = tutorials.ToList();
+            tutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
+            try
+            {
+                var other = OwnClanWithOther();
+                var clans = Get<IClanService>();
+                var model = Get<IClanModel>();
+                var views = Get<IViewManager>();
+                var loaded = false;
+                clans.GetMyClanInfo(() => loaded = true);
+                Assert.True(_game.RunUntil(() => loaded));
+                var boss = model.ClanBosses[0].ClanBoss;
+                clans.OpenClanBoss(boss.BaseId, boss.CurrentEvolve, null, () => Assert.Fail("not opened"));
+                Assert.True(_game.RunUntil(() => model.ClanBosses[0].ClanBossModelType == ClanBossModelType.InProgress));
+
+                var champion = _game.Server.State.FindCharacter(other.Id).Profile.Champions[0].BaseId;
+                Assert.IsType<StartClanBossSuccess>(other.Ask(new StartClanBoss { BossId = boss.BaseId, ChampionId = champion }));
+                Assert.True(_game.RunUntil(() => model.ActiveClanBossInfo.AttackingCharacterId == other.Id));
+                Get<StartClanBossMissionSignal>().Dispatch(new ClanBossMissionInfo(boss.BaseId, model.ClanBosses[0].CurrentHp));
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("BossUnderAttackPopup")));
+                Assert.False(Me.Saw("StartClanBoss"));
+                Assert.IsType<FinishClanBossSuccess>(other.Ask(new FinishClanBoss { GivenDamage = 5 }));
+                Assert.True(_game.RunUntil(() => model.ActiveClanBossInfo.AttackingCharacterId == ObjectId.Empty));
+                views.CloseAllViews(true);
+
+                var hp = model.ClanBosses[0].CurrentHp;
+                var coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
+                views.AddView("StartMissionPopup", new StartClanRaidBossVo { ClanGameChampion = boss, CurrentHp = hp, TotalHp = boss.StatsInfo.Hp });
+                _game.RunFrames(1);
+                Assert.True(Host.Scenes.Tap("_playButton"));
+                Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
+                var fought = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
+                Assert.Equal(hp, fought.Model.CurrentHp);
+                fought.Damage(7);
+                ((BattleGameView)BattleGame.Instance.View).OnBackToMapClickHandler();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanBossWinPopup")));
+                Assert.Equal(hp - 7, _game.Server.State.ClanOf(Me).ActiveBosses.Single(b => b.BossId == boss.BaseId).CurrentHp);
+                Assert.True(_game.RunUntil(() => model.ClanBosses[0].CurrentHp == hp - 7));
+                Assert.Equal(coins + 7, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
+                Assert.True(BackToTheMap());
+            }
+            finally
+            {
+                tutorials.Clear();
+                tutorials.UnionWith(had);
+            }
+        }
 
         [Fact]
         public void ClanArtifactIsAskedForAndVotedFor()
