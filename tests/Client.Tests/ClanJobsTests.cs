@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.Tutorials;
 using Common.Models.Clans;
 using Core.Services.Domain;
@@ -21,7 +22,9 @@ using Minonix.Client.Gui.Views.Popup.ClanInfo;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Popup.StartMission;
 using Minonix.Client.Gui.Views.Screens.Clans;
+using Minonix.Client.Gui.Views.WorldBoss;
 using Minonix.Client.Gui.Views.WorldBoss.SelectArmy;
+using Minonix.Client.Gui.Views.WorldBoss.SelectArmy.Domain;
 using Minonix.Client.Gui.Views.WorldBoss.Signals;
 using Minonix.Client.Network;
 using Minonix.Client.Scripts.Core.Services;
@@ -261,6 +264,56 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void WorldBossTakesTheChosenArmyItsRewardsLandAndTheArmyIsFreeTheNextDay()
+        {
+            var screens = Get<INavigationService>();
+            var views = Get<IViewManager>();
+            var coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
+            var damage = App.WorldBossInfo.BossInfo.TotalDamage;
+            screens.Navigate(screens.GetScreen<WorldBossView>());
+            Get<OpenSelectArmyViewSignal>().Dispatch();
+            var view = UnityEngine.Object.FindObjectOfType<SelectArmyView>();
+            var picked = Army(view).Army.Where(a => a.Available).Take(2).ToList();
+            picked.ForEach(a => a.Selected = true);
+            view.StartSignal.Dispatch(Army(view));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "BossFight"));
+            var dealt = App.WorldBossInfo.BossInfo.TotalDamage - damage;
+            Assert.True(dealt > 0);
+            Assert.Equal(Me.Profile.Boss.TotalDamage, App.WorldBossInfo.BossInfo.TotalDamage);
+            Assert.Equal(coins + dealt, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
+            Assert.True(BackToTheMap());
+            // The map opens on the boss's screen again.
+            Assert.True(_game.RunUntil(() => Get<INavigationService>().Navigator.GetCurrent() is WorldBossView));
+
+            // Used today, the army is free again after the next refresh time.
+            Get<OpenSelectArmyViewSignal>().Dispatch();
+            view = UnityEngine.Object.FindObjectOfType<SelectArmyView>();
+            Assert.All(picked, p => Assert.False(Army(view).Army.Single(a => a.ObjectId == p.ObjectId).Available));
+            App.WorldBossInfo.BossInfo.AttackTimestamp = App.WorldBossInfo.BossInfo.AttackTimestamp.AddDays(-1);
+            Get<UnlockArmySignal>().Dispatch();
+            Assert.All(picked, p => Assert.True(Army(view).Army.Single(a => a.ObjectId == p.ObjectId).Available));
+
+            // The boss's time is up: the defeat reward of the player's damage, and a new boss.
+            screens = Get<INavigationService>();
+            screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
+            var gems = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems);
+            var boss = App.WorldBossInfo.BossInfo.BossId;
+            var total = App.WorldBossInfo.BossInfo.TotalDamage;
+            _game.Server.SpawnBoss();
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DefeatBossRewardPopup")));
+            Assert.True(Host.Scenes.Tap("_claimRewardButton"));
+            Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DefeatBossRewardPopup")));
+            var reward = _game.Server.State.Design.BossSettings.DefeatRewards.Where(r => total >= r.MinTotalDamage).OrderBy(r => r.MinTotalDamage).Last();
+            Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems) == gems + ((GemsGameItem)reward.Reward[0]).Amount));
+            Assert.NotEqual(boss, App.WorldBossInfo.BossInfo.BossId);
+        }
+
+        private static SelectArmyData Army(SelectArmyView view)
+        {
+            return (SelectArmyData)typeof(SelectArmyView).GetField("_model", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+        }
+
+        [Fact]
         public void ClanArtifactIsAskedForAndVotedFor()
         {
             var other = OwnClanWithOther();
@@ -320,6 +373,13 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("InfoPopup")));
             Close("InfoPopup");
+            Assert.True(Me.Saw("GetFbConnectRewardInfo"));
+            // Not connected, the connect reward is refused and nothing lands in the wallet.
+            var gems = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems);
+            var collected = false;
+            Get<IMailBoxService>().CollectConnectReward(ok => collected = true);
+            Assert.True(_game.RunUntil(() => collected));
+            Assert.Equal(gems, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems));
 
             ConnectResponse connected = null;
             Get<ISocialConnectService>().Connect(response => connected = response);
