@@ -229,6 +229,10 @@ namespace Client.Tests
                 var boss = model.ClanBosses[0].ClanBoss;
                 clans.OpenClanBoss(boss.BaseId, boss.CurrentEvolve, null, () => Assert.Fail("not opened"));
                 Assert.True(_game.RunUntil(() => model.ClanBosses[0].ClanBossModelType == ClanBossModelType.InProgress));
+                // The raids tab's rules.
+                views.AddView("ClanRaidsRulesPopup");
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanRaidsRulesPopup")));
+                Close("ClanRaidsRulesPopup");
 
                 var champion = _game.Server.State.FindCharacter(other.Id).Profile.Champions[0].BaseId;
                 Assert.IsType<StartClanBossSuccess>(other.Ask(new StartClanBoss { BossId = boss.BaseId, ChampionId = champion }));
