@@ -153,7 +153,7 @@ namespace Client.Tests
 
 
         [Fact]
-        public void ClanIsCreatedItsMemberPromotedAndKickedAndTheClanDisbanded()
+        public void ClanIsCreatedItsMemberPromotedAndKickedItIsDisbandedAndAnotherIsJoinedAndLeft()
         {
             var clans = Get<IClanService>();
             if (App.ClanInfo != null)
@@ -206,6 +206,31 @@ namespace Client.Tests
             Assert.True(Host.Scenes.Tap("_dismissBtn"));
             Assert.True(_game.RunUntil(() => App.ClanInfo == null && UnityEngine.Object.FindObjectOfType<ClansScreenView>() != null));
             Assert.Null(_game.Server.State.ClanOf(Me));
+
+            // Another's open clan, among the recommended, is joined and left.
+            var leader = new OtherPlayer(_game);
+            Assert.IsType<CreateClanSuccess>(leader.Ask(new CreateClan { Title = "Clan " + _game.Server.State.Clans.Count, Logo = new ClanLogoInfo(), EntryType = ClanEntry.Opened, MinEntryLevel = 1 }));
+            var theirs = _game.Server.State.Clans.Values.Single(c => c.Members.ContainsKey(leader.Id));
+            Get<ClansSingnals.OpenClansViewSignal>().Dispatch(new ClansScreenViewModel { ClanScreenTabType = ClanScreenTabType.Join, ResetPrevInput = true });
+            ClanItem item = null;
+            Assert.True(_game.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<ClanItem>().FirstOrDefault(i => i.ClanInfo != null && i.ClanInfo.Id == theirs.Id)) != null));
+            // A touch on the list's row: the engine's mouse down and up on its collider.
+            item.gameObject.SendMessage("OnMouseDown");
+            item.gameObject.SendMessage("OnMouseUp");
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanInfoPopup")));
+            Assert.True(Host.Scenes.Tap("_btn"));
+            Assert.True(_game.RunUntil(() => App.ClanInfo != null && App.ClanInfo.Id == theirs.Id && theirs.Members.ContainsKey(Me.Id)));
+            Assert.True(_game.RunUntil(() => leader.Got<JoinClanNotification>()));
+
+            // The clan's info, once loaded, offers the leave button.
+            Assert.True(_game.RunUntil(() => Get<IClanModel>().MyClanInfo != null && Get<IClanModel>().MyClanInfo.Id == theirs.Id));
+            views.AddView("ClanDeepInfoPopup", new ClanInfoPopupVo { ClanInfo = Get<IClanModel>().MyClanInfo });
+            _game.RunFrames(1);
+            Assert.True(Host.Scenes.Tap("_leaveBtn"));
+            // This question's "no" is the leaving answer.
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_noBtn")));
+            Assert.True(_game.RunUntil(() => App.ClanInfo == null && !theirs.Members.ContainsKey(Me.Id)));
+            Assert.True(_game.RunUntil(() => leader.Got<LeaveClanNotification>()));
             screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
         }
 
