@@ -43,34 +43,33 @@ using IChatService = global::Core.Services.IChatService;
 
 namespace Client.Tests
 {
-    /// <summary>Jobs 29-33 and 35: clans, clan artifacts, clan boss raids, chat, world boss, Facebook.</summary>
-    [Collection("Started game")]
-    public class ClanJobsTests
+    /// <summary>The started game of the clan jobs' tests, with another player and the ways back to the map.</summary>
+    public abstract class ClanGame
     {
-        private readonly StartedGame _game;
+        protected readonly StartedGame _game;
 
-        public ClanJobsTests(StartedGame game)
+        protected ClanGame(StartedGame game)
         {
             _game = game;
         }
 
-        private T Get<T>()
+        protected T Get<T>()
         {
             return _game.Injector.GetInstance<T>();
         }
 
-        private IApp App
+        protected IApp App
         {
             get { return _game.App; }
         }
 
-        private Character Me
+        protected Character Me
         {
             get { return _game.Server.State.FindCharacter(App.UserData.CharacterId); }
         }
 
         /// <summary>Another player: a guest of the server's own on a raw Motor client (the chat one when chat is set).</summary>
-        private sealed class OtherPlayer
+        protected sealed class OtherPlayer
         {
             private readonly StartedGame _game;
             private MotorClient _client;
@@ -113,7 +112,7 @@ namespace Client.Tests
         }
 
         /// <summary>The player's own clan (created as its leader when he has none) with another player in it.</summary>
-        private OtherPlayer OwnClanWithOther()
+        protected OtherPlayer OwnClanWithOther()
         {
             if (App.ClanInfo == null)
             {
@@ -128,7 +127,7 @@ namespace Client.Tests
         }
 
         /// <summary>Closes the popup with its own close button.</summary>
-        private void Close(string view)
+        protected void Close(string view)
         {
             var views = Get<IViewManager>();
             Assert.True(_game.RunUntil(() =>
@@ -140,17 +139,24 @@ namespace Client.Tests
         }
 
         /// <summary>The result popup's continue (after its slide-in) loads the map.</summary>
-        private bool BackToTheMap()
+        protected bool BackToTheMap()
         {
             return _game.RunUntil(() => { Host.Scenes.Tap("_continueButton"); return SceneManager.GetActiveScene().name == "Map"; }, 60);
         }
 
+        protected static SelectArmyData Army(SelectArmyView view)
+        {
+            return (SelectArmyData)typeof(SelectArmyView).GetField("_model", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+        }
+    }
 
-
-
-
-
-
+    /// <summary>Jobs 29-33 and 35: clans, clan artifacts, clan boss raids, chat, world boss, Facebook.</summary>
+    [Collection("Started game")]
+    public class ClanJobsTests : ClanGame
+    {
+        public ClanJobsTests(StartedGame game) : base(game)
+        {
+        }
 
         [Fact]
         public void ClanIsCreatedItsMemberPromotedAndKickedItIsDisbandedAndAnotherIsJoinedAndLeft()
@@ -236,113 +242,6 @@ namespace Client.Tests
 
 
         [Fact]
-        public void ClanBossIsOpenedWaitsForItsAttackerAndTakesTheDamageOfTheFight()
-        {
-            // A player past the tutorials, whose first battle isn't the tutorial's fixed board.
-            var tutorials = App.UserInfo.CompletedTutorials;
-            var had = tutorials.ToList();
-            tutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
-            try
-            {
-                var other = OwnClanWithOther();
-                var clans = Get<IClanService>();
-                var model = Get<IClanModel>();
-                var views = Get<IViewManager>();
-                var loaded = false;
-                clans.GetMyClanInfo(() => loaded = true);
-                Assert.True(_game.RunUntil(() => loaded));
-                var boss = model.ClanBosses[0].ClanBoss;
-                clans.OpenClanBoss(boss.BaseId, boss.CurrentEvolve, null, () => Assert.Fail("not opened"));
-                Assert.True(_game.RunUntil(() => model.ClanBosses[0].ClanBossModelType == ClanBossModelType.InProgress));
-                // The raids tab's rules.
-                views.AddView("ClanRaidsRulesPopup");
-                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanRaidsRulesPopup")));
-                Close("ClanRaidsRulesPopup");
-
-                var champion = _game.Server.State.FindCharacter(other.Id).Profile.Champions[0].BaseId;
-                Assert.IsType<StartClanBossSuccess>(other.Ask(new StartClanBoss { BossId = boss.BaseId, ChampionId = champion }));
-                Assert.True(_game.RunUntil(() => model.ActiveClanBossInfo.AttackingCharacterId == other.Id));
-                Get<StartClanBossMissionSignal>().Dispatch(new ClanBossMissionInfo(boss.BaseId, model.ClanBosses[0].CurrentHp));
-                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("BossUnderAttackPopup")));
-                Assert.False(Me.Saw("StartClanBoss"));
-                Assert.IsType<FinishClanBossSuccess>(other.Ask(new FinishClanBoss { GivenDamage = 5 }));
-                Assert.True(_game.RunUntil(() => model.ActiveClanBossInfo.AttackingCharacterId == ObjectId.Empty));
-                views.CloseAllViews(true);
-
-                var hp = model.ClanBosses[0].CurrentHp;
-                var coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
-                views.AddView("StartMissionPopup", new StartClanRaidBossVo { ClanGameChampion = boss, CurrentHp = hp, TotalHp = boss.StatsInfo.Hp });
-                _game.RunFrames(1);
-                Assert.True(Host.Scenes.Tap("_playButton"));
-                Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
-                var fought = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
-                Assert.Equal(hp, fought.Model.CurrentHp);
-                fought.Damage(7);
-                ((BattleGameView)BattleGame.Instance.View).OnBackToMapClickHandler();
-                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanBossWinPopup")));
-                Assert.Equal(hp - 7, _game.Server.State.ClanOf(Me).ActiveBosses.Single(b => b.BossId == boss.BaseId).CurrentHp);
-                Assert.True(_game.RunUntil(() => model.ClanBosses[0].CurrentHp == hp - 7));
-                Assert.Equal(coins + 7, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
-                Assert.True(BackToTheMap());
-            }
-            finally
-            {
-                tutorials.Clear();
-                tutorials.UnionWith(had);
-            }
-        }
-
-        [Fact]
-        public void WorldBossTakesTheChosenArmyItsRewardsLandAndTheArmyIsFreeTheNextDay()
-        {
-            var screens = Get<INavigationService>();
-            var views = Get<IViewManager>();
-            var coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
-            var damage = App.WorldBossInfo.BossInfo.TotalDamage;
-            screens.Navigate(screens.GetScreen<WorldBossView>());
-            Get<OpenSelectArmyViewSignal>().Dispatch();
-            var view = UnityEngine.Object.FindObjectOfType<SelectArmyView>();
-            var picked = Army(view).Army.Where(a => a.Available).Take(2).ToList();
-            picked.ForEach(a => a.Selected = true);
-            view.StartSignal.Dispatch(Army(view));
-            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "BossFight"));
-            var dealt = App.WorldBossInfo.BossInfo.TotalDamage - damage;
-            Assert.True(dealt > 0);
-            Assert.Equal(Me.Profile.Boss.TotalDamage, App.WorldBossInfo.BossInfo.TotalDamage);
-            Assert.Equal(coins + dealt, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
-            Assert.True(BackToTheMap());
-            // The map opens on the boss's screen again.
-            Assert.True(_game.RunUntil(() => Get<INavigationService>().Navigator.GetCurrent() is WorldBossView));
-
-            // Used today, the army is free again after the next refresh time.
-            Get<OpenSelectArmyViewSignal>().Dispatch();
-            view = UnityEngine.Object.FindObjectOfType<SelectArmyView>();
-            Assert.All(picked, p => Assert.False(Army(view).Army.Single(a => a.ObjectId == p.ObjectId).Available));
-            App.WorldBossInfo.BossInfo.AttackTimestamp = App.WorldBossInfo.BossInfo.AttackTimestamp.AddDays(-1);
-            Get<UnlockArmySignal>().Dispatch();
-            Assert.All(picked, p => Assert.True(Army(view).Army.Single(a => a.ObjectId == p.ObjectId).Available));
-
-            // The boss's time is up: the defeat reward of the player's damage, and a new boss.
-            screens = Get<INavigationService>();
-            screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
-            var gems = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems);
-            var boss = App.WorldBossInfo.BossInfo.BossId;
-            var total = App.WorldBossInfo.BossInfo.TotalDamage;
-            _game.Server.SpawnBoss();
-            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DefeatBossRewardPopup")));
-            Assert.True(Host.Scenes.Tap("_claimRewardButton"));
-            Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DefeatBossRewardPopup")));
-            var reward = _game.Server.State.Design.BossSettings.DefeatRewards.Where(r => total >= r.MinTotalDamage).OrderBy(r => r.MinTotalDamage).Last();
-            Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems) == gems + ((GemsGameItem)reward.Reward[0]).Amount));
-            Assert.NotEqual(boss, App.WorldBossInfo.BossInfo.BossId);
-        }
-
-        private static SelectArmyData Army(SelectArmyView view)
-        {
-            return (SelectArmyData)typeof(SelectArmyView).GetField("_model", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-        }
-
-        [Fact]
         public void ClanArtifactIsAskedForAndVotedFor()
         {
             var other = OwnClanWithOther();
@@ -398,6 +297,7 @@ namespace Client.Tests
         public void FacebookSignInEndsNotSignedInAndTheSocialCallsReachTheServer()
         {
             var views = Get<IViewManager>();
+            views.CloseAllViews(true);
             views.AddView("SocialLoginPopup", null);
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("InfoPopup")));
@@ -425,6 +325,116 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => done == 3));
             Assert.True(Me.Saw("GetFacebookInvites") && Me.Saw("InviteFbFriends"));
             Assert.Contains(friend.EnergyRequesters, r => r.CharacterId == Me.Id);
+        }
+
+        /// <summary>The boss fights (jobs 31 and 33) leave the map for a fight scene, on a started game of their own.</summary>
+        public class BossFights : ClanGame, IClassFixture<StartedGame>
+        {
+            public BossFights(StartedGame game) : base(game)
+            {
+            }
+
+            [Fact]
+            public void ClanBossIsOpenedWaitsForItsAttackerAndTakesTheDamageOfTheFight()
+            {
+                // A player past the tutorials, whose first battle isn't the tutorial's fixed board.
+                var tutorials = App.UserInfo.CompletedTutorials;
+                var had = tutorials.ToList();
+                tutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
+                try
+                {
+                    var other = OwnClanWithOther();
+                    var clans = Get<IClanService>();
+                    var model = Get<IClanModel>();
+                    var views = Get<IViewManager>();
+                    var loaded = false;
+                    clans.GetMyClanInfo(() => loaded = true);
+                    Assert.True(_game.RunUntil(() => loaded));
+                    var boss = model.ClanBosses[0].ClanBoss;
+                    clans.OpenClanBoss(boss.BaseId, boss.CurrentEvolve, null, () => Assert.Fail("not opened"));
+                    Assert.True(_game.RunUntil(() => model.ClanBosses[0].ClanBossModelType == ClanBossModelType.InProgress));
+                    // The raids tab's rules.
+                    views.AddView("ClanRaidsRulesPopup");
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanRaidsRulesPopup")));
+                    Close("ClanRaidsRulesPopup");
+
+                    var champion = _game.Server.State.FindCharacter(other.Id).Profile.Champions[0].BaseId;
+                    Assert.IsType<StartClanBossSuccess>(other.Ask(new StartClanBoss { BossId = boss.BaseId, ChampionId = champion }));
+                    Assert.True(_game.RunUntil(() => model.ActiveClanBossInfo.AttackingCharacterId == other.Id));
+                    Get<StartClanBossMissionSignal>().Dispatch(new ClanBossMissionInfo(boss.BaseId, model.ClanBosses[0].CurrentHp));
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("BossUnderAttackPopup")));
+                    Assert.False(Me.Saw("StartClanBoss"));
+                    Assert.IsType<FinishClanBossSuccess>(other.Ask(new FinishClanBoss { GivenDamage = 5 }));
+                    Assert.True(_game.RunUntil(() => model.ActiveClanBossInfo.AttackingCharacterId == ObjectId.Empty));
+                    views.CloseAllViews(true);
+
+                    var hp = model.ClanBosses[0].CurrentHp;
+                    var coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
+                    views.AddView("StartMissionPopup", new StartClanRaidBossVo { ClanGameChampion = boss, CurrentHp = hp, TotalHp = boss.StatsInfo.Hp });
+                    _game.RunFrames(1);
+                    Assert.True(Host.Scenes.Tap("_playButton"));
+                    Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
+                    var fought = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
+                    Assert.Equal(hp, fought.Model.CurrentHp);
+                    fought.Damage(7);
+                    ((BattleGameView)BattleGame.Instance.View).OnBackToMapClickHandler();
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanBossWinPopup")));
+                    Assert.Equal(hp - 7, _game.Server.State.ClanOf(Me).ActiveBosses.Single(b => b.BossId == boss.BaseId).CurrentHp);
+                    Assert.True(_game.RunUntil(() => model.ClanBosses[0].CurrentHp == hp - 7));
+                    Assert.Equal(coins + 7, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
+                    Assert.True(BackToTheMap());
+                }
+                finally
+                {
+                    tutorials.Clear();
+                    tutorials.UnionWith(had);
+                }
+            }
+
+            [Fact]
+            public void WorldBossTakesTheChosenArmyItsRewardsLandAndTheArmyIsFreeTheNextDay()
+            {
+                var screens = Get<INavigationService>();
+                var views = Get<IViewManager>();
+                var coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
+                var damage = App.WorldBossInfo.BossInfo.TotalDamage;
+                screens.Navigate(screens.GetScreen<WorldBossView>());
+                Get<OpenSelectArmyViewSignal>().Dispatch();
+                var view = UnityEngine.Object.FindObjectOfType<SelectArmyView>();
+                var picked = Army(view).Army.Where(a => a.Available).Take(2).ToList();
+                picked.ForEach(a => a.Selected = true);
+                view.StartSignal.Dispatch(Army(view));
+                Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "BossFight"));
+                var dealt = App.WorldBossInfo.BossInfo.TotalDamage - damage;
+                Assert.True(dealt > 0);
+                Assert.Equal(Me.Profile.Boss.TotalDamage, App.WorldBossInfo.BossInfo.TotalDamage);
+                Assert.Equal(coins + dealt, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
+                Assert.True(BackToTheMap());
+                // The map opens on the boss's screen again.
+                Assert.True(_game.RunUntil(() => Get<INavigationService>().Navigator.GetCurrent() is WorldBossView));
+
+                // Used today, the army is free again after the next refresh time.
+                Get<OpenSelectArmyViewSignal>().Dispatch();
+                view = UnityEngine.Object.FindObjectOfType<SelectArmyView>();
+                Assert.All(picked, p => Assert.False(Army(view).Army.Single(a => a.ObjectId == p.ObjectId).Available));
+                App.WorldBossInfo.BossInfo.AttackTimestamp = App.WorldBossInfo.BossInfo.AttackTimestamp.AddDays(-1);
+                Get<UnlockArmySignal>().Dispatch();
+                Assert.All(picked, p => Assert.True(Army(view).Army.Single(a => a.ObjectId == p.ObjectId).Available));
+
+                // The boss's time is up: the defeat reward of the player's damage, and a new boss.
+                screens = Get<INavigationService>();
+                screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
+                var gems = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems);
+                var boss = App.WorldBossInfo.BossInfo.BossId;
+                var total = App.WorldBossInfo.BossInfo.TotalDamage;
+                _game.Server.SpawnBoss();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DefeatBossRewardPopup")));
+                Assert.True(Host.Scenes.Tap("_claimRewardButton"));
+                Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DefeatBossRewardPopup")));
+                var reward = _game.Server.State.Design.BossSettings.DefeatRewards.Where(r => total >= r.MinTotalDamage).OrderBy(r => r.MinTotalDamage).Last();
+                Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems) == gems + ((GemsGameItem)reward.Reward[0]).Amount));
+                Assert.NotEqual(boss, App.WorldBossInfo.BossInfo.BossId);
+            }
         }
 
         /// <summary>The rules the jobs rest on, as the client has them; no started game.</summary>
