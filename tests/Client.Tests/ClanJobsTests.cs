@@ -159,7 +159,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ClanIsCreatedItsMemberPromotedAndKickedItIsDisbandedAndAnotherIsJoinedAndLeft()
+        public void ClanIsCreatedItsMemberPromotedAndKickedItsSettingsSavedItIsDisbandedAndAnotherIsJoinedAndLeft()
         {
             var clans = Get<IClanService>();
             if (App.ClanInfo != null)
@@ -207,7 +207,17 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => !clan.Members.ContainsKey(other.Id) && !views.IsViewActiveAndEnabled("ClanMemberInfoPopup")));
             Assert.True(other.Got<KickClanMemberNotification>());
 
-            views.AddView("DismissClanPopup", new DismissClanPopupViewModel(Get<IClanModel>().MyClanInfo));
+            // The clan's settings: a new description saved, then the clan disbanded from there.
+            Assert.True(_game.RunUntil(() => Get<IClanModel>().MyClanInfo != null));
+            Get<ClansSingnals.OpenClanSettingsViewSignal>().Dispatch(new ClanSettingsScreenModel { ClanInfo = Get<IClanModel>().MyClanInfo });
+            var settings = UnityEngine.Object.FindObjectOfType<ClanSettingsScreenView>();
+            settings.GetComponentsInChildren<UnityEngine.UI.InputField>(true).Single(f => f.name == "_clanDescription").text = "Open to all";
+            _game.RunFrames(1);
+            Assert.True(Host.Scenes.Tap("_saveButton"));
+            Assert.True(_game.RunUntil(() => clan.Description == "Open to all" && Get<IClanModel>().MyClanInfo.Description == "Open to all"));
+            Get<ClansSingnals.OpenClanSettingsViewSignal>().Dispatch(new ClanSettingsScreenModel { ClanInfo = Get<IClanModel>().MyClanInfo });
+            _game.RunFrames(1);
+            Assert.True(Host.Scenes.Tap("_dismissButton"));
             _game.RunFrames(1);
             Assert.True(Host.Scenes.Tap("_dismissBtn"));
             Assert.True(_game.RunUntil(() => App.ClanInfo == null && UnityEngine.Object.FindObjectOfType<ClansScreenView>() != null));
@@ -265,35 +275,6 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ChatCarriesGeneralClanAndPrivateMessages()
-        {
-            Assert.True(Me.Saw("JoinChat"));
-            var other = OwnClanWithOther();
-            var chat = Get<IChatService>();
-            var received = new List<Motor.Protocol.Messages.ChatMessage>();
-            Get<ChatSignals.MessageRecievedSignal>().AddListener(received.Add);
-            Assert.True(_game.RunUntil(() => Get<IClanModel>().InClanChatNow));
-
-            var sent = false;
-            chat.SendMessage(ChatType.Global, null, "hello all", () => sent = true);
-            Assert.True(_game.RunUntil(() => sent && chat.GetMessages(ChatType.Global).Any(m => m.Body == "hello all" && m.IsUser)));
-
-            var otherChat = new OtherPlayer(_game, other);
-            Assert.IsType<EnterClanChatSuccess>(otherChat.Ask(new EnterClanChat()));
-            Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "clan hi" }));
-            Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Global, RecipientId = Me.Id, Body = "psst" }));
-            Assert.True(_game.RunUntil(() => received.Count == 3));
-            Assert.Contains(chat.GetMessages(ChatType.Clan), m => m.Body == "clan hi" && m.SenderId == other.Id);
-            Assert.Contains(chat.GetMessages(ChatType.Private), m => m.Body == "psst");
-
-            chat.LeaveClanChat();
-            Assert.True(_game.RunUntil(() => !Get<IClanModel>().InClanChatNow));
-            Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "gone?" }));
-            _game.RunFrames(20);
-            Assert.Equal(3, received.Count);
-        }
-
-        [Fact]
         public void FacebookSignInEndsNotSignedInAndTheSocialCallsReachTheServer()
         {
             var views = Get<IViewManager>();
@@ -327,11 +308,44 @@ namespace Client.Tests
             Assert.Contains(friend.EnergyRequesters, r => r.CharacterId == Me.Id);
         }
 
-        /// <summary>The boss fights (jobs 31 and 33) leave the map for a fight scene, on a started game of their own.</summary>
-        public class BossFights : ClanGame, IClassFixture<StartedGame>
+        /// <summary>
+        /// On a started game of their own: the boss fights (jobs 31 and 33) leave the map for a
+        /// fight scene, and the chat (job 32) stays joined as the first player of a game that
+        /// later takes another profile.
+        /// </summary>
+        public class OwnGame : ClanGame, IClassFixture<StartedGame>
         {
-            public BossFights(StartedGame game) : base(game)
+            public OwnGame(StartedGame game) : base(game)
             {
+            }
+
+            [Fact]
+            public void ChatCarriesGeneralClanAndPrivateMessages()
+            {
+                Assert.True(Me.Saw("JoinChat"));
+                var other = OwnClanWithOther();
+                var chat = Get<IChatService>();
+                var received = new List<Motor.Protocol.Messages.ChatMessage>();
+                Get<ChatSignals.MessageRecievedSignal>().AddListener(received.Add);
+                Assert.True(_game.RunUntil(() => Get<IClanModel>().InClanChatNow));
+
+                var sent = false;
+                chat.SendMessage(ChatType.Global, null, "hello all", () => sent = true);
+                Assert.True(_game.RunUntil(() => sent && chat.GetMessages(ChatType.Global).Any(m => m.Body == "hello all" && m.IsUser)));
+
+                var otherChat = new OtherPlayer(_game, other);
+                Assert.IsType<EnterClanChatSuccess>(otherChat.Ask(new EnterClanChat()));
+                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "clan hi" }));
+                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Global, RecipientId = Me.Id, Body = "psst" }));
+                Assert.True(_game.RunUntil(() => received.Count == 3));
+                Assert.Contains(chat.GetMessages(ChatType.Clan), m => m.Body == "clan hi" && m.SenderId == other.Id);
+                Assert.Contains(chat.GetMessages(ChatType.Private), m => m.Body == "psst");
+
+                chat.LeaveClanChat();
+                Assert.True(_game.RunUntil(() => !Get<IClanModel>().InClanChatNow));
+                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "gone?" }));
+                _game.RunFrames(20);
+                Assert.Equal(3, received.Count);
             }
 
             [Fact]
