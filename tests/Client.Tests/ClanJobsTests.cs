@@ -349,7 +349,7 @@ namespace Client.Tests
             }
 
             [Fact]
-            public void ClanBossIsOpenedWaitsForItsAttackerAndTakesTheDamageOfTheFight()
+            public void ClanBossIsOpenedWaitsForItsAttackerFallsInTheFightAndItsRewardsLand()
             {
                 // A player past the tutorials, whose first battle isn't the tutorial's fixed board.
                 var tutorials = App.UserInfo.CompletedTutorials;
@@ -388,15 +388,21 @@ namespace Client.Tests
                     _game.RunFrames(1);
                     Assert.True(Host.Scenes.Tap("_playButton"));
                     Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
+                    // The new player again, whom the map greets with no daily reward.
+                    tutorials.Clear();
+                    tutorials.UnionWith(had);
                     var fought = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
                     Assert.Equal(hp, fought.Model.CurrentHp);
-                    fought.Damage(7);
-                    ((BattleGameView)BattleGame.Instance.View).OnBackToMapClickHandler();
-                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanBossWinPopup")));
-                    Assert.Equal(hp - 7, _game.Server.State.ClanOf(Me).ActiveBosses.Single(b => b.BossId == boss.BaseId).CurrentHp);
-                    Assert.True(_game.RunUntil(() => model.ClanBosses[0].CurrentHp == hp - 7));
-                    Assert.Equal(coins + 7, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
+                    // The boss falls: the fight ends, its damage is sent, and the clan's defeat reward waits on the map.
+                    fought.Damage(hp);
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanBossWinPopup"), 40));
+                    Assert.Contains(_game.Server.State.ClanOf(Me).KilledBosses, k => k.BossId == boss.BaseId);
+                    Assert.Equal(coins + hp, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
                     Assert.True(BackToTheMap());
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DefeatClanBossRewardPopup"), 40));
+                    _game.RunFrames(1);
+                    Assert.True(Host.Scenes.Tap("_claimBtn"));
+                    Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins) == coins + hp + 50));
                 }
                 finally
                 {
