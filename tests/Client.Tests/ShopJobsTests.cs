@@ -9,12 +9,17 @@ using Minonix.Client.Core.AsyncToken;
 using Minonix.Client.Core.Market;
 using Minonix.Client.Factory;
 using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views;
+using Minonix.Client.Gui.Views.Hud;
+using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.Popup.EnterPromoCodePopup;
 using Minonix.Client.Gui.Views.Popup.MailBox;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources.Signals;
 using Minonix.Client.Gui.Views.Popup.OutOfResources;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
+using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Views.Screens.Settings;
 using Minonix.Client.Market.Items;
 using Minonix.Client.Network;
 using Minonix.Client.Scripts.Core.Services;
@@ -259,15 +264,18 @@ namespace Client.Tests
             var live = new ActiveOffer { PackageId = personal.Id, SegmentId = segment.Id, Timestamp = DateTime.UtcNow };
             var expired = new ActiveOffer { PackageId = personal.Id, SegmentId = segment.Id, Timestamp = DateTime.UtcNow - segment.Expiration - TimeSpan.FromMinutes(1) };
 
+            // The map shows the offer's button while an offer is live.
+            var button = UnityEngine.Object.FindObjectOfType<MapScreenView>().GetComponentsInChildren<SpecialOfferButton>(true).Single().transform.parent.gameObject;
+
             _game.Server.PushNow(Me.Id, new ActiveOffersUpdated { ActiveOffers = new List<ActiveOffer> { expired, live } });
-            Assert.True(_game.RunUntil(() => offers.ActiveOffer != null));
+            Assert.True(_game.RunUntil(() => offers.ActiveOffer != null && button.activeSelf));
             Assert.Equal(live.Timestamp, offers.ActiveOffer.Timestamp);
             // A personal pack takes its price and store product from the segment the offer names.
             Assert.Equal(segment.Price.Amount, ((MarketPack)personal).GetPrice().Amount);
             Assert.Equal(((DollarsPrice)segment.Price).ProductId, ((MarketPack)personal).GetProductId());
 
             _game.Server.PushNow(Me.Id, new ActiveOffersUpdated { ActiveOffers = new List<ActiveOffer>() });
-            Assert.True(_game.RunUntil(() => offers.ActiveOffer == null));
+            Assert.True(_game.RunUntil(() => offers.ActiveOffer == null && !button.activeSelf));
         }
 
         [Fact]
@@ -301,13 +309,22 @@ namespace Client.Tests
             var views = Views;
             views.CloseAllViews(true);
             GrantGems(10);
+            // Five energy spent (as a battle would): the server pushes what is left.
+            var max = App.UserInfo.MaxEnergy.Value;
+            int energy;
+            lock (_game.Server.State)
+                energy = Me.Profile.Energy = max - 5;
+            _game.Server.PushNow(Me.Id, new UserUpdateResponse { Energy = energy });
+            Assert.True(_game.RunUntil(() => App.UserInfo.Energy.Value == energy));
             var sent = SentFromNow();
             var gems = Me.Profile.Gems;
-            var energy = Me.Profile.Energy;
 
-            var data = new NotEnoughEnergyData { Amount = 5 };
-            _game.Injector.GetInstance<NoEnergySignal>().Dispatch(data);
+            // The HUD's energy button asks for what is missing up to the maximum.
+            NotEnoughEnergyData data = null;
+            _game.Injector.GetInstance<NoEnergySignal>().AddOnce(x => data = x);
+            Tap(UnityEngine.Object.FindObjectOfType<HUDView>(), "_energyButton");
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("NotEnoughEnergyPopup") && sent("GetEnergyCost")));
+            Assert.Equal(5, data.Amount);
             // The ads stand-in has none, so asking friends is offered instead of a video.
             Assert.True(sent("TryViewAdForEnergy"));
             Assert.True(data.IsFriendRequest);
@@ -317,8 +334,42 @@ namespace Client.Tests
             Tap(views.GetView("NotEnoughEnergyPopup"), "_refillButton");
             Assert.True(_game.RunUntil(() => sent("BuyEnergy") && !views.IsViewActiveAndEnabled("NotEnoughEnergyPopup")));
             Assert.True(_game.RunUntil(WalletIsTheServers));
-            Assert.Equal(energy + 5, App.UserInfo.Energy.Value);
+            Assert.Equal(max, App.UserInfo.Energy.Value);
             Assert.Equal(gems - 5 * _game.Server.State.Data.GemsPerEnergy, Wallet(CurrencyType.Gems));
+        }
+
+        [Fact]
+        public void TheDailyRewardFromTheLoginIsCollectedIntoTheWallet()
+        {
+            var views = Views;
+            views.CloseAllViews(true);
+            var daily = App.UserInfo.UserDailyReward;
+            Assert.NotNull(daily);
+            var level = App.UserInfo.Progress.LevelInfo.Level;
+            var day = App.Settings.DailyRewards.First(d => d.FromLevel <= level && d.ToLevel >= level).RewardItems.Single(i => i.Day == daily.CurrentDay);
+            var coins = Wallet(CurrencyType.Coins);
+            var gems = Wallet(CurrencyType.Gems);
+            var dust = Wallet(CurrencyType.Dust);
+            try
+            {
+                // As the map screen shows it when it loads.
+                views.SetView("DailyRewardPopup");
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup")));
+                _game.RunFrames(5);
+                Tap(views.GetView("DailyRewardPopup"), "_collectButton");
+                Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DailyRewardPopup")), "the reward was not collected");
+                Assert.Null(App.UserInfo.UserDailyReward);
+                Assert.Equal(coins + day.Coins, Wallet(CurrencyType.Coins));
+                Assert.Equal(gems + day.Gems, Wallet(CurrencyType.Gems));
+                Assert.Equal(dust + day.Dust, Wallet(CurrencyType.Dust));
+            }
+            finally
+            {
+                // The server granted the reward at the login; the shared game's wallet goes back to what the server holds.
+                App.UserInfo.UserDailyReward = daily;
+                _game.Server.PushNow(Me.Id, new UserUpdateResponse { Coins = Me.Profile.Coins, Gems = Me.Profile.Gems, Dust = Me.Profile.Dust });
+                _game.RunUntil(WalletIsTheServers);
+            }
         }
 
         [Fact]
@@ -352,26 +403,40 @@ namespace Client.Tests
         {
             var views = Views;
             views.CloseAllViews(true);
+            var navigation = _game.Injector.GetInstance<INavigationService>();
             var sent = SentFromNow();
-            views.SetView("EnterPromoCodePopup", new EnterPromoCodeVo());
-            var popup = (EnterPromoCodePopup)views.GetView("EnterPromoCodePopup");
-            var result = popup.GetComponentsInChildren<LocalizedText>(true).Single(x => x.name == "_onEnteredCodeText");
+            try
+            {
+                // From the main menu's settings screen, as a user enters a code.
+                Tap(UnityEngine.Object.FindObjectOfType<MainMenuBarView>(), "_settingsButton");
+                var settings = navigation.GetScreen<SettingsScreenView>();
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == settings));
+                Tap(settings, "_openEnterPromoCodeButton");
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("EnterPromoCodePopup")));
+                var popup = (EnterPromoCodePopup)views.GetView("EnterPromoCodePopup");
+                var result = popup.GetComponentsInChildren<LocalizedText>(true).Single(x => x.name == "_onEnteredCodeText");
 
-            popup.InputField.Text = "NOSUCH1";
-            Tap(popup, "_uiItem", "_confirmButton");
-            Assert.True(_game.RunUntil(() => !string.IsNullOrEmpty(result.localizedKey)));
-            Assert.True(sent("UsePromoCode"));
-            Assert.Equal("EnterPromoCodeFail" + UsePromoCodeFail.FailedReason.NotFound, result.localizedKey);
+                popup.InputField.Text = "NOSUCH1";
+                Tap(popup, "_uiItem", "_confirmButton");
+                Assert.True(_game.RunUntil(() => !string.IsNullOrEmpty(result.localizedKey)));
+                Assert.True(sent("UsePromoCode"));
+                Assert.Equal("EnterPromoCodeFail" + UsePromoCodeFail.FailedReason.NotFound, result.localizedKey);
 
-            var mail = _game.Injector.GetInstance<IMailBoxModel>();
-            Await<bool>(done => _game.Injector.GetInstance<IMailBoxService>().GetMailBoxCount(done));
-            var count = mail.MailBoxValuesCount;
-            popup.InputField.Text = "WELCOME";
-            Tap(popup, "_uiItem", "_confirmButton");
-            Assert.True(_game.RunUntil(() => result.localizedKey == "EnterPromoCodeSuccess"));
-            // The code's reward comes as mail, which the mediator counts before it shows success.
-            Assert.Equal(count + 1, mail.MailBoxValuesCount);
-            views.CloseAllViews(true);
+                var mail = _game.Injector.GetInstance<IMailBoxModel>();
+                Await<bool>(done => _game.Injector.GetInstance<IMailBoxService>().GetMailBoxCount(done));
+                var count = mail.MailBoxValuesCount;
+                popup.InputField.Text = "WELCOME";
+                Tap(popup, "_uiItem", "_confirmButton");
+                Assert.True(_game.RunUntil(() => result.localizedKey == "EnterPromoCodeSuccess"));
+                // The code's reward comes as mail, which the mediator counts before it shows success.
+                Assert.Equal(count + 1, mail.MailBoxValuesCount);
+            }
+            finally
+            {
+                views.CloseAllViews(true);
+                navigation.GoBack();
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
+            }
         }
 
         [Fact]
@@ -406,25 +471,29 @@ namespace Client.Tests
                 var model = _game.Injector.GetInstance<IMailBoxModel>();
                 var mail = _game.Injector.GetInstance<IMailBoxService>();
                 var energy = Me.Profile.Energy;
+                var views = Views;
+                views.CloseAllViews(true);
                 var sent = SentFromNow();
 
-                var loaded = false;
-                _game.Injector.GetInstance<OnGetMailBoxSignal>().AddOnce(() => loaded = true);
-                _game.Injector.GetInstance<GetMailBoxSignal>().Dispatch();
-                Assert.True(_game.RunUntil(() => loaded));
-                Assert.True(sent("GetInbox"));
+                // As the HUD's mailbox button opens it: the popup loads the inbox and lists a row for each.
+                views.AddView("MailBoxPopup", new MailBoxPopupVo());
                 var ids = new[] { ask.Id, given.Id, gift.Id, join.Id, reward.RewardId, message.MessageId };
                 Func<ObjectId, MailBoxType?> row = id => model.MailBoxValues.Where(x => x.Id == id).Select(x => (MailBoxType?)x.Type).SingleOrDefault();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("MailBoxPopup") && ids.All(id => row(id) != null)));
+                Assert.True(sent("GetInbox"));
                 Assert.Equal(new MailBoxType?[] { MailBoxType.EnergyRequest, MailBoxType.EnergyResponce, MailBoxType.GiftRequest, MailBoxType.ClanRequest,
                     MailBoxType.PromoGiftGems, MailBoxType.NewClanLeader }, ids.Select(row));
+                var popup = (MailBoxPopup)views.GetView("MailBoxPopup");
+                _game.RunFrames(5);
+                Action<ObjectId, string> tapRow = (id, button) => Tap(popup.MailBoxList.Items.Single(x => x.MailBoxVo.Id == id), button);
 
+                tapRow(ask.Id, "_tk2dUiItemBtn");
+                tapRow(given.Id, "_tk2dUiItemBtn");
+                tapRow(join.Id, "_refuseBtn");
                 var gifts = Await<List<GiftReward>>(done => mail.AcceptGift(new List<ObjectId> { gift.Id }, done));
                 Assert.Equal(state.Data.Gift.Coins, gifts.Single().Coins);
                 Assert.Equal(7, Await<UserReward>(done => mail.TakeReward(new List<ObjectId> { reward.RewardId }, done)).Gems);
-                mail.GiveEnergy(ask.Id);
-                mail.ConsumeEnergy(given.Id);
                 mail.ReadMessage(new List<ObjectId> { message.MessageId });
-                mail.RejectJoinClan(join.Id, () => { }, reason => Assert.Fail(reason.ToString()));
                 Assert.True(_game.RunUntil(() => ids.All(id => row(id) == null)));
                 Assert.True(sent("AcceptGift") && sent("TakeReward") && sent("GiveEnergy") && sent("ConsumeEnergy") && sent("ReadMessage") && sent("RejectJoinClan"));
                 Assert.Single(friend.EnergyResponders);
@@ -436,6 +505,7 @@ namespace Client.Tests
             }
             finally
             {
+                Views.CloseAllViews(true);
                 lock (state)
                 {
                     state.Clans.Remove(clan.Id);
