@@ -309,9 +309,9 @@ namespace Client.Tests
         }
 
         /// <summary>
-        /// On a started game of their own: the boss fights (jobs 31 and 33) leave the map for a
-        /// fight scene, and the chat (job 32) stays joined as the first player of a game that
-        /// later takes another profile.
+        /// On a started game of their own: the clan boss fight (job 31) leaves the map for the
+        /// battle, and the chat (job 32) stays joined as the first player of a game that later
+        /// takes another profile.
         /// </summary>
         public class OwnGame : ClanGame, IClassFixture<StartedGame>
         {
@@ -409,6 +409,14 @@ namespace Client.Tests
                     tutorials.Clear();
                     tutorials.UnionWith(had);
                 }
+            }
+        }
+
+        /// <summary>The world boss (job 33) fights in a scene of its own, on a started game of its own.</summary>
+        public class WorldBossGame : ClanGame, IClassFixture<StartedGame>
+        {
+            public WorldBossGame(StartedGame game) : base(game)
+            {
             }
 
             [Fact]
