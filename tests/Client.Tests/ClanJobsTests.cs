@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Tutorials;
 using Common.Models.Clans;
 using Core.Services.Domain;
 using GameServer;
@@ -9,14 +11,20 @@ using Gui.Views.Screens.Chat.Domain;
 using Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest.Signals;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.Domain;
+using Minonix.Client.Battle.Game;
+using Minonix.Client.Battle.Type;
 using Minonix.Client.Common;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
 using Minonix.Client.Gui.Views.Popup.ClanInfo;
+using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Popup.StartMission;
+using Minonix.Client.Gui.Views.Screens.Clans;
+using Minonix.Client.Gui.Views.WorldBoss;
 using Minonix.Client.Gui.Views.WorldBoss.SelectArmy;
+using Minonix.Client.Gui.Views.WorldBoss.SelectArmy.Domain;
 using Minonix.Client.Gui.Views.WorldBoss.Signals;
 using Minonix.Client.Network;
 using Minonix.Client.Scripts.Core.Services;
@@ -35,34 +43,33 @@ using IChatService = global::Core.Services.IChatService;
 
 namespace Client.Tests
 {
-    /// <summary>Jobs 29-33 and 35: clans, clan artifacts, clan boss raids, chat, world boss, Facebook.</summary>
-    [Collection("Started game")]
-    public class ClanJobsTests
+    /// <summary>The started game of the clan jobs' tests, with another player and the ways back to the map.</summary>
+    public abstract class ClanGame
     {
-        private readonly StartedGame _game;
+        protected readonly StartedGame _game;
 
-        public ClanJobsTests(StartedGame game)
+        protected ClanGame(StartedGame game)
         {
             _game = game;
         }
 
-        private T Get<T>()
+        protected T Get<T>()
         {
             return _game.Injector.GetInstance<T>();
         }
 
-        private IApp App
+        protected IApp App
         {
             get { return _game.App; }
         }
 
-        private Character Me
+        protected Character Me
         {
             get { return _game.Server.State.FindCharacter(App.UserData.CharacterId); }
         }
 
         /// <summary>Another player: a guest of the server's own on a raw Motor client (the chat one when chat is set).</summary>
-        private sealed class OtherPlayer
+        protected sealed class OtherPlayer
         {
             private readonly StartedGame _game;
             private MotorClient _client;
@@ -105,7 +112,7 @@ namespace Client.Tests
         }
 
         /// <summary>The player's own clan (created as its leader when he has none) with another player in it.</summary>
-        private OtherPlayer OwnClanWithOther()
+        protected OtherPlayer OwnClanWithOther()
         {
             if (App.ClanInfo == null)
             {
@@ -119,16 +126,347 @@ namespace Client.Tests
             return other;
         }
 
+        /// <summary>Closes the popup with its own close button.</summary>
+        protected void Close(string view)
+        {
+            var views = Get<IViewManager>();
+            Assert.True(_game.RunUntil(() =>
+            {
+                var button = views.GetView(view).GetComponentsInChildren<tk2dUIItem>(true).FirstOrDefault(b => b.name == "_closeButton");
+                if (button != null) button.SimulateClick();
+                return !views.IsViewActiveAndEnabled(view);
+            }));
+        }
+
         /// <summary>The result popup's continue (after its slide-in) loads the map.</summary>
-        private bool BackToTheMap()
+        protected bool BackToTheMap()
         {
             return _game.RunUntil(() => { Host.Scenes.Tap("_continueButton"); return SceneManager.GetActiveScene().name == "Map"; }, 60);
         }
 
+        protected static SelectArmyData Army(SelectArmyView view)
+        {
+            return (SelectArmyData)typeof(SelectArmyView).GetField("_model", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+        }
+    }
+
+    /// <summary>Jobs 29-33 and 35: clans, clan artifacts, clan boss raids, chat, world boss, Facebook.</summary>
+    [Collection("Started game")]
+    public class ClanJobsTests : ClanGame
+    {
+        public ClanJobsTests(StartedGame game) : base(game)
+        {
+        }
+
+        [Fact]
+        public void ClanIsCreatedItsMemberPromotedAndKickedItsSettingsSavedItIsDisbandedAndAnotherIsJoinedAndLeft()
+        {
+            var clans = Get<IClanService>();
+            var views = Get<IViewManager>();
+            // No popup left by an earlier test in the way.
+            views.CloseAllViews(true);
+            if (App.ClanInfo != null)
+            {
+                var left = false;
+                clans.DisbandClan(() => left = true, reason => Assert.Fail(reason.ToString()));
+                Assert.True(_game.RunUntil(() => left));
+            }
+            // Clans open after a mission the new guest hasn't played.
+            var opens = Get<ISettings>().ClanSettings.OpensAfterMission;
+            if (!Me.Profile.CompletedMissions.Any(m => m.Id == opens))
+                Me.Profile.CompletedMissions.Add(new CompletedMission { Id = opens });
+            App.UserInfo.CampaignProgress.CompletedMissionIds[opens] = new CompletedMission { Id = opens };
+            var screens = Get<INavigationService>();
+            screens.Navigate(screens.GetScreen<BaseClansScreenView>());
+            Get<ClansSingnals.OpenClansViewSignal>().Dispatch(new ClansScreenViewModel { ClanScreenTabType = ClanScreenTabType.Create, ResetPrevInput = true });
+            var create = UnityEngine.Object.FindObjectOfType<CreateClanSubscreenView>();
+            create.GetComponentsInChildren<UnityEngine.UI.InputField>(true).Single(f => f.name == "_nameInputField").text = "Clan " + _game.Server.State.Clans.Count;
+            _game.RunFrames(1);
+            // The entry picker's next choice: an open clan.
+            create.GetComponentsInChildren<Minonix.Client.Gui.Widgets.Pickers.TextPicker>(true).Single(p => p.name == "_entryPicker")
+                .GetComponentsInChildren<tk2dUIItem>(true).Single(b => b.name == "_nextItemBtn").SimulateClick();
+            Assert.True(Host.Scenes.Tap("_createButton"));
+            Assert.True(_game.RunUntil(() => App.ClanInfo != null));
+            var clan = _game.Server.State.ClanOf(Me);
+            Assert.Equal(ClanRights.Leader, clan.Members[Me.Id]);
+
+            var other = new OtherPlayer(_game);
+            Assert.IsType<JoinClanSuccess>(other.Ask(new JoinClan { ClanId = App.ClanInfo.Id }));
+            List<ClanMemberModel> members = null;
+            clans.GetClanMembers(App.ClanInfo.Id, list => members = list);
+            Assert.True(_game.RunUntil(() => members != null));
+            var member = members.Single(m => m.CharacterId == other.Id);
+
+            views.AddView("ClanMemberInfoPopup", new ClanInfoPopupVo { ClanMemberModel = member });
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_promoteBtn")));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_yesBtn")));
+            Assert.True(_game.RunUntil(() => clan.Members[other.Id] == ClanRights.Officer && member.Rights == ClanRights.Officer));
+            Assert.True(_game.RunUntil(() => other.Got<PromoteClanMemberNotification>()));
+            Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("YesNoPopup")));
+
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_kickBtn")));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_yesBtn")));
+            Assert.True(_game.RunUntil(() => !clan.Members.ContainsKey(other.Id) && !views.IsViewActiveAndEnabled("ClanMemberInfoPopup")));
+            Assert.True(_game.RunUntil(() => other.Got<KickClanMemberNotification>()));
+
+            // The clan's settings: a new description saved, then the clan disbanded from there.
+            Assert.True(_game.RunUntil(() => Get<IClanModel>().MyClanInfo != null));
+            Get<ClansSingnals.OpenClanSettingsViewSignal>().Dispatch(new ClanSettingsScreenModel { ClanInfo = Get<IClanModel>().MyClanInfo });
+            var settings = UnityEngine.Object.FindObjectOfType<ClanSettingsScreenView>();
+            settings.GetComponentsInChildren<UnityEngine.UI.InputField>(true).Single(f => f.name == "_clanDescription").text = "Open to all";
+            _game.RunFrames(1);
+            Assert.True(Host.Scenes.Tap("_saveButton"));
+            Assert.True(_game.RunUntil(() => clan.Description == "Open to all" && Get<IClanModel>().MyClanInfo.Description == "Open to all"));
+            Get<ClansSingnals.OpenClanSettingsViewSignal>().Dispatch(new ClanSettingsScreenModel { ClanInfo = Get<IClanModel>().MyClanInfo });
+            _game.RunFrames(1);
+            Assert.True(Host.Scenes.Tap("_dismissButton"));
+            _game.RunFrames(1);
+            Assert.True(Host.Scenes.Tap("_dismissBtn"));
+            Assert.True(_game.RunUntil(() => App.ClanInfo == null && UnityEngine.Object.FindObjectOfType<ClansScreenView>() != null));
+            Assert.Null(_game.Server.State.ClanOf(Me));
+
+            // Another's open clan, among the recommended, is joined and left.
+            var leader = new OtherPlayer(_game);
+            Assert.IsType<CreateClanSuccess>(leader.Ask(new CreateClan { Title = "Clan " + _game.Server.State.Clans.Count, Logo = new ClanLogoInfo(), EntryType = ClanEntry.Opened, MinEntryLevel = 1 }));
+            var theirs = _game.Server.State.Clans.Values.Single(c => c.Members.ContainsKey(leader.Id));
+            Get<ClansSingnals.OpenClansViewSignal>().Dispatch(new ClansScreenViewModel { ClanScreenTabType = ClanScreenTabType.Join, ResetPrevInput = true });
+            ClanItem item = null;
+            Assert.True(_game.RunUntil(() => (item = UnityEngine.Object.FindObjectsOfType<ClanItem>().FirstOrDefault(i => i.ClanInfo != null && i.ClanInfo.Id == theirs.Id)) != null));
+            // A touch on the list's row: the engine's mouse down and up on its collider.
+            item.gameObject.SendMessage("OnMouseDown");
+            item.gameObject.SendMessage("OnMouseUp");
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanInfoPopup")));
+            Assert.True(Host.Scenes.Tap("_btn"));
+            Assert.True(_game.RunUntil(() => App.ClanInfo != null && App.ClanInfo.Id == theirs.Id && theirs.Members.ContainsKey(Me.Id)));
+            Assert.True(_game.RunUntil(() => leader.Got<JoinClanNotification>()));
+
+            // The clan's info, once loaded, offers the leave button.
+            Assert.True(_game.RunUntil(() => Get<IClanModel>().MyClanInfo != null && Get<IClanModel>().MyClanInfo.Id == theirs.Id));
+            views.AddView("ClanDeepInfoPopup", new ClanInfoPopupVo { ClanInfo = Get<IClanModel>().MyClanInfo });
+            _game.RunFrames(1);
+            Assert.True(Host.Scenes.Tap("_leaveBtn"));
+            // This question's "no" is the leaving answer.
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_noBtn")));
+            Assert.True(_game.RunUntil(() => App.ClanInfo == null && !theirs.Members.ContainsKey(Me.Id)));
+            Assert.True(_game.RunUntil(() => leader.Got<LeaveClanNotification>()));
+            screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
+        }
 
 
+        [Fact]
+        public void ClanArtifactIsAskedForAndVotedFor()
+        {
+            var other = OwnClanWithOther();
+            var clan = _game.Server.State.ClanOf(Me);
 
+            Get<IViewManager>().CloseAllViews(true);
+            Get<IViewManager>().AddView("ArtifactRequestPopup", new AvailableArtifactItemInfo { Artifact = Get<ISettings>().BaseArtifacts[1] });
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_requestButton")));
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == Me.Id)));
+            var mine = clan.ArtifactRequests.Single(r => r.CharacterId == Me.Id);
 
+            Assert.IsType<VoteForClanArtifactSuccess>(other.Ask(new VoteForClanArtifact { RequestId = mine.Id }));
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Single(r => r.Id == mine.Id).VotesReceived == 1));
+
+            Assert.IsType<AskClanArtifactSuccess>(other.Ask(new AskClanArtifact { ArtifactId = 2 }));
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == other.Id)));
+            var theirs = App.ClanInfo.ArtifactRequests.Single(r => r.CharacterId == other.Id);
+            Get<VoteForArtifactSignal>().Dispatch(theirs.Id);
+            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactVotes.Any(v => v.RequestId == theirs.Id)));
+            Assert.Equal(1, clan.ArtifactRequests.Single(r => r.Id == theirs.Id).VotesReceived);
+            Assert.True(_game.RunUntil(() => other.Got<VoteForClanArtifactNotification>()));
+        }
+
+        [Fact]
+        public void FacebookSignInEndsNotSignedInAndTheSocialCallsReachTheServer()
+        {
+            var views = Get<IViewManager>();
+            views.CloseAllViews(true);
+            views.AddView("SocialLoginPopup", null);
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("InfoPopup")));
+            Close("InfoPopup");
+            Assert.True(Me.Saw("GetFbConnectRewardInfo"));
+            // Not connected, the connect reward is refused and nothing lands in the wallet.
+            var gems = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems);
+            var collected = false;
+            Get<IMailBoxService>().CollectConnectReward(ok => collected = true);
+            Assert.True(_game.RunUntil(() => collected));
+            Assert.Equal(gems, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems));
+
+            ConnectResponse connected = null;
+            Get<ISocialConnectService>().Connect(response => connected = response);
+            Assert.True(_game.RunUntil(() => connected != null));
+            Assert.Equal(ConnectResponse.ConnectStatus.Unauthorized, connected.Status);
+
+            var friend = _game.Server.State.CreateCharacter(ObjectId.Empty, ObjectId.Empty);
+            friend.SocialId = "fb-friend";
+            var social = Get<Minonix.Client.Scripts.Core.Services.ISocialNetworkProxy>();
+            var done = 0;
+            social.GetSocialInvites(ok => done++);
+            social.InviteFriends(new List<string> { "fb-friend" }, ok => done++);
+            social.AskEnergyFromFriends(new List<string> { "fb-friend" }, ok => done++);
+            Assert.True(_game.RunUntil(() => done == 3));
+            Assert.True(Me.Saw("GetFacebookInvites") && Me.Saw("InviteFbFriends"));
+            Assert.Contains(friend.EnergyRequesters, r => r.CharacterId == Me.Id);
+        }
+
+        /// <summary>
+        /// On a started game of their own: the clan boss fight (job 31) leaves the map for the
+        /// battle, and the chat (job 32) stays joined as the first player of a game that later
+        /// takes another profile.
+        /// </summary>
+        public class OwnGame : ClanGame, IClassFixture<StartedGame>
+        {
+            public OwnGame(StartedGame game) : base(game)
+            {
+            }
+
+            [Fact]
+            public void ChatCarriesGeneralClanAndPrivateMessages()
+            {
+                Assert.True(Me.Saw("JoinChat"));
+                var other = OwnClanWithOther();
+                var chat = Get<IChatService>();
+                var received = new List<Motor.Protocol.Messages.ChatMessage>();
+                Get<ChatSignals.MessageRecievedSignal>().AddListener(received.Add);
+                Assert.True(_game.RunUntil(() => Get<IClanModel>().InClanChatNow));
+
+                var sent = false;
+                chat.SendMessage(ChatType.Global, null, "hello all", () => sent = true);
+                Assert.True(_game.RunUntil(() => sent && chat.GetMessages(ChatType.Global).Any(m => m.Body == "hello all" && m.IsUser)));
+
+                var otherChat = new OtherPlayer(_game, other);
+                Assert.IsType<EnterClanChatSuccess>(otherChat.Ask(new EnterClanChat()));
+                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "clan hi" }));
+                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Global, RecipientId = Me.Id, Body = "psst" }));
+                Assert.True(_game.RunUntil(() => received.Count == 3));
+                Assert.Contains(chat.GetMessages(ChatType.Clan), m => m.Body == "clan hi" && m.SenderId == other.Id);
+                Assert.Contains(chat.GetMessages(ChatType.Private), m => m.Body == "psst");
+
+                chat.LeaveClanChat();
+                Assert.True(_game.RunUntil(() => !Get<IClanModel>().InClanChatNow));
+                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "gone?" }));
+                _game.RunFrames(20);
+                Assert.Equal(3, received.Count);
+            }
+
+            [Fact]
+            public void ClanBossIsOpenedWaitsForItsAttackerFallsInTheFightAndItsRewardsLand()
+            {
+                // A player past the tutorials, whose first battle isn't the tutorial's fixed board.
+                var tutorials = App.UserInfo.CompletedTutorials;
+                var had = tutorials.ToList();
+                tutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
+                try
+                {
+                    var other = OwnClanWithOther();
+                    var clans = Get<IClanService>();
+                    var model = Get<IClanModel>();
+                    var views = Get<IViewManager>();
+                    var loaded = false;
+                    clans.GetMyClanInfo(() => loaded = true);
+                    Assert.True(_game.RunUntil(() => loaded));
+                    var boss = model.ClanBosses[0].ClanBoss;
+                    clans.OpenClanBoss(boss.BaseId, boss.CurrentEvolve, null, () => Assert.Fail("not opened"));
+                    Assert.True(_game.RunUntil(() => model.ClanBosses[0].ClanBossModelType == ClanBossModelType.InProgress));
+                    // The raids tab's rules.
+                    views.AddView("ClanRaidsRulesPopup");
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanRaidsRulesPopup")));
+                    Close("ClanRaidsRulesPopup");
+
+                    var champion = _game.Server.State.FindCharacter(other.Id).Profile.Champions[0].BaseId;
+                    Assert.IsType<StartClanBossSuccess>(other.Ask(new StartClanBoss { BossId = boss.BaseId, ChampionId = champion }));
+                    Assert.True(_game.RunUntil(() => model.ActiveClanBossInfo.AttackingCharacterId == other.Id));
+                    Get<StartClanBossMissionSignal>().Dispatch(new ClanBossMissionInfo(boss.BaseId, model.ClanBosses[0].CurrentHp));
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("BossUnderAttackPopup")));
+                    Assert.False(Me.Saw("StartClanBoss"));
+                    Assert.IsType<FinishClanBossSuccess>(other.Ask(new FinishClanBoss { GivenDamage = 5 }));
+                    Assert.True(_game.RunUntil(() => model.ActiveClanBossInfo.AttackingCharacterId == ObjectId.Empty));
+                    views.CloseAllViews(true);
+
+                    var hp = model.ClanBosses[0].CurrentHp;
+                    var coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
+                    views.AddView("StartMissionPopup", new StartClanRaidBossVo { ClanGameChampion = boss, CurrentHp = hp, TotalHp = boss.StatsInfo.Hp });
+                    _game.RunFrames(1);
+                    Assert.True(Host.Scenes.Tap("_playButton"));
+                    Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
+                    // The new player again, whom the map greets with no daily reward.
+                    tutorials.Clear();
+                    tutorials.UnionWith(had);
+                    var fought = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
+                    Assert.Equal(hp, fought.Model.CurrentHp);
+                    // The boss falls: the fight ends, its damage is sent, and the clan's defeat reward waits on the map.
+                    fought.Damage(hp);
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanBossWinPopup"), 40));
+                    Assert.Contains(_game.Server.State.ClanOf(Me).KilledBosses, k => k.BossId == boss.BaseId);
+                    Assert.Equal(coins + hp, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
+                    Assert.True(BackToTheMap());
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DefeatClanBossRewardPopup"), 40));
+                    _game.RunFrames(1);
+                    Assert.True(Host.Scenes.Tap("_claimBtn"));
+                    Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins) == coins + hp + 50));
+                }
+                finally
+                {
+                    tutorials.Clear();
+                    tutorials.UnionWith(had);
+                }
+            }
+        }
+
+        /// <summary>The world boss (job 33) fights in a scene of its own, on a started game of its own.</summary>
+        public class WorldBossGame : ClanGame, IClassFixture<StartedGame>
+        {
+            public WorldBossGame(StartedGame game) : base(game)
+            {
+            }
+
+            [Fact(Skip = "Until the engine stand-in fills blanks a fourth level deep: the fight's result popup shows the best card's rarity frame (BossWinResult > deck slot > RarityElement).")]
+            public void WorldBossTakesTheChosenArmyItsRewardsLandAndTheArmyIsFreeTheNextDay()
+            {
+                var screens = Get<INavigationService>();
+                var views = Get<IViewManager>();
+                var coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
+                var damage = App.WorldBossInfo.BossInfo.TotalDamage;
+                screens.Navigate(screens.GetScreen<WorldBossView>());
+                Get<OpenSelectArmyViewSignal>().Dispatch();
+                var view = UnityEngine.Object.FindObjectOfType<SelectArmyView>();
+                var picked = Army(view).Army.Where(a => a.Available).Take(2).ToList();
+                picked.ForEach(a => a.Selected = true);
+                view.StartSignal.Dispatch(Army(view));
+                Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "BossFight"));
+                var dealt = App.WorldBossInfo.BossInfo.TotalDamage - damage;
+                Assert.True(dealt > 0);
+                Assert.Equal(Me.Profile.Boss.TotalDamage, App.WorldBossInfo.BossInfo.TotalDamage);
+                Assert.Equal(coins + dealt, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
+                Assert.True(BackToTheMap());
+                // The map opens on the boss's screen again.
+                Assert.True(_game.RunUntil(() => Get<INavigationService>().Navigator.GetCurrent() is WorldBossView));
+
+                // Used today, the army is free again after the next refresh time.
+                Get<OpenSelectArmyViewSignal>().Dispatch();
+                view = UnityEngine.Object.FindObjectOfType<SelectArmyView>();
+                Assert.All(picked, p => Assert.False(Army(view).Army.Single(a => a.ObjectId == p.ObjectId).Available));
+                App.WorldBossInfo.BossInfo.AttackTimestamp = App.WorldBossInfo.BossInfo.AttackTimestamp.AddDays(-1);
+                Get<UnlockArmySignal>().Dispatch();
+                Assert.All(picked, p => Assert.True(Army(view).Army.Single(a => a.ObjectId == p.ObjectId).Available));
+
+                // The boss's time is up: the defeat reward of the player's damage, and a new boss.
+                screens = Get<INavigationService>();
+                screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
+                var gems = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems);
+                var boss = App.WorldBossInfo.BossInfo.BossId;
+                var total = App.WorldBossInfo.BossInfo.TotalDamage;
+                _game.Server.SpawnBoss();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DefeatBossRewardPopup")));
+                Assert.True(Host.Scenes.Tap("_claimRewardButton"));
+                Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DefeatBossRewardPopup")));
+                var reward = _game.Server.State.Design.BossSettings.DefeatRewards.Where(r => total >= r.MinTotalDamage).OrderBy(r => r.MinTotalDamage).Last();
+                Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems) == gems + ((GemsGameItem)reward.Reward[0]).Amount));
+                Assert.NotEqual(boss, App.WorldBossInfo.BossInfo.BossId);
+            }
+        }
 
         /// <summary>The rules the jobs rest on, as the client has them; no started game.</summary>
         public class Rules
