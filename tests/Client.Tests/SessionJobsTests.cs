@@ -517,6 +517,7 @@ namespace Client.Tests
                 Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
                 var battle = BattleGame.Instance;
                 Assert.True(_game.RunUntil(() => battle.State == BattleState.Wait && battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left, 40));
+                // The player's turn waits 1.5 s after it starts, the hint 3 s: the cards are charged before it looks.
                 var player = battle.CurrentPlayer;
                 foreach (ColorType color in Enum.GetValues(typeof(ColorType)))
                 {
