@@ -167,7 +167,7 @@ namespace UnityEngine
             {
                 if (go.m_Blank && go != root) continue;
                 // Past three levels no game parts: texts, serializable values, enum-keyed tables, prefab templates and
-                // bare objects (see Blank); other lists stay empty.
+                // bare objects (see Blank), also in lists of transforms (a prefab's positions); other lists stay empty.
                 bool last = s_Last;
                 s_Last = go.m_BlankDepth >= 3;
                 try
@@ -230,7 +230,7 @@ namespace UnityEngine
                     : et.GetFields(Fields).Where(f => f.FieldType.IsEnum && IsSerialized(f, false)).ToArray();
                 var key = enums.Length == 1 ? enums[0] : null;
                 var keys = key != null ? Enum.GetValues(key.FieldType) : null;
-                var a = Array.CreateInstance(et, keys != null ? keys.Length : filled && !s_Last ? 3 : 0);
+                var a = Array.CreateInstance(et, keys != null ? keys.Length : filled && (!s_Last || typeof(Transform).IsAssignableFrom(et)) ? 3 : 0);
                 for (int i = 0; i < a.Length; i++)
                 {
                     var v = keys != null ? NewInstance(et) : Blank(et, name + "[" + i + "]", owner, nesting);
