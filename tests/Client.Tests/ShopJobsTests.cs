@@ -229,6 +229,33 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void TheShopOpenedFromTheHudSellsACoinPackForGems()
+        {
+            Views.CloseAllViews(true);
+            GrantGems(10);
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var shop = navigation.GetScreen<ShopScreenView>();
+            var pack = App.Settings.Payments.Values.OfType<CommonPack>().First(p => p.GetPaymentItemType() == MarketItemType.Coins && p.Price is GemsPrice);
+            var sent = SentFromNow();
+            var gems = Me.Profile.Gems;
+            var coins = Me.Profile.Coins;
+            try
+            {
+                Tap(UnityEngine.Object.FindObjectOfType<HUDView>(), "_coinsButton");
+                Func<ProductItem> row = () => shop.GetComponentsInChildren<ProductItem>().SingleOrDefault(x => x.Product != null && x.Product.Id == pack.Id);
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == shop && row() != null));
+                Tap(row(), "BuyButton");
+                Assert.True(_game.RunUntil(() => sent("BuyItem") && Me.Profile.Gems == gems - pack.Price.Amount && WalletIsTheServers()));
+                Assert.Equal(coins + pack.GetAmount(MarketItemType.Coins, true, true), Wallet(CurrencyType.Coins));
+            }
+            finally
+            {
+                navigation.GoBack();
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
+            }
+        }
+
+        [Fact]
         public void ARealMoneyPackIsGrantedOnlyWhenTheStorePaidAndTheServerConfirms()
         {
             var pack = App.Settings.Payments.Values.OfType<CommonPack>().First(p => p.Price is DollarsPrice);
