@@ -7,6 +7,7 @@ using Minonix.Client.Common.Models;
 using Minonix.Client.Common.ModelsExt;
 using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.New.Obelisk;
 using Minonix.Client.Gui.Views.Popup.BuySlot;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
@@ -109,7 +110,7 @@ namespace Client.Tests
     }
 
     /// <summary>
-    /// The collection jobs through the program's services and proxies, against the GameServer stand-in. The game is
+    /// The collection jobs from their screens, popups, services and proxies, against the GameServer stand-in. The game is
     /// shared, so each test gives the player what it spends (on both sides, as a purchase would) and puts back the
     /// deck and champion it changes.
     /// </summary>
@@ -169,36 +170,44 @@ namespace Client.Tests
             return result;
         }
 
-        /// <summary>As DeckBuilderScreenMediator saves a deck: the lists go into the champion's deck, then its slot is sent.</summary>
-        private bool SaveDeck(GameChampion champion, List<ObjectId> units, List<ObjectId> spells)
-        {
-            champion.UserChampion.Deck.Units = units;
-            champion.UserChampion.Deck.Spells = spells;
-            bool? saved = null;
-            Data.UpdateDeck(champion.UserChampion.UserChampionSlot, ok => saved = ok);
-            Assert.True(_game.RunUntil(() => saved != null));
-            return saved.Value;
-        }
-
         [Fact]
-        public void SavedDeckIsSentAndKeptAsTheChampionsDeck()
+        public void DeckLeftOnTheDeckBuilderIsSentAndKeptAsTheChampionsDeck()
         {
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var map = navigation.GetScreen<MapScreenView>();
+            if (NavigationService.Instance.Navigator.History.Count == 0)
+                navigation.Navigate(map);
             var champion = App.UserInfo.UserChampions.CurrentChampion;
             var units = champion.UserChampion.Deck.Units.ToList();
-            var spells = champion.UserChampion.Deck.Spells.ToList();
-            var guardians = Data.GetDeckGuardians(champion).Skip(1).Select(g => g.Id).ToList();
+            var screen = navigation.GetScreen<DeckBuilderScreenView>();
+            // The deck of guardians the screen shows (a part of its prefab).
+            var deck = (DeckView)typeof(DeckBuilderScreenView).GetField("_guardiansDeckView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+            try
+            {
+                navigation.Navigate(screen);
+                Assert.Equal(units, deck.UnitsInDeck.Select(g => g.Id));
+                var moved = deck.UnitsInDeck[0];
+                // As dragging the first guardian from the deck to the pool does.
+                deck.ReturnCard(0);
+                Assert.False(screen.GuardiansList.Items.Single(x => x.Guardian != null && x.Guardian.Id == moved.Id).Guardian.IsInDeck);
+                navigation.Navigate(map);
 
-            Assert.True(SaveDeck(champion, guardians, spells.Skip(1).ToList()));
+                Assert.True(_game.RunUntil(() => Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units.Count == units.Count - 1));
+                Assert.Equal(units.Skip(1), Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units);
+                Assert.Equal(units.Skip(1), App.UserInfo.UserChampions.CurrentChampion.UserChampion.Deck.Units);
+                Assert.Equal(units.Skip(1), Data.GetDeckGuardians(App.UserInfo.UserChampions.CurrentChampion).Select(g => g.Id));
 
-            var deck = Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck;
-            Assert.Equal(guardians, deck.Units);
-            Assert.Equal(spells.Skip(1), deck.Spells);
-            var current = App.UserInfo.UserChampions.CurrentChampion;
-            Assert.Equal(guardians, Data.GetDeckGuardians(current).Select(g => g.Id));
-            Assert.Equal(App.UserInfo.Units.Count - guardians.Count, Data.GetFreeGuardians(current).Count(g => g.Available && !g.IsInDeck));
-
-            Assert.True(SaveDeck(champion, units, spells));
-            Assert.Equal(units, Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units);
+                // As dragging it from the pool back into the deck's first free slot does.
+                navigation.Navigate(screen);
+                deck.InsertCard(moved);
+                navigation.Navigate(map);
+                Assert.True(_game.RunUntil(() => Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units.Count == units.Count));
+                Assert.Equal(units.Skip(1).Concat(new[] { moved.Id }), Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units);
+            }
+            finally
+            {
+                navigation.Navigate(map);
+            }
         }
 
         [Fact]
