@@ -422,7 +422,7 @@ namespace Client.Tests
             {
             }
 
-            [Fact(Skip = "Until the engine stand-in fills blanks a fourth level deep: the fight's result popup shows the best card's rarity frame (BossWinResult > deck slot > RarityElement).")]
+            [Fact]
             public void WorldBossTakesTheChosenArmyItsRewardsLandAndTheArmyIsFreeTheNextDay()
             {
                 var screens = Get<INavigationService>();
