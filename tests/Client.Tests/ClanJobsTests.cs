@@ -68,49 +68,6 @@ namespace Client.Tests
             get { return _game.Server.State.FindCharacter(App.UserData.CharacterId); }
         }
 
-        /// <summary>Another player: a guest of the server's own on a raw Motor client (the chat one when chat is set).</summary>
-        protected sealed class OtherPlayer
-        {
-            private readonly StartedGame _game;
-            private MotorClient _client;
-            public readonly List<IMessage> Received = new List<IMessage>();
-            public readonly ObjectId Id;
-
-            public OtherPlayer(StartedGame game, OtherPlayer chatOf = null)
-            {
-                _game = game;
-                var character = chatOf == null ? game.Server.State.CreateCharacter(ObjectId.Empty, ObjectId.Empty) : game.Server.State.FindCharacter(chatOf.Id);
-                character.Ticket = chatOf == null ? ObjectId.NewObjectId() : character.Ticket;
-                Id = character.Id;
-                // The socket library now and then loses a connect that completes at once: a client that doesn't open is replaced.
-                var opened = false;
-                for (var tries = 0; !opened && tries < 3; tries++)
-                {
-                    _client = new MotorClient("127.0.0.2", game.Server.TcpPort, new MotorClientConfig());
-                    _client.SessionOpened += (c, e) => opened = true;
-                    _client.MessageReceived += (c, m) => Received.Add(m);
-                    _client.Open();
-                    game.RunUntil(() => { _client.ProcessMessages(); return opened; }, 3);
-                }
-                Assert.True(opened);
-                Assert.EndsWith("Success", Ask(chatOf == null ? (IMessage)new Login { CharacterId = Id, Ticket = character.Ticket } : new JoinChat { CharacterId = Id }).Name);
-            }
-
-            public IMessage Ask(IMessage request)
-            {
-                IMessage reply = null;
-                _client.SendMessage<IMessage>(request, (c, m) => reply = m);
-                Assert.True(_game.RunUntil(() => { _client.ProcessMessages(); return reply != null; }));
-                return reply;
-            }
-
-            public bool Got<T>()
-            {
-                _client.ProcessMessages();
-                return Received.OfType<T>().Any();
-            }
-        }
-
         /// <summary>The player's own clan (created as its leader when he has none) with another player in it.</summary>
         protected OtherPlayer OwnClanWithOther()
         {
@@ -201,13 +158,13 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_promoteBtn")));
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_yesBtn")));
             Assert.True(_game.RunUntil(() => clan.Members[other.Id] == ClanRights.Officer && member.Rights == ClanRights.Officer));
-            Assert.True(_game.RunUntil(() => other.Got<PromoteClanMemberNotification>()));
+            Assert.True(_game.RunUntil(() => other.Got<PromoteClanMemberNotification>() != null));
             Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("YesNoPopup")));
 
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_kickBtn")));
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_yesBtn")));
             Assert.True(_game.RunUntil(() => !clan.Members.ContainsKey(other.Id) && !views.IsViewActiveAndEnabled("ClanMemberInfoPopup")));
-            Assert.True(_game.RunUntil(() => other.Got<KickClanMemberNotification>()));
+            Assert.True(_game.RunUntil(() => other.Got<KickClanMemberNotification>() != null));
 
             // The clan's settings: a new description saved, then the clan disbanded from there.
             Assert.True(_game.RunUntil(() => Get<IClanModel>().MyClanInfo != null));
@@ -238,7 +195,7 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanInfoPopup")));
             Assert.True(Host.Scenes.Tap("_btn"));
             Assert.True(_game.RunUntil(() => App.ClanInfo != null && App.ClanInfo.Id == theirs.Id && theirs.Members.ContainsKey(Me.Id)));
-            Assert.True(_game.RunUntil(() => leader.Got<JoinClanNotification>()));
+            Assert.True(_game.RunUntil(() => leader.Got<JoinClanNotification>() != null));
 
             // The clan's info, once loaded, offers the leave button.
             Assert.True(_game.RunUntil(() => Get<IClanModel>().MyClanInfo != null && Get<IClanModel>().MyClanInfo.Id == theirs.Id));
@@ -248,7 +205,7 @@ namespace Client.Tests
             // This question's "no" is the leaving answer.
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_noBtn")));
             Assert.True(_game.RunUntil(() => App.ClanInfo == null && !theirs.Members.ContainsKey(Me.Id)));
-            Assert.True(_game.RunUntil(() => leader.Got<LeaveClanNotification>()));
+            Assert.True(_game.RunUntil(() => leader.Got<LeaveClanNotification>() != null));
             screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
         }
 
@@ -274,7 +231,7 @@ namespace Client.Tests
             Get<VoteForArtifactSignal>().Dispatch(theirs.Id);
             Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactVotes.Any(v => v.RequestId == theirs.Id)));
             Assert.Equal(1, clan.ArtifactRequests.Single(r => r.Id == theirs.Id).VotesReceived);
-            Assert.True(_game.RunUntil(() => other.Got<VoteForClanArtifactNotification>()));
+            Assert.True(_game.RunUntil(() => other.Got<VoteForClanArtifactNotification>() != null));
         }
 
         [Fact]

@@ -89,55 +89,16 @@ namespace Client.Tests
             get { return _game.Server.State.FindCharacter(App.UserData.CharacterId); }
         }
 
-        /// <summary>Another player on his own connection, as a second client would be: the test plays him.</summary>
-        private sealed class Opponent
-        {
-            private readonly StartedGame _game;
-            private readonly MotorClient _client;
-            private readonly List<IMessage> _received = new List<IMessage>();
-            public readonly Character Character;
-
-            public Opponent(StartedGame game)
-            {
-                _game = game;
-                lock (game.Server.State)
-                {
-                    Character = game.Server.State.CreateCharacter(ObjectId.Empty, ObjectId.Empty);
-                    Character.Ticket = ObjectId.NewObjectId();
-                    Character.Profile.Name = "Rival";
-                    Character.Profile.CompletedMissions.Add(new CompletedMission { Id = game.Server.State.Design.PvpSettings.OpenAfterMission });
-                }
-                var opened = false;
-                _client = new MotorClient("127.0.0.2", game.Server.TcpPort, new MotorClientConfig());
-                _client.SessionOpened += (c, e) => opened = true;
-                _client.MessageReceived += (c, m) => _received.Add(m);
-                _client.Open();
-                Assert.True(game.RunUntil(() => { _client.ProcessMessages(); return opened; }));
-                Assert.IsType<LoginSuccess>(Ask(new Login { CharacterId = Character.Id, Ticket = Character.Ticket }));
-            }
-
-            public IMessage Ask(IMessage request)
-            {
-                IMessage reply = null;
-                _client.SendMessage<IMessage>(request, (c, m) => reply = m);
-                Assert.True(_game.RunUntil(() => { _client.ProcessMessages(); return reply != null; }));
-                return reply;
-            }
-
-            /// <summary>The last push of this kind the server sent him.</summary>
-            public T Got<T>() where T : class
-            {
-                _client.ProcessMessages();
-                return _received.OfType<T>().LastOrDefault();
-            }
-        }
-
         /// <summary>The player and the opponent paired by the server, the opponent to move first; the player's battle is ready.</summary>
-        private Opponent PairedBattle()
+        private OtherPlayer PairedBattle()
         {
             ReadyForPvp();
             var ready = Sent("PvpBattleReady");
-            var opponent = new Opponent(_game);
+            var opponent = new OtherPlayer(_game, setUp: character =>
+            {
+                character.Profile.Name = "Rival";
+                character.Profile.CompletedMissions.Add(new CompletedMission { Id = _game.Server.State.Design.PvpSettings.OpenAfterMission });
+            });
             Assert.IsType<BeginPvpSearchSuccess>(opponent.Ask(new BeginPvpSearch { ChampionId = 1 }));
             MonoSingleton<SceneLoader>.Instance.LoadPvp();
             Assert.True(_game.RunUntil(() => Sent("PvpBattleReady") > ready, 60));
@@ -146,7 +107,7 @@ namespace Client.Tests
         }
 
         /// <summary>The opponent gives up (if still fighting), the player's battle ends, and the player goes back to the map.</summary>
-        private void EndBattle(Opponent opponent)
+        private void EndBattle(OtherPlayer opponent)
         {
             if (opponent.Character.PvpState >= 2)
             {
