@@ -374,7 +374,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void AWonBattleRaisesTheScoreIntoTheNextLeagueWithItsRewardAndTheChest()
+        public void AWonBattleRaisesTheScoreIntoTheNextLeagueWithItsRewardAndTheChestAndTellsOfTheLeague()
         {
             Score(App.Settings.PvpLeagues[1].MinScore - _game.Server.State.Data.PvpWinScore);
             lock (_game.Server.State)
@@ -394,7 +394,10 @@ namespace Client.Tests
                 var leagueGems = ((GemsGameItem)App.Settings.PvpLeagues[1].Reward[0]).Amount;
                 Assert.Equal(gems + leagueGems + chest.Gems, wallet.GetCurrencyValue(CurrencyType.Gems));
                 Assert.Equal(coins + chest.Coins, wallet.GetCurrencyValue(CurrencyType.Coins));
-                Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("WinBattlePopup")));
+                var views = _game.Injector.GetInstance<IViewManager>();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup")));
+                Assert.True(_game.RunUntil(() => { TapIn("_continueButton"); return MonoSingleton<SceneLoader>.Instance.IsVisible; }, 30));
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("PvpLeaguesChangePopup"), 30));
             }
             finally
             {
