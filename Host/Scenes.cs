@@ -5,12 +5,16 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Braredex.Console;
+using Assets.Scripts.Tutorials;
+using Assets.Scripts.Tutorials.PvpTutorial;
+using Assets.Scripts.Tutorials.Session3.Battle.Steps;
 using Assets.Scripts.Gui;
 using Minonix.Client.Authorization;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.Game;
 using Minonix.Client.Common;
 using Minonix.Client.Core;
+using Minonix.Client.Dialogues;
 using Minonix.Client.Gui;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Hud;
@@ -76,12 +80,41 @@ namespace Host
                     EngineLoop.CreateRoot("MapSceneController", typeof(MapSceneController));
                     break;
                 case "Battle":
-                    EngineLoop.CreateRoot("BattleGame", typeof(BattleGameView), typeof(BattleGame));
+                    BattleTutorials(EngineLoop.CreateRoot("BattleGame", typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());
                     break;
                 case "BossFight":
                     EngineLoop.CreateRoot("BossFightSceneController", typeof(BossFightSceneController));
                     break;
             }
+        }
+
+        /// <summary>
+        /// The battle scene's tutorial service and its PvP battle tutorial: once the loader hides, it plays its
+        /// dialogue (7 frames, as its steps count them), shows the units and the timer, then starts the tutorial battle
+        /// (PvpBattleStep) and waits for the win (PvpWaitWinStep).
+        /// </summary>
+        private static void BattleTutorials(BattleGame battle)
+        {
+            var dialogue = "Dialogues/PvpBattle";
+            Resources.Load<Dialogue>(dialogue).Frames = Enumerable.Range(0, 7).Select(i => new Dialogue.Frame { Character = Character.TheOldGuide }).ToList();
+            var go = new GameObject("PvpBattleTutorial");
+            go.SetActive(false);
+            var tutorial = go.AddComponent<PvpBattleTutorial>();
+            SetField(tutorial, "_disableUiItems", new tk2dUIItem[0]);
+            var dialogueStep = go.AddComponent<StartDialogStep>();
+            SetField(dialogueStep, "DialoguePath", dialogue);
+            var battleStep = go.AddComponent<PvpBattleStep>();
+            SetField(battleStep, "_battleGame", battle);
+            SetField(battleStep, "_battleField", battle.BattleField);
+            SetField(battleStep, "_timer", battle.GetComponent<BattleGameView>().Timer);
+            foreach (var step in new BaseTutorialStep[] { go.AddComponent<StartBattleStep>(), dialogueStep, battleStep, go.AddComponent<PvpWaitWinStep>() })
+                tutorial.Items.Add(new BaseTutorial.TutorialStepItem { Item = step });
+            var service = new GameObject("TutorialService");
+            service.SetActive(false);
+            service.AddComponent<TutorialService>().Items.Add(new TutorialService.TutorialServiceItem { Item = tutorial, Group = TutorialGroup.PvpTutorial });
+            SetField(service.AddComponent<TutorialServiceStarter>(), "_tutorialService", service.GetComponent<TutorialService>());
+            go.SetActive(true);
+            service.SetActive(true);
         }
 
         /// <summary>
@@ -108,7 +141,7 @@ namespace Host
 
         /// <summary>
         /// What the prefabs hold that the engine can't guess, set on the one copy of the prefab that its path loads:
-        /// the kind of each battle result content, the number the HUD's energy label starts with, the map's
+        /// the kind of each battle result content, the number the HUD's energy label starts with and its buttons' kinds, the map's
         /// upgrade/evolve tabs and the deck builder's links between its decks and pools.
         /// </summary>
         private static void AddPrefabValues()
@@ -120,7 +153,11 @@ namespace Host
             SetField(Prefab<PvpLooseContent>(battleEnd + "PvpLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpLoose);
             SetField(Prefab<SpecialMissionWinContent>(battleEnd + "SpecialMissionWinContent.prefab"), "_battleEndContentType", BattleEndContentType.SpecialBattleWin);
             var map = Prefab<GameObject>("UI/Map.prefab");
-            ((Text)GetField(GetField(map.GetComponentInChildren<HUDView>(true), "_energyButton"), "_count")).text = "0";
+            var hud = map.GetComponentInChildren<HUDView>(true);
+            ((Text)GetField(GetField(hud, "_energyButton"), "_count")).text = "0";
+            SetField(GetField(hud, "_dustButton"), "HudButtonType", HudButtonType.Dust);
+            SetField(GetField(hud, "_diamondsButton"), "HudButtonType", HudButtonType.Gem);
+            SetField(GetField(hud, "_coinsButton"), "HudButtonType", HudButtonType.Coin);
 
             // The upgrade/evolve screen's tabs, upgrade first: each toggle button shows its tab.
             var screen = map.GetComponentInChildren<UpgradeEvolveScreenView>(true);
