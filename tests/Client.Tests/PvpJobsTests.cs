@@ -237,7 +237,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ANewPlayerNamesHimselfOnThePvpScreenAndFightsTheTutorialBot()
+        public void ANewPlayerNamesHimselfOnThePvpScreenAndPlaysTheTutorialBattleThrough()
         {
             ReadyForPvp();
             lock (_game.Server.State)
@@ -257,8 +257,31 @@ namespace Client.Tests
             Assert.Equal(searches + 1, Sent("BeginPvpSearch"));
             var settings = Assert.IsType<PvpAiBattleSettings>(App.BattleSettings);
             Assert.Equal(_game.Server.State.Data.Bot.Name, settings.OpponentName);
-            App.UserInfo.CompletedTutorials.Add(TutorialGroup.PvpTutorial);
-            ToMap();
+            try
+            {
+                // The tutorial's dialogue shows the units and the timer, then its battle starts: the player moves first.
+                Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited && !MonoSingleton<SceneLoader>.Instance.IsVisible, 60));
+                Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_nextFrameButton"); return BattleGame.Instance.CurrentPlayer != null; }, 30));
+                Assert.True(Turn(true));
+                var move = AMove();
+                BattleGame.Instance.CurrentPlayer.SwapStone(move.position1, move.position2);
+                Assert.True(Turn(false));
+                Assert.True(Turn(true));
+
+                // Won, the tutorial shows the chest and Continue, which ends it.
+                var views = _game.Injector.GetInstance<IViewManager>();
+                BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion.Kill();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
+                Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_nextFrameButton"); TapIn("_continueButton"); return MonoSingleton<SceneLoader>.Instance.IsVisible; }, 30));
+                Assert.True(App.UserInfo.IsTutorialComplete(TutorialGroup.PvpTutorial));
+                Assert.Contains(((int)TutorialGroup.PvpTutorial).ToString(), Me.Profile.TutorialProgress.Split(','));
+            }
+            finally
+            {
+                if (!App.UserInfo.IsTutorialComplete(TutorialGroup.PvpTutorial))
+                    App.UserInfo.CompletedTutorials.Add(TutorialGroup.PvpTutorial);
+                ToMap();
+            }
         }
 
         [Fact]
