@@ -10,6 +10,7 @@ using Minonix.Client.Core.Market;
 using Minonix.Client.Factory;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
+using Minonix.Client.Gui.Views.ChestReward;
 using Minonix.Client.Gui.Views.Hud;
 using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.Popup.EnterPromoCodePopup;
@@ -404,15 +405,23 @@ namespace Client.Tests
         {
             var data = _game.Injector.GetInstance<IDataService>();
             var chest = App.UserInfo.CurrentChest;
-            var coins = Me.Profile.Coins;
-            var gems = Me.Profile.Gems;
-            var dust = Me.Profile.Dust;
+            var coins = Wallet(CurrencyType.Coins);
+            var gems = Wallet(CurrencyType.Gems);
+            var dust = Wallet(CurrencyType.Dust);
+            Views.CloseAllViews(true);
+            var sent = SentFromNow();
 
-            var reward = Await<BattleReward>(done => data.CollectChestReward(chest.Id, chest.DailyChest, done));
-            Assert.True(reward.Coins + reward.Gems + reward.Dust > 0);
-            Assert.Equal(coins + reward.Coins, Me.Profile.Coins);
-            Assert.Equal(gems + reward.Gems, Me.Profile.Gems);
-            Assert.Equal(dust + reward.Dust, Me.Profile.Dust);
+            // The map shows its chest once the base tutorial is done; the chest's tutorial step shows it so to a new player.
+            var view = UnityEngine.Object.FindObjectOfType<MapScreenView>().GetComponentsInChildren<ChestView>(true).Single();
+            view.InitTutorialState();
+            // A player taps the chest, and then its claim button when the rewards have shown.
+            Assert.True(_game.RunUntil(() =>
+            {
+                foreach (var tap in view.GetComponentsInChildren<tk2dUIItem>().Where(x => x == view.ChestBtn && !sent("CollectChestReward") || x.name == "_claimBtn"))
+                    tap.SimulateClick();
+                return App.UserInfo.CurrentChest != chest && WalletIsTheServers();
+            }), "the chest was not claimed");
+            Assert.True(Wallet(CurrencyType.Coins) + Wallet(CurrencyType.Gems) + Wallet(CurrencyType.Dust) > coins + gems + dust);
             var next = App.UserInfo.CurrentChest;
             Assert.NotEqual(chest.Id, next.Id);
             Assert.True(next.TimeToOpen > 0);
@@ -423,6 +432,8 @@ namespace Client.Tests
             Assert.Equal(coins, Me.Profile.Coins);
             var reason = Await<CollectChestRewardFail>(done => NetworkManager.Instance.CollectChestReward(next.Id, ok => Assert.Fail("paid"), done));
             Assert.Equal(CollectChestRewardFail.FailedReason.ChestIsNotOpened, reason.Reason);
+            // Hidden again, as the map has it before the base tutorial is done.
+            view.transform.parent.parent.gameObject.SetActive(false);
         }
 
         [Fact]
@@ -517,8 +528,18 @@ namespace Client.Tests
                 tapRow(ask.Id, "_tk2dUiItemBtn");
                 tapRow(given.Id, "_tk2dUiItemBtn");
                 tapRow(join.Id, "_refuseBtn");
-                var gifts = Await<List<GiftReward>>(done => mail.AcceptGift(new List<ObjectId> { gift.Id }, done));
-                Assert.Equal(state.Data.Gift.Coins, gifts.Single().Coins);
+                // The mediator answers a clan request on the row last tapped: the next tap waits for it.
+                Assert.True(_game.RunUntil(() => row(join.Id) == null));
+                // The gift flies into the bag, whose claim puts it in the wallet.
+                var coins = Wallet(CurrencyType.Coins);
+                tapRow(gift.Id, "_tk2dUiItemBtn");
+                // Its claim button takes a tap once the bag has shown what is in it.
+                Assert.True(_game.RunUntil(() =>
+                {
+                    foreach (var claim in popup.BagGift.GetComponentsInChildren<tk2dUIItem>().Where(x => x.name == "_claimBtn"))
+                        claim.SimulateClick();
+                    return Wallet(CurrencyType.Coins) == coins + state.Data.Gift.Coins;
+                }));
                 Assert.Equal(7, Await<UserReward>(done => mail.TakeReward(new List<ObjectId> { reward.RewardId }, done)).Gems);
                 mail.ReadMessage(new List<ObjectId> { message.MessageId });
                 Assert.True(_game.RunUntil(() => ids.All(id => row(id) == null)));
