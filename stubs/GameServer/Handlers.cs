@@ -8,6 +8,7 @@ using Motor.Model.Extensions;
 using Motor.Protocol.Messages;
 using Motor.Shared;
 using Motor.Shared.Enums;
+using UnityEngine.Purchasing;
 
 namespace GameServer
 {
@@ -116,8 +117,7 @@ namespace GameServer
                 PushWallet(s);
                 return new BuyArtifactSuccess();
             });
-            // Purchases are never paid here.
-            On<CompletePurchase>((s, m) => CompletePurchaseFail.ValidationFailed);
+            On<CompletePurchase>(CompletePurchase);
             On<RollbackPurchase>((s, m) => Design.MarketPacks.Any(p => p.Id == m.PackageId) ? (IMessage)new RollbackPurchaseSuccess() : RollbackPurchaseFail.PackageNotFound);
             // No ad is available.
             On<TryViewAdForEnergy>((s, m) => TryViewAdForEnergyFail.MaxCountReached);
@@ -588,6 +588,21 @@ namespace GameServer
             var reward = State.Give(character, pack.Items);
             PushWallet(session);
             return new BuyItemSuccess { Reward = reward };
+        }
+
+        /// <summary>The store (its stand-in) confirms a receipt once, and only one it issued for a paid purchase; the pack's
+        /// contents for that product (a personal pack's: its segment's) are given, and the client adds them itself.</summary>
+        private IMessage CompletePurchase(Session session, CompletePurchase message)
+        {
+            var pack = Design.MarketPacks.FirstOrDefault(p => p.Id == message.PackageId);
+            if (pack == null) return CompletePurchaseFail.PackageNotFound;
+            var product = TestStore.Redeem(message.Receipt);
+            if (product == null) return CompletePurchaseFail.ValidationFailed;
+            var offers = pack is CommonPack ? new[] { new { ((CommonPack)pack).Price, ((CommonPack)pack).Items } }
+                : ((PersonalPack)pack).Segments.Select(x => new { x.Price, x.Items }).ToArray();
+            var items = offers.Where(x => (x.Price as DollarsPrice)?.ProductId == product).Select(x => x.Items).FirstOrDefault();
+            if (items == null) return CompletePurchaseFail.ProductMismatch;
+            return new CompletePurchaseSuccess { Reward = State.Give(Me(session), items) };
         }
 
         private IMessage TakeReward(Session session, TakeReward message)

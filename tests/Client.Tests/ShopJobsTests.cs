@@ -259,28 +259,43 @@ namespace Client.Tests
         [Fact]
         public void ARealMoneyPackIsGrantedOnlyWhenTheStorePaidAndTheServerConfirms()
         {
+            Views.CloseAllViews(true);
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var shop = navigation.GetScreen<ShopScreenView>();
             var pack = App.Settings.Payments.Values.OfType<CommonPack>().First(p => p.Price is DollarsPrice);
             var gems = Wallet(CurrencyType.Gems);
             var serverGems = Me.Profile.Gems;
             var sent = SentFromNow();
+            try
+            {
+                // As the shop sends a player short of gems to its gem packs.
+                Views.SetView("NotEnoughResourcesPopup", new NotEnoughResourcesVO { Type = NotEnoughResourcesType.Gems });
+                Assert.True(_game.RunUntil(() => Views.IsViewActiveAndEnabled("NotEnoughResourcesPopup")));
+                Tap(Views.GetView("NotEnoughResourcesPopup"), "_yesButton");
+                Func<ProductItem> row = () => shop.GetComponentsInChildren<ProductItem>().SingleOrDefault(x => x.Product != null && x.Product.Id == pack.Id);
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == shop && row() != null));
 
-            var unpaid = Buy(new Real(pack));
-            Assert.False(unpaid.Key);
-            Assert.Equal(FailResponse.FailReason.PurchaseCancelled, ((FailResponse)unpaid.Value).Reason);
-            Assert.True(_game.RunUntil(() => sent("RollbackPurchase")));
-            Assert.False(sent("CompletePurchase"));
+                // Unpaid: the store turns it down, the purchase is rolled back and nothing is granted.
+                Tap(row(), "BuyButton");
+                Assert.True(_game.RunUntil(() => sent("RollbackPurchase") && Views.IsViewActiveAndEnabled("PurchaseCompletePopup")));
+                Assert.False(sent("CompletePurchase"));
+                Assert.Equal(gems, Wallet(CurrencyType.Gems));
+                Assert.Equal(serverGems, Me.Profile.Gems);
+                Views.CloseAllViews(true);
 
-            // Only a test may have the store pay; the server stand-in never confirms the receipt.
-            TestStore.SetPaid(pack.GetProductId());
-            var paid = Buy(new Real(pack));
-            Assert.True(sent("CompletePurchase"));
-            Assert.False(paid.Key);
-            Assert.Equal(FailResponse.FailReason.ServerFailed, ((FailResponse)paid.Value).Reason);
-            Assert.Equal(CompletePurchaseFail.FailedReason.ValidationFailed.ToString(), ((FailResponse)paid.Value).Message);
-
-            _game.RunFrames(10);
-            Assert.Equal(gems, Wallet(CurrencyType.Gems));
-            Assert.Equal(serverGems, Me.Profile.Gems);
+                // Only a test may have the store pay: the server confirms the store's receipt and the pack lands in the wallet.
+                TestStore.SetPaid(pack.GetProductId());
+                Tap(row(), "BuyButton");
+                var bought = pack.GetAmount(MarketItemType.Gems, true, true);
+                Assert.True(_game.RunUntil(() => sent("CompletePurchase") && Wallet(CurrencyType.Gems) == gems + bought));
+                Assert.Equal(serverGems + bought, Me.Profile.Gems);
+            }
+            finally
+            {
+                Views.CloseAllViews(true);
+                navigation.GoBack();
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
+            }
         }
 
         [Fact]
@@ -301,6 +316,8 @@ namespace Client.Tests
             // A personal pack takes its price and store product from the segment the offer names.
             Assert.Equal(segment.Price.Amount, ((MarketPack)personal).GetPrice().Amount);
             Assert.Equal(((DollarsPrice)segment.Price).ProductId, ((MarketPack)personal).GetProductId());
+            // It is a product the store sells: unpaid, the store itself turns the purchase down.
+            Assert.Equal(FailResponse.FailReason.PurchaseCancelled, ((FailResponse)Buy(new Real(personal)).Value).Reason);
 
             _game.Server.PushNow(Me.Id, new ActiveOffersUpdated { ActiveOffers = new List<ActiveOffer>() });
             Assert.True(_game.RunUntil(() => offers.ActiveOffer == null && !button.activeSelf));

@@ -1,6 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing), written from the program's calls: initializing
 // hands the listener a store controller with the configured products; a purchase comes back unpaid
-// (OnPurchaseFailed) unless a test has called TestStore.SetPaid for that product first.
+// (OnPurchaseFailed) unless a test has called TestStore.SetPaid for that product first; the receipt of a
+// paid purchase is one the store can confirm once to a server (TestStore.Redeem).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -166,6 +167,7 @@ namespace UnityEngine.Purchasing
 	public class TestStore : IStoreController, IExtensionProvider, IAppleExtensions
 	{
 		private static readonly HashSet<string> Paid = new HashSet<string>();
+		private static readonly Dictionary<string, string> Receipts = new Dictionary<string, string>();
 		private readonly IStoreListener _listener;
 
 		internal TestStore(IStoreListener listener, Product[] products)
@@ -179,6 +181,17 @@ namespace UnityEngine.Purchasing
 			Paid.Add(productId);
 		}
 
+		/// <summary>The store's answer to a server checking a receipt: the product that this store issued it for in a
+		/// paid purchase, once; null for any other receipt.</summary>
+		public static string Redeem(string receipt)
+		{
+			lock (Receipts)
+			{
+				string productId;
+				return receipt != null && Receipts.TryGetValue(receipt, out productId) && Receipts.Remove(receipt) ? productId : null;
+			}
+		}
+
 		public ProductCollection products { get; private set; }
 
 		public void InitiatePurchase(Product product)
@@ -188,7 +201,9 @@ namespace UnityEngine.Purchasing
 				_listener.OnPurchaseFailed(product, PurchaseFailureReason.PurchasingUnavailable);
 				return;
 			}
-			product.receipt = "test-receipt-" + product.definition.id;
+			product.receipt = Guid.NewGuid().ToString();
+			lock (Receipts)
+				Receipts.Add(product.receipt, product.definition.id);
 			_listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}
 
