@@ -268,10 +268,7 @@ namespace Client.Tests
             var sent = SentFromNow();
             try
             {
-                // As the shop sends a player short of gems to its gem packs.
-                Views.SetView("NotEnoughResourcesPopup", new NotEnoughResourcesVO { Type = NotEnoughResourcesType.Gems });
-                Assert.True(_game.RunUntil(() => Views.IsViewActiveAndEnabled("NotEnoughResourcesPopup")));
-                Tap(Views.GetView("NotEnoughResourcesPopup"), "_yesButton");
+                Tap(UnityEngine.Object.FindObjectOfType<HUDView>(), "_diamondsButton");
                 Func<ProductItem> row = () => shop.GetComponentsInChildren<ProductItem>().SingleOrDefault(x => x.Product != null && x.Product.Id == pack.Id);
                 Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == shop && row() != null));
 
