@@ -10,6 +10,7 @@ using Minonix.Client.Core.Market;
 using Minonix.Client.Factory;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
+using Minonix.Client.Gui.Views.ChestReward;
 using Minonix.Client.Gui.Views.Hud;
 using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.Popup.EnterPromoCodePopup;
@@ -258,28 +259,40 @@ namespace Client.Tests
         [Fact]
         public void ARealMoneyPackIsGrantedOnlyWhenTheStorePaidAndTheServerConfirms()
         {
+            Views.CloseAllViews(true);
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var shop = navigation.GetScreen<ShopScreenView>();
             var pack = App.Settings.Payments.Values.OfType<CommonPack>().First(p => p.Price is DollarsPrice);
             var gems = Wallet(CurrencyType.Gems);
             var serverGems = Me.Profile.Gems;
             var sent = SentFromNow();
+            try
+            {
+                Tap(UnityEngine.Object.FindObjectOfType<HUDView>(), "_diamondsButton");
+                Func<ProductItem> row = () => shop.GetComponentsInChildren<ProductItem>().SingleOrDefault(x => x.Product != null && x.Product.Id == pack.Id);
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == shop && row() != null));
 
-            var unpaid = Buy(new Real(pack));
-            Assert.False(unpaid.Key);
-            Assert.Equal(FailResponse.FailReason.PurchaseCancelled, ((FailResponse)unpaid.Value).Reason);
-            Assert.True(_game.RunUntil(() => sent("RollbackPurchase")));
-            Assert.False(sent("CompletePurchase"));
+                // Unpaid: the store turns it down, the purchase is rolled back and nothing is granted.
+                Tap(row(), "BuyButton");
+                Assert.True(_game.RunUntil(() => sent("RollbackPurchase") && Views.IsViewActiveAndEnabled("PurchaseCompletePopup")));
+                Assert.False(sent("CompletePurchase"));
+                Assert.Equal(gems, Wallet(CurrencyType.Gems));
+                Assert.Equal(serverGems, Me.Profile.Gems);
+                Views.CloseAllViews(true);
 
-            // Only a test may have the store pay; the server stand-in never confirms the receipt.
-            TestStore.SetPaid(pack.GetProductId());
-            var paid = Buy(new Real(pack));
-            Assert.True(sent("CompletePurchase"));
-            Assert.False(paid.Key);
-            Assert.Equal(FailResponse.FailReason.ServerFailed, ((FailResponse)paid.Value).Reason);
-            Assert.Equal(CompletePurchaseFail.FailedReason.ValidationFailed.ToString(), ((FailResponse)paid.Value).Message);
-
-            _game.RunFrames(10);
-            Assert.Equal(gems, Wallet(CurrencyType.Gems));
-            Assert.Equal(serverGems, Me.Profile.Gems);
+                // Only a test may have the store pay: the server confirms the store's receipt and the pack lands in the wallet.
+                TestStore.SetPaid(pack.GetProductId());
+                Tap(row(), "BuyButton");
+                var bought = pack.GetAmount(MarketItemType.Gems, true, true);
+                Assert.True(_game.RunUntil(() => sent("CompletePurchase") && Wallet(CurrencyType.Gems) == gems + bought));
+                Assert.Equal(serverGems + bought, Me.Profile.Gems);
+            }
+            finally
+            {
+                Views.CloseAllViews(true);
+                navigation.GoBack();
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
+            }
         }
 
         [Fact]
@@ -300,6 +313,8 @@ namespace Client.Tests
             // A personal pack takes its price and store product from the segment the offer names.
             Assert.Equal(segment.Price.Amount, ((MarketPack)personal).GetPrice().Amount);
             Assert.Equal(((DollarsPrice)segment.Price).ProductId, ((MarketPack)personal).GetProductId());
+            // It is a product the store sells: unpaid, the store itself turns the purchase down.
+            Assert.Equal(FailResponse.FailReason.PurchaseCancelled, ((FailResponse)Buy(new Real(personal)).Value).Reason);
 
             _game.Server.PushNow(Me.Id, new ActiveOffersUpdated { ActiveOffers = new List<ActiveOffer>() });
             Assert.True(_game.RunUntil(() => offers.ActiveOffer == null && !button.activeSelf));
@@ -404,15 +419,23 @@ namespace Client.Tests
         {
             var data = _game.Injector.GetInstance<IDataService>();
             var chest = App.UserInfo.CurrentChest;
-            var coins = Me.Profile.Coins;
-            var gems = Me.Profile.Gems;
-            var dust = Me.Profile.Dust;
+            var coins = Wallet(CurrencyType.Coins);
+            var gems = Wallet(CurrencyType.Gems);
+            var dust = Wallet(CurrencyType.Dust);
+            Views.CloseAllViews(true);
+            var sent = SentFromNow();
 
-            var reward = Await<BattleReward>(done => data.CollectChestReward(chest.Id, chest.DailyChest, done));
-            Assert.True(reward.Coins + reward.Gems + reward.Dust > 0);
-            Assert.Equal(coins + reward.Coins, Me.Profile.Coins);
-            Assert.Equal(gems + reward.Gems, Me.Profile.Gems);
-            Assert.Equal(dust + reward.Dust, Me.Profile.Dust);
+            // The map shows its chest once the base tutorial is done; the chest's tutorial step shows it so to a new player.
+            var view = UnityEngine.Object.FindObjectOfType<MapScreenView>().GetComponentsInChildren<ChestView>(true).Single();
+            view.InitTutorialState();
+            // A player taps the chest, and then its claim button when the rewards have shown.
+            Assert.True(_game.RunUntil(() =>
+            {
+                foreach (var tap in view.GetComponentsInChildren<tk2dUIItem>().Where(x => x == view.ChestBtn && !sent("CollectChestReward") || x.name == "_claimBtn"))
+                    tap.SimulateClick();
+                return App.UserInfo.CurrentChest != chest && WalletIsTheServers();
+            }), "the chest was not claimed");
+            Assert.True(Wallet(CurrencyType.Coins) + Wallet(CurrencyType.Gems) + Wallet(CurrencyType.Dust) > coins + gems + dust);
             var next = App.UserInfo.CurrentChest;
             Assert.NotEqual(chest.Id, next.Id);
             Assert.True(next.TimeToOpen > 0);
@@ -423,6 +446,8 @@ namespace Client.Tests
             Assert.Equal(coins, Me.Profile.Coins);
             var reason = Await<CollectChestRewardFail>(done => NetworkManager.Instance.CollectChestReward(next.Id, ok => Assert.Fail("paid"), done));
             Assert.Equal(CollectChestRewardFail.FailedReason.ChestIsNotOpened, reason.Reason);
+            // Hidden again, as the map has it before the base tutorial is done.
+            view.transform.parent.parent.gameObject.SetActive(false);
         }
 
         [Fact]
@@ -517,8 +542,18 @@ namespace Client.Tests
                 tapRow(ask.Id, "_tk2dUiItemBtn");
                 tapRow(given.Id, "_tk2dUiItemBtn");
                 tapRow(join.Id, "_refuseBtn");
-                var gifts = Await<List<GiftReward>>(done => mail.AcceptGift(new List<ObjectId> { gift.Id }, done));
-                Assert.Equal(state.Data.Gift.Coins, gifts.Single().Coins);
+                // The mediator answers a clan request on the row last tapped: the next tap waits for it.
+                Assert.True(_game.RunUntil(() => row(join.Id) == null));
+                // The gift flies into the bag, whose claim puts it in the wallet.
+                var coins = Wallet(CurrencyType.Coins);
+                tapRow(gift.Id, "_tk2dUiItemBtn");
+                // Its claim button takes a tap once the bag has shown what is in it.
+                Assert.True(_game.RunUntil(() =>
+                {
+                    foreach (var claim in popup.BagGift.GetComponentsInChildren<tk2dUIItem>().Where(x => x.name == "_claimBtn"))
+                        claim.SimulateClick();
+                    return Wallet(CurrencyType.Coins) == coins + state.Data.Gift.Coins;
+                }));
                 Assert.Equal(7, Await<UserReward>(done => mail.TakeReward(new List<ObjectId> { reward.RewardId }, done)).Gems);
                 mail.ReadMessage(new List<ObjectId> { message.MessageId });
                 Assert.True(_game.RunUntil(() => ids.All(id => row(id) == null)));
