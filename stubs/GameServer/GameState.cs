@@ -29,6 +29,8 @@ namespace GameServer
         public PvpBotProfile Bot { get; set; }
         /// <summary>Seconds a searcher waits for another player before it gets the bot (none: a timeout).</summary>
         public int PvpBotWait { get; set; }
+        /// <summary>Seconds of a PvP turn; when they are over the server passes the turn.</summary>
+        public int PvpTurnTime { get; set; }
     }
 
     public class Character
@@ -152,6 +154,9 @@ namespace GameServer
                     Spells = profile.Spells.Take(profile.SpellsDeckSize).Select(s => s.Id).ToList()
                 };
             profile.CompletedMissions = profile.CompletedMissions ?? new List<CompletedMission>();
+            // A new player is offered the first personal pack of the design model, from now on.
+            var offer = Design.MarketPacks.OfType<PersonalPack>().FirstOrDefault();
+            profile.ActiveOffers = offer == null ? new List<ActiveOffer>() : new List<ActiveOffer> { new ActiveOffer { Timestamp = DateTime.UtcNow, PackageId = offer.Id, SegmentId = offer.Segments[0].Id } };
             lock (this)
                 Characters.Add(character.Id, character);
             return character;

@@ -23,10 +23,11 @@ namespace GameServer
             return session.Character;
         }
 
-        /// <summary>After a purchase for gems the server pushes the wallet it now holds (UserUpdateResponse).</summary>
+        /// <summary>After a purchase for gems the server pushes the wallet it now holds (UserUpdateResponse), its energy refilled.</summary>
         private void PushWallet(Session session)
         {
             var profile = Me(session).Profile;
+            State.RefillEnergy(Me(session));
             Push(session, new UserUpdateResponse { Coins = profile.Coins, Gems = profile.Gems, Dust = profile.Dust, Energy = profile.Energy });
         }
 
@@ -82,12 +83,14 @@ namespace GameServer
             On<GetEnergyCost>((s, m) =>
             {
                 var profile = Me(s).Profile;
+                State.RefillEnergy(Me(s));
                 var amount = m.Amount > 0 ? m.Amount : Math.Max(0, profile.MaxEnergy - profile.Energy);
                 return new GetEnergyCostSuccess { EnergyAmount = amount, Gems = amount * State.Data.GemsPerEnergy };
             });
             On<BuyEnergy>((s, m) =>
             {
                 var profile = Me(s).Profile;
+                State.RefillEnergy(Me(s));
                 if (m.Amount <= 0) return BuyEnergyFail.WrongEnergyAmount;
                 if (profile.Gems < m.Amount * State.Data.GemsPerEnergy) return BuyEnergyFail.NotEnoughGems;
                 profile.Gems -= m.Amount * State.Data.GemsPerEnergy;
@@ -180,20 +183,26 @@ namespace GameServer
             return new LoginSuccess { ServerTime = DateTime.UtcNow, DebugLogging = false, PendingPve = false, PendingPvp = PendingPvp(character) };
         }
 
+        /// <summary>The first login of a day grants that day's reward (the client adds it to the wallet it is sent) and moves on to the next day.</summary>
         private IMessage InitUserProfile(Session session, InitUserProfile message)
         {
             var character = Me(session);
             State.RefillEnergy(character);
+            var profile = character.Profile;
+            UserDailyReward reward = null;
             if (character.DailyChestDate != DateTime.UtcNow.Date)
             {
                 character.DailyChestDate = DateTime.UtcNow.Date;
                 character.DailyChest = new UserChest { Id = character.DailyReward.CurrentDay, TimeToOpen = TimeSpan.Zero, Identifier = "0" };
+                reward = new UserDailyReward { CurrentDay = character.DailyReward.CurrentDay };
+                profile = ProtoBuf.Serializer.DeepClone(profile);
+                PayDailyReward(character, true);
             }
             return new InitUserProfileSuccess
             {
-                Profile = character.Profile,
+                Profile = profile,
                 ActiveBoss = State.ActiveBoss,
-                DailyReward = character.DailyReward,
+                DailyReward = reward,
                 DailyRewardChest = character.DailyChest,
                 Obelisks = State.Data.Obelisks
             };
@@ -484,6 +493,7 @@ namespace GameServer
             unit.Evolve++;
             unit.Level = 1;
             State.SetStats(unit);
+            PushWallet(session);
             return new EvolveUnitSuccess { Unit = unit };
         }
 
@@ -555,20 +565,28 @@ namespace GameServer
                 : new DrawObeliskSuccess { Spell = State.AddSpell(character, spells[pick - units.Count].BaseId, spells[pick - units.Count].Evolve) };
         }
 
-        /// <summary>The chest pays the DailyRewards item of the current day for the character's level; the next chest opens four hours later.</summary>
-        private IMessage CollectChestReward(Session session, CollectChestReward message)
+        /// <summary>Pays the DailyRewards item of the character's current day for its level; with moveOn the next day follows.</summary>
+        private DailyRewardItem PayDailyReward(Character character, bool moveOn)
         {
-            var character = Me(session);
             var profile = character.Profile;
-            var chest = character.DailyChest;
-            if (chest == null || chest.Id != message.ChestId) return CollectChestRewardFail.ThereIsNoChest;
-            if (chest.TimeToOpen > DateTime.UtcNow - character.ChestTime) return CollectChestRewardFail.ChestIsNotOpened;
             var daily = Design.DailyRewards.FirstOrDefault(d => profile.Level.CurrentLevel >= d.FromLevel && profile.Level.CurrentLevel <= d.ToLevel) ?? Design.DailyRewards.Last();
             var item = daily.RewardItems.FirstOrDefault(i => i.Day == character.DailyReward.CurrentDay) ?? daily.RewardItems.First();
             profile.Coins += item.Coins;
             profile.Gems += item.Gems;
             profile.Dust += item.Dust;
-            character.DailyReward.CurrentDay = character.DailyReward.CurrentDay % daily.RewardItems.Count + 1;
+            if (moveOn)
+                character.DailyReward.CurrentDay = character.DailyReward.CurrentDay % daily.RewardItems.Count + 1;
+            return item;
+        }
+
+        /// <summary>The chest pays the DailyRewards item of the current day for the character's level; the next chest opens four hours later.</summary>
+        private IMessage CollectChestReward(Session session, CollectChestReward message)
+        {
+            var character = Me(session);
+            var chest = character.DailyChest;
+            if (chest == null || chest.Id != message.ChestId) return CollectChestRewardFail.ThereIsNoChest;
+            if (chest.TimeToOpen > DateTime.UtcNow - character.ChestTime) return CollectChestRewardFail.ChestIsNotOpened;
+            var item = PayDailyReward(character, false);
             character.DailyChest = new UserChest { Id = chest.Id + 1, TimeToOpen = TimeSpan.FromHours(4), Identifier = "1" };
             character.ChestTime = DateTime.UtcNow;
             return new CollectChestRewardSuccess { Coins = item.Coins, Gems = item.Gems, Dust = item.Dust, Chest = character.DailyChest };

@@ -24,6 +24,8 @@ namespace GameServer
         public readonly List<KeyValuePair<int, Message>> History = new List<KeyValuePair<int, Message>>();
         public Character RevengeAsker;
         public Timer Timer;
+        /// <summary>Passes the turn when its time is over.</summary>
+        public Timer TurnTimer;
 
         public int SideOf(Character character)
         {
@@ -33,7 +35,12 @@ namespace GameServer
 
     public sealed partial class StandInServer
     {
-        private static readonly TimeSpan TurnTime = TimeSpan.FromSeconds(30), RevengeTime = TimeSpan.FromSeconds(30);
+        private static readonly TimeSpan RevengeTime = TimeSpan.FromSeconds(30);
+
+        private TimeSpan TurnTime
+        {
+            get { return TimeSpan.FromSeconds(State.Data.PvpTurnTime); }
+        }
 
         /// <summary>The room of each character in a battle or just after one (for revenge).</summary>
         private readonly Dictionary<Character, PvpRoom> _rooms = new Dictionary<Character, PvpRoom>();
@@ -133,12 +140,22 @@ namespace GameServer
                 ChangeActor(room, 0);
         }
 
-        private void ChangeActor(PvpRoom room, int actor)
+        /// <summary>Tells both sides whose turn it is; when the turn's time is over in a battle both still fight, it passes to the other side.</summary>
+        private void ChangeActor(PvpRoom room, int actor, Action<Character, IMessage, bool> push = null)
         {
             room.Actor = actor;
-            room.History.Add(new KeyValuePair<int, Message>(actor, new PvpActorChanged { YourTurn = true, TurnTime = TurnTime }));
+            var change = new PvpActorChanged { YourTurn = true, TurnTime = TurnTime };
+            room.History.Add(new KeyValuePair<int, Message>(actor, change));
             for (var side = 0; side < 2; side++)
-                Push(room.Sides[side], new PvpActorChanged { YourTurn = side == actor, TurnTime = TurnTime });
+                (push ?? Push)(room.Sides[side], new PvpActorChanged { YourTurn = side == actor, TurnTime = TurnTime }, false);
+            if (room.TurnTimer != null)
+                room.TurnTimer.Dispose();
+            room.TurnTimer = new Timer(_ =>
+            {
+                lock (State)
+                    if (room.History.Last(h => h.Value is PvpActorChanged).Value == change && !room.Finished.Any(f => f) && room.Sides.All(c => c.PvpState >= PvpInBattle))
+                        ChangeActor(room, 1 - actor, (c, m, chat) => PushNow(c.Id, m));
+            }, null, TurnTime, Timeout.InfiniteTimeSpan);
         }
 
         /// <summary>Passes a move on to the other side; a move that changes the board is kept in the history.</summary>
@@ -156,8 +173,8 @@ namespace GameServer
         private IMessage EndTurn(Session session)
         {
             var room = RoomOf(Me(session));
-            if (room.Sides[1] != null)
-                ChangeActor(room, 1 - room.SideOf(Me(session)));
+            if (room.Sides[1] != null && room.Actor == room.SideOf(Me(session)))
+                ChangeActor(room, 1 - room.Actor);
             return new PvpEndTurnSuccess();
         }
 

@@ -161,6 +161,8 @@ namespace GameServer
                 if (character == null) return new JoinChatFail();
                 s.Character = character;
                 s.InChat = true;
+                // Joining anew (a restarted client) is outside the clan chat until it enters it.
+                character.InClanChat = false;
                 return new JoinChatSuccess();
             });
             On<EnterClanChat>((s, m) =>
