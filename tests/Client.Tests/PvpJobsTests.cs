@@ -317,6 +317,7 @@ namespace Client.Tests
         public void APvpBattleSharesTheSeedAndPassesCastsMovesTurnsAndEmotionsBetweenTheSides()
         {
             var seeds = new List<int>();
+            var turnTime = _game.Server.State.Data.PvpTurnTime;
             BattleRandom.Instance.InitializeSeedEvent += seeds.Add;
             var opponent = PairedBattle();
             try
@@ -355,9 +356,23 @@ namespace Client.Tests
                 Assert.True(Turn(false));
                 Assert.True(Host.Scenes.Tap("_emotionMenuButton"));
                 Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_emotionButtons[0]") && opponent.Got<PvpShowEmotion>() != null));
+
+                // A turn left to run out passes to the other side on both screens: the player's, then the opponent's.
+                _game.Server.State.Data.PvpTurnTime = 5;
+                Assert.IsType<PvpEndTurnSuccess>(opponent.Ask(new PvpEndTurn()));
+                Assert.True(Turn(true));
+                Assert.True(Turn(false));
+                Assert.True(_game.RunUntil(() => opponent.Got<PvpActorChanged>().YourTurn));
+                Assert.True(Turn(true));
+                Assert.False(opponent.Got<PvpActorChanged>().YourTurn);
+
+                // The battle goes on to its end.
+                Assert.IsType<PvpGiveUpSuccess>(opponent.Ask(new PvpGiveUp()));
+                Assert.True(_game.RunUntil(() => _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("WinBattlePopup")));
             }
             finally
             {
+                _game.Server.State.Data.PvpTurnTime = turnTime;
                 EndBattle(opponent);
             }
         }

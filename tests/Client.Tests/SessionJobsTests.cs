@@ -341,6 +341,60 @@ namespace Client.Tests
             Object.Destroy(service.gameObject);
         }
 
+        /// <summary>The program started again (after the server's Bye, by its retry button) up to the map.</summary>
+        private void StartAgain()
+        {
+            _game.Server.PushNow(Character.Id, new Bye { Reason = Bye.ByeReason.NewSessionOpened });
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Auth"));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_retryButton")));
+            Assert.True(OnMap());
+        }
+
+        [Fact]
+        public void TheDailyRewardOfADaysFirstStartStaysAfterTheNextPushAndTheNextDayOffersTheNextDay()
+        {
+            // A returning player, past the tutorials, whose last start was yesterday.
+            var character = Character;
+            lock (_game.Server.State)
+            {
+                character.Profile.TutorialProgress = string.Join(",", Enum.GetValues(typeof(TutorialGroup)).Cast<int>());
+                character.Profile.TutorialCompleted = true;
+                character.Profile.Gems = Math.Max(character.Profile.Gems, 10);
+                character.DailyChestDate = DateTime.UtcNow.Date.AddDays(-1);
+            }
+            var day = character.DailyReward.CurrentDay;
+            var rewards = _game.App.Settings.DailyRewards[0].RewardItems;
+            var reward = rewards.Single(i => i.Day == day);
+            StartAgain();
+            var views = Get<IViewManager>();
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup")));
+            Assert.Equal(day, _game.App.UserInfo.UserDailyReward.CurrentDay);
+            var wallet = _game.App.UserInfo.Wallet;
+            var coins = wallet.GetCurrencyValue(CurrencyType.Coins);
+            Assert.True(Host.Scenes.Tap("_collectButton"));
+            Assert.True(_game.RunUntil(() => wallet.GetCurrencyValue(CurrencyType.Coins) == coins + reward.Coins));
+            Assert.Equal(coins + reward.Coins, character.Profile.Coins);
+
+            // A coin pack bought in the shop brings the server's wallet: the reward stays.
+            var navigation = Get<INavigationService>();
+            var pushed = character.Received.Count;
+            Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DailyRewardPopup") && Host.Scenes.Tap("_coinsButton")));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("BuyButton")));
+            Assert.True(_game.RunUntil(() => character.Received.Skip(pushed).Contains("BuyItem") && wallet.GetCurrencyValue(CurrencyType.Coins) == character.Profile.Coins));
+            Assert.True(wallet.GetCurrencyValue(CurrencyType.Coins) > coins + reward.Coins);
+            navigation.GoBack();
+
+            // Another start that day brings none; the next day's start offers the next day.
+            StartAgain();
+            Assert.Null(_game.App.UserInfo.UserDailyReward);
+            lock (_game.Server.State)
+                character.DailyChestDate = DateTime.UtcNow.Date.AddDays(-1);
+            StartAgain();
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup")));
+            Assert.Equal(day % rewards.Count + 1, _game.App.UserInfo.UserDailyReward.CurrentDay);
+            Assert.True(Host.Scenes.Tap("_collectButton"));
+        }
+
         [Fact]
         public void RemindersAreScheduledWhenTheAppPausesAndDroppedOnReturnAndNewMailMarksTheBadge()
         {
