@@ -1,7 +1,10 @@
 // The start: runs the program's frames at about 30 a second and takes the user's touches from
-// standard input: `list`, `tap NAME`, `quit`.
+// standard input: `list`, `board`, `tap`, `touch`, `press`/`move`/`release`, `drag`, `type`, `pause`,
+// `resume`, `back`, `quit` (see the README's Start section).
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -29,17 +32,65 @@ namespace Host
                 string line;
                 while (lines.TryDequeue(out line))
                 {
+                    if (line.Length == 0)
+                    {
+                        continue;
+                    }
                     if (line == "quit")
                     {
                         return;
                     }
-                    if (line == "list")
+                    var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    var rest = line.Length > words[0].Length ? line.Substring(words[0].Length).Trim() : "";
+                    // As in the engine, an exception in a touch handler is logged and the frames go on.
+                    try
                     {
-                        Console.WriteLine(string.Join(Environment.NewLine, Scenes.Tappable()));
+                        switch (words[0])
+                        {
+                            case "list":
+                                Console.WriteLine(string.Join(Environment.NewLine, Scenes.Tappable()));
+                                break;
+                            case "board":
+                                Console.WriteLine(string.Join(Environment.NewLine, Scenes.Board()));
+                                break;
+                            case "tap":
+                                Console.WriteLine(Scenes.Tap(rest) ? "tapped" : "nothing to tap of that name");
+                                break;
+                            case "touch":
+                                var under = Scenes.Touch(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
+                                Console.WriteLine(under == null ? "nothing to touch of that name" : "touched " + under);
+                                break;
+                            case "press":
+                                Scenes.Press(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+                                break;
+                            case "move":
+                                Scenes.Move(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+                                break;
+                            case "release":
+                                Scenes.Release();
+                                break;
+                            case "drag":
+                                var p = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+                                Scenes.Drag(p[0], p[1], p[2], p[3]);
+                                break;
+                            case "type":
+                                var text = rest.Length > words[1].Length ? rest.Substring(words[1].Length + 1) : "";
+                                Console.WriteLine(Scenes.Type(words[1], text) ? "typed" : "nothing to type into of that name");
+                                break;
+                            case "pause":
+                                Scenes.Pause();
+                                break;
+                            case "resume":
+                                Scenes.Resume();
+                                break;
+                            case "back":
+                                Scenes.Back();
+                                break;
+                        }
                     }
-                    else if (line.StartsWith("tap "))
+                    catch (Exception e)
                     {
-                        Console.WriteLine(Scenes.Tap(line.Substring(4).Trim()) ? "tapped" : "nothing to tap of that name");
+                        Debug.LogException(e);
                     }
                 }
 

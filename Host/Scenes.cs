@@ -1,5 +1,5 @@
 // The start: does Unity's part and no more. It makes the root objects of the scene that the code
-// loads by name (the tree holds no scenes) and taps the objects a user names.
+// loads by name (the tree holds no scenes); Touch.cs takes the user's touches.
 using System;
 using System.IO;
 using System.Linq;
@@ -41,7 +41,7 @@ using Object = UnityEngine.Object;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public static readonly string[] Names = { "Auth", "First", "Map", "Battle", "BossFight" };
 
@@ -59,8 +59,10 @@ namespace Host
 
         public static void MakeRoots(string scene)
         {
-            // Each scene has its camera, the tk2d one that the views ask for.
-            EngineLoop.CreateRoot("Main Camera", typeof(Camera), typeof(tk2dCamera)).tag = "MainCamera";
+            // Each scene has its camera, the tk2d one that the views ask for, 10 units in front of the scene as a new scene's.
+            var camera = EngineLoop.CreateRoot("Main Camera", typeof(Camera), typeof(tk2dCamera));
+            camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0f, 0f, -10f);
             switch (scene)
             {
                 case "Auth":
@@ -215,54 +217,6 @@ namespace Host
         private static void SetField(object target, string name, object value)
         {
             Field(target, name).SetValue(target, value);
-        }
-
-        /// <summary>
-        /// The names of the active objects that a touch can reach.
-        /// </summary>
-        public static string[] Tappable()
-        {
-            return Touchable().Select(x => x.name).Distinct().ToArray();
-        }
-
-        /// <summary>
-        /// Taps the first active object of that name, one in a popup (under the ViewManager, drawn above the
-        /// screens) before one of the screens: its tk2dUIItem, Button or Toggle.
-        /// </summary>
-        public static bool Tap(string name)
-        {
-            var views = Object.FindObjectOfType<ViewManager>();
-            var target = Touchable().Where(x => x.name == name)
-                .OrderBy(x => views == null || x.transform.root != views.transform).FirstOrDefault();
-            if (target == null)
-            {
-                return false;
-            }
-
-            var item = target as tk2dUIItem;
-            var button = target as Button;
-            var toggle = target as Toggle;
-            // As in the engine, an exception in a touch handler is logged and the frame goes on.
-            try
-            {
-                if (item != null) item.SimulateClick();
-                else if (button != null) button.onClick.Invoke();
-                else toggle.isOn = !toggle.isOn;
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// The touch parts of the active objects, found as the engine finds objects (asking an object for a part
-        /// it lacks would give a blank one).
-        /// </summary>
-        private static Behaviour[] Touchable()
-        {
-            return Object.FindObjectsOfType<Behaviour>().Where(x => x is tk2dUIItem || x is Button || x is Toggle).ToArray();
         }
     }
 }

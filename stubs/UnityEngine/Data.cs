@@ -152,9 +152,13 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    /// <summary>No touches, keys or buttons unless the host sets them (SetTouches, SetMouseButton, SetKey, mousePosition).</summary>
+    /// <summary>No touches, keys or buttons unless the host sets them (SetTouches, SetMouseButton, SetKey, mousePosition).
+    /// As the engine does, each frame the object whose collider is under the pointer gets OnMouseEnter/Over/Exit, the one
+    /// pressed OnMouseDown, then OnMouseDrag while held, and OnMouseUp (and OnMouseUpAsButton if still under it).</summary>
     public static class Input
     {
+        static GameObject s_Over, s_Pressed;
+
         static Touch[] s_Touches = new Touch[0];
         static readonly bool[] s_Buttons = new bool[3], s_LastButtons = new bool[3];
         static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_LastKeys = new HashSet<KeyCode>();
@@ -172,6 +176,24 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return !s_Buttons[button] && s_LastButtons[button]; }
         public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key) && !s_LastKeys.Contains(key); }
         public static float GetAxis(string axisName) { return 0f; }
+
+        internal static void SendMouseEvents()
+        {
+            var hit = Physics.UnderPointer(mousePosition);
+            if (hit != s_Over) { Send(s_Over, "OnMouseExit"); Send(hit, "OnMouseEnter"); s_Over = hit; }
+            Send(hit, "OnMouseOver");
+            if (GetMouseButtonDown(0)) { s_Pressed = hit; Send(hit, "OnMouseDown"); }
+            else if (GetMouseButton(0)) Send(s_Pressed, "OnMouseDrag");
+            if (!GetMouseButtonUp(0)) return;
+            Send(s_Pressed, "OnMouseUp");
+            if (hit != null && hit == s_Pressed) Send(hit, "OnMouseUpAsButton");
+            s_Pressed = null;
+        }
+        static void Send(GameObject go, string message)
+        {
+            if (go == null) return;
+            foreach (var b in go.GetComponents<MonoBehaviour>()) if (b.m_Live) EngineLoop.Call(b, message);
+        }
 
         // "Down"/"Up" hold for the one frame after the host changed a state.
         internal static void EndFrame() { Array.Copy(s_Buttons, s_LastButtons, 3); s_LastKeys.Clear(); s_LastKeys.UnionWith(s_Keys); }

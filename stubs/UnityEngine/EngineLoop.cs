@@ -33,6 +33,7 @@ namespace UnityEngine
             Time.Advance();
             SceneManager.DoPendingLoads();
             RunStarts();
+            Input.SendMouseEvents();
             foreach (var b in s_Behaviours.ToArray()) if (b.m_Live) { if (!b.m_Started) RunStart(b); Call(b, "Update"); }
             foreach (var inv in s_Invokes.ToArray())
             {
@@ -81,10 +82,28 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>The app goes to the background (paused) or comes back: every live behaviour gets OnApplicationFocus and
+        /// OnApplicationPause, in the order a phone gives them.</summary>
+        public static void Pause(bool paused)
+        {
+            var live = s_Behaviours.Where(b => b.m_Live).ToArray();
+            foreach (var name in paused ? new[] { "OnApplicationFocus", "OnApplicationPause" } : new[] { "OnApplicationPause", "OnApplicationFocus" })
+                foreach (var b in live) if (b.m_Live) Call(b, name, name == "OnApplicationPause" ? paused : !paused, true);
+        }
+
+        /// <summary>How recently the object or one of its parents was made or shown: higher is later (drawn above).</summary>
+        public static int ShownOrder(GameObject go)
+        {
+            int order = 0;
+            for (var t = go.transform; !ReferenceEquals(t, null); t = t.m_Parent) order = Math.Max(order, t.m_GameObject.m_ShownAt);
+            return order;
+        }
+
         /// <summary>All objects in the scene (not loaded prefab templates), alive.</summary>
         public static IEnumerable<GameObject> SceneObjects() { return s_Objects.Where(g => !g.m_Destroyed).ToArray(); }
 
-        internal static void Register(GameObject go) { if (s_Listed.Add(go)) s_Objects.Add(go); }
+        internal static int s_Shown;
+        internal static void Register(GameObject go) { if (s_Listed.Add(go)) s_Objects.Add(go); go.m_ShownAt = ++s_Shown; }
 
         internal static IEnumerable<Object> FindObjects(Type type)
         {

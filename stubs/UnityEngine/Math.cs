@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (no engine; nothing is drawn): vectors, quaternions, colours, Mathf, Rect, Random and the like, computed for real.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -271,19 +272,47 @@ namespace UnityEngine
     }
 
 
-    /// <summary>Nothing is simulated, so no ray hits anything.</summary>
+    /// <summary>Nothing moves by itself; a ray hits the box (bounds) of each active, enabled collider on a layer in the mask, and
+    /// the nearest hit is taken; at an equal distance the one shown last (drawn above). A ray starting inside a box misses it.</summary>
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+        public const int DefaultRaycastLayers = ~(1 << 2);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default(RaycastHit);
+            int shown = -1;
+            foreach (Collider c in EngineLoop.FindObjects(typeof(Collider)))
+            {
+                RaycastHit hit;
+                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.Raycast(ray, out hit, maxDistance)) continue;
+                int order = EngineLoop.ShownOrder(c.gameObject);
+                if (hitInfo.collider != null && (hit.distance > hitInfo.distance || hit.distance == hitInfo.distance && order < shown)) continue;
+                hitInfo = hit;
+                shown = order;
+            }
+            return hitInfo.collider != null;
+        }
+
+        /// <summary>The object the pointer is on (also for the host): the hit of the deepest camera that has one, within its culling mask.</summary>
+        public static GameObject UnderPointer(Vector3 screenPoint)
+        {
+            foreach (var camera in Camera.allCameras.OrderByDescending(c => c.depth))
+            {
+                RaycastHit hit;
+                if (Raycast(camera.ScreenPointToRay(screenPoint), out hit, Mathf.Infinity, camera.cullingMask & DefaultRaycastLayers)) return hit.collider.gameObject;
+            }
+            return null;
+        }
     }
 
     public struct LayerMask
     {
-        static readonly string[] Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        // The built-in layers, then the ones the code names.
+        static readonly string[] Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Loading", "BattleFieldCell", "Tutorial" };
         int _mask;
         public int value { get { return _mask; } set { _mask = value; } }
         public static implicit operator int(LayerMask m) { return m._mask; }

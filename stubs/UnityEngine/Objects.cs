@@ -78,6 +78,7 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Blank;     // made as a placeholder for a missing serialized reference
         [NonSerialized] internal int m_BlankDepth; // how many blanks deep (blanks are filled in turn, three levels)
         [NonSerialized] internal bool m_Placeholder; // a blank prefab or asset loaded (Resources.Placeholder), or a copy of one
+        [NonSerialized] internal int m_ShownAt;   // when it was made or last set active (EngineLoop.ShownOrder)
         [NonSerialized] string m_Name;
 
         public GameObject() : this("New Game Object") { }
@@ -111,6 +112,7 @@ namespace UnityEngine
         {
             if (m_ActiveSelf == value) return;
             m_ActiveSelf = value;
+            if (value) m_ShownAt = ++EngineLoop.s_Shown;
             EngineLoop.Reconcile(this);
         }
 
@@ -349,7 +351,7 @@ namespace UnityEngine
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-        internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);

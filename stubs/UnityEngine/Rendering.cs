@@ -109,7 +109,24 @@ namespace UnityEngine
         bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+        /// <summary>Where the ray enters the collider's bounds, if it does within maxDistance from outside them.</summary>
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default(RaycastHit);
+            Bounds b = bounds;
+            float near = float.NegativeInfinity, far = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                float o = ray.origin[i], d = ray.direction[i], min = b.min[i], max = b.max[i];
+                if (Mathf.Abs(d) < 1E-06f) { if (o < min || o > max) return false; continue; }
+                float t1 = (min - o) / d, t2 = (max - o) / d;
+                near = Mathf.Max(near, Mathf.Min(t1, t2));
+                far = Mathf.Min(far, Mathf.Max(t1, t2));
+            }
+            if (near > far || near < 0f || near > maxDistance) return false;
+            hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = this };
+            return true;
+        }
     }
 
     public class BoxCollider : Collider

@@ -1,0 +1,286 @@
+// The start's touch screen, keyboard and app switch: shows what a finger can aim at (the objects, the stone board)
+// and gives what a finger gives (taps, press-move-release at a screen point, typing into a field), the back key and
+// the app going to the background and back.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Minonix.Client.Battle;
+using Minonix.Client.Battle.StoneBoard;
+using Minonix.Client.Gui.Services;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        private static readonly string[] MouseMessages = { "OnMouseDown", "OnMouseDrag", "OnMouseUp", "OnMouseUpAsButton" };
+
+        /// <summary>
+        /// Each object a finger can reach, as "tap|touch|type NAME K  PATH  (X, Y)": K tells same-named ones apart (the
+        /// topmost popup's first), X Y is its screen point.
+        /// </summary>
+        public static string[] Tappable()
+        {
+            var lines = new List<string>();
+            foreach (var kind in new[] { "tap", "touch", "type" })
+            {
+                foreach (var group in Reachable(kind).GroupBy(x => x.name))
+                {
+                    var k = 0;
+                    foreach (var target in group)
+                    {
+                        var point = ScreenPoint(target.gameObject);
+                        lines.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}  {3}  ({4:F0}, {5:F0})",
+                            kind, group.Key, ++k, PathOf(target.transform), point.x, point.y));
+                    }
+                }
+            }
+            return lines.ToArray();
+        }
+
+        /// <summary>
+        /// Taps an object: "NAME" the first of that name, "NAME K" the K-th (as `list` counts them), "PARENT/NAME" the
+        /// one under that parent; one in the topmost popup (the one opened last) before the ones below it and the
+        /// screens. Its tk2dUIItem is clicked, its Button pressed or its Toggle switched.
+        /// </summary>
+        public static bool Tap(string name)
+        {
+            var target = Find("tap", name);
+            if (target == null)
+            {
+                return false;
+            }
+
+            var item = target as tk2dUIItem;
+            var button = target as Button;
+            var toggle = target as Toggle;
+            // As in the engine, an exception in a touch handler is logged and the frame goes on.
+            try
+            {
+                if (item != null) item.SimulateClick();
+                else if (button != null) button.onClick.Invoke();
+                else toggle.isOn = !toggle.isOn;
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A finger put down on the K-th object of that name that takes touches (OnMouse*) and lifted again: the
+        /// object under the finger there gets them. Gives the name of that object, or null when there is none of that name.
+        /// </summary>
+        public static string Touch(string name, int k = 1)
+        {
+            var target = Find("touch", k > 1 ? name + " " + k : name);
+            if (target == null)
+            {
+                return null;
+            }
+            var point = ScreenPoint(target.gameObject);
+            var under = Physics.UnderPointer(point);
+            Press(point.x, point.y);
+            Frames(2);
+            Release();
+            Frames(2);
+            return under == null ? "" : under.name;
+        }
+
+        /// <summary>
+        /// The finger goes down at a screen point; it stays down until Release.
+        /// </summary>
+        public static void Press(float x, float y)
+        {
+            Input.mousePosition = new Vector3(x, y);
+            Input.SetMouseButton(0, true);
+        }
+
+        /// <summary>
+        /// The finger (down or not) moves to a screen point.
+        /// </summary>
+        public static void Move(float x, float y)
+        {
+            Input.mousePosition = new Vector3(x, y);
+        }
+
+        /// <summary>
+        /// The finger is lifted where it is.
+        /// </summary>
+        public static void Release()
+        {
+            Input.SetMouseButton(0, false);
+        }
+
+        /// <summary>
+        /// The finger goes down at one point, slides to the other over a few frames and is lifted there.
+        /// </summary>
+        public static void Drag(float x1, float y1, float x2, float y2)
+        {
+            Press(x1, y1);
+            Frames(2);
+            const int steps = 8;
+            for (var i = 1; i <= steps; i++)
+            {
+                Move(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps);
+                Frames(1);
+            }
+            Frames(4);
+            Release();
+            Frames(2);
+        }
+
+        /// <summary>
+        /// Types text into the input field of that name ("NAME", "NAME K" or "PARENT/NAME"), as its keyboard does.
+        /// </summary>
+        public static bool Type(string name, string text)
+        {
+            var field = Find("type", name) as InputField;
+            if (field == null)
+            {
+                return false;
+            }
+            field.Type(text);
+            return true;
+        }
+
+        /// <summary>
+        /// The app goes to the background.
+        /// </summary>
+        public static void Pause()
+        {
+            EngineLoop.Pause(true);
+        }
+
+        /// <summary>
+        /// The app comes back from the background.
+        /// </summary>
+        public static void Resume()
+        {
+            EngineLoop.Pause(false);
+        }
+
+        /// <summary>
+        /// The back key (Escape), down for one frame.
+        /// </summary>
+        public static void Back()
+        {
+            Input.SetKey(KeyCode.Escape, true);
+            Frames(1);
+            Input.SetKey(KeyCode.Escape, false);
+        }
+
+        /// <summary>
+        /// The battle's stone board: a line per row (row 0 at the top) of its stones' colours, each with its cell's screen
+        /// point; none outside a battle.
+        /// </summary>
+        public static string[] Board()
+        {
+            var view = Object.FindObjectOfType<StoneBoardView>();
+            if (view == null || BattleGame.Instance == null || BattleGame.Instance.StoneBoardController == null)
+            {
+                return new string[0];
+            }
+            var stones = BattleGame.Instance.StoneBoardController.Model.Stones;
+            return Enumerable.Range(0, stones.GetLength(0)).Select(row => row + ": " + string.Join(" ", Enumerable.Range(0, stones.GetLength(1)).Select(col =>
+            {
+                var point = Camera.main.WorldToScreenPoint(view.transform.TransformPoint(view.GetPositionFromGridPosition(row, col)));
+                var stone = stones[row, col];
+                return string.Format(CultureInfo.InvariantCulture, "{0}({1:F0},{2:F0})", stone == null ? "-" : stone.Color.ToString().Substring(0, 1), point.x, point.y);
+            }))).ToArray();
+        }
+
+        /// <summary>
+        /// The parts of the active objects that take taps (tk2dUIItem, Button, Toggle), touches (a collider and a
+        /// behaviour with OnMouse* messages) or typing (InputField), found as the engine finds objects (asking an
+        /// object for a part it lacks would give a blank one); the topmost popup's first, then the lower ones', then
+        /// the screens'.
+        /// </summary>
+        private static IEnumerable<Component> Reachable(string kind)
+        {
+            IEnumerable<Component> found;
+            if (kind == "tap")
+                found = Object.FindObjectsOfType<Behaviour>().Where(x => x is tk2dUIItem || x is Button || x is Toggle);
+            else if (kind == "type")
+                found = Object.FindObjectsOfType<InputField>();
+            else
+                found = Object.FindObjectsOfType<Collider>().Where(x => x.enabled && x.GetComponents<MonoBehaviour>().Any(b => b.enabled && TakesTouches(b.GetType())));
+            var views = Object.FindObjectOfType<ViewManager>();
+            Func<Component, int> popup = x =>
+            {
+                if (views == null || x.transform.root != views.transform) return 0;
+                var view = x.GetComponentInParent<AbstractView>();
+                return view == null ? 1 : 1 + EngineLoop.ShownOrder(view.gameObject);
+            };
+            return found.OrderByDescending(popup).ToArray();
+        }
+
+        private static bool TakesTouches(System.Type type)
+        {
+            for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                if (MouseMessages.Any(m => type.GetMethod(m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null) != null))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// "NAME", "NAME K" (the K-th, from 1) or "PARENT/NAME" (NAME with PARENT above it).
+        /// </summary>
+        private static Component Find(string kind, string spec)
+        {
+            var parts = spec.Split(' ');
+            int k;
+            if (parts.Length < 2 || !int.TryParse(parts[parts.Length - 1], out k))
+            {
+                k = 1;
+            }
+            else
+            {
+                spec = string.Join(" ", parts.Take(parts.Length - 1));
+            }
+            var path = spec.Split('/');
+            return Reachable(kind).Where(x => x.name == path[path.Length - 1] && Under(x.transform.parent, path, path.Length - 2)).Skip(k - 1).FirstOrDefault();
+        }
+
+        private static bool Under(Transform parent, string[] path, int i)
+        {
+            for (; i >= 0; parent = parent.parent)
+            {
+                if (parent == null) return false;
+                if (parent.name == path[i]) i--;
+            }
+            return true;
+        }
+
+        private static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        }
+
+        private static Vector3 ScreenPoint(GameObject go)
+        {
+            var collider = go.GetComponents<Collider>().FirstOrDefault();
+            return Camera.main.WorldToScreenPoint(collider != null ? collider.bounds.center : go.transform.position);
+        }
+
+        /// <summary>
+        /// Frames at the Host's pace, so what runs on frame time moves as it does between commands.
+        /// </summary>
+        private static void Frames(int count)
+        {
+            for (var i = 0; i < count; i++)
+            {
+                EngineLoop.RunFrame();
+                Thread.Sleep(33);
+            }
+        }
+    }
+}
