@@ -11,7 +11,10 @@ using Assets.Scripts.Tutorials.Session3.Battle.Steps;
 using Assets.Scripts.Gui;
 using Minonix.Client.Authorization;
 using Minonix.Client.Battle;
+using Minonix.Client.Battle.Card;
 using Minonix.Client.Battle.Game;
+using Minonix.Client.Battle.StoneBoard;
+using Minonix.Client.Battle.Type;
 using Minonix.Client.Common;
 using Minonix.Client.Core;
 using Minonix.Client.Dialogues;
@@ -82,7 +85,9 @@ namespace Host
                     EngineLoop.CreateRoot("MapSceneController", typeof(MapSceneController));
                     break;
                 case "Battle":
-                    BattleTutorials(EngineLoop.CreateRoot("BattleGame", typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());
+                    var battle = EngineLoop.CreateRoot("BattleGame", typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>();
+                    BattleValues(battle);
+                    BattleTutorials(battle);
                     break;
                 case "BossFight":
                     EngineLoop.CreateRoot("BossFightSceneController", typeof(BossFightSceneController));
@@ -117,6 +122,46 @@ namespace Host
             SetField(service.AddComponent<TutorialServiceStarter>(), "_tutorialService", service.GetComponent<TutorialService>());
             go.SetActive(true);
             service.SetActive(true);
+        }
+
+        /// <summary>
+        /// What the battle scene holds: one battle field, BattleGame's own, which the view shows (the view's blank one goes),
+        /// and the scene's camera; the field above the stone board, the player's hand below it and the opponent's at the top;
+        /// the board's swap distance (half a cell) and its "Solid" collider in front of the stones, which takes the board's
+        /// touches; the cards' put-in point at their lower edge; a box collider on each of the field's cells, on the
+        /// "BattleFieldCell" layer that a guardian card's placement looks for.
+        /// </summary>
+        private static void BattleValues(BattleGame battle)
+        {
+            var view = battle.GetComponent<BattleGameView>();
+            Object.DestroyImmediate(((Component)GetField(view, "_battleField")).gameObject);
+            SetField(view, "_battleField", battle.BattleField);
+            SetField(view, "_camera", Camera.main);
+            battle.BattleField.transform.position = new Vector3(0f, 3.2f, 0f);
+            var board = (StoneBoardView)GetField(view, "_stoneBoardView");
+            board.transform.position = new Vector3(0f, -0.8f, 0f);
+            SetField(board, "_swapDistance", 0.5f);
+            var cellSize = (Vector2)GetField(board, "_cellSize");
+            var solid = new GameObject("Solid").AddComponent<BoxCollider>();
+            solid.transform.SetParent(board.transform, false);
+            solid.transform.localPosition = new Vector3(0f, 0f, -1f);
+            solid.size = new Vector3(board.ColCount * cellSize.x, board.RowCount * cellSize.y, 0.1f);
+            foreach (var side in new[] { "_leftPlayerContainer", "_rightPlayerContainer" })
+            {
+                var container = (PlayerContainer)GetField(view, side);
+                container.CardsPosition.position = new Vector3(0f, side == "_leftPlayerContainer" ? -4.3f : 4.3f, 0f);
+                foreach (var card in new[] { GetField(container, "_spellCardPrefab"), GetField(container, "_unitCardPrefab") })
+                    ((BaseCardView)card).PutInPoint.localPosition = new Vector3(0f, -0.5f, 0f);
+            }
+            foreach (var side in new[] { BattleFieldSide.Left, BattleFieldSide.Right })
+            {
+                foreach (var cell in battle.BattleField.GetSideModel(side).Cells)
+                {
+                    Object.DestroyImmediate(cell.GetComponent<Collider>());
+                    cell.gameObject.AddComponent<BoxCollider>();
+                    cell.gameObject.layer = LayerMask.NameToLayer("BattleFieldCell");
+                }
+            }
         }
 
         /// <summary>

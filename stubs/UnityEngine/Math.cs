@@ -273,7 +273,7 @@ namespace UnityEngine
 
 
     /// <summary>Nothing moves by itself; a ray hits the box (bounds) of each active, enabled collider on a layer in the mask, and
-    /// the nearest hit is taken; at an equal distance the one shown last (drawn above). A ray starting inside a box misses it.</summary>
+    /// the nearest hit is taken; at an equal distance the outer of two nested objects, else the one shown last (drawn above). A ray starting inside a box misses it.</summary>
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
@@ -290,11 +290,19 @@ namespace UnityEngine
                 RaycastHit hit;
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.Raycast(ray, out hit, maxDistance)) continue;
                 int order = EngineLoop.ShownOrder(c.gameObject);
-                if (hitInfo.collider != null && (hit.distance > hitInfo.distance || hit.distance == hitInfo.distance && order < shown)) continue;
+                if (hitInfo.collider != null && (hit.distance > hitInfo.distance || hit.distance == hitInfo.distance && !Above(c.transform, hitInfo.collider.transform, order >= shown))) continue;
                 hitInfo = hit;
                 shown = order;
             }
             return hitInfo.collider != null;
+        }
+
+        /// <summary>At an equal distance an object is above one inside it (a part drawn on it), else above the one shown before it.</summary>
+        static bool Above(Transform t, Transform other, bool later)
+        {
+            for (var p = other.parent; p != null; p = p.parent) if (p == t) return true;
+            for (var p = t.parent; p != null; p = p.parent) if (p == other) return false;
+            return later;
         }
 
         /// <summary>The object the pointer is on (also for the host): the hit of the deepest camera that has one, within its culling mask.</summary>
