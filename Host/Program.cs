@@ -57,7 +57,9 @@ namespace Host
                                 Console.WriteLine(Scenes.Tap(rest) ? "tapped" : "nothing to tap of that name");
                                 break;
                             case "touch":
-                                var under = Scenes.Touch(words[1], words.Length > 2 ? int.Parse(words[2]) : 1);
+                                int k;
+                                var counted = words.Length > 2 && int.TryParse(words[words.Length - 1], out k);
+                                var under = Scenes.Touch(rest) ?? (counted ? Scenes.Touch(rest.Substring(0, rest.LastIndexOf(' ')), int.Parse(words[words.Length - 1])) : null);
                                 Console.WriteLine(under == null ? "nothing to touch of that name" : "touched " + under);
                                 break;
                             case "press":

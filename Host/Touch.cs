@@ -20,6 +20,9 @@ namespace Host
     {
         private static readonly string[] MouseMessages = { "OnMouseDown", "OnMouseDrag", "OnMouseUp", "OnMouseUpAsButton" };
 
+        // The layers the code aims its own rays at (a guardian card's cells).
+        private static readonly int AimedLayers = LayerMask.GetMask("BattleFieldCell", "Tutorial");
+
         /// <summary>
         /// Each object a finger can reach, as "tap|touch|type NAME K  PATH  (X, Y)": K tells same-named ones apart (the
         /// topmost popup's first), X Y is its screen point.
@@ -79,7 +82,7 @@ namespace Host
         /// </summary>
         public static string Touch(string name, int k = 1)
         {
-            var target = Find("touch", k > 1 ? name + " " + k : name);
+            var target = Find("touch", name, k);
             if (target == null)
             {
                 return null;
@@ -197,8 +200,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The parts of the active objects that take taps (tk2dUIItem, Button, Toggle), touches (a collider and a
-        /// behaviour with OnMouse* messages) or typing (InputField), found as the engine finds objects (asking an
+        /// The parts of the active objects that take taps (tk2dUIItem, Button, Toggle), touches (a collider with a
+        /// behaviour that has OnMouse* messages, or on a layer the code aims its rays at) or typing (InputField), found as the engine finds objects (asking an
         /// object for a part it lacks would give a blank one); the topmost popup's first, then the lower ones', then
         /// the screens'.
         /// </summary>
@@ -210,7 +213,8 @@ namespace Host
             else if (kind == "type")
                 found = Object.FindObjectsOfType<InputField>();
             else
-                found = Object.FindObjectsOfType<Collider>().Where(x => x.enabled && x.GetComponents<MonoBehaviour>().Any(b => b.enabled && TakesTouches(b.GetType())));
+                found = Object.FindObjectsOfType<Collider>().Where(x => x.enabled && ((1 << x.gameObject.layer & AimedLayers) != 0
+                    || x.GetComponents<MonoBehaviour>().Any(b => b.enabled && TakesTouches(b.GetType()))));
             var views = Object.FindObjectOfType<ViewManager>();
             Func<Component, int> popup = x =>
             {
@@ -232,20 +236,17 @@ namespace Host
         }
 
         /// <summary>
-        /// "NAME", "NAME K" (the K-th, from 1) or "PARENT/NAME" (NAME with PARENT above it).
+        /// "NAME", "NAME K" (the K-th, from 1) or "PARENT/NAME" (NAME with PARENT above it); a name may itself end in a number.
         /// </summary>
         private static Component Find(string kind, string spec)
         {
-            var parts = spec.Split(' ');
-            int k;
-            if (parts.Length < 2 || !int.TryParse(parts[parts.Length - 1], out k))
-            {
-                k = 1;
-            }
-            else
-            {
-                spec = string.Join(" ", parts.Take(parts.Length - 1));
-            }
+            var k = spec.LastIndexOf(' ');
+            int count;
+            return Find(kind, spec, 1) ?? (k > 0 && int.TryParse(spec.Substring(k + 1), out count) ? Find(kind, spec.Substring(0, k), count) : null);
+        }
+
+        private static Component Find(string kind, string spec, int k)
+        {
             var path = spec.Split('/');
             return Reachable(kind).Where(x => x.name == path[path.Length - 1] && Under(x.transform.parent, path, path.Length - 2)).Skip(k - 1).FirstOrDefault();
         }

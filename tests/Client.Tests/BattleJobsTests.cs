@@ -137,7 +137,10 @@ namespace Client.Tests
             };
             UnitController.Attacked += onAttacked;
 
-            battle.SwapStones(new GridPosition(0, 2), new GridPosition(0, 3));
+            // The finger drags the stone at (0,3) onto its left neighbour.
+            var from = Cell(0, 3);
+            var to = Cell(0, 2);
+            Host.Scenes.Drag(from[0], from[1], to[0], to[1]);
             Assert.True(_game.RunUntil(() => battle.BattleEnd || battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Right, 30));
             UnitController.Attacked -= onAttacked;
 
@@ -165,12 +168,38 @@ namespace Client.Tests
             var hp = champion.Model.CurrentHp;
 
             Assert.True(fireball.IsCharged);
-            fireball.ThrowCard();
+            PullUp(fireball);
             Assert.True(_game.RunUntil(() => !player.HandCards.Contains(fireball), 10));
 
             // 5 damage, or 8 once the spell has evolved.
             Assert.Equal(hp - ((Motor.Model.Effect.DamageEffect)fireball.GameCard.Spell.Effects[0]).Amount, champion.Model.CurrentHp);
             Assert.Equal(1, player.ManaPool.GetAmount(ColorType.Red));
+        }
+
+        // Job 8
+        [Fact]
+        public void AReadyGuardianCardPulledFromTheHandIsPlacedInTheFreeCellTouched()
+        {
+            var battle = Battle();
+            var player = battle.CurrentPlayer;
+            while (player.Deck.Count > 0 && !player.HandCards.Any(c => c != null && c.GameCard.Unit != null))
+            {
+                player.DrawCard(false);
+            }
+            var card = player.HandCards.First(c => c != null && c.GameCard.Unit != null);
+            player.ManaPool.SetMana(card.GameCard.Color, card.GameCard.ManaCost);
+            player.ShowCards();
+            var side = battle.BattleField.GetSideModel(BattleFieldSide.Left);
+            var free = Array.FindIndex(side.Units, u => u == null);
+            Assert.True(card.IsCharged && free >= 0);
+
+            PullUp(card);
+            Assert.True(_game.RunUntil(() => side.Cells[free].gameObject.activeSelf, 5), "the free cells light up");
+            Host.Scenes.Touch("cell Left" + free);
+
+            Assert.True(_game.RunUntil(() => side.Units[free] != null && !player.HandCards.Contains(card), 10), "the guardian takes the cell");
+            Assert.Equal(card.GameCard.Unit.Id, side.Units[free].Model.GameUnit.Id);
+            Assert.Equal(0, player.ManaPool.GetAmount(card.GameCard.Color));
         }
 
         // Job 10
@@ -394,6 +423,24 @@ namespace Client.Tests
             var battle = BattleGame.Instance;
             Assert.True(_game.RunUntil(() => battle.State == BattleState.Wait && battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left, 40), "the player's turn");
             return battle;
+        }
+
+        /// <summary>
+        /// A stone board cell's screen point, as the Host's board shows it ("R(388,446)").
+        /// </summary>
+        private static float[] Cell(int row, int col)
+        {
+            var cell = Host.Scenes.Board()[row].Split(' ')[col + 1];
+            return cell.Substring(2, cell.Length - 3).Split(',').Select(float.Parse).ToArray();
+        }
+
+        /// <summary>
+        /// The finger pulls the card up out of the hand, over the stone board, and lets it go.
+        /// </summary>
+        private static void PullUp(BaseCard card)
+        {
+            var point = UnityEngine.Camera.main.WorldToScreenPoint(card.Transform.position);
+            Host.Scenes.Drag(point.x, point.y, point.x, point.y + 250);
         }
 
         private UnityEngine.GameObject RightBubble()
