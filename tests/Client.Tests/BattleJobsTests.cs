@@ -262,6 +262,13 @@ namespace Client.Tests
             // Its first star: none of its guardians was killed.
             Assert.Equal(MissionStar.First, _game.App.UserInfo.CampaignProgress.CompletedMissionIds[1003].Stars);
 
+            // The new guardian's details show over the win popup; a tap on a close button closes the
+            // details, the topmost popup, and leaves the win popup.
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tappable().Any(l => l.StartsWith("tap _closeButton ") && l.Contains("GuardianCardDetailsPopup")), 20), "the new card's details show");
+            Assert.True(Host.Scenes.Tap("_closeButton"));
+            Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("GuardianCardDetailsPopup"), 5), "the details close");
+            Assert.True(views.IsViewActiveAndEnabled("WinBattlePopup"));
+
             // On from the win popup through the level-up popup to the map, whose island then
             // offers the quest's reward, the guardian 4, after the day's reward (put away here:
             // its collect waits for the reward's art).
