@@ -14,7 +14,6 @@ using Minonix.Client.Battle;
 using Minonix.Client.Battle.Card;
 using Minonix.Client.Battle.Game;
 using Minonix.Client.Battle.StoneBoard;
-using Minonix.Client.Battle.Type;
 using Minonix.Client.Common;
 using Minonix.Client.Core;
 using Minonix.Client.Dialogues;
@@ -85,9 +84,7 @@ namespace Host
                     EngineLoop.CreateRoot("MapSceneController", typeof(MapSceneController));
                     break;
                 case "Battle":
-                    var battle = EngineLoop.CreateRoot("BattleGame", typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>();
-                    BattleValues(battle);
-                    BattleTutorials(battle);
+                    BattleTutorials(EngineLoop.CreateRoot("BattleGame", BattleValues, typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());
                     break;
                 case "BossFight":
                     EngineLoop.CreateRoot("BossFightSceneController", typeof(BossFightSceneController));
@@ -131,9 +128,10 @@ namespace Host
         /// touches; the cards' put-in point at their lower edge; a box collider on each of the field's cells, on the
         /// "BattleFieldCell" layer that a guardian card's placement looks for.
         /// </summary>
-        private static void BattleValues(BattleGame battle)
+        private static void BattleValues(GameObject scene)
         {
-            var view = battle.GetComponent<BattleGameView>();
+            var battle = scene.GetComponent<BattleGame>();
+            var view = scene.GetComponent<BattleGameView>();
             Object.DestroyImmediate(((Component)GetField(view, "_battleField")).gameObject);
             SetField(view, "_battleField", battle.BattleField);
             SetField(view, "_camera", Camera.main);
@@ -153,15 +151,10 @@ namespace Host
                 foreach (var card in new[] { GetField(container, "_spellCardPrefab"), GetField(container, "_unitCardPrefab") })
                     ((BaseCardView)card).PutInPoint.localPosition = new Vector3(0f, -0.5f, 0f);
             }
-            foreach (var side in new[] { BattleFieldSide.Left, BattleFieldSide.Right })
-            {
-                foreach (var cell in battle.BattleField.GetSideModel(side).Cells)
-                {
-                    Object.DestroyImmediate(cell.GetComponent<Collider>());
-                    cell.gameObject.AddComponent<BoxCollider>();
-                    cell.gameObject.layer = LayerMask.NameToLayer("BattleFieldCell");
-                }
-            }
+            var cell = (BattlefieldCell)GetField(battle.BattleField, "_cellPrefab");
+            Object.DestroyImmediate(cell.GetComponent<Collider>());
+            cell.gameObject.AddComponent<BoxCollider>();
+            cell.gameObject.layer = LayerMask.NameToLayer("BattleFieldCell");
         }
 
         /// <summary>

@@ -73,11 +73,14 @@ namespace UnityEngine
 
         /// <summary>Makes a scene root carrying the given components; their null serialized references get blank
         /// child objects first (as for an instantiated prefab), then Awake/OnEnable run.</summary>
-        public static GameObject CreateRoot(string name, params Type[] components)
+        public static GameObject CreateRoot(string name, params Type[] components) { return CreateRoot(name, null, components); }
+        /// <summary>The same, with the values the scene holds set on it (prefabValues) before it wakes.</summary>
+        public static GameObject CreateRoot(string name, Action<GameObject> prefabValues, params Type[] components)
         {
             var go = new GameObject(name) { m_ActiveSelf = false };
             foreach (var t in components) go.AddComponent(t);
             Cloner.FillBlanks(go);
+            if (prefabValues != null) prefabValues(go);
             go.SetActive(true);
             return go;
         }

@@ -123,7 +123,7 @@ namespace UnityEngine
                 near = Mathf.Max(near, Mathf.Min(t1, t2));
                 far = Mathf.Min(far, Mathf.Max(t1, t2));
             }
-            if (near > far || near < 0f || near > maxDistance) return false;
+            if (!(near <= far && near >= 0f && near <= maxDistance)) return false;
             hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = this };
             return true;
         }
