@@ -85,6 +85,8 @@ namespace Host
                     break;
                 case "Battle":
                     BattleTutorials(EngineLoop.CreateRoot("BattleGame", BattleValues, typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());
+                    // The back key's listener, which the battle view's pause hears.
+                    EngineLoop.CreateRoot("EventController", typeof(EventController));
                     break;
                 case "BossFight":
                     EngineLoop.CreateRoot("BossFightSceneController", typeof(BossFightSceneController));
