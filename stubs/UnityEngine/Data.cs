@@ -153,8 +153,9 @@ namespace UnityEngine
     }
 
     /// <summary>No touches, keys or buttons unless the host sets them (SetTouches, SetMouseButton, SetKey, mousePosition).
-    /// As the engine does, each frame the object whose collider is under the pointer gets OnMouseEnter/Over/Exit, the one
-    /// pressed OnMouseDown, then OnMouseDrag while held, and OnMouseUp (and OnMouseUpAsButton if still under it).</summary>
+    /// As the engine does on a touch screen, while a finger is down the object whose collider is under it gets
+    /// OnMouseEnter/Over/Exit, the one pressed OnMouseDown, then OnMouseDrag, and on release OnMouseUp (and OnMouseUpAsButton
+    /// if still under it).</summary>
     public static class Input
     {
         static GameObject s_Over, s_Pressed;
@@ -179,6 +180,13 @@ namespace UnityEngine
 
         internal static void SendMouseEvents()
         {
+            // A touch screen has no pointer without a finger on it.
+            if (!GetMouseButton(0) && !GetMouseButtonUp(0))
+            {
+                Send(s_Over, "OnMouseExit");
+                s_Over = null;
+                return;
+            }
             var hit = Physics.UnderPointer(mousePosition);
             if (hit != s_Over) { Send(s_Over, "OnMouseExit"); Send(hit, "OnMouseEnter"); s_Over = hit; }
             Send(hit, "OnMouseOver");

@@ -108,6 +108,20 @@ namespace UnityEngine
         internal static int s_Shown;
         internal static void Register(GameObject go) { if (s_Listed.Add(go)) s_Objects.Add(go); go.m_ShownAt = ++s_Shown; }
 
+        /// <summary>The parts of that kind on the active objects, found from the scene's roots down.</summary>
+        internal static List<T> ActiveParts<T>() where T : Component
+        {
+            var list = new List<T>();
+            foreach (var g in s_Objects) if (!g.m_Destroyed && ReferenceEquals(g.transform.m_Parent, null)) CollectParts(g, list);
+            return list;
+        }
+        static void CollectParts<T>(GameObject g, List<T> list) where T : Component
+        {
+            if (!g.m_ActiveSelf) return;
+            foreach (var c in g.m_Components) if (c is T && !c.m_Destroyed) list.Add((T)c);
+            foreach (var ch in g.transform.m_Children) CollectParts(ch.gameObject, list);
+        }
+
         internal static IEnumerable<Object> FindObjects(Type type)
         {
             if (typeof(GameObject).IsAssignableFrom(type)) return SceneObjects().Where(g => g.activeInHierarchy).Cast<Object>();

@@ -285,7 +285,7 @@ namespace UnityEngine
         {
             hitInfo = default(RaycastHit);
             int shown = -1;
-            foreach (Collider c in EngineLoop.FindObjects(typeof(Collider)))
+            foreach (var c in EngineLoop.ActiveParts<Collider>())
             {
                 RaycastHit hit;
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.Raycast(ray, out hit, maxDistance)) continue;
