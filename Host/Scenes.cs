@@ -1,5 +1,5 @@
 // The start: does Unity's part and no more. It makes the root objects of the scene that the code
-// loads by name (the tree holds no scenes) and taps the objects a user names.
+// loads by name (the tree holds no scenes); Touch.cs takes the user's touches.
 using System;
 using System.IO;
 using System.Linq;
@@ -11,7 +11,9 @@ using Assets.Scripts.Tutorials.Session3.Battle.Steps;
 using Assets.Scripts.Gui;
 using Minonix.Client.Authorization;
 using Minonix.Client.Battle;
+using Minonix.Client.Battle.Card;
 using Minonix.Client.Battle.Game;
+using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Common;
 using Minonix.Client.Core;
 using Minonix.Client.Dialogues;
@@ -41,7 +43,7 @@ using Object = UnityEngine.Object;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public static readonly string[] Names = { "Auth", "First", "Map", "Battle", "BossFight" };
 
@@ -59,8 +61,10 @@ namespace Host
 
         public static void MakeRoots(string scene)
         {
-            // Each scene has its camera, the tk2d one that the views ask for.
-            EngineLoop.CreateRoot("Main Camera", typeof(Camera), typeof(tk2dCamera)).tag = "MainCamera";
+            // Each scene has its camera, the tk2d one that the views ask for, 10 units in front of the scene as a new scene's.
+            var camera = EngineLoop.CreateRoot("Main Camera", typeof(Camera), typeof(tk2dCamera));
+            camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0f, 0f, -10f);
             switch (scene)
             {
                 case "Auth":
@@ -80,7 +84,9 @@ namespace Host
                     EngineLoop.CreateRoot("MapSceneController", typeof(MapSceneController));
                     break;
                 case "Battle":
-                    BattleTutorials(EngineLoop.CreateRoot("BattleGame", typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());
+                    BattleTutorials(EngineLoop.CreateRoot("BattleGame", BattleValues, typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());
+                    // The back key's listener, which the battle view's pause hears.
+                    EngineLoop.CreateRoot("EventController", typeof(EventController));
                     break;
                 case "BossFight":
                     EngineLoop.CreateRoot("BossFightSceneController", typeof(BossFightSceneController));
@@ -115,6 +121,42 @@ namespace Host
             SetField(service.AddComponent<TutorialServiceStarter>(), "_tutorialService", service.GetComponent<TutorialService>());
             go.SetActive(true);
             service.SetActive(true);
+        }
+
+        /// <summary>
+        /// What the battle scene holds: one battle field, BattleGame's own, which the view shows (the view's blank one goes),
+        /// and the scene's camera; the field above the stone board, the player's hand below it and the opponent's at the top;
+        /// the board's swap distance (half a cell) and its "Solid" collider in front of the stones, which takes the board's
+        /// touches; the cards' put-in point at their lower edge; a box collider on each of the field's cells, on the
+        /// "BattleFieldCell" layer that a guardian card's placement looks for.
+        /// </summary>
+        private static void BattleValues(GameObject scene)
+        {
+            var battle = scene.GetComponent<BattleGame>();
+            var view = scene.GetComponent<BattleGameView>();
+            Object.DestroyImmediate(((Component)GetField(view, "_battleField")).gameObject);
+            SetField(view, "_battleField", battle.BattleField);
+            SetField(view, "_camera", Camera.main);
+            battle.BattleField.transform.position = new Vector3(0f, 3.2f, 0f);
+            var board = (StoneBoardView)GetField(view, "_stoneBoardView");
+            board.transform.position = new Vector3(0f, -0.8f, 0f);
+            SetField(board, "_swapDistance", 0.5f);
+            var cellSize = (Vector2)GetField(board, "_cellSize");
+            var solid = new GameObject("Solid").AddComponent<BoxCollider>();
+            solid.transform.SetParent(board.transform, false);
+            solid.transform.localPosition = new Vector3(0f, 0f, -1f);
+            solid.size = new Vector3(board.ColCount * cellSize.x, board.RowCount * cellSize.y, 0.1f);
+            foreach (var side in new[] { "_leftPlayerContainer", "_rightPlayerContainer" })
+            {
+                var container = (PlayerContainer)GetField(view, side);
+                container.CardsPosition.position = new Vector3(0f, side == "_leftPlayerContainer" ? -4.3f : 4.3f, 0f);
+                foreach (var card in new[] { GetField(container, "_spellCardPrefab"), GetField(container, "_unitCardPrefab") })
+                    ((BaseCardView)card).PutInPoint.localPosition = new Vector3(0f, -0.5f, 0f);
+            }
+            var cell = (BattlefieldCell)GetField(battle.BattleField, "_cellPrefab");
+            Object.DestroyImmediate(cell.GetComponent<Collider>());
+            cell.gameObject.AddComponent<BoxCollider>();
+            cell.gameObject.layer = LayerMask.NameToLayer("BattleFieldCell");
         }
 
         /// <summary>
@@ -215,54 +257,6 @@ namespace Host
         private static void SetField(object target, string name, object value)
         {
             Field(target, name).SetValue(target, value);
-        }
-
-        /// <summary>
-        /// The names of the active objects that a touch can reach.
-        /// </summary>
-        public static string[] Tappable()
-        {
-            return Touchable().Select(x => x.name).Distinct().ToArray();
-        }
-
-        /// <summary>
-        /// Taps the first active object of that name, one in a popup (under the ViewManager, drawn above the
-        /// screens) before one of the screens: its tk2dUIItem, Button or Toggle.
-        /// </summary>
-        public static bool Tap(string name)
-        {
-            var views = Object.FindObjectOfType<ViewManager>();
-            var target = Touchable().Where(x => x.name == name)
-                .OrderBy(x => views == null || x.transform.root != views.transform).FirstOrDefault();
-            if (target == null)
-            {
-                return false;
-            }
-
-            var item = target as tk2dUIItem;
-            var button = target as Button;
-            var toggle = target as Toggle;
-            // As in the engine, an exception in a touch handler is logged and the frame goes on.
-            try
-            {
-                if (item != null) item.SimulateClick();
-                else if (button != null) button.onClick.Invoke();
-                else toggle.isOn = !toggle.isOn;
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// The touch parts of the active objects, found as the engine finds objects (asking an object for a part
-        /// it lacks would give a blank one).
-        /// </summary>
-        private static Behaviour[] Touchable()
-        {
-            return Object.FindObjectsOfType<Behaviour>().Where(x => x is tk2dUIItem || x is Button || x is Toggle).ToArray();
         }
     }
 }

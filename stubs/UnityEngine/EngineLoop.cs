@@ -33,6 +33,7 @@ namespace UnityEngine
             Time.Advance();
             SceneManager.DoPendingLoads();
             RunStarts();
+            Input.SendMouseEvents();
             foreach (var b in s_Behaviours.ToArray()) if (b.m_Live) { if (!b.m_Started) RunStart(b); Call(b, "Update"); }
             foreach (var inv in s_Invokes.ToArray())
             {
@@ -72,19 +73,54 @@ namespace UnityEngine
 
         /// <summary>Makes a scene root carrying the given components; their null serialized references get blank
         /// child objects first (as for an instantiated prefab), then Awake/OnEnable run.</summary>
-        public static GameObject CreateRoot(string name, params Type[] components)
+        public static GameObject CreateRoot(string name, params Type[] components) { return CreateRoot(name, null, components); }
+        /// <summary>The same, with the values the scene holds set on it (prefabValues) before it wakes.</summary>
+        public static GameObject CreateRoot(string name, Action<GameObject> prefabValues, params Type[] components)
         {
             var go = new GameObject(name) { m_ActiveSelf = false };
             foreach (var t in components) go.AddComponent(t);
             Cloner.FillBlanks(go);
+            if (prefabValues != null) prefabValues(go);
             go.SetActive(true);
             return go;
+        }
+
+        /// <summary>The app goes to the background (paused) or comes back: every live behaviour gets OnApplicationFocus and
+        /// OnApplicationPause, in the order a phone gives them.</summary>
+        public static void Pause(bool paused)
+        {
+            var live = s_Behaviours.Where(b => b.m_Live).ToArray();
+            foreach (var name in paused ? new[] { "OnApplicationFocus", "OnApplicationPause" } : new[] { "OnApplicationPause", "OnApplicationFocus" })
+                foreach (var b in live) if (b.m_Live) Call(b, name, name == "OnApplicationPause" ? paused : !paused, true);
+        }
+
+        /// <summary>How recently the object or one of its parents was made or shown: higher is later (drawn above).</summary>
+        public static int ShownOrder(GameObject go)
+        {
+            int order = 0;
+            for (var t = go.transform; !ReferenceEquals(t, null); t = t.m_Parent) order = Math.Max(order, t.m_GameObject.m_ShownAt);
+            return order;
         }
 
         /// <summary>All objects in the scene (not loaded prefab templates), alive.</summary>
         public static IEnumerable<GameObject> SceneObjects() { return s_Objects.Where(g => !g.m_Destroyed).ToArray(); }
 
-        internal static void Register(GameObject go) { if (s_Listed.Add(go)) s_Objects.Add(go); }
+        internal static int s_Shown;
+        internal static void Register(GameObject go) { if (s_Listed.Add(go)) s_Objects.Add(go); go.m_ShownAt = ++s_Shown; }
+
+        /// <summary>The parts of that kind on the active objects, found from the scene's roots down.</summary>
+        internal static List<T> ActiveParts<T>() where T : Component
+        {
+            var list = new List<T>();
+            foreach (var g in s_Objects) if (!g.m_Destroyed && ReferenceEquals(g.transform.m_Parent, null)) CollectParts(g, list);
+            return list;
+        }
+        static void CollectParts<T>(GameObject g, List<T> list) where T : Component
+        {
+            if (!g.m_ActiveSelf) return;
+            foreach (var c in g.m_Components) if (c is T && !c.m_Destroyed) list.Add((T)c);
+            foreach (var ch in g.transform.m_Children) CollectParts(ch.gameObject, list);
+        }
 
         internal static IEnumerable<Object> FindObjects(Type type)
         {
