@@ -308,7 +308,7 @@ namespace Client.Tests
             var button = UnityEngine.Object.FindObjectOfType<MapScreenView>().GetComponentsInChildren<SpecialOfferButton>(true).Single().transform.parent.gameObject;
 
             _game.Server.PushNow(Me.Id, new ActiveOffersUpdated { ActiveOffers = new List<ActiveOffer> { expired, live } });
-            Assert.True(_game.RunUntil(() => offers.ActiveOffer != null && button.activeSelf));
+            Assert.True(_game.RunUntil(() => offers.ActiveOffer != null && offers.ActiveOffer.Timestamp == live.Timestamp && button.activeSelf));
             Assert.Equal(live.Timestamp, offers.ActiveOffer.Timestamp);
             // A personal pack takes its price and store product from the segment the offer names.
             Assert.Equal(segment.Price.Amount, ((MarketPack)personal).GetPrice().Amount);
