@@ -37,7 +37,10 @@ namespace GameServer
         public ObjectId AccountId;
         public ObjectId PrivateKey;
         public ObjectId Ticket;
+        /// <summary>The Facebook id the account is linked to.</summary>
         public string SocialId;
+        /// <summary>The Google Play (or Game Center) player id the account is linked to.</summary>
+        public string NativeId;
         public UserProfile Profile;
         public DateTime EnergyTime = DateTime.UtcNow;
         public readonly Dictionary<ObjectId, int> Attempts = new Dictionary<ObjectId, int>();

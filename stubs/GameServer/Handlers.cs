@@ -160,9 +160,8 @@ namespace GameServer
                 return new ConsumeEnergySuccess();
             });
 
-            // The sign-in stand-in reports not signed in, so nothing Facebook-linked is ever collected.
             On<GetFbConnectRewardInfo>((s, m) => State.Data.FbConnectReward ?? (IMessage)GetFbConnectRewardInfoFail.RewardNotFound);
-            On<CollectFbConnectReward>((s, m) => CollectFbConnectRewardFail.FacebookNotConnected);
+            RegisterConnectHandlers();
             On<CollectFbFriendsInviteReward>((s, m) => CollectFbFriendsInviteRewardFail.UserDoesNotHaveEnoughFriends);
             On<GetFacebookInvites>((s, m) => new GetFacebookInvitesSuccess { FbInvites = new List<string>(), FbInvitesAccepted = new List<string>() });
             On<InviteFbFriends>((s, m) => new InviteFbFriendsSuccess());

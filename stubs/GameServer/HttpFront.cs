@@ -105,7 +105,7 @@ namespace GameServer
             if (path == "/" || path.Contains("endpoints"))
                 return Json(Endpoints());
             if (path.StartsWith("/auth/"))
-                return path.EndsWith("authenticate") ? Json(Authenticate(body)) : Json(new ConnectResponse { Status = ConnectResponse.ConnectStatus.Unauthorized });
+                return path.EndsWith("authenticate") ? Json(Authenticate(body)) : Json(Connect(body, path.EndsWith("connectFacebook")));
             if (path.StartsWith("/design/"))
             {
                 if (path.EndsWith(".json"))
@@ -163,7 +163,8 @@ namespace GameServer
 
         /// <summary>
         /// A guest without an account gets a new one; a known account must bring its private key (else AccessDenied);
-        /// an account this server has not seen (it forgets on restart) is taken as given. Social data is matched by its UserId.
+        /// an account this server has not seen (it forgets on restart) is taken as given. The platform's sign-in data
+        /// (Google Play, Game Center) is matched by its UserId to the account linked to it, else to a new one.
         /// </summary>
         private AuthenticationResponse Authenticate(string body)
         {
@@ -176,9 +177,9 @@ namespace GameServer
                 var userId = data == null ? null : (string)data["UserId"];
                 if (userId != null)
                 {
-                    character = state.Characters.Values.FirstOrDefault(c => c.SocialId == userId);
+                    character = state.Characters.Values.FirstOrDefault(c => c.NativeId == userId);
                     if (character == null)
-                        (character = state.CreateCharacter(ObjectId.Empty, ObjectId.Empty)).SocialId = userId;
+                        (character = state.CreateCharacter(ObjectId.Empty, ObjectId.Empty)).NativeId = userId;
                 }
                 else
                 {
@@ -198,7 +199,45 @@ namespace GameServer
                     SessionId = ObjectId.NewObjectId(),
                     CharacterId = character.Id,
                     PrivateKey = character.PrivateKey,
-                    Ticket = character.Ticket
+                    Ticket = character.Ticket,
+                    LinkedFacebookId = character.SocialId
+                };
+            }
+        }
+
+        /// <summary>
+        /// Links the Facebook id (or the platform's player id) to the guest's account, which must bring its private key.
+        /// An id linked to another account answers UsedByAnother with that account's keys, so that the player may take
+        /// that profile, unless Override moves the link to the guest's account.
+        /// </summary>
+        private ConnectResponse Connect(string body, bool facebook)
+        {
+            var request = JObject.Parse(body);
+            var guest = request["GuestData"] as JObject;
+            var social = request["SocialData"] as JObject;
+            var userId = social == null ? null : (string)social["UserId"];
+            var state = _server.State;
+            lock (state)
+            {
+                var character = guest == null ? null : state.FindAccount(ParseId((string)guest["AccountId"]));
+                if (character == null || character.PrivateKey != ParseId((string)guest["PrivateKey"]) || string.IsNullOrEmpty(userId))
+                    return new ConnectResponse { Status = ConnectResponse.ConnectStatus.Unauthorized };
+                var linked = state.Characters.Values.FirstOrDefault(c => (facebook ? c.SocialId : c.NativeId) == userId);
+                var status = linked == character ? ConnectResponse.ConnectStatus.AlreadyConnected : ConnectResponse.ConnectStatus.Connected;
+                if (linked != null && linked != character && !(bool)request["Override"])
+                    return new ConnectResponse { Status = ConnectResponse.ConnectStatus.UsedByAnother, AccountId = linked.AccountId, PrivateKey = linked.PrivateKey, CharacterId = linked.Id };
+                if (linked != null && facebook)
+                    linked.SocialId = null;
+                else if (linked != null)
+                    linked.NativeId = null;
+                if (facebook)
+                    character.SocialId = userId;
+                else
+                    character.NativeId = userId;
+                return new ConnectResponse
+                {
+                    Status = status, AccountId = character.AccountId, PrivateKey = character.PrivateKey, CharacterId = character.Id,
+                    RewardForConnection = facebook && !character.Profile.FbConnectRewardCollected
                 };
             }
         }

@@ -102,8 +102,8 @@ namespace UnityEngine
         }
         /// <summary>Web player only: nothing happens here.</summary>
         public static void ExternalCall(string functionName, params object[] args) { }
-        /// <summary>Not supported on a standalone player: returns false and never calls back.</summary>
-        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod) { return false; }
+        /// <summary>Calls back at once with no advertising id and tracking off: there is none on this device.</summary>
+        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod) { delegateMethod(string.Empty, false, "no advertising id"); return true; }
     }
 
     /// <summary>Kept as JSON in prefs.json under Application.persistentDataPath; written on Save (and on Quit).</summary>

@@ -1,7 +1,9 @@
-// Stand-in for Google Play Games, written from the program's calls: sign-in is not available here,
-// so Authenticate reports false and no server auth code is given.
+// Stand-in for Google Play Games, written from the program's calls: no Google Play here. Activate makes it the
+// social platform; Authenticate (and Social.localUser.Authenticate) signs in one fixed local player, an id and
+// a name, and gives a server auth code for it; SignOut signs it out.
 using System;
 using GooglePlayGames.BasicApi;
+using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames.BasicApi
 {
@@ -14,27 +16,46 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames
 {
-	public class PlayGamesPlatform
+	public class PlayGamesPlatform : ISocialPlatform, ILocalUser
 	{
+		public const string LocalPlayerId = "g01234567890123456789";
+		public const string LocalPlayerName = "Local Player";
+
 		public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
 		public static PlayGamesPlatform Activate()
 		{
+			UnityEngine.Social.Active = Instance;
 			return Instance;
+		}
+
+		public ILocalUser localUser { get { return this; } }
+		public bool authenticated { get; private set; }
+		public string id { get { return authenticated ? LocalPlayerId : string.Empty; } }
+		public string userName { get { return authenticated ? LocalPlayerName : string.Empty; } }
+
+		public void Authenticate(Action<bool> callback)
+		{
+			Authenticate(callback, false);
 		}
 
 		public void Authenticate(Action<bool> callback, bool silent = false)
 		{
-			callback(false);
+			authenticated = true;
+			callback(true);
 		}
 
 		public void GetServerAuthCode(Action<CommonStatusCodes, string> callback)
 		{
-			callback(CommonStatusCodes.SignInRequired, null);
+			if (authenticated)
+				callback(CommonStatusCodes.Success, "local-auth-code");
+			else
+				callback(CommonStatusCodes.SignInRequired, null);
 		}
 
 		public void SignOut()
 		{
+			authenticated = false;
 		}
 	}
 }
