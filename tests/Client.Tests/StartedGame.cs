@@ -49,6 +49,7 @@ namespace Client.Tests
             PlayerPrefs.DeleteAll();
             Server = new StandInServer();
             Server.Start();
+            if (BeforeStart != null) BeforeStart(Server);
             Environment.SetEnvironmentVariable("GAME_ENDPOINTS_URL", Server.EndpointsUrl);
 
             Host.Scenes.Start();
@@ -59,6 +60,9 @@ namespace Client.Tests
             }
             App = Injector.GetInstance<IApp>();
         }
+
+        /// <summary>When set, is given the new server before the program starts (e.g. a returning player's profile).</summary>
+        public static Action<StandInServer> BeforeStart;
 
         public StandInServer Server { get; private set; }
 
