@@ -83,6 +83,17 @@ namespace Client.Tests
             }
         }
 
+        /// <summary>A test on a started game of its own.</summary>
+        public abstract class OwnGame
+        {
+            protected readonly StartedGame _game;
+
+            protected OwnGame(StartedGame game)
+            {
+                _game = game;
+            }
+        }
+
         private static bool OnMap(StartedGame game)
         {
             return game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !SceneLoader.Instance.IsVisible, 30);
@@ -96,13 +107,19 @@ namespace Client.Tests
             Assert.True(game.RunUntil(() => Object.FindObjectOfType<SettingsScreenView>() != null));
         }
 
-        public class Facebook : IClassFixture<ReturningGame>
+        /// <summary>Settings' Facebook button, then the login of the popup it opens.</summary>
+        private static void LogInToFacebook(StartedGame game)
         {
-            private readonly StartedGame _game;
+            OpenSettings(game);
+            Assert.True(game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
+            Assert.True(game.RunUntil(() => game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("SocialLoginPopup")));
+            Assert.True(Host.Scenes.Tap("_socialLoginBtn"));
+        }
 
-            public Facebook(ReturningGame returning)
+        public class Facebook : OwnGame, IClassFixture<ReturningGame>
+        {
+            public Facebook(ReturningGame returning) : base(returning.Game)
             {
-                _game = returning.Game;
             }
 
             [Fact]
@@ -112,10 +129,7 @@ namespace Client.Tests
                 var me = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
                 var gems = _game.App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems);
                 var units = _game.App.UserInfo.Units.Count;
-                OpenSettings(_game);
-                Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
-                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("SocialLoginPopup")));
-                Assert.True(Host.Scenes.Tap("_socialLoginBtn"));
+                LogInToFacebook(_game);
                 Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_claimBtn")));
                 Assert.True(_game.RunUntil(() => _game.App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems) == gems + 10));
                 Assert.Equal(FB.LocalUserId, me.SocialId);
@@ -127,10 +141,7 @@ namespace Client.Tests
                 Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("SocialLoginPopup")));
                 Assert.True(Host.Scenes.Tap("_socialLoginBtn"));
                 Assert.True(_game.RunUntil(() => !_game.App.UserData.SocialLinked));
-                OpenSettings(_game);
-                Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
-                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("SocialLoginPopup")));
-                Assert.True(Host.Scenes.Tap("_socialLoginBtn"));
+                LogInToFacebook(_game);
                 Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_continueBtn")));
                 Assert.False(Host.Scenes.Tap("_claimBtn"));
                 Assert.True(_game.App.UserData.SocialLinked);
@@ -139,13 +150,10 @@ namespace Client.Tests
         }
 
         /// <summary>A second device: the Facebook user is already linked to the first device's account.</summary>
-        public class FacebookOfAnotherAccount : IClassFixture<ReturningGame>
+        public class FacebookOfAnotherAccount : OwnGame, IClassFixture<ReturningGame>
         {
-            private readonly StartedGame _game;
-
-            public FacebookOfAnotherAccount(ReturningGame returning)
+            public FacebookOfAnotherAccount(ReturningGame returning) : base(returning.Game)
             {
-                _game = returning.Game;
             }
 
             [Fact]
@@ -158,10 +166,7 @@ namespace Client.Tests
                     first.Profile.Name = "First device";
                 }
                 var views = _game.Injector.GetInstance<IViewManager>();
-                OpenSettings(_game);
-                Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_socialLoginBtn")));
-                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("SocialLoginPopup")));
-                Assert.True(Host.Scenes.Tap("_socialLoginBtn"));
+                LogInToFacebook(_game);
                 Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("FacebookOverridePopup")));
                 var offer = Object.FindObjectsOfType<UnityEngine.UI.Text>().Single(t => t.name == "_playerNameText");
                 Assert.Equal("First device", offer.text);
@@ -169,13 +174,10 @@ namespace Client.Tests
             }
         }
 
-        public class Android : IClassFixture<AndroidGame>
+        public class Android : OwnGame, IClassFixture<AndroidGame>
         {
-            private readonly StartedGame _game;
-
-            public Android(AndroidGame android)
+            public Android(AndroidGame android) : base(android.Game)
             {
-                _game = android.Game;
             }
 
             [Fact]
