@@ -1,7 +1,8 @@
 // Stand-in for the Facebook SDK, written from the program's calls: no Facebook here. Init succeeds; a login
-// signs in one fixed local user (the same id, name and token on every start, so two devices can share it);
-// the Graph API answers for that user (its id and name, an empty friends list, a blank picture) and leaves
-// other users out; an app request (invite, gift) comes back as sent to no one.
+// signs in one fixed local user (the same id, name and token on every start, so two devices can share it),
+// kept in the device's player prefs until LogOut; the Graph API answers for that user (its id and name, an
+// empty friends list, a blank picture) and leaves other users out; an app request (invite, gift) comes back
+// as sent to no one.
 using System;
 using System.Collections.Generic;
 
