@@ -72,6 +72,7 @@ namespace Client.Tests
                 var buildInfo = Path.Combine(copy, "BuildInfo.json");
                 File.WriteAllText(buildInfo, File.ReadAllText(buildInfo).Replace("\"Platform\": \"Unknown\"", "\"Platform\": \"Android\""));
                 Resources.Root = copy;
+                NewDevice();
                 Game = new StartedGame();
             }
 
@@ -79,6 +80,13 @@ namespace Client.Tests
             {
                 Game.Dispose();
                 Resources.Root = null;
+                NewDevice();
+            }
+
+            /// <summary>As a new process would: nobody is signed in to Google Play and it isn't the social platform yet.</summary>
+            private static void NewDevice()
+            {
+                PlayGamesPlatform.Instance.SignOut();
                 Social.Active = new UnityEngine.SocialPlatforms.Local();
             }
         }
