@@ -25,6 +25,9 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
         static bool s_InEndOfFrame;
 
+        /// <summary>Raised right after the engine's call of a behaviour's Awake returns (StrangeIoC's views join their context here).</summary>
+        public static event Action<MonoBehaviour> AfterAwake;
+
         class InvokeEntry { public MonoBehaviour Owner; public string Method; public float Time; public float Rate; }
 
         /// <summary>Runs one frame: Start for new behaviours, Update, Invoke, coroutines, LateUpdate, end of frame, destroys.</summary>
@@ -109,6 +112,7 @@ namespace UnityEngine
                     if (s_Listed.Add(b)) s_Behaviours.Add(b);
                     s_PendingStart.Add(b);
                     Call(b, "Awake");
+                    if (AfterAwake != null) AfterAwake(b);
                     if (b.m_Destroyed || go.m_Destroyed || !go.activeInHierarchy) continue;
                 }
                 bool live = active && b.m_Enabled && b.m_Awoken;

@@ -1,7 +1,7 @@
 // Stand-in for StrangeIoC's mediation, written from the program's calls: a View (MonoBehaviour)
 // registers with its context when it wakes and leaves when destroyed; mediationBinder.Bind<View>()
-// .To<Mediator>() adds the mediator to the view's GameObject, injects it (the view included) and
-// calls OnRegister, and OnRemove when the view goes.
+// .To<Mediator>() adds the mediator to the view's GameObject once the view's Awake is done, injects
+// it (the view included) and calls OnRegister, and OnRemove when the view goes.
 using System;
 using System.Collections.Generic;
 using strange.extensions.context.impl;
@@ -38,6 +38,38 @@ namespace strange.extensions.mediation.impl
 	{
 		/// <summary>The context that this view joined, null before it did.</summary>
 		internal Context context;
+
+		/// <summary>Whether the engine's call of its Awake has returned.</summary>
+		internal bool awoken;
+
+		/// <summary>A view is injected when it joins its context in base.Awake(); its mediators come right after
+		/// the engine's call of its Awake returns, so the signals and fields it makes after base.Awake() are
+		/// there when they register.</summary>
+		static View()
+		{
+			EngineLoop.AfterAwake += behaviour =>
+			{
+				var view = behaviour as View;
+				if (view == null)
+				{
+					return;
+				}
+				view.awoken = true;
+				var context = view.context as MVCSContext;
+				if (context == null)
+				{
+					return;
+				}
+				try
+				{
+					((MediationBinder)context.mediationBinder).Mediate(view);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+			};
+		}
 
 		protected virtual void Awake()
 		{
@@ -125,7 +157,8 @@ namespace strange.extensions.mediation.impl
 			return _bindings.ContainsKey(viewType);
 		}
 
-		/// <summary>On add: injects the view, then makes, injects and registers its mediators; on remove: OnRemove and drops them.</summary>
+		/// <summary>On add: injects the view, then (unless it is still in its Awake) makes, injects and registers its
+		/// mediators; on remove: OnRemove and drops them.</summary>
 		public void Trigger(bool add, IView view)
 		{
 			var binder = (InjectionBinder)injectionBinder;
@@ -147,8 +180,19 @@ namespace strange.extensions.mediation.impl
 				return;
 			}
 			binder.Inject(view, null);
+			var strangeView = view as View;
+			if (strangeView == null || strangeView.awoken || !strangeView.gameObject.activeInHierarchy)
+			{
+				Mediate(view);
+			}
+		}
+
+		/// <summary>Makes, injects and registers the view's mediators, once.</summary>
+		internal void Mediate(IView view)
+		{
+			var binder = (InjectionBinder)injectionBinder;
 			MediationBinding binding;
-			if (!_bindings.TryGetValue(view.GetType(), out binding) || binding.mediators.Count == 0)
+			if (_mediators.ContainsKey(view) || !_bindings.TryGetValue(view.GetType(), out binding) || binding.mediators.Count == 0)
 			{
 				return;
 			}

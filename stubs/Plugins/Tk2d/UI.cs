@@ -141,6 +141,12 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
 		AddNewToggleButtons(toggleBtns);
 	}
 
+	/// <summary>When it first shows, the group raises OnChange for the tab it selects.</summary>
+	private void Start()
+	{
+		if (_selectedIndex >= 0 && OnChange != null) OnChange(this);
+	}
+
 	public void AddNewToggleButtons(tk2dUIToggleButton[] newToggleBtns)
 	{
 		toggleBtns = newToggleBtns;

@@ -100,12 +100,11 @@ namespace Minonix.Client.Gui.Views.Popup.IslandReward {
         }
 
         protected override void Awake() {
-            // The signals exist before base.Awake joins the context, whose mediator listens to them.
+            base.Awake();
+
             ContinueSignal = new Signal();
             ClaimRewardSignal = new Signal();
             CardDetailsSignal = new Signal<IslandRewardData>();
-
-            base.Awake();
         }
 
         /// <summary>

@@ -86,7 +86,7 @@ namespace Minonix.Client.Gui.Views.Popup.NotEnoughResources
                     }
 
                     current.Parametrs[0] = type;
-                    current.Parametrs[1] = View.Data.NotEnoughResourcesActionType;
+                    current.Parametrs = new object[] { type, View.Data.NotEnoughResourcesActionType };
                 }
                 else // need only go to action tab
                 {
