@@ -15,6 +15,7 @@ using Minonix.Client.Core.Singleton;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
 using Minonix.Client.Gui.Views.Popup.AskNamePopup;
+using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Views.Screens.Models;
 using Minonix.Client.Gui.Views.Screens.Pvp;
 using Minonix.Client.Gui.Views.Screens.Pvp.Leaderboard;
@@ -533,6 +534,44 @@ namespace Client.Tests
             finally
             {
                 EndBattle(opponent);
+            }
+        }
+
+        [Fact]
+        public void TheLeaderboardOpenedFromThePvpScreenShowsTheTopAndATappedTabLoadsItsList()
+        {
+            ReadyForPvp();
+            Players(700, 1300);
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var screen = navigation.GetScreen<PvpLeaderboardScreenView>();
+            var model = (LeaderboardModel)_game.Injector.GetInstance<ILeaderboardModel>();
+            var top = model.Top;
+            var league = model.MyLeague;
+            try
+            {
+                Assert.True(Host.Scenes.Tap("_pvpButton"));
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is PvpScreenView));
+                _game.RunFrames(5);
+                Assert.True(Host.Scenes.Tap("_leaderboardButton"));
+
+                // Opened, it asks for the top list and shows it without a tap.
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && screen.LeaderboardListView.isActiveAndEnabled
+                    && model.Top != top && screen.LeaderboardListView.Items.Count == model.Top.Length));
+                Assert.Contains(screen.LeaderboardListView.Items, v => v.Score == 1300);
+                Assert.Single(screen.LeaderboardListView.Items, v => v.IsUser);
+
+                // The league tab, tapped, loads the player's league into its own list.
+                Assert.True(Host.Scenes.Tap("toggleBtns[1]/uiItem"));
+                Assert.True(_game.RunUntil(() => model.MyLeague != league && screen.MyLeagueListView.isActiveAndEnabled
+                    && screen.MyLeagueListView.Items.Length == model.MyLeague.Length));
+                Assert.False(screen.LeaderboardListView.gameObject.activeSelf);
+            }
+            finally
+            {
+                navigation.GoBack();
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is PvpScreenView);
+                navigation.GoBack();
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
             }
         }
 
