@@ -194,6 +194,13 @@ namespace Client.Tests
             return false;
         }
 
+        /// <summary>The shop's row of the pack once its list shows it once (a refilled list's old rows go at the end of the frame).</summary>
+        private static ProductItem Row(ShopScreenView shop, CommonPack pack)
+        {
+            var rows = shop.GetComponentsInChildren<ProductItem>().Where(x => x.Product != null && x.Product.Id == pack.Id).ToArray();
+            return rows.Length == 1 ? rows[0] : null;
+        }
+
         /// <summary>Opens the popup the program shows when something is short, and taps its buy button.</summary>
         private void BuyWhatIsShort(OutOfResourcesVO shortage)
         {
@@ -243,7 +250,7 @@ namespace Client.Tests
             try
             {
                 Tap(UnityEngine.Object.FindObjectOfType<HUDView>(), "_coinsButton");
-                Func<ProductItem> row = () => shop.GetComponentsInChildren<ProductItem>().SingleOrDefault(x => x.Product != null && x.Product.Id == pack.Id);
+                Func<ProductItem> row = () => Row(shop, pack);
                 Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == shop && row() != null));
                 Tap(row(), "BuyButton");
                 Assert.True(_game.RunUntil(() => sent("BuyItem") && Me.Profile.Gems == gems - pack.Price.Amount && WalletIsTheServers()));
@@ -251,6 +258,38 @@ namespace Client.Tests
             }
             finally
             {
+                navigation.GoBack();
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
+            }
+        }
+
+        [Fact]
+        public void APackTooDearForTheGemsInTheHudsCoinsTabLeadsToTheGemTab()
+        {
+            Views.CloseAllViews(true);
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var shop = navigation.GetScreen<ShopScreenView>();
+            var pack = App.Settings.Payments.Values.OfType<CommonPack>().First(p => p.GetPaymentItemType() == MarketItemType.Coins && p.Price is GemsPrice);
+            var gems = Me.Profile.Gems;
+            GrantGems(pack.Price.Amount - 1 - gems);
+            var sent = SentFromNow();
+            Func<CommonPack[]> rows = () => shop.GetComponentsInChildren<ProductItem>().Where(x => x.Product != null).Select(x => x.Product).ToArray();
+            try
+            {
+                Assert.True(Host.Scenes.Tap("_coinsButton"));
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == shop && rows().Any(x => x.Id == pack.Id)));
+                Assert.True(Host.Scenes.Tap("BuyButton"));
+                Assert.True(_game.RunUntil(() => Views.IsViewActiveAndEnabled("NotEnoughResourcesPopup")));
+                Assert.True(Host.Scenes.Tap("_yesButton"));
+                Assert.True(_game.RunUntil(() => !Views.IsViewActiveAndEnabled("NotEnoughResourcesPopup") && rows().Length > 0
+                    && rows().All(x => x.GetPaymentItemType() == MarketItemType.Gems)), "the gem tab did not open");
+                Assert.Same(shop, navigation.Navigator.GetCurrent());
+                Assert.False(sent("BuyItem"));
+            }
+            finally
+            {
+                Views.CloseAllViews(true);
+                GrantGems(gems - Me.Profile.Gems);
                 navigation.GoBack();
                 _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
             }
@@ -269,7 +308,7 @@ namespace Client.Tests
             try
             {
                 Tap(UnityEngine.Object.FindObjectOfType<HUDView>(), "_diamondsButton");
-                Func<ProductItem> row = () => shop.GetComponentsInChildren<ProductItem>().SingleOrDefault(x => x.Product != null && x.Product.Id == pack.Id);
+                Func<ProductItem> row = () => Row(shop, pack);
                 Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == shop && row() != null));
 
                 // Unpaid: the store turns it down, the purchase is rolled back and nothing is granted.
