@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Assets.Scripts.Tutorials;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Common.ModelsExt;
 using Minonix.Client.Core;
@@ -13,6 +14,7 @@ using Minonix.Client.Gui.Views.Popup.BuySlot;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Views.Screens.Pvp;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters.Strategies;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Sorting;
@@ -367,6 +369,80 @@ namespace Client.Tests
             Assert.True(((FindElementInQuest)unit).Locked);
             Assert.Equal("silver", ((FindElementInPvp)spell).League.Identifier);
             Assert.Empty(progress.GetFindElementIns<Unit>(2));
+        }
+
+        /// <summary>A finger put down on the card and lifted (the Host's press and release at its screen point).</summary>
+        private void TouchCard(Component card)
+        {
+            var point = Camera.main.WorldToScreenPoint(card.GetComponent<Collider>().bounds.center);
+            Host.Scenes.Press(point.x, point.y);
+            _game.RunFrames(2);
+            Host.Scenes.Release();
+            _game.RunFrames(2);
+        }
+
+        /// <summary>The find-it pages a card's details popup shows, as the kinds of place they name.</summary>
+        private static string[] FindItPages(Component popup)
+        {
+            return popup.GetComponentsInChildren<strange.extensions.mediation.impl.View>(true)
+                .Where(v => v.GetType().Namespace.StartsWith("Minonix.Client.Gui.Views.New.FindIt.FindIn")).Select(v => v.GetType().Name.Replace("View", "")).ToArray();
+        }
+
+        [Fact]
+        public void TheFindItOfALockedCardNamesItsPlacesAndJumpsToThem()
+        {
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var progress = App.UserInfo.CampaignProgress;
+            var screen = navigation.GetScreen<DeckBuilderScreenView>();
+            views.CloseAllViews(true);
+            var shown = 0;
+            try
+            {
+                Assert.True(Host.Scenes.Tap("_decksButton"));
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && screen.GuardiansList.Items.Count > 0));
+                _game.RunFrames(5);
+
+                // A guardian not found yet (the game is shared: if there is one): its details name where it drops, and the
+                // obelisk button leads to the obelisks (to their tutorial instead, while it is not done).
+                var guardian = screen.GuardiansList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.Guardian != null && !x.Guardian.Available);
+                if (guardian != null)
+                {
+                    TouchCard(guardian);
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("LockedGuardianCardDetailsPopup")));
+                    var places = progress.GetFindElementIns<Unit>(guardian.Guardian.BaseId).Select(x => x.GetType().Name.Replace("Element", "")).ToArray();
+                    Assert.Equal(places, FindItPages(views.GetView("LockedGuardianCardDetailsPopup")));
+                    // Its buttons take a tap once it has appeared.
+                    Assert.True(_game.RunUntil(() => !(views.IsViewActiveAndEnabled("LockedGuardianCardDetailsPopup") && Host.Scenes.Tap("_getInObeliskButton"))
+                        && (navigation.Navigator.GetCurrent() is ObelisksScreenView || !App.UserInfo.IsTutorialComplete(TutorialGroup.Obelisk))));
+                    shown++;
+                    navigation.Navigate(screen);
+                    Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen));
+                }
+
+                // A spell not found yet: it is a league's reward, and the league's jump leads to the PvP screen.
+                Assert.True(Host.Scenes.Tap("_changeTabsView/toggleBtns[1]/uiItem"));
+                Assert.True(_game.RunUntil(() => screen.SpellsList.isActiveAndEnabled && screen.SpellsList.Items.Count > 0));
+                var spell = screen.SpellsList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.GameSpell != null && !x.GameSpell.Available);
+                if (spell != null)
+                {
+                    TouchCard(spell);
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("LockedSpellCardDetailsPopup")));
+                    var places = progress.GetFindElementIns<Spell>(spell.GameSpell.BaseId).Select(x => x.GetType().Name.Replace("Element", "")).ToArray();
+                    Assert.Equal(places, FindItPages(views.GetView("LockedSpellCardDetailsPopup")));
+                    Assert.Contains("FindInPvp", places);
+                    Assert.True(_game.RunUntil(() => !(views.IsViewActiveAndEnabled("LockedSpellCardDetailsPopup") && Host.Scenes.Tap("_pvpButton"))
+                        && navigation.Navigator.GetCurrent() is PvpScreenView));
+                    shown++;
+                }
+                Assert.True(shown > 0, "no card is locked");
+            }
+            finally
+            {
+                views.CloseAllViews(true);
+                navigation.Navigate(navigation.GetScreen<MapScreenView>());
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
+            }
         }
 
         [Fact]
