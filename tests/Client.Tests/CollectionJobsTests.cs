@@ -371,21 +371,21 @@ namespace Client.Tests
             Assert.Empty(progress.GetFindElementIns<Unit>(2));
         }
 
-        /// <summary>A finger put down on the card and lifted (the Host's press and release at its screen point).</summary>
-        private void TouchCard(Component card)
+        /// <summary>
+        /// A finger put down on the pool's card and lifted (the Host's press and release at its screen point) opens its
+        /// details popup, which shows a find-it page for each place where the card is found, in order.
+        /// </summary>
+        private void ShowDetails(Component card, string popup, IEnumerable<IFindElementIn> places)
         {
+            var views = _game.Injector.GetInstance<IViewManager>();
             var point = Camera.main.WorldToScreenPoint(card.GetComponent<Collider>().bounds.center);
             Host.Scenes.Press(point.x, point.y);
             _game.RunFrames(2);
             Host.Scenes.Release();
-            _game.RunFrames(2);
-        }
-
-        /// <summary>The find-it pages a card's details popup shows, as the kinds of place they name.</summary>
-        private static string[] FindItPages(Component popup)
-        {
-            return popup.GetComponentsInChildren<strange.extensions.mediation.impl.View>(true)
-                .Where(v => v.GetType().Namespace.StartsWith("Minonix.Client.Gui.Views.New.FindIt.FindIn")).Select(v => v.GetType().Name.Replace("View", "")).ToArray();
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled(popup)));
+            var pages = views.GetView(popup).GetComponentsInChildren<strange.extensions.mediation.impl.View>(true)
+                .Where(v => v.GetType().Namespace.StartsWith("Minonix.Client.Gui.Views.New.FindIt.FindIn")).Select(v => v.GetType().Name);
+            Assert.Equal(places.Select(x => x.GetType().Name.Replace("Element", "") + "View"), pages);
         }
 
         [Fact]
@@ -396,46 +396,36 @@ namespace Client.Tests
             var progress = App.UserInfo.CampaignProgress;
             var screen = navigation.GetScreen<DeckBuilderScreenView>();
             views.CloseAllViews(true);
-            var shown = 0;
             try
             {
                 Assert.True(Host.Scenes.Tap("_decksButton"));
                 Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && screen.GuardiansList.Items.Count > 0));
-                _game.RunFrames(5);
-
-                // A guardian not found yet (the game is shared: if there is one): its details name where it drops, and the
-                // obelisk button leads to the obelisks (to their tutorial instead, while it is not done).
-                var guardian = screen.GuardiansList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.Guardian != null && !x.Guardian.Available);
-                if (guardian != null)
-                {
-                    TouchCard(guardian);
-                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("LockedGuardianCardDetailsPopup")));
-                    var places = progress.GetFindElementIns<Unit>(guardian.Guardian.BaseId).Select(x => x.GetType().Name.Replace("Element", "")).ToArray();
-                    Assert.Equal(places, FindItPages(views.GetView("LockedGuardianCardDetailsPopup")));
-                    // Its buttons take a tap once it has appeared.
-                    Assert.True(_game.RunUntil(() => !(views.IsViewActiveAndEnabled("LockedGuardianCardDetailsPopup") && Host.Scenes.Tap("_getInObeliskButton"))
-                        && (navigation.Navigator.GetCurrent() is ObelisksScreenView || !App.UserInfo.IsTutorialComplete(TutorialGroup.Obelisk))));
-                    shown++;
-                    navigation.Navigate(screen);
-                    Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen));
-                }
-
-                // A spell not found yet: it is a league's reward, and the league's jump leads to the PvP screen.
                 Assert.True(Host.Scenes.Tap("_changeTabsView/toggleBtns[1]/uiItem"));
                 Assert.True(_game.RunUntil(() => screen.SpellsList.isActiveAndEnabled && screen.SpellsList.Items.Count > 0));
+                _game.RunFrames(5);
+
+                // A spell not found yet (the game is shared: the first one locked) is a league's reward: the league's
+                // page jumps to the PvP screen. Its buttons take a tap once the popup has appeared.
                 var spell = screen.SpellsList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.GameSpell != null && !x.GameSpell.Available);
                 if (spell != null)
                 {
-                    TouchCard(spell);
-                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("LockedSpellCardDetailsPopup")));
-                    var places = progress.GetFindElementIns<Spell>(spell.GameSpell.BaseId).Select(x => x.GetType().Name.Replace("Element", "")).ToArray();
-                    Assert.Equal(places, FindItPages(views.GetView("LockedSpellCardDetailsPopup")));
-                    Assert.Contains("FindInPvp", places);
+                    var places = progress.GetFindElementIns<Spell>(spell.GameSpell.BaseId);
+                    ShowDetails(spell, "LockedSpellCardDetailsPopup", places);
+                    Assert.Contains(places, x => x is FindElementInPvp);
                     Assert.True(_game.RunUntil(() => !(views.IsViewActiveAndEnabled("LockedSpellCardDetailsPopup") && Host.Scenes.Tap("_pvpButton"))
                         && navigation.Navigator.GetCurrent() is PvpScreenView));
-                    shown++;
+                    return;
                 }
-                Assert.True(shown > 0, "no card is locked");
+
+                // Else a guardian not found yet: its obelisk button leads to the obelisks (to their tutorial instead, while
+                // it is not done).
+                Assert.True(Host.Scenes.Tap("_changeTabsView/toggleBtns[0]/uiItem"));
+                Assert.True(_game.RunUntil(() => screen.GuardiansList.isActiveAndEnabled));
+                var guardian = screen.GuardiansList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.Guardian != null && !x.Guardian.Available);
+                Assert.True(guardian != null, "no card is locked");
+                ShowDetails(guardian, "LockedGuardianCardDetailsPopup", progress.GetFindElementIns<Unit>(guardian.Guardian.BaseId));
+                Assert.True(_game.RunUntil(() => !(views.IsViewActiveAndEnabled("LockedGuardianCardDetailsPopup") && Host.Scenes.Tap("_getInObeliskButton"))
+                    && (navigation.Navigator.GetCurrent() is ObelisksScreenView || !App.UserInfo.IsTutorialComplete(TutorialGroup.Obelisk))));
             }
             finally
             {
