@@ -370,7 +370,7 @@ namespace Client.Tests
                 energy.Change(max - 2);
                 // Half of the first unit has passed already: it comes after 0.5 s, the next one a second later.
                 EnergyRefiller.Instance.Init(energy, App.UserInfo.MaxEnergy, new GameSettings { EnergyRechargeTime = 1 }, 0.5f);
-                _game.RunFrames(20);
+                _game.RunUntil(() => false, 0.2);
                 Assert.Equal(max - 2, energy.Value);
                 Assert.True(_game.RunUntil(() => energy.Value == max - 1, 5));
                 Assert.True(_game.RunUntil(() => energy.Value == max, 5));

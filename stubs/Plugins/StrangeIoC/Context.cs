@@ -277,8 +277,8 @@ namespace strange.extensions.context.impl
 			return binder != null && binder.HasBinding(viewType);
 		}
 
-		/// <summary>Registers the view and the not yet registered views below it (inactive ones too; an active one
-		/// that has not woken yet joins after its own Awake).</summary>
+		/// <summary>Registers the view and the not yet registered views below it (inactive ones too; the mediators of
+		/// one that has not woken yet come after its own Awake).</summary>
 		public override void AddView(object view)
 		{
 			var strangeView = view as View;
@@ -292,7 +292,7 @@ namespace strange.extensions.context.impl
 				mediationBinder.Trigger(true, strangeView);
 				foreach (var child in strangeView.GetComponentsInChildren<View>(true))
 				{
-					if (child.context == null && (child.awoken || !child.gameObject.activeInHierarchy))
+					if (child.context == null)
 					{
 						AddView(child);
 					}

@@ -157,8 +157,8 @@ namespace strange.extensions.mediation.impl
 			return _bindings.ContainsKey(viewType);
 		}
 
-		/// <summary>On add: injects the view, then (unless it is still in its Awake) makes, injects and registers its
-		/// mediators; on remove: OnRemove and drops them.</summary>
+		/// <summary>On add: injects the view, then (once it has woken) makes, injects and registers its mediators; on
+		/// remove: OnRemove and drops them.</summary>
 		public void Trigger(bool add, IView view)
 		{
 			var binder = (InjectionBinder)injectionBinder;
@@ -181,7 +181,7 @@ namespace strange.extensions.mediation.impl
 			}
 			binder.Inject(view, null);
 			var strangeView = view as View;
-			if (strangeView == null || strangeView.awoken || !strangeView.gameObject.activeInHierarchy)
+			if (strangeView == null || strangeView.awoken)
 			{
 				Mediate(view);
 			}
