@@ -424,6 +424,8 @@ namespace Client.Tests
         {
             var views = Views;
             views.CloseAllViews(true);
+            // The popup is shown again once its earlier showing has gone.
+            Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DailyRewardPopup")));
             var daily = App.UserInfo.UserDailyReward;
             Assert.NotNull(daily);
             var level = App.UserInfo.Progress.LevelInfo.Level;
