@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Assets.Scripts.Tutorials;
 using Minonix.Client.Common.Models;
 using Minonix.Client.Common.ModelsExt;
 using Minonix.Client.Core;
@@ -13,6 +14,7 @@ using Minonix.Client.Gui.Views.Popup.BuySlot;
 using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Views.Screens.Pvp;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters.Strategies;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Sorting;
@@ -367,6 +369,70 @@ namespace Client.Tests
             Assert.True(((FindElementInQuest)unit).Locked);
             Assert.Equal("silver", ((FindElementInPvp)spell).League.Identifier);
             Assert.Empty(progress.GetFindElementIns<Unit>(2));
+        }
+
+        /// <summary>
+        /// A finger put down on the pool's card and lifted (the Host's press and release at its screen point) opens its
+        /// details popup, which shows a find-it page for each place where the card is found, in order.
+        /// </summary>
+        private void ShowDetails(Component card, string popup, IEnumerable<IFindElementIn> places)
+        {
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var point = Camera.main.WorldToScreenPoint(card.GetComponent<Collider>().bounds.center);
+            Host.Scenes.Press(point.x, point.y);
+            _game.RunFrames(2);
+            Host.Scenes.Release();
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled(popup)));
+            var pages = views.GetView(popup).GetComponentsInChildren<strange.extensions.mediation.impl.View>(true)
+                .Where(v => v.GetType().Namespace.StartsWith("Minonix.Client.Gui.Views.New.FindIt.FindIn")).Select(v => v.GetType().Name);
+            Assert.Equal(places.Select(x => x.GetType().Name.Replace("Element", "") + "View"), pages);
+        }
+
+        [Fact]
+        public void TheFindItOfALockedCardNamesItsPlacesAndJumpsToThem()
+        {
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var progress = App.UserInfo.CampaignProgress;
+            var screen = navigation.GetScreen<DeckBuilderScreenView>();
+            views.CloseAllViews(true);
+            try
+            {
+                Assert.True(Host.Scenes.Tap("_decksButton"));
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && screen.GuardiansList.Items.Count > 0));
+                Assert.True(Host.Scenes.Tap("_changeTabsView/toggleBtns[1]/uiItem"));
+                Assert.True(_game.RunUntil(() => screen.SpellsList.isActiveAndEnabled && screen.SpellsList.Items.Count > 0));
+                _game.RunFrames(5);
+
+                // A spell not found yet (the game is shared: the first one locked) is a league's reward: the league's
+                // page jumps to the PvP screen. Its buttons take a tap once the popup has appeared.
+                var spell = screen.SpellsList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.GameSpell != null && !x.GameSpell.Available);
+                if (spell != null)
+                {
+                    var places = progress.GetFindElementIns<Spell>(spell.GameSpell.BaseId);
+                    ShowDetails(spell, "LockedSpellCardDetailsPopup", places);
+                    Assert.Contains(places, x => x is FindElementInPvp);
+                    Assert.True(_game.RunUntil(() => !(views.IsViewActiveAndEnabled("LockedSpellCardDetailsPopup") && Host.Scenes.Tap("_pvpButton"))
+                        && navigation.Navigator.GetCurrent() is PvpScreenView));
+                    return;
+                }
+
+                // Else a guardian not found yet: its obelisk button leads to the obelisks (to their tutorial instead, while
+                // it is not done).
+                Assert.True(Host.Scenes.Tap("_changeTabsView/toggleBtns[0]/uiItem"));
+                Assert.True(_game.RunUntil(() => screen.GuardiansList.isActiveAndEnabled));
+                var guardian = screen.GuardiansList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.Guardian != null && !x.Guardian.Available);
+                Assert.True(guardian != null, "no card is locked");
+                ShowDetails(guardian, "LockedGuardianCardDetailsPopup", progress.GetFindElementIns<Unit>(guardian.Guardian.BaseId));
+                Assert.True(_game.RunUntil(() => !(views.IsViewActiveAndEnabled("LockedGuardianCardDetailsPopup") && Host.Scenes.Tap("_getInObeliskButton"))
+                    && (navigation.Navigator.GetCurrent() is ObelisksScreenView || !App.UserInfo.IsTutorialComplete(TutorialGroup.Obelisk))));
+            }
+            finally
+            {
+                views.CloseAllViews(true);
+                navigation.Navigate(navigation.GetScreen<MapScreenView>());
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
+            }
         }
 
         [Fact]

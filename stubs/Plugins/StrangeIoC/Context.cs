@@ -277,7 +277,8 @@ namespace strange.extensions.context.impl
 			return binder != null && binder.HasBinding(viewType);
 		}
 
-		/// <summary>Registers the view and the not yet registered views below it (inactive ones too).</summary>
+		/// <summary>Registers the view and the not yet registered views below it (inactive ones too; the mediators of
+		/// one that has not woken yet come after its own Awake).</summary>
 		public override void AddView(object view)
 		{
 			var strangeView = view as View;
