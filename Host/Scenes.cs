@@ -1,6 +1,7 @@
 // The start: does Unity's part and no more. It makes the root objects of the scene that the code
 // loads by name (the tree holds no scenes) and taps the objects a user names.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,20 +18,28 @@ using Minonix.Client.Core;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui;
 using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views;
 using Minonix.Client.Gui.Views.Hud;
 using Minonix.Client.Gui.Views.New;
+using Minonix.Client.Gui.Views.New.DropAreas;
+using Minonix.Client.Gui.Views.New.Obelisk;
 using Minonix.Client.Gui.Views.New.Obelisk.Result;
+using Minonix.Client.Gui.Views.Popup;
 using Minonix.Client.Gui.Views.Popup.BattleEndPopup;
 using Minonix.Client.Gui.Views.Popup.BattleEndPopup.Loose;
 using Minonix.Client.Gui.Views.Popup.BattleEndPopup.Win;
 using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Views.Screens.Clans.ClanInfo;
+using Minonix.Client.Gui.Views.Screens.Clans.ClanRaids;
 using Minonix.Client.Gui.Views.Screens.Pvp;
 using Minonix.Client.Gui.Views.Screens.Pvp.Leaderboard;
 using Minonix.Client.Gui.Views.Screens.SelectChampion;
 using Minonix.Client.Gui.Views.Screens.Settings;
+using Minonix.Client.Gui.Views.SelectChampion;
 using Minonix.Client.Gui.Widgets;
 using Minonix.Client.Map;
 using Minonix.Client.Network;
+using Minonix.Client.Scene;
 using Minonix.Client.Scene.BossFight;
 using Minonix.Client.SocialNetwork;
 using Scripts.Core;
@@ -74,6 +83,7 @@ namespace Host
                     break;
                 case "First":
                     EngineLoop.CreateRoot("SplashScreen", typeof(SplashScreen));
+                    EngineLoop.CreateRoot("DebugModeToggle", typeof(Toggle), typeof(SplashScreen).Assembly.GetType("Minonix.Client.Gui.DebugModeToggle"));
                     break;
                 case "Map":
                     EngineLoop.CreateRoot("ScreenBase", typeof(ScreenBaseHelper));
@@ -130,7 +140,8 @@ namespace Host
                 typeof(UiComponentsInitializer), typeof(MainMenuBarView), typeof(WorldMap), typeof(PvpScreenView),
                 typeof(PvpLeaderboardScreenView), typeof(DeckBuilderScreenView), typeof(UpgradeEvolveScreenView),
                 typeof(EvolveSpellScreenView), typeof(SelectChampionScreenView), typeof(ShopScreenView),
-                typeof(ObelisksScreenView), typeof(SettingsScreenView), typeof(TabsController), typeof(UpgradeScreen), typeof(EvolveScreen)
+                typeof(ObelisksScreenView), typeof(SettingsScreenView), typeof(TabsController), typeof(UpgradeScreen), typeof(EvolveScreen),
+                typeof(ClanButton), typeof(ChatButton), typeof(HudSocialNetworkButton)
             };
             Resources.PrefabComponents["ObeliskGuardianDetails"] = new[] { typeof(GuardianCardDetails) };
             Resources.PrefabComponents["ObeliskArtifactDetails"] = new[] { typeof(ArtifactCardDetails) };
@@ -153,30 +164,39 @@ namespace Host
             SetField(Prefab<PvpLooseContent>(battleEnd + "PvpLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpLoose);
             SetField(Prefab<SpecialMissionWinContent>(battleEnd + "SpecialMissionWinContent.prefab"), "_battleEndContentType", BattleEndContentType.SpecialBattleWin);
             var map = Prefab<GameObject>("UI/Map.prefab");
-            var hud = map.GetComponentInChildren<HUDView>(true);
-            ((Text)GetField(GetField(hud, "_energyButton"), "_count")).text = "0";
-            SetField(GetField(hud, "_dustButton"), "HudButtonType", HudButtonType.Dust);
-            SetField(GetField(hud, "_diamondsButton"), "HudButtonType", HudButtonType.Gem);
-            SetField(GetField(hud, "_coinsButton"), "HudButtonType", HudButtonType.Coin);
+            // The map's HUD, and the window's own that the other screens show while the map's is hidden.
+            var window = map.GetComponentInChildren<WindowView>(true);
+            var windowHud = map.transform.Find("_hud").GetComponent<HUDView>();
+            windowHud.transform.SetParent(window.transform);
+            SetField(window, "_hud", windowHud);
+            foreach (var hud in new[] { map.GetComponentInChildren<HUDView>(true), windowHud })
+            {
+                ((Text)GetField(GetField(hud, "_energyButton"), "_count")).text = "0";
+                SetField(GetField(hud, "_energyButton"), "_maxLivesKey", LocalizedTextKey.MaxEnergyPopupTitle);
+                SetField(GetField(hud, "_dustButton"), "HudButtonType", HudButtonType.Dust);
+                SetField(GetField(hud, "_diamondsButton"), "HudButtonType", HudButtonType.Gem);
+                SetField(GetField(hud, "_coinsButton"), "HudButtonType", HudButtonType.Coin);
+            }
+
+            // The map's buttons: clans, the clan chat (the object the map shows), the mailbox in its social button
+            // and the world boss.
+            var mapScreen = map.GetComponentInChildren<MapScreenView>(true);
+            ((Component)GetField(map.GetComponentInChildren<ClanButton>(true), "_uiItem")).name = "_clanButton";
+            ((Component)GetField(map.GetComponentInChildren<ChatButton>(true), "_uiItem")).name = "_chatButton";
+            SetField(mapScreen, "_chatButton", map.GetComponentInChildren<ChatButton>(true).gameObject);
+            var social = map.GetComponentInChildren<HudSocialNetworkButton>(true);
+            var mailBox = map.transform.Find("_mailBoxButton").GetComponent<MailBoxButton>();
+            mailBox.transform.SetParent(social.transform);
+            SetField(mailBox, "SocialNetworkButtonType", SocialNetworkButtonType.MailBox);
+            SetField(social, "_buttons", new AbstractSocialButton[] { mailBox });
 
             // The upgrade/evolve screen's tabs, upgrade first: each toggle button shows its tab.
             var screen = map.GetComponentInChildren<UpgradeEvolveScreenView>(true);
-            var buttons = ((tk2dUIToggleButtonGroup)GetField(screen, "_toggleButtonGroup")).ToggleBtns;
             var controller = map.GetComponentInChildren<TabsController>(true);
             controller.transform.SetParent(screen.transform);
-            SetField(controller, "_buttonGroup", GetField(screen, "_toggleButtonGroup"));
-            var contents = Array.CreateInstance(Field(controller, "_tabContents").FieldType.GetElementType(), 2);
             var tabs = new Component[] { map.GetComponentInChildren<UpgradeScreen>(true), map.GetComponentInChildren<EvolveScreen>(true) };
-            for (var i = 0; i < tabs.Length; i++)
-            {
-                tabs[i].transform.SetParent(screen.transform);
-                tabs[i].gameObject.SetActive(false);
-                var content = Activator.CreateInstance(contents.GetType().GetElementType());
-                SetField(content, "TabButton", buttons[i]);
-                SetField(content, "Content", tabs[i].gameObject);
-                contents.SetValue(content, i);
-            }
-            SetField(controller, "_tabContents", contents);
+            foreach (var tab in tabs) tab.transform.SetParent(screen.transform);
+            Tabs(controller, (tk2dUIToggleButtonGroup)GetField(screen, "_toggleButtonGroup"), tabs);
 
             // The deck builder's decks and card pools feed each other.
             var builder = map.GetComponentInChildren<DeckBuilderScreenView>(true);
@@ -189,6 +209,49 @@ namespace Host
             }
             SetField(GetField(builder, "_guardiansList"), "_deck", GetField(builder, "_guardiansDeckView"));
             SetField(GetField(builder, "_spellsList"), "_deck", GetField(builder, "_spellsDeckView"));
+
+            // An obelisk's card wheel: the width of one card.
+            var obelisk = GetField(map.GetComponentInChildren<ObelisksListView>(true), "ItemPrefab");
+            SetField(GetField(obelisk, "_cardRoulette"), "_itemWidth", 2f);
+
+            // The champion pool drops on the screen's own selector; each selector's slots are drop areas.
+            var champions = map.GetComponentInChildren<SelectChampionScreenView>(true);
+            SetField(GetField(champions, "_championsPoolList"), "_championSelector", GetField(champions, "_championSelector"));
+            foreach (var selector in map.GetComponentsInChildren<ChampionSelector>(true))
+            {
+                var slot = (ChampionSelectorItem)GetField(selector, "_itemPrefab");
+                SetField(slot, "_dropArea", slot.gameObject.AddComponent<SlotDropArea>());
+            }
+
+            // The clan info's tabs (info, artifact requests, raids) in a layout that the requests' status view joins.
+            var info = Prefab<ClanInfoView>("UI/View/Clans/ClanInfoView.prefab");
+            info.gameObject.AddComponent<tk2dUILayout>();
+            Tabs(info.transform.Find("TabsController").GetComponent<TabsController>(), (tk2dUIToggleButtonGroup)GetField(info, "_buttonGroup"),
+                new[] { (Component)GetField(info, "_clanInfoContent"), (Component)GetField(info, "_clanRequestsContent"), info.transform.Find("_clanRaidsContent").GetComponent<ClanRaidsContent>() });
+
+            // The rating's five stars.
+            var rating = GetField(Prefab<RateUsPopupView>("UI/Popups/RateUsPopup.prefab"), "_ratingControl");
+            var stars = (tk2dUIItem[])GetField(rating, "_stars");
+            SetField(rating, "_stars", stars.Concat(new[] { 3, 4 }.Select(i => ((Component)rating).transform.Find("_stars[" + i + "]").GetComponent<tk2dUIItem>())).ToArray());
+
+            // The loader's tips: those the language has.
+            SetField(GetField(GetField(Prefab<SceneLoader>("Prefabs/SceneLoader"), "_doorLoaderView"), "_tipsView"), "_tipIdList", new List<int> { 0, 1, 2 });
+        }
+
+        /// <summary>Each toggle button of the group shows its page (hidden until then).</summary>
+        private static void Tabs(TabsController controller, tk2dUIToggleButtonGroup group, Component[] pages)
+        {
+            SetField(controller, "_buttonGroup", group);
+            var contents = Array.CreateInstance(Field(controller, "_tabContents").FieldType.GetElementType(), pages.Length);
+            for (var i = 0; i < pages.Length; i++)
+            {
+                pages[i].gameObject.SetActive(false);
+                var content = Activator.CreateInstance(contents.GetType().GetElementType());
+                SetField(content, "TabButton", group.ToggleBtns[i]);
+                SetField(content, "Content", pages[i].gameObject);
+                contents.SetValue(content, i);
+            }
+            SetField(controller, "_tabContents", contents);
         }
 
         private static T Prefab<T>(string path) where T : Object

@@ -16,6 +16,7 @@ namespace Minonix.Client.Gui.Views.Screens
     using Minonix.Client.Gui.Views.Popup.PopupVO;
     using static Minonix.Client.Gui.Views.Screens.Clans.ClansSingnals;
     using Minonix.Client.Gui.Views.Screens.Models;
+    using Minonix.Client.Gui.Views.Screens.WorldBoss;
     using Minonix.Client.Gui.Views.WorldBoss.Signals;
     using Minonix.Client.Gui.Widgets;
     using Minonix.Client.Map;
@@ -78,6 +79,10 @@ namespace Minonix.Client.Gui.Views.Screens
         [SerializeField]
         private GameObject _chatButton;
 
+        [UsedImplicitly]
+        [SerializeField]
+        private WorldBossButton _worldBossButton;
+
         public AbstractSubscriber[] NewCardsSubscibers;
 
         private WorldMap _worldMap;
@@ -129,6 +134,7 @@ namespace Minonix.Client.Gui.Views.Screens
             _mapNavigation.enabled = true;
             _hud.gameObject.SetActive(true);
             _chatButton.SetActive(true);
+            _worldBossButton.Init(App.UserInfo.WorldBossOpened, App.WorldBossInfo);
 
             #region New island
             // A nonzero NewIslandId means a new island was opened. With a quest reward and

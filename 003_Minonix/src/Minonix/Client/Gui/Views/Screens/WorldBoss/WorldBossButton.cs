@@ -3,6 +3,7 @@ using Minonix.Client.Common.Models.GameEvents.WorldBoss;
 using Minonix.Client.Core;
 using Minonix.Client.Core.Extensions;
 using Minonix.Client.Gui.Widgets.tk2d;
+using Minonix.Client.Scene.Context;
 using JetBrains.Annotations;
 using UnityEngine;
 using UnityEngine.UI;
@@ -57,6 +58,7 @@ namespace Minonix.Client.Gui.Views.Screens.WorldBoss
 		public void Awake()
 		{
 			_timerText.text = string.Empty;
+			OnClick += () => new OpenBossScreenHandler().Run();
 		}
 
 		public void Init(bool canPlay, WorldBossEventInfo bossInfo)
