@@ -10,6 +10,7 @@ using Assets.Scripts.Tutorials;
 using Assets.Scripts.Tutorials.PvpTutorial;
 using Assets.Scripts.Tutorials.Session3.Battle.Steps;
 using Assets.Scripts.Gui;
+using Gui.Views.Screens.Chat;
 using Minonix.Client.Authorization;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.Game;
@@ -166,8 +167,10 @@ namespace Host
             SetField(Prefab<PvpLooseContent>(battleEnd + "PvpLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpLoose);
             SetField(Prefab<SpecialMissionWinContent>(battleEnd + "SpecialMissionWinContent.prefab"), "_battleEndContentType", BattleEndContentType.SpecialBattleWin);
             var map = Prefab<GameObject>("UI/Map.prefab");
-            // The map's HUD, and the window's own that the other screens show while the map's is hidden.
+            // The map's HUD, and the window's own that the other screens show (the window hidden until then) while
+            // the map's is hidden.
             var window = map.GetComponentInChildren<WindowView>(true);
+            window.gameObject.SetActive(false);
             var windowHud = map.transform.Find("_hud").GetComponent<HUDView>();
             windowHud.transform.SetParent(window.transform);
             SetField(window, "_hud", windowHud);
@@ -183,8 +186,6 @@ namespace Host
             // The map's buttons: clans, the clan chat (the object the map shows), the mailbox in its social button
             // and the world boss.
             var mapScreen = map.GetComponentInChildren<MapScreenView>(true);
-            ((Component)GetField(map.GetComponentInChildren<ClanButton>(true), "_uiItem")).name = "_clanButton";
-            ((Component)GetField(map.GetComponentInChildren<ChatButton>(true), "_uiItem")).name = "_chatButton";
             SetField(mapScreen, "_chatButton", map.GetComponentInChildren<ChatButton>(true).gameObject);
             var social = map.GetComponentInChildren<HudSocialNetworkButton>(true);
             var mailBox = map.transform.Find("_mailBoxButton").GetComponent<MailBoxButton>();
@@ -228,13 +229,21 @@ namespace Host
             // The clan info's tabs (info, artifact requests, raids) in a layout that the requests' status view joins.
             var info = Prefab<ClanInfoView>("UI/View/Clans/ClanInfoView.prefab");
             info.gameObject.AddComponent<tk2dUILayout>();
-            Tabs(info.transform.Find("TabsController").GetComponent<TabsController>(), (tk2dUIToggleButtonGroup)GetField(info, "_buttonGroup"),
+            Tabs(info.gameObject.AddComponent<TabsController>(), (tk2dUIToggleButtonGroup)GetField(info, "_buttonGroup"),
                 new[] { (Component)GetField(info, "_clanInfoContent"), (Component)GetField(info, "_clanRequestsContent"), info.transform.Find("_clanRaidsContent").GetComponent<ClanRaidsContent>() });
 
             // The rating's five stars.
             var rating = GetField(Prefab<RateUsPopupView>("UI/Popups/RateUsPopup.prefab"), "_ratingControl");
             var stars = (tk2dUIItem[])GetField(rating, "_stars");
             SetField(rating, "_stars", stars.Concat(new[] { 3, 4 }.Select(i => ((Component)rating).transform.Find("_stars[" + i + "]").GetComponent<tk2dUIItem>())).ToArray());
+
+            // The chat's clan and private panels are the chat view's (their blank ones hidden).
+            var chat = Prefab<ChatView>("DefaultResources/Prefabs/UI/Chat/ChatView.prefab");
+            foreach (var panel in new[] { GetField(chat, "_clanChatView"), GetField(chat, "_privateChatView") })
+            {
+                ((Component)GetField(panel, "_chatView")).transform.parent.parent.gameObject.SetActive(false);
+                SetField(panel, "_chatView", chat);
+            }
 
             // The loader's tips: those the language has.
             SetField(GetField(GetField(Prefab<SceneLoader>("Prefabs/SceneLoader"), "_doorLoaderView"), "_tipsView"), "_tipIdList", new List<int> { 0, 1, 2 });
