@@ -171,10 +171,11 @@ namespace Host
             // the map's is hidden.
             var window = map.GetComponentInChildren<WindowView>(true);
             window.gameObject.SetActive(false);
+            var mapHud = map.GetComponentInChildren<HUDView>(true);
             var windowHud = map.transform.Find("_hud").GetComponent<HUDView>();
             windowHud.transform.SetParent(window.transform);
             SetField(window, "_hud", windowHud);
-            foreach (var hud in new[] { map.GetComponentInChildren<HUDView>(true), windowHud })
+            foreach (var hud in new[] { mapHud, windowHud })
             {
                 ((Text)GetField(GetField(hud, "_energyButton"), "_count")).text = "0";
                 SetField(GetField(hud, "_energyButton"), "_maxLivesKey", LocalizedTextKey.MaxEnergyPopupTitle);
@@ -183,8 +184,10 @@ namespace Host
                 SetField(GetField(hud, "_coinsButton"), "HudButtonType", HudButtonType.Coin);
             }
 
-            // The map's buttons: clans, the clan chat (the object the map shows), the mailbox in its social button
-            // and the world boss.
+            // The map's buttons: clans and the mailbox in its social button on the map's HUD, the clan chat (the object
+            // the map shows).
+            map.GetComponentInChildren<ClanButton>(true).transform.SetParent(mapHud.transform);
+            map.GetComponentInChildren<HudSocialNetworkButton>(true).transform.SetParent(mapHud.transform);
             var mapScreen = map.GetComponentInChildren<MapScreenView>(true);
             SetField(mapScreen, "_chatButton", map.GetComponentInChildren<ChatButton>(true).gameObject);
             var social = map.GetComponentInChildren<HudSocialNetworkButton>(true);
@@ -219,7 +222,7 @@ namespace Host
 
             // The champion pool drops on the screen's own selector; each selector's slots are drop areas.
             var champions = map.GetComponentInChildren<SelectChampionScreenView>(true);
-            SetField(GetField(champions, "_championsPoolList"), "_championSelector", GetField(champions, "_championSelector"));
+            Link(GetField(champions, "_championsPoolList"), "_championSelector", (Component)GetField(champions, "_championSelector"));
             foreach (var selector in map.GetComponentsInChildren<ChampionSelector>(true))
             {
                 var slot = (ChampionSelectorItem)GetField(selector, "_itemPrefab");
@@ -237,13 +240,10 @@ namespace Host
             var stars = (tk2dUIItem[])GetField(rating, "_stars");
             SetField(rating, "_stars", stars.Concat(new[] { 3, 4 }.Select(i => ((Component)rating).transform.Find("_stars[" + i + "]").GetComponent<tk2dUIItem>())).ToArray());
 
-            // The chat's clan and private panels are the chat view's (their blank ones hidden).
+            // The chat's clan and private panels are the chat view's.
             var chat = Prefab<ChatView>("DefaultResources/Prefabs/UI/Chat/ChatView.prefab");
-            foreach (var panel in new[] { GetField(chat, "_clanChatView"), GetField(chat, "_privateChatView") })
-            {
-                ((Component)GetField(panel, "_chatView")).transform.parent.parent.gameObject.SetActive(false);
-                SetField(panel, "_chatView", chat);
-            }
+            Link(GetField(chat, "_clanChatView"), "_chatView", chat);
+            Link(GetField(chat, "_privateChatView"), "_chatView", chat);
 
             // The loader's tips: those the language has.
             SetField(GetField(GetField(Prefab<SceneLoader>("Prefabs/SceneLoader"), "_doorLoaderView"), "_tipsView"), "_tipIdList", new List<int> { 0, 1, 2 });
@@ -263,6 +263,13 @@ namespace Host
                 contents.SetValue(content, i);
             }
             SetField(controller, "_tabContents", contents);
+        }
+
+        /// <summary>Sets the field to the part that the prefab links there, in place of the blank one (hidden).</summary>
+        private static void Link(object target, string name, Component part)
+        {
+            ((Component)GetField(target, name)).transform.parent.parent.gameObject.SetActive(false);
+            SetField(target, name, part);
         }
 
         private static T Prefab<T>(string path) where T : Object
