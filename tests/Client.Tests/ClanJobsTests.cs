@@ -6,7 +6,9 @@ using Assets.Scripts.Tutorials;
 using Common.Models.Clans;
 using Core.Services.Domain;
 using GameServer;
+using Gui.Views.Popup.ArtifactRequestPopup;
 using Gui.Views.Popup.ArtifactRequestPopup.Domain;
+using Gui.Views.Screens.Chat;
 using Gui.Views.Screens.Chat.Domain;
 using Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest.Signals;
 using Minonix.Client.Battle;
@@ -19,9 +21,11 @@ using Minonix.Client.Core;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
 using Minonix.Client.Gui.Views.Popup.ClanInfo;
+using Minonix.Client.Gui.Views.Popup.MailBox;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Popup.StartMission;
 using Minonix.Client.Gui.Views.Screens.Clans;
+using Minonix.Client.Gui.Views.Screens.Clans.ClanInfo;
 using Minonix.Client.Gui.Views.WorldBoss;
 using Minonix.Client.Gui.Views.WorldBoss.SelectArmy;
 using Minonix.Client.Gui.Views.WorldBoss.SelectArmy.Domain;
@@ -422,6 +426,100 @@ namespace Client.Tests
                 var reward = _game.Server.State.Design.BossSettings.DefeatRewards.Where(r => total >= r.MinTotalDamage).OrderBy(r => r.MinTotalDamage).Last();
                 Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems) == gems + ((GemsGameItem)reward.Reward[0]).Amount));
                 Assert.NotEqual(boss, App.WorldBossInfo.BossInfo.BossId);
+            }
+        }
+
+        /// <summary>A returning player past the missions that open the clans and the world boss.</summary>
+        public sealed class MapPlayer : StartedGame
+        {
+            public MapPlayer() : base(profile =>
+            {
+                profile.TutorialProgress = string.Join(",", Enum.GetValues(typeof(TutorialGroup)).Cast<int>());
+                profile.TutorialCompleted = true;
+                profile.CompletedMissions = new[] { 1001, 1002, 1003 }.Select(id => new CompletedMission { Id = id }).ToList();
+            })
+            {
+            }
+        }
+
+        /// <summary>The map's own ways into the clans (29-31), the chat (32), the world boss (33) and the mailbox (34), tapped.</summary>
+        public class MapEntries : ClanGame, IClassFixture<MapPlayer>
+        {
+            public MapEntries(MapPlayer game) : base(game)
+            {
+                // Each job starts on the map with no popup open (the day's reward shown on the map's start closed).
+                var screens = Get<INavigationService>();
+                screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
+                _game.RunFrames(5);
+                Get<IViewManager>().CloseAllViews(true);
+                _game.RunFrames(5);
+            }
+
+            private void Tap(string name)
+            {
+                Assert.True(_game.RunUntil(() => Host.Scenes.Tap(name)), name + " not among: " + string.Join("; ", Host.Scenes.Tappable().Take(60)));
+            }
+
+            /// <summary>The map's clan button, then the new clan's name typed, its open entry picked and created.</summary>
+            private Clan CreateClan()
+            {
+                Tap("ClanButton/_uiItem");
+                Assert.True(_game.RunUntil(() => Host.Scenes.Type("_nameInputField", "Clan " + _game.Server.State.Clans.Count)));
+                _game.RunFrames(5);
+                Tap("_entryPicker/_nextItemBtn");
+                _game.RunFrames(5);
+                Tap("_createButton");
+                Assert.True(_game.RunUntil(() => App.ClanInfo != null));
+                return _game.Server.State.ClanOf(Me);
+            }
+
+            [Fact]
+            public void ClanIsCreatedFromTheMapsClanButtonAndOnItsTabsArtifactsAreOfferedAndItsBossOpened()
+            {
+                var clan = CreateClan();
+                Assert.Equal(ClanRights.Leader, clan.Members[Me.Id]);
+                Assert.Equal(ClanEntry.Opened, clan.EntryType);
+
+                // The requests tab's request button offers the artifacts to ask for.
+                Tap("_buttonGroup/toggleBtns[1]/uiItem");
+                Tap("ClanArtifactRequestStatusView(Clone)/_requestButton");
+                Assert.True(_game.RunUntil(() => Get<IViewManager>().IsViewActiveAndEnabled("AvailableArtifactPopup")));
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<AvailableArtifactItemView>().Any()));
+                Tap("AvailableArtifactPopup(Clone)/_closeButton");
+                Assert.True(_game.RunUntil(() => !Get<IViewManager>().IsViewActiveAndEnabled("AvailableArtifactPopup")));
+
+                // The raids tab: the clan's first boss opened.
+                Tap("_buttonGroup/toggleBtns[2]/uiItem");
+                Assert.True(_game.RunUntil(() => Me.Saw("GetMyClanInfo") && Get<IClanModel>().ClanBosses.Count > 0));
+                // The boss's row, once the list shows the clan's bosses.
+                Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("ClanRaidsBossItem(Clone)/_btn"); return Me.Saw("OpenClanBoss"); }));
+                Assert.True(_game.RunUntil(() => Get<IClanModel>().ClanBosses[0].ClanBossModelType == ClanBossModelType.InProgress));
+            }
+
+            [Fact]
+            public void WorldBossScreenOpensFromTheMapsBossButton()
+            {
+                Tap("_worldBossButton");
+
+                Assert.True(_game.RunUntil(() => Get<INavigationService>().Navigator.GetCurrent() is WorldBossView));
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectOfType<Minonix.Client.Gui.Views.WorldBoss.StartBoss.BossStartView>() != null));
+            }
+
+            [Fact]
+            public void MailboxOpensFromTheMapAndItsRewardIsTaken()
+            {
+                var gems = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems);
+                lock (_game.Server.State)
+                    Me.Rewards.Add(new PromoRewardInfo { RewardId = ObjectId.NewObjectId(), Identifier = "WELCOME", Items = new List<GameItem> { new GemsGameItem { Amount = 10 } } });
+
+                Tap("_mailBoxButton");
+                var views = Get<IViewManager>();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("MailBoxPopup")
+                    && ((MailBoxPopup)views.GetView("MailBoxPopup")).MailBoxList.Items.Any(i => i.MailBoxVo.Type == MailBoxType.PromoGiftGems)));
+                Tap("MailBoxItem(Clone)/_tk2dUiItemBtn");
+                Assert.True(_game.RunUntil(() => Me.Rewards.Count == 0));
+                // The gift flies into the bag, which then shows the reward; its claim button takes it.
+                Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_bagGift/_claimBtn"); return App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Gems) == gems + 10; }));
             }
         }
 
