@@ -41,7 +41,7 @@ using Object = UnityEngine.Object;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public static readonly string[] Names = { "Auth", "First", "Map", "Battle", "BossFight" };
 
@@ -81,6 +81,7 @@ namespace Host
                     break;
                 case "Battle":
                     BattleTutorials(EngineLoop.CreateRoot("BattleGame", typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());
+                    MissionTutorials();
                     break;
                 case "BossFight":
                     EngineLoop.CreateRoot("BossFightSceneController", typeof(BossFightSceneController));
