@@ -80,6 +80,7 @@ namespace Host
                 case "Map":
                     EngineLoop.CreateRoot("ScreenBase", typeof(ScreenBaseHelper));
                     EngineLoop.CreateRoot("MapSceneController", typeof(MapSceneController));
+                    EngineLoop.CreateRoot("MapTutorials", typeof(MapTutorialsMaker));
                     break;
                 case "Battle":
                     BattleTutorials(EngineLoop.CreateRoot("BattleGame", typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());

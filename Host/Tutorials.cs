@@ -3,11 +3,16 @@
 // given the views and values it points at.
 using System;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.Tutorials;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.Game;
 using Minonix.Client.Battle.StoneBoard;
+using Minonix.Client.Common;
 using Minonix.Client.Dialogues;
+using Minonix.Client.Gui.Views.ChestReward;
+using Minonix.Client.Gui.Widgets;
+using Minonix.Client.Map;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -25,6 +30,7 @@ namespace Host
         /// </summary>
         private static void MissionTutorials()
         {
+            TutorialPrefabs();
             var battle = Object.FindObjectOfType<BattleGame>();
             var view = battle.GetComponent<BattleGameView>();
             var board = (StoneBoardView)view.StoneBoardView;
@@ -59,16 +65,103 @@ namespace Host
         }
 
         /// <summary>
+        /// The map scene's tutorial service, its starter and the tutorials of the campaign's start, made once the map's
+        /// UI that their steps point at is up: each begins when the map shows with no popup (StartTutorialStep), and a
+        /// save point sends its group when done (the base tutorial's end, EnterToFirstBattle, also CompleteTutorial).
+        /// </summary>
+        private static void MapTutorials(MapNavigation navigation)
+        {
+            TutorialPrefabs();
+            var ui = navigation.transform.root;
+            var mapCamera = ui.GetComponentInChildren<OrthoCameraController>(true);
+            var worldMap = ui.GetComponentInChildren<WorldMap>(true);
+            var start = Step("Assets.Scripts.Tutorials.StartTutorialStep");
+            Func<string, int, string, Func<GameObject, BaseTutorialStep>> select = (type, marker, dialogue) => Step(type,
+                "_mapNavigation", navigation, "_camera", mapCamera.GetComponent<Camera>(), "_tk2dCamera", Camera.main,
+                "_dialogName", dialogue, "_markerIndex", marker);
+
+            Frames("Dialogues/01_01", 3);
+            Frames("Dialogues/03_01", 1);
+            Frames("Dialogues/04_01", 1);
+            Frames("Dialogues/05_01", 1);
+            Frames("Dialogues/05_02", 1);
+            var items = new[]
+            {
+                Item(TutorialGroup.SessionOne, Tutorial(Session1 + "Map.SessionOneStartMissionTutorial", "_mapCameraController", mapCamera,
+                    start, select(Session1 + "Map.SelectMissionStep", 0, "01_01"), Step(Session1 + "Map.StartFirstMissionStep"))),
+                Item(TutorialGroup.SessionThree, Tutorial(Session3 + "Map.SelectQuest.SelectQuestTutorial", "_mapCameraController", mapCamera,
+                    start, select("Assets.Scripts.Tutorials.New.SelectMissionStep", 1, "03_01"), Step(Session1 + "Map.StartSecondMissionStep"))),
+                Item(TutorialGroup.WorldMap, Tutorial("Assets.Scripts.Tutorials.Session4.WorldMapTutorial", "_mapCameraController", mapCamera,
+                    start, Step("Assets.Scripts.Tutorials.Session4.WorldMapStep", "_islandsCarouselView", GetField(worldMap, "_carousel"),
+                        "_worldMap", worldMap, "_campId", 0, "_questId", 0, "_dialogueId", "04_01"))),
+                Item(TutorialGroup.ChestReward, Tutorial("Assets.Scripts.Tutorials.Session5.ChestRewardTutorial", "_mapCameraController", mapCamera,
+                    start, Step("Assets.Scripts.Tutorials.Session5.ChestRewardStep", "_chestView", ui.GetComponentInChildren<ChestView>(true), "_dialogueId", "05_01"))),
+                Item(TutorialGroup.EnterToFirstBattle, Tutorial("Assets.Scripts.Tutorials.Session5.EnterToFirstBattleTutorial", "_mapCameraController", mapCamera,
+                    start, select("Assets.Scripts.Tutorials.New.SelectMissionStep", 2, "05_02"), Step(Session1 + "Map.StartSecondMissionStep")))
+            };
+            var service = new GameObject("TutorialService");
+            service.SetActive(false);
+            service.AddComponent<TutorialService>().Items.AddRange(items);
+            SetField(service.AddComponent<TutorialServiceStarter>(), "_tutorialService", service.GetComponent<TutorialService>());
+            service.SetActive(true);
+        }
+
+        /// <summary>
+        /// Makes the map scene's tutorials once the map's UI is up (the scene holds them beside it).
+        /// </summary>
+        private class MapTutorialsMaker : MonoBehaviour
+        {
+            private void Update()
+            {
+                var navigation = FindObjectOfType<MapNavigation>();
+                if (navigation != null)
+                {
+                    Destroy(gameObject);
+                    MapTutorials(navigation);
+                }
+            }
+        }
+
+        private static TutorialService.TutorialServiceItem Item(TutorialGroup group, BaseTutorial tutorial)
+        {
+            return new TutorialService.TutorialServiceItem { Item = tutorial, Group = group };
+        }
+
+        /// <summary>
+        /// What the tutorials' prefabs hold: the finger that shows a move moves the object it is under, is driven by its
+        /// animator (its own part stays disabled, so nothing hides it while it waits for a move to show) and is drawn only
+        /// (no collider of its own stops the touch under it), and the block screen's collider is the object the board's touch input lets through.
+        /// </summary>
+        private static void TutorialPrefabs()
+        {
+            Resources.PrefabComponents["Tutorial/AiFinger/AiFinger"] = new[] { typeof(AiFinger) };
+            var finger = HeroesAssetManager.Instance.GetAsset<GameObject>("Tutorial/AiFinger/AiFinger.prefab").GetComponentInChildren<AiFinger>(true);
+            finger.enabled = false;
+            ((Animator)GetField(finger, "_animator")).GetComponent<Collider>().enabled = false;
+            var block = (BlockScreen)GetField(HeroesAssetManager.Instance.GetAsset<TutorialBackground>("Tutorial/TutorialBackground.prefab"), "_blockScreen");
+            block.Collider.name = "TutorialBackground";
+        }
+
+        /// <summary>
         /// A tutorial of that type with its steps in order, woken once they are all set, as a scene's object is.
         /// </summary>
-        private static BaseTutorial Tutorial(string type, params Func<GameObject, BaseTutorialStep>[] steps)
+        private static BaseTutorial Tutorial(string type, params object[] fieldsAndSteps)
         {
             var go = new GameObject(type.Substring(type.LastIndexOf('.') + 1));
             go.SetActive(false);
             var tutorial = (BaseTutorial)go.AddComponent(GameType(type));
-            if (tutorial is BattleTutorial)
+            // A map tutorial is a save point: the service sends its group when it is done. A battle tutorial's last step
+            // sends its own.
+            SetField(tutorial, "_isSavePoint", !(tutorial is BattleTutorial));
+            if (tutorial.GetType().GetField("_disableUiItems", BindingFlags.Instance | BindingFlags.NonPublic) != null)
             {
                 SetField(tutorial, "_disableUiItems", new tk2dUIItem[0]);
+            }
+            var steps = fieldsAndSteps.OfType<Func<GameObject, BaseTutorialStep>>().ToArray();
+            var fields = fieldsAndSteps.Take(fieldsAndSteps.Length - steps.Length).ToArray();
+            for (var i = 0; i < fields.Length; i += 2)
+            {
+                SetField(tutorial, (string)fields[i], fields[i + 1]);
             }
             foreach (var step in steps)
             {
