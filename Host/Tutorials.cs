@@ -45,16 +45,16 @@ namespace Host
             Frames("Dialogues/01_Battle", 7);
             var first = Tutorial(Session1 + "Battle.SessionOneBattleTutorial",
                 Step(Session3 + "Battle.Steps.StartBattleStep"), Step("StartDialogStep", "DialoguePath", "Dialogues/01_Battle"),
-                match(0, 3, 1, 3), guardian(227, 0), match(5, 0, 5, 1), guardian(233, 2),
+                match(1, 3, 2, 3), guardian(227, 0), match(0, 0, 1, 0), guardian(233, 2),
                 Step(Session1 + "Battle.Steps.WaitForWinStep"), Step(Session1 + "Battle.ShowFirstWinStep", "WindowPosition", DialoguePlayer.WindowNpcPosition.Middle));
 
             Frames("Dialogues/03_Battle", 9);
             var second = Tutorial(Session3 + "Battle.SessionThreeBattleTutorial",
                 Step(Session3 + "Battle.Steps.StartBattleStep"), Step("StartDialogStep", "DialoguePath", "Dialogues/03_Battle"),
-                match(3, 0, 3, 1), guardian(115, 0), match(5, 3, 5, 4),
+                match(3, 2, 4, 2), guardian(115, 0), match(2, 4, 3, 4),
                 Step(Session3 + "Battle.Steps.UseSpellCardStep", "PlayerContainer", view.LeftPlayerContainer, "_battleField", battle.BattleField,
                     "_centerPositionTransform", center, "_targetIndex", 1, "_withDialog", true, "_spellBaseId", 47),
-                Step(Session3 + "Battle.Steps.BeforeGuardianStepDialog"), match(4, 0, 5, 0),
+                Step(Session3 + "Battle.Steps.BeforeGuardianStepDialog"), match(3, 3, 4, 3),
                 Step(Session1 + "Battle.Steps.WaitForWinStep"), Step(Session3 + "Battle.Steps.ShowSecondWinStep", "WindowPosition", DialoguePlayer.WindowNpcPosition.Middle));
 
             Object.FindObjectOfType<TutorialService>().Items.InsertRange(0, new[]
