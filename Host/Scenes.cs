@@ -66,6 +66,7 @@ namespace Host
             var camera = EngineLoop.CreateRoot("Main Camera", typeof(Camera), typeof(tk2dCamera));
             camera.tag = "MainCamera";
             camera.transform.position = new Vector3(0f, 0f, -10f);
+            LeaveTutorials();
             switch (scene)
             {
                 case "Auth":

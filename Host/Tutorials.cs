@@ -31,10 +31,18 @@ namespace Host
         private static void MissionTutorials()
         {
             TutorialPrefabs();
+            // The tutorial lifts what it shows in front of its background (down to z -30, the card to play): the battle's
+            // camera stands in front of that.
+            Camera.main.transform.position = new Vector3(0f, 0f, -100f);
             var battle = Object.FindObjectOfType<BattleGame>();
             var view = battle.GetComponent<BattleGameView>();
             var board = (StoneBoardView)view.StoneBoardView;
             var center = battle.BattleField.transform;
+            // A stone the tutorial lifts in front of the board is drawn only: the board's Solid collider takes the finger.
+            foreach (var collider in board.GetComponentsInChildren<StoneView>(true).SelectMany(x => x.GetComponentsInChildren<Collider>(true)))
+            {
+                collider.enabled = false;
+            }
             Func<int, int, int, int, Func<GameObject, BaseTutorialStep>> match = (x1, y1, x2, y2) => Step(Session3 + "Battle.Steps.MatchSpheresStep",
                 "_stoneBoardView", board, "_spherePosition1", new Vector2(x1, y1), "_spherePosition2", new Vector2(x2, y2),
                 "_showDialog", true, "_playNextDialog", true, "_highlightSpheres", new Vector2[0]);
@@ -107,6 +115,19 @@ namespace Host
         }
 
         /// <summary>
+        /// A scene's tutorial starter is the scene's own: the one of the scene before, kept across the load as the
+        /// program's singletons are, goes with that scene's tutorials.
+        /// </summary>
+        private static void LeaveTutorials()
+        {
+            var starter = Object.FindObjectOfType<TutorialServiceStarter>();
+            if (starter != null)
+            {
+                Object.DestroyImmediate(starter.gameObject);
+            }
+        }
+
+        /// <summary>
         /// Makes the map scene's tutorials once the map's UI is up (the scene holds them beside it).
         /// </summary>
         private class MapTutorialsMaker : MonoBehaviour
@@ -130,7 +151,8 @@ namespace Host
         /// <summary>
         /// What the tutorials' prefabs hold: the finger that shows a move moves the object it is under, is driven by its
         /// animator (its own part stays disabled, so nothing hides it while it waits for a move to show) and is drawn only
-        /// (no collider of its own stops the touch under it), and the block screen's collider is the object the board's touch input lets through.
+        /// (no collider of its own stops the touch under it), and the block screen's collider is the object the board's touch
+        /// input lets through.
         /// </summary>
         private static void TutorialPrefabs()
         {
@@ -153,9 +175,12 @@ namespace Host
             // A map tutorial is a save point: the service sends its group when it is done. A battle tutorial's last step
             // sends its own.
             SetField(tutorial, "_isSavePoint", !(tutorial is BattleTutorial));
-            if (tutorial.GetType().GetField("_disableUiItems", BindingFlags.Instance | BindingFlags.NonPublic) != null)
+            for (var t = tutorial.GetType(); t != typeof(BaseTutorial); t = t.BaseType)
             {
-                SetField(tutorial, "_disableUiItems", new tk2dUIItem[0]);
+                if (t.GetField("_disableUiItems", BindingFlags.Instance | BindingFlags.NonPublic) != null)
+                {
+                    SetField(tutorial, "_disableUiItems", new tk2dUIItem[0]);
+                }
             }
             var steps = fieldsAndSteps.OfType<Func<GameObject, BaseTutorialStep>>().ToArray();
             var fields = fieldsAndSteps.Take(fieldsAndSteps.Length - steps.Length).ToArray();
