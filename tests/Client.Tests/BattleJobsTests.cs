@@ -42,26 +42,19 @@ namespace Client.Tests
         private static readonly string[] Board1 = { "RRGRBYBG", "GBYGYHGB", "BYHBRGYH", "YGRYHBRY", "HBYHGRHB" };
 
         private readonly StartedGame _game;
-        private readonly List<TutorialGroup> _tutorials;
 
         public BattleJobsTests(StartedGame game)
         {
             _game = game;
-            var tutorials = _game.App.UserInfo.CompletedTutorials;
-            _tutorials = tutorials.ToList();
-            // A player past the tutorials, so missions start as plain campaign battles.
-            tutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
         }
 
         /// <summary>
-        /// Back on the map with the tutorials the player had, for the other tests on the started game.
+        /// Back on the map, for the other tests on the started game.
         /// </summary>
         public void Dispose()
         {
             ToMap();
             _game.Injector.GetInstance<IViewManager>().CloseAllViews();
-            _game.App.UserInfo.CompletedTutorials.Clear();
-            _game.App.UserInfo.CompletedTutorials.UnionWith(_tutorials);
         }
 
         // Job 5

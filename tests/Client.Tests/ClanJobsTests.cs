@@ -311,11 +311,6 @@ namespace Client.Tests
             [Fact]
             public void ClanBossIsOpenedWaitsForItsAttackerFallsInTheFightAndItsRewardsLand()
             {
-                // A player past the tutorials, whose first battle isn't the tutorial's fixed board.
-                var tutorials = App.UserInfo.CompletedTutorials;
-                var had = tutorials.ToList();
-                tutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
-                try
                 {
                     var other = OwnClanWithOther();
                     var clans = Get<IClanService>();
@@ -348,9 +343,6 @@ namespace Client.Tests
                     _game.RunFrames(1);
                     Assert.True(Host.Scenes.Tap("_playButton"));
                     Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));
-                    // The new player again, whom the map greets with no daily reward.
-                    tutorials.Clear();
-                    tutorials.UnionWith(had);
                     var fought = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
                     Assert.Equal(hp, fought.Model.CurrentHp);
                     // The boss falls: the fight ends, its damage is sent, and the clan's defeat reward waits on the map.
@@ -363,11 +355,6 @@ namespace Client.Tests
                     _game.RunFrames(1);
                     Assert.True(Host.Scenes.Tap("_claimBtn"));
                     Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins) == coins + hp + 50));
-                }
-                finally
-                {
-                    tutorials.Clear();
-                    tutorials.UnionWith(had);
                 }
             }
         }

@@ -205,7 +205,7 @@ namespace Client.Tests
             return held();
         }
 
-        /// <summary>The player past the mission that opens PvP and the tutorials up to PvP's, with a name.</summary>
+        /// <summary>The player past the mission that opens PvP, with a name.</summary>
         private void ReadyForPvp()
         {
             var opens = App.Settings.PvpSettings.OpenAfterMission;
@@ -213,11 +213,6 @@ namespace Client.Tests
                 if (!Me.Profile.CompletedMissions.Any(m => m.Id == opens))
                     Me.Profile.CompletedMissions.Add(new CompletedMission { Id = opens });
             App.UserInfo.CampaignProgress.CompletedMissionIds[opens] = new CompletedMission { Id = opens };
-            foreach (TutorialGroup done in System.Enum.GetValues(typeof(TutorialGroup)))
-                if (done <= TutorialGroup.PvpTutorial && !App.UserInfo.IsTutorialComplete(done))
-                    App.UserInfo.CompletedTutorials.Add(done);
-            lock (_game.Server.State)
-                Me.Profile.TutorialProgress = string.Join(",", App.UserInfo.CompletedTutorials.Select(t => ((int)t).ToString()));
             if (string.IsNullOrEmpty(App.UserInfo.Name.Value))
             {
                 _game.Injector.GetInstance<IDataService>().SetCharacterName("Tester", () => { }, () => { });

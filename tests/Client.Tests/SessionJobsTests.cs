@@ -275,7 +275,6 @@ namespace Client.Tests
         {
             var character = Character;
             var periods = _game.App.Settings.RateUsPeriods;
-            _game.App.UserInfo.CompletedTutorials.Add(TutorialGroup.EnterToFirstBattle);
             _game.App.UserInfo.FeedbackReceived = false;
             _game.App.UserInfo.TimeSpentInGame = TimeSpan.FromHours(2);
             _game.App.Settings.RateUsPeriods = new List<RateUsPeriod>
@@ -417,7 +416,6 @@ namespace Client.Tests
             var views = Get<IViewManager>();
             var user = _game.App.UserInfo;
             var periods = _game.App.Settings.RateUsPeriods;
-            user.CompletedTutorials.Add(TutorialGroup.EnterToFirstBattle);
             user.FeedbackReceived = false;
             PlayerPrefs.DeleteKey("TutorialGametime");
             var session = typeof(RateUsCommand).GetField("_showedInSession", BindingFlags.NonPublic | BindingFlags.Static);
@@ -510,8 +508,7 @@ namespace Client.Tests
             [Fact]
             public void TheHintPointsAtAChargedCardAndACardWithoutItsManaGivesItsToast()
             {
-                // A player past the tutorials whose last open campaign is the second, where the hints show.
-                _game.App.UserInfo.CompletedTutorials.UnionWith(Enum.GetValues(typeof(TutorialGroup)).Cast<TutorialGroup>());
+                // A player whose last open campaign is the second, where the hints show.
                 typeof(CampaignSettings).GetProperty("CampaignsOrder").SetValue(_game.App.Settings.CampaignSettings, new List<int> { 0, 1 }.AsReadOnly());
                 _game.Injector.GetInstance<StartMissionSignal>().Dispatch(1001);
                 Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited, 40));

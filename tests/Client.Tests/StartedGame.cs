@@ -1,15 +1,19 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Assets.Scripts.Tutorials;
 using GameServer;
 using Minonix.Client.Common;
 using Minonix.Client.Core;
 using Minonix.Client.Core.MonoBehaviourEvents;
 using Minonix.Client.Gui;
 using Minonix.Client.Scene;
+using Motor.Protocol.Messages;
 using Network.Chat;
+using Newtonsoft.Json;
 using strange.extensions.injector.api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -27,11 +31,23 @@ namespace Client.Tests
 
     /// <summary>
     /// The GameServer stand-in on free ports and the program from its Host start, run on the engine
-    /// stand-in until the map is up, as a new guest.
+    /// stand-in until the map is up, as a new guest whose profile the server makes: a returning
+    /// player's, with the tutorials done.
     /// </summary>
-    public sealed class StartedGame : IDisposable
+    public class StartedGame : IDisposable
     {
-        public StartedGame()
+        public StartedGame() : this(profile =>
+        {
+            profile.TutorialProgress = string.Join(",", Enum.GetValues(typeof(TutorialGroup)).Cast<int>());
+            profile.TutorialCompleted = true;
+        })
+        {
+        }
+
+        /// <summary>
+        /// A game whose player's profile the server makes from its start profile shaped so.
+        /// </summary>
+        protected StartedGame(Action<UserProfile> startProfile)
         {
             // A new start as in a new process: the program's App is a single instance per process.
             typeof(App).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -48,6 +64,11 @@ namespace Client.Tests
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
             PlayerPrefs.DeleteAll();
             Server = new StandInServer();
+            // The guest's profile is made from the start profile shaped so; later new profiles from the usual one.
+            var usual = Server.State.Data.StartProfile;
+            var settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
+            Server.State.Data.StartProfile = JsonConvert.DeserializeObject<UserProfile>(JsonConvert.SerializeObject(usual, settings), settings);
+            startProfile(Server.State.Data.StartProfile);
             Server.Start();
             Environment.SetEnvironmentVariable("GAME_ENDPOINTS_URL", Server.EndpointsUrl);
 
@@ -57,6 +78,7 @@ namespace Client.Tests
             {
                 throw new TimeoutException("The program did not reach the map.");
             }
+            Server.State.Data.StartProfile = usual;
             App = Injector.GetInstance<IApp>();
         }
 
