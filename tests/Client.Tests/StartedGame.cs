@@ -10,6 +10,7 @@ using Minonix.Client.Common;
 using Minonix.Client.Core;
 using Minonix.Client.Core.MonoBehaviourEvents;
 using Minonix.Client.Gui;
+using Minonix.Client.Gui.Services;
 using Minonix.Client.Scene;
 using Motor.Protocol.Messages;
 using Network.Chat;
@@ -80,6 +81,10 @@ namespace Client.Tests
             }
             Server.State.Data.StartProfile = usual;
             App = Injector.GetInstance<IApp>();
+            // What the map shows a returning player first (the day's reward) is put away: the jobs start from the map.
+            var views = Injector.GetInstance<IViewManager>();
+            RunUntil(() => views.GetCountViews() > 0, 5);
+            views.CloseAllViews(true);
         }
 
         public StandInServer Server { get; private set; }
