@@ -75,6 +75,7 @@ namespace Host
             var camera = EngineLoop.CreateRoot("Main Camera", typeof(Camera), typeof(tk2dCamera));
             camera.tag = "MainCamera";
             camera.transform.position = new Vector3(0f, 0f, -10f);
+            LeaveTutorials();
             switch (scene)
             {
                 case "Auth":
@@ -93,9 +94,11 @@ namespace Host
                 case "Map":
                     EngineLoop.CreateRoot("ScreenBase", typeof(ScreenBaseHelper));
                     EngineLoop.CreateRoot("MapSceneController", typeof(MapSceneController));
+                    EngineLoop.CreateRoot("MapTutorials", typeof(MapTutorialsMaker));
                     break;
                 case "Battle":
                     BattleTutorials(EngineLoop.CreateRoot("BattleGame", BattleValues, typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());
+                    MissionTutorials();
                     break;
                 case "BossFight":
                     EngineLoop.CreateRoot("BossFightSceneController", typeof(BossFightSceneController));
