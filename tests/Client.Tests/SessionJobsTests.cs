@@ -18,6 +18,7 @@ using Minonix.Client.Gui.Config;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup.AskNamePopup;
 using Minonix.Client.Gui.Views;
+using Minonix.Client.Gui.Views.Hud;
 using Minonix.Client.Gui.Views.Popup.Facebook;
 using Minonix.Client.Gui.Views.Popup.NoConnectionPopup;
 using Minonix.Client.Gui.Views.Popup.StartMission;
@@ -244,7 +245,7 @@ namespace Client.Tests
             Assert.Equal("Hero_1", character.Profile.Name);
         }
 
-        /// <summary>The rate-us popup at its period, with the five stars its prefab holds.</summary>
+        /// <summary>The rate-us popup at its period.</summary>
         private AbstractView AskForARating()
         {
             PlayerPrefs.DeleteKey("TutorialGametime");
@@ -252,22 +253,30 @@ namespace Client.Tests
             Get<MapSceneStartSignal>().Dispatch();
             AbstractView popup = null;
             Assert.True(_game.RunUntil(() => (popup = Get<IViewManager>().GetView("RateUsPopup")) != null && popup.isActiveAndEnabled));
-            var control = popup.GetComponentInChildren<RatingControl>();
-            var stars = typeof(RatingControl).GetField("_stars", BindingFlags.NonPublic | BindingFlags.Instance);
-            if (((tk2dUIItem[])stars.GetValue(control)).Length == 5)
-            {
-                return popup;
-            }
-            control.gameObject.SetActive(false);
-            stars.SetValue(control,
-                Enumerable.Range(1, 5).Select(i =>
-                {
-                    var star = new GameObject("star" + i);
-                    star.transform.SetParent(control.transform);
-                    return star.AddComponent<tk2dUIItem>();
-                }).ToArray());
-            control.gameObject.SetActive(true);
             return popup;
+        }
+
+        [Fact]
+        public void FullEnergyShowsTheMaxEnergyLabel()
+        {
+            var energy = Object.FindObjectsOfType<EnergyButton>().Single();
+            Assert.True(_game.App.UserInfo.IsMaxEnergy);
+            var label = (UnityEngine.UI.Text)typeof(EnergyButton).GetField("_energyRefiller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(energy);
+            Assert.True(_game.RunUntil(() => label.text == LocalizedTextKey.MaxEnergyPopupTitle.ToString(), 5), label.text);
+        }
+
+        [Fact]
+        public void TheLoaderShowsOneOfTheLanguagesTips()
+        {
+            var tips = GetValue(GetValue(SceneLoader.Instance, "_doorLoaderView"), "_tipsView");
+            var text = ((Component)GetValue(tips, "_text")).GetComponent<UnityEngine.UI.Text>().text;
+            Assert.Contains(text, new[] { "Loading_Tip_0", "Loading_Tip_1", "Loading_Tip_2", "Match three stones of a colour to charge your guardians.",
+                "Evolve guardians with artifacts to make them stronger.", "Win battles in the arena to open chests." });
+        }
+
+        private static object GetValue(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         [Fact]
@@ -285,7 +294,7 @@ namespace Client.Tests
             try
             {
                 var popup = AskForARating();
-                Touch(popup, "star2");
+                Assert.True(Host.Scenes.Tap("_stars[1]"));
                 Touch(popup, "_okButton");
                 AbstractView bad = null;
                 Assert.True(_game.RunUntil(() => (bad = Get<IViewManager>().GetView("BadRatingPopup")) != null && bad.isActiveAndEnabled));
@@ -298,7 +307,8 @@ namespace Client.Tests
                 Assert.False(character.Saw("SetFeedbackReceived"));
 
                 popup = AskForARating();
-                Touch(popup, "star5");
+                // Its fifth star.
+                Assert.True(Host.Scenes.Tap("_stars[4]"));
                 Touch(popup, "_okButton");
                 Assert.True(_game.RunUntil(() => Application.LastOpenedURL == _game.App.Endpoints.AppUrl.OriginalString));
                 Assert.Equal(5, character.Feedbacks.Last().Stars);
