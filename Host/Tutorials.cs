@@ -1,0 +1,228 @@
+// The scenes' tutorials, which the scenes' prefabs hold in the game (the tree holds no scenes): each scene's
+// TutorialService with one item per TutorialGroup whose steps act there, in TutorialGroup order, and each step
+// given the views and values it points at.
+using System;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Tutorials;
+using Minonix.Client.Battle;
+using Minonix.Client.Battle.Game;
+using Minonix.Client.Battle.StoneBoard;
+using Minonix.Client.Common;
+using Minonix.Client.Dialogues;
+using Minonix.Client.Gui.Views.ChestReward;
+using Minonix.Client.Gui.Widgets;
+using Minonix.Client.Map;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        private const string Session1 = "Assets.Scripts.Tutorials.Session1.";
+        private const string Session3 = "Assets.Scripts.Tutorials.Session3.";
+
+        /// <summary>
+        /// The first and second missions' battle tutorials, before the PvP one in the battle scene's service. Each
+        /// guides the player's first swaps on its board (FieldConfig1, FieldConfig2) to charge the cards in hand, has
+        /// them played, then waits for the win, whose step saves the mission's tutorial group.
+        /// </summary>
+        private static void MissionTutorials()
+        {
+            TutorialPrefabs();
+            // The tutorial lifts what it shows in front of its background (down to z -30, the card to play): the battle's
+            // camera stands in front of that.
+            Camera.main.transform.position = new Vector3(0f, 0f, -100f);
+            var battle = Object.FindObjectOfType<BattleGame>();
+            var view = battle.GetComponent<BattleGameView>();
+            var board = (StoneBoardView)view.StoneBoardView;
+            var center = battle.BattleField.transform;
+            // A stone the tutorial lifts in front of the board is drawn only: the board's Solid collider takes the finger.
+            foreach (var collider in board.GetComponentsInChildren<StoneView>(true).SelectMany(x => x.GetComponentsInChildren<Collider>(true)))
+            {
+                collider.enabled = false;
+            }
+            Func<int, int, int, int, Func<GameObject, BaseTutorialStep>> match = (x1, y1, x2, y2) => Step(Session3 + "Battle.Steps.MatchSpheresStep",
+                "_stoneBoardView", board, "_spherePosition1", new Vector2(x1, y1), "_spherePosition2", new Vector2(x2, y2),
+                "_showDialog", true, "_playNextDialog", true, "_highlightSpheres", new Vector2[0]);
+            Func<int, int, Func<GameObject, BaseTutorialStep>> guardian = (baseId, cell) => Step(Session3 + "Battle.Steps.UseGuardianCardStep",
+                "_battleField", battle.BattleField, "_sphereFieldClassic", board, "_centerPositionTransform", center,
+                "_target", cell, "_withDialog", true, "_guardianBaseId", baseId);
+
+            Frames("Dialogues/01_Battle", 7);
+            var first = Tutorial(Session1 + "Battle.SessionOneBattleTutorial",
+                Step(Session3 + "Battle.Steps.StartBattleStep"), Step("StartDialogStep", "DialoguePath", "Dialogues/01_Battle"),
+                match(1, 3, 2, 3), guardian(227, 0), match(0, 0, 1, 0), guardian(233, 2),
+                Step(Session1 + "Battle.Steps.WaitForWinStep"), Step(Session1 + "Battle.ShowFirstWinStep", "WindowPosition", DialoguePlayer.WindowNpcPosition.Middle));
+
+            Frames("Dialogues/03_Battle", 9);
+            var second = Tutorial(Session3 + "Battle.SessionThreeBattleTutorial",
+                Step(Session3 + "Battle.Steps.StartBattleStep"), Step("StartDialogStep", "DialoguePath", "Dialogues/03_Battle"),
+                match(3, 2, 4, 2), guardian(115, 0), match(2, 4, 3, 4),
+                Step(Session3 + "Battle.Steps.UseSpellCardStep", "PlayerContainer", view.LeftPlayerContainer, "_battleField", battle.BattleField,
+                    "_centerPositionTransform", center, "_targetIndex", 1, "_withDialog", true, "_spellBaseId", 47),
+                Step(Session3 + "Battle.Steps.BeforeGuardianStepDialog"), match(3, 3, 4, 3),
+                Step(Session1 + "Battle.Steps.WaitForWinStep"), Step(Session3 + "Battle.Steps.ShowSecondWinStep", "WindowPosition", DialoguePlayer.WindowNpcPosition.Middle));
+
+            Object.FindObjectOfType<TutorialService>().Items.InsertRange(0, new[]
+            {
+                new TutorialService.TutorialServiceItem { Item = first, Group = TutorialGroup.StartFirstMission },
+                new TutorialService.TutorialServiceItem { Item = second, Group = TutorialGroup.StartSecondMission }
+            });
+        }
+
+        /// <summary>
+        /// The map scene's tutorial service, its starter and the tutorials of the campaign's start, made once the map's
+        /// UI that their steps point at is up: each begins when the map shows with no popup (StartTutorialStep), and a
+        /// save point sends its group when done (the base tutorial's end, EnterToFirstBattle, also CompleteTutorial).
+        /// </summary>
+        private static void MapTutorials(MapNavigation navigation)
+        {
+            TutorialPrefabs();
+            var ui = navigation.transform.root;
+            var mapCamera = ui.GetComponentInChildren<OrthoCameraController>(true);
+            var worldMap = ui.GetComponentInChildren<WorldMap>(true);
+            var start = Step("Assets.Scripts.Tutorials.StartTutorialStep");
+            Func<string, int, string, Func<GameObject, BaseTutorialStep>> select = (type, marker, dialogue) => Step(type,
+                "_mapNavigation", navigation, "_camera", mapCamera.GetComponent<Camera>(), "_tk2dCamera", Camera.main,
+                "_dialogName", dialogue, "_markerIndex", marker);
+
+            Frames("Dialogues/01_01", 3);
+            Frames("Dialogues/03_01", 1);
+            Frames("Dialogues/04_01", 1);
+            Frames("Dialogues/05_01", 1);
+            Frames("Dialogues/05_02", 1);
+            var items = new[]
+            {
+                Item(TutorialGroup.SessionOne, Tutorial(Session1 + "Map.SessionOneStartMissionTutorial", "_mapCameraController", mapCamera,
+                    start, select(Session1 + "Map.SelectMissionStep", 0, "01_01"), Step(Session1 + "Map.StartFirstMissionStep"))),
+                Item(TutorialGroup.SessionThree, Tutorial(Session3 + "Map.SelectQuest.SelectQuestTutorial", "_mapCameraController", mapCamera,
+                    start, select("Assets.Scripts.Tutorials.New.SelectMissionStep", 1, "03_01"), Step(Session1 + "Map.StartSecondMissionStep"))),
+                Item(TutorialGroup.WorldMap, Tutorial("Assets.Scripts.Tutorials.Session4.WorldMapTutorial", "_mapCameraController", mapCamera,
+                    start, Step("Assets.Scripts.Tutorials.Session4.WorldMapStep", "_islandsCarouselView", GetField(worldMap, "_carousel"),
+                        "_worldMap", worldMap, "_campId", 0, "_questId", 0, "_dialogueId", "04_01"))),
+                Item(TutorialGroup.ChestReward, Tutorial("Assets.Scripts.Tutorials.Session5.ChestRewardTutorial", "_mapCameraController", mapCamera,
+                    start, Step("Assets.Scripts.Tutorials.Session5.ChestRewardStep", "_chestView", ui.GetComponentInChildren<ChestView>(true), "_dialogueId", "05_01"))),
+                Item(TutorialGroup.EnterToFirstBattle, Tutorial("Assets.Scripts.Tutorials.Session5.EnterToFirstBattleTutorial", "_mapCameraController", mapCamera,
+                    start, select("Assets.Scripts.Tutorials.New.SelectMissionStep", 2, "05_02"), Step(Session1 + "Map.StartSecondMissionStep")))
+            };
+            var service = new GameObject("TutorialService");
+            service.SetActive(false);
+            service.AddComponent<TutorialService>().Items.AddRange(items);
+            SetField(service.AddComponent<TutorialServiceStarter>(), "_tutorialService", service.GetComponent<TutorialService>());
+            service.SetActive(true);
+        }
+
+        /// <summary>
+        /// A scene's tutorial starter is the scene's own: the one of the scene before, kept across the load as the
+        /// program's singletons are, goes with that scene's tutorials.
+        /// </summary>
+        private static void LeaveTutorials()
+        {
+            var starter = Object.FindObjectOfType<TutorialServiceStarter>();
+            if (starter != null)
+            {
+                Object.DestroyImmediate(starter.gameObject);
+            }
+        }
+
+        /// <summary>
+        /// Makes the map scene's tutorials once the map's UI is up (the scene holds them beside it).
+        /// </summary>
+        private class MapTutorialsMaker : MonoBehaviour
+        {
+            private void Update()
+            {
+                var navigation = FindObjectOfType<MapNavigation>();
+                if (navigation != null)
+                {
+                    Destroy(gameObject);
+                    MapTutorials(navigation);
+                }
+            }
+        }
+
+        private static TutorialService.TutorialServiceItem Item(TutorialGroup group, BaseTutorial tutorial)
+        {
+            return new TutorialService.TutorialServiceItem { Item = tutorial, Group = group };
+        }
+
+        /// <summary>
+        /// What the tutorials' prefabs hold: the finger that shows a move moves the object it is under, is driven by its
+        /// animator (its own part stays disabled, so nothing hides it while it waits for a move to show) and is drawn only
+        /// (no collider of its own stops the touch under it), and the block screen's collider is the object the board's touch
+        /// input lets through.
+        /// </summary>
+        private static void TutorialPrefabs()
+        {
+            Resources.PrefabComponents["Tutorial/AiFinger/AiFinger"] = new[] { typeof(AiFinger) };
+            var finger = HeroesAssetManager.Instance.GetAsset<GameObject>("Tutorial/AiFinger/AiFinger.prefab").GetComponentInChildren<AiFinger>(true);
+            finger.enabled = false;
+            ((Animator)GetField(finger, "_animator")).GetComponent<Collider>().enabled = false;
+            var block = (BlockScreen)GetField(HeroesAssetManager.Instance.GetAsset<TutorialBackground>("Tutorial/TutorialBackground.prefab"), "_blockScreen");
+            block.Collider.name = "TutorialBackground";
+        }
+
+        /// <summary>
+        /// A tutorial of that type with its steps in order, woken once they are all set, as a scene's object is.
+        /// </summary>
+        private static BaseTutorial Tutorial(string type, params object[] fieldsAndSteps)
+        {
+            var go = new GameObject(type.Substring(type.LastIndexOf('.') + 1));
+            go.SetActive(false);
+            var tutorial = (BaseTutorial)go.AddComponent(GameType(type));
+            // A map tutorial is a save point: the service sends its group when it is done. A battle tutorial's last step
+            // sends its own.
+            SetField(tutorial, "_isSavePoint", !(tutorial is BattleTutorial));
+            for (var t = tutorial.GetType(); t != typeof(BaseTutorial); t = t.BaseType)
+            {
+                if (t.GetField("_disableUiItems", BindingFlags.Instance | BindingFlags.NonPublic) != null)
+                {
+                    SetField(tutorial, "_disableUiItems", new tk2dUIItem[0]);
+                }
+            }
+            var steps = fieldsAndSteps.OfType<Func<GameObject, BaseTutorialStep>>().ToArray();
+            var fields = fieldsAndSteps.Take(fieldsAndSteps.Length - steps.Length).ToArray();
+            for (var i = 0; i < fields.Length; i += 2)
+            {
+                SetField(tutorial, (string)fields[i], fields[i + 1]);
+            }
+            foreach (var step in steps)
+            {
+                tutorial.Items.Add(new BaseTutorial.TutorialStepItem { Item = step(go) });
+            }
+            go.SetActive(true);
+            return tutorial;
+        }
+
+        /// <summary>
+        /// A step of that type with its serialized fields, given as name/value pairs.
+        /// </summary>
+        private static Func<GameObject, BaseTutorialStep> Step(string type, params object[] fields)
+        {
+            return go =>
+            {
+                var step = go.AddComponent(GameType(type));
+                for (var i = 0; i < fields.Length; i += 2)
+                {
+                    SetField(step, (string)fields[i], fields[i + 1]);
+                }
+                return (BaseTutorialStep)step;
+            };
+        }
+
+        private static Type GameType(string name)
+        {
+            return typeof(BaseTutorial).Assembly.GetType(name, true);
+        }
+
+        /// <summary>
+        /// The frames of a dialogue, as many as its steps play.
+        /// </summary>
+        private static void Frames(string dialogue, int count)
+        {
+            Resources.Load<Dialogue>(dialogue).Frames = Enumerable.Range(0, count).Select(i => new Dialogue.Frame { Character = Character.TheOldGuide }).ToList();
+        }
+    }
+}
