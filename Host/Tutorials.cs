@@ -11,6 +11,7 @@ using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Common;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Views.ChestReward;
+using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Widgets;
 using Minonix.Client.Map;
 using UnityEngine;
@@ -110,8 +111,57 @@ namespace Host
             var service = new GameObject("TutorialService");
             service.SetActive(false);
             service.AddComponent<TutorialService>().Items.AddRange(items);
+            service.GetComponent<TutorialService>().Items.AddRange(CollectionTutorials(ui, mapCamera, service));
             SetField(service.AddComponent<TutorialServiceStarter>(), "_tutorialService", service.GetComponent<TutorialService>());
             service.SetActive(true);
+        }
+
+        /// <summary>
+        /// The map's tutorials of the features that open after the base tutorial, in TutorialGroup order: the deck (a
+        /// guardian dragged into it, its details, on to its upgrade), the upgrade, the evolve, the deck's spells and the
+        /// obelisk (which the obelisk button also asks for).
+        /// </summary>
+        private static TutorialService.TutorialServiceItem[] CollectionTutorials(Transform ui, OrthoCameraController mapCamera, GameObject service)
+        {
+            const string Session2 = "Assets.Scripts.Tutorials.Session2.Map.";
+            var menu = ui.GetComponentInChildren<MainMenuBarView>(true);
+            var builder = ui.GetComponentInChildren<DeckBuilderScreenView>(true);
+            var upgradeEvolve = ui.GetComponentInChildren<UpgradeEvolveScreenView>(true);
+            var upgrade = ui.GetComponentInChildren<UpgradeScreen>(true);
+            var evolve = ui.GetComponentInChildren<EvolveScreen>(true);
+            var start = Step("Assets.Scripts.Tutorials.StartTutorialStep");
+            Func<Func<GameObject, BaseTutorialStep>> openDeck = () => Step(Session2 + "Deck.OpenDeckBuildingStep", "_openDeckButton", GetField(menu, "_decksButton"));
+            Func<bool, Func<GameObject, BaseTutorialStep>> details = toEvolve => Step(Session2 + "Deck.GuardianDetailsStep", "_deckBuilderScreenView", builder,
+                "_guardiansPoolList", GetField(builder, "_guardiansList"), "_cardIndex", 0, "_toEvolve", toEvolve);
+            Func<tk2dUIItem, Func<GameObject, BaseTutorialStep>> back = button => Step(Session2 + "Deck.BackScreenStep", "_backButton", button, "_exit", true, "_hideBg", true);
+            Frames("Dialogues/02_01", 3);
+            Frames("Dialogues/02_03", 5);
+            return new[]
+            {
+                Item(TutorialGroup.DeckGuardian, Tutorial(Session2 + "Deck.DeckTutorial", "_mapCameraController", mapCamera, start, openDeck(),
+                    Step(Session2 + "Deck.DragGuardianStep", "_deckBuilderScreenView", builder, "_guardiansPoolList", GetField(builder, "_guardiansList"),
+                        "_guardianDeckView", GetField(builder, "_guardiansDeckView")), details(false))),
+                Item(TutorialGroup.Upgrade, Tutorial(Session2 + "Upgrade.UpgradeTutorial", "_mapCameraController", mapCamera,
+                    "_tutorialServiceStarter", service.GetComponent<TutorialServiceStarter>(),
+                    Step(Session2 + "Deck.UpgradeGuardianStep", "_upgradeEvolveScreenView", upgradeEvolve, "_upgradeContent", new Transform[0],
+                        "_upgradeDustBar", ((Component)GetField(upgrade, "_dustProgressBar")).transform, "_upgradeButton", GetField(upgrade, "_upgradeButton"),
+                        "_upgradeBtnPointer", ((Component)GetField(upgrade, "_upgradeButton")).transform),
+                    back(upgradeEvolve.BackButton))),
+                Item(TutorialGroup.Evolve, Tutorial(Session2 + "Evolve.EvolveTutorial", "_mapCameraController", mapCamera,
+                    "_tutorialServiceStarter", service.GetComponent<TutorialServiceStarter>(), start, openDeck(), details(true),
+                    Step(Session2 + "Deck.EvolveGuardianStep", "_evolveContent", new Transform[0], "_materialsForEvolve", ((Component)GetField(evolve, "_cardsForEvolve")).transform,
+                        "_evolveButton", ((Component)GetField(evolve, "_evolveButton")).GetComponent<tk2dUIItem>()),
+                    back(upgradeEvolve.BackButton))),
+                Item(TutorialGroup.DeckSpell, Tutorial(Session2 + "DeckSpell.DeckSpellTutorial", "_mapCameraController", mapCamera,
+                    "_tutorialServiceStarter", service.GetComponent<TutorialServiceStarter>(), start, openDeck(),
+                    Step(Session2 + "Deck.OpenSpellsStep", "_spellButton", ((tk2dUIToggleButtonGroup)GetField(builder, "_changeTabsView")).ToggleBtns[1].GetComponent<tk2dUIItem>(),
+                        "_spellAccordion", GetField(builder, "_accordion")),
+                    back((tk2dUIItem)GetField(menu, "_mapButton")))),
+                Item(TutorialGroup.Obelisk, Tutorial(Session2 + "Obelisks.ObeliskTutorial", "_mapCameraController", mapCamera,
+                    "_tutorialService", service.GetComponent<TutorialService>(),
+                    Step(Session2 + "Obelisks.OpenObeliskStep", "_obeliskButton", GetField(menu, "_obelisksButton")),
+                    Step(Session2 + "Obelisks.ObeliskStep", "_obelisksScreenView", ui.GetComponentInChildren<ObelisksScreenView>(true), "_backButton", GetField(menu, "_mapButton"))))
+            };
         }
 
         /// <summary>
