@@ -73,11 +73,14 @@ namespace UnityEngine
 
         /// <summary>Makes a scene root carrying the given components; their null serialized references get blank
         /// child objects first (as for an instantiated prefab), then Awake/OnEnable run.</summary>
-        public static GameObject CreateRoot(string name, params Type[] components)
+        public static GameObject CreateRoot(string name, params Type[] components) { return CreateRoot(name, null, components); }
+        /// <summary>The same, with the values the scene holds set on it (prefabValues) before it wakes.</summary>
+        public static GameObject CreateRoot(string name, Action<GameObject> prefabValues, params Type[] components)
         {
             var go = new GameObject(name) { m_ActiveSelf = false };
             foreach (var t in components) go.AddComponent(t);
             Cloner.FillBlanks(go);
+            if (prefabValues != null) prefabValues(go);
             go.SetActive(true);
             return go;
         }
@@ -104,6 +107,20 @@ namespace UnityEngine
 
         internal static int s_Shown;
         internal static void Register(GameObject go) { if (s_Listed.Add(go)) s_Objects.Add(go); go.m_ShownAt = ++s_Shown; }
+
+        /// <summary>The parts of that kind on the active objects, found from the scene's roots down.</summary>
+        internal static List<T> ActiveParts<T>() where T : Component
+        {
+            var list = new List<T>();
+            foreach (var g in s_Objects) if (!g.m_Destroyed && ReferenceEquals(g.transform.m_Parent, null)) CollectParts(g, list);
+            return list;
+        }
+        static void CollectParts<T>(GameObject g, List<T> list) where T : Component
+        {
+            if (!g.m_ActiveSelf) return;
+            foreach (var c in g.m_Components) if (c is T && !c.m_Destroyed) list.Add((T)c);
+            foreach (var ch in g.transform.m_Children) CollectParts(ch.gameObject, list);
+        }
 
         internal static IEnumerable<Object> FindObjects(Type type)
         {
