@@ -14,7 +14,6 @@ using Minonix.Client.Gui.Services;
 using Minonix.Client.Scene;
 using Motor.Protocol.Messages;
 using Network.Chat;
-using Newtonsoft.Json;
 using strange.extensions.injector.api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -65,10 +64,7 @@ namespace Client.Tests
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
             PlayerPrefs.DeleteAll();
             Server = new StandInServer();
-            // The guest's profile is made from the start profile shaped so; later new profiles from the usual one.
-            var usual = Server.State.Data.StartProfile;
-            var settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
-            Server.State.Data.StartProfile = JsonConvert.DeserializeObject<UserProfile>(JsonConvert.SerializeObject(usual, settings), settings);
+            // The guest's profile, and any other this server makes, from the start profile shaped so.
             startProfile(Server.State.Data.StartProfile);
             Server.Start();
             if (BeforeStart != null) BeforeStart(Server);
@@ -80,7 +76,6 @@ namespace Client.Tests
             {
                 throw new TimeoutException("The program did not reach the map.");
             }
-            Server.State.Data.StartProfile = usual;
             App = Injector.GetInstance<IApp>();
             // What the map shows a returning player first (the day's reward) is put away: the jobs start from the map.
             var views = Injector.GetInstance<IViewManager>();
