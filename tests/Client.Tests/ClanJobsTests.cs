@@ -402,8 +402,7 @@ namespace Client.Tests
         {
             public MapPlayer() : base(profile =>
             {
-                profile.TutorialProgress = string.Join(",", Enum.GetValues(typeof(TutorialGroup)).Cast<int>());
-                profile.TutorialCompleted = true;
+                Returning(profile);
                 profile.CompletedMissions = new[] { 1001, 1002, 1003 }.Select(id => new CompletedMission { Id = id }).ToList();
             })
             {

@@ -36,12 +36,18 @@ namespace Client.Tests
     /// </summary>
     public class StartedGame : IDisposable
     {
-        public StartedGame() : this(profile =>
+        public StartedGame() : this(Returning)
+        {
+        }
+
+        /// <summary>
+        /// A returning player's profile: the tutorials done, past the tutorial battles with guardians of its own.
+        /// </summary>
+        protected static void Returning(UserProfile profile)
         {
             profile.TutorialProgress = string.Join(",", Enum.GetValues(typeof(TutorialGroup)).Cast<int>());
             profile.TutorialCompleted = true;
-        })
-        {
+            profile.Units = new[] { 1, 2, 4 }.Select(id => new UserUnit { BaseId = id, Evolve = 1, Level = 1 }).ToList();
         }
 
         /// <summary>

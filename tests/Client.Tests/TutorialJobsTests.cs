@@ -21,11 +21,11 @@ namespace Client.Tests
     public class TutorialJobsTests : IClassFixture<TutorialJobsTests.NewPlayer>
     {
         /// <summary>
-        /// A new player's game: the server's start profile holds the guardians the first tutorial battle deals.
+        /// A new player's game, from the server's own start profile (it holds the guardians the first tutorial battle deals).
         /// </summary>
         public class NewPlayer : StartedGame
         {
-            public NewPlayer() : base(profile => profile.Units = new[] { 115, 227, 233 }.Select(id => new UserUnit { BaseId = id, Evolve = 1, Level = 1 }).ToList())
+            public NewPlayer() : base(profile => { })
             {
             }
         }
