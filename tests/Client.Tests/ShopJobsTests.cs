@@ -466,14 +466,12 @@ namespace Client.Tests
             Views.CloseAllViews(true);
             var sent = SentFromNow();
 
-            // The map shows its chest once the base tutorial is done; the chest's tutorial step shows it so to a new player.
-            var view = UnityEngine.Object.FindObjectOfType<MapScreenView>().GetComponentsInChildren<ChestView>(true).Single();
-            view.InitTutorialState();
-            // A player taps the chest, and then its claim button when the rewards have shown.
+            // The map shows its chest, the day's one ready, as the base tutorial is done. A player taps the chest, and then
+            // its claim button when the rewards have shown.
             Assert.True(_game.RunUntil(() =>
             {
-                foreach (var tap in view.GetComponentsInChildren<tk2dUIItem>().Where(x => x == view.ChestBtn && !sent("CollectChestReward") || x.name == "_claimBtn"))
-                    tap.SimulateClick();
+                if (!sent("CollectChestReward")) Host.Scenes.Tap("_chestBtn");
+                Host.Scenes.Tap("_claimBtn");
                 return App.UserInfo.CurrentChest != chest && WalletIsTheServers();
             }), "the chest was not claimed");
             Assert.True(Wallet(CurrencyType.Coins) + Wallet(CurrencyType.Gems) + Wallet(CurrencyType.Dust) > coins + gems + dust);
@@ -487,8 +485,6 @@ namespace Client.Tests
             Assert.Equal(coins, Me.Profile.Coins);
             var reason = Await<CollectChestRewardFail>(done => NetworkManager.Instance.CollectChestReward(next.Id, ok => Assert.Fail("paid"), done));
             Assert.Equal(CollectChestRewardFail.FailedReason.ChestIsNotOpened, reason.Reason);
-            // Hidden again, as the map has it before the base tutorial is done.
-            view.transform.parent.parent.gameObject.SetActive(false);
         }
 
         [Fact]
