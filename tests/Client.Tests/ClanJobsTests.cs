@@ -336,10 +336,13 @@ namespace Client.Tests
                     Assert.Contains(_game.Server.State.ClanOf(Me).KilledBosses, k => k.BossId == boss.BaseId);
                     Assert.Equal(coins + hp, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
                     Assert.True(BackToTheMap());
+                    // The map shows the returning player the day's reward first; it is collected.
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup") && Host.Scenes.Tap("_collectButton"), 40));
                     Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DefeatClanBossRewardPopup"), 40));
+                    coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
                     _game.RunFrames(1);
                     Assert.True(Host.Scenes.Tap("_claimBtn"));
-                    Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins) == coins + hp + 50));
+                    Assert.True(_game.RunUntil(() => App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins) == coins + 50));
                 }
             }
         }

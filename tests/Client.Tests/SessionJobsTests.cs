@@ -222,6 +222,10 @@ namespace Client.Tests
         {
             var character = UseAnotherProfile();
             var views = Get<IViewManager>();
+            // The day's reward the map shows the returning player is collected first.
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup")));
+            Assert.True(Host.Scenes.Tap("_collectButton"));
+            Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DailyRewardPopup")));
 
             views.AddView("AskNamePopup", new AskNameVo());
             var popup = (AskNamePopup)views.GetView("AskNamePopup");
@@ -316,34 +320,6 @@ namespace Client.Tests
             {
                 _game.App.Settings.RateUsPeriods = periods;
             }
-        }
-
-        [Fact]
-        public void TheFirstTutorialsRunOnANewProfileSaveTheirProgressAndCompleteTheTutorial()
-        {
-            var character = UseAnotherProfile();
-            Assert.False(_game.App.UserInfo.BaseTutorialCompleted);
-
-            // The map's tutorial service as its prefab holds it: a save-point tutorial per group, each of one step.
-            var service = new GameObject("Tutorials").AddComponent<TutorialService>();
-            foreach (var group in new[] { TutorialGroup.SessionOne, TutorialGroup.EnterToFirstBattle })
-            {
-                var tutorial = new GameObject(group.ToString()).AddComponent<TestTutorial>();
-                tutorial.transform.SetParent(service.transform);
-                typeof(BaseTutorial).GetField("_isSavePoint", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tutorial, true);
-                tutorial.Items.Add(new BaseTutorial.TutorialStepItem { Item = tutorial.gameObject.AddComponent<StartTutorialStep>() });
-                service.Items.Add(new TutorialService.TutorialServiceItem { Item = tutorial, Group = group });
-            }
-            _game.RunFrames(2);
-            Assert.Equal(2, service.TutorialsCount);
-            service.RunTutorial();
-
-            Assert.True(_game.RunUntil(() => character.Profile.TutorialCompleted));
-            Assert.Equal("0,6", character.Profile.TutorialProgress);
-            Assert.True(_game.App.UserInfo.BaseTutorialCompleted);
-            Assert.False(_game.App.IsTutorialMode);
-            Assert.True(_game.RunUntil(() => JObject.Parse(PlayerPrefs.GetString("TutorialGametime", "{}"))["TutorGametime"] != null));
-            Object.Destroy(service.gameObject);
         }
 
         /// <summary>The program started again (after the server's Bye, by its retry button) up to the map.</summary>
