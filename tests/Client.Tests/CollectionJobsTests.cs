@@ -388,6 +388,14 @@ namespace Client.Tests
             Assert.Equal(places.Select(x => x.GetType().Name.Replace("Element", "") + "View"), pages);
         }
 
+        /// <summary>Whether the finger can reach the card where the list shows it.</summary>
+        private static bool OnScreen(Component card)
+        {
+            var point = Camera.main.WorldToScreenPoint(card.GetComponent<Collider>().bounds.center);
+            return point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height
+                && UnityEngine.Physics.UnderPointer(point) == card.gameObject;
+        }
+
         [Fact]
         public void TheFindItOfALockedCardNamesItsPlacesAndJumpsToThem()
         {
@@ -406,7 +414,7 @@ namespace Client.Tests
 
                 // A spell not found yet (the game is shared: the first one locked) is a league's reward: the league's
                 // page jumps to the PvP screen. Its buttons take a tap once the popup has appeared.
-                var spell = screen.SpellsList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.GameSpell != null && !x.GameSpell.Available);
+                var spell = screen.SpellsList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.GameSpell != null && !x.GameSpell.Available && OnScreen(x));
                 if (spell != null)
                 {
                     var places = progress.GetFindElementIns<Spell>(spell.GameSpell.BaseId);
@@ -421,7 +429,7 @@ namespace Client.Tests
                 // it is not done).
                 Assert.True(Host.Scenes.Tap("_changeTabsView/toggleBtns[0]/uiItem"));
                 Assert.True(_game.RunUntil(() => screen.GuardiansList.isActiveAndEnabled));
-                var guardian = screen.GuardiansList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.Guardian != null && !x.Guardian.Available);
+                var guardian = screen.GuardiansList.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.Guardian != null && !x.Guardian.Available && OnScreen(x));
                 Assert.True(guardian != null, "no card is locked");
                 ShowDetails(guardian, "LockedGuardianCardDetailsPopup", progress.GetFindElementIns<Unit>(guardian.Guardian.BaseId));
                 Assert.True(_game.RunUntil(() => !(views.IsViewActiveAndEnabled("LockedGuardianCardDetailsPopup") && Host.Scenes.Tap("_getInObeliskButton"))

@@ -120,26 +120,32 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => MyTurn(), 20), "the board takes the finger");
             // As a player looks at the board a moment.
             _game.RunUntil(() => false, 1);
-            var from = Point(row, col + 1);
-            var to = Point(row, col);
+            Drag(Point(row, col + 1), Point(row, col));
+        }
+
+        private static void Drag(float[] from, float[] to)
+        {
             Host.Scenes.Drag(from[0], from[1], to[0], to[1]);
         }
 
         /// <summary>
-        /// A swap of two neighbours in a row that the player sees makes a line of three on the printed board.
+        /// A swap of two neighbours, in a row or a column, that the player sees makes a line of three on the printed board.
         /// </summary>
         private void AnyMatch()
         {
             var board = Enumerable.Range(0, 5).Select(r => Colours(r).Split(' ')).ToArray();
             for (var r = 0; r < board.Length; r++)
-            for (var c = 0; c + 1 < board[r].Length; c++)
+            for (var c = 0; c < board[r].Length; c++)
+            foreach (var (r2, c2) in new[] { (r, c + 1), (r + 1, c) })
             {
+                if (r2 >= board.Length || c2 >= board[r].Length) continue;
                 var b = board.Select(x => x.ToArray()).ToArray();
-                b[r][c] = board[r][c + 1];
-                b[r][c + 1] = board[r][c];
+                b[r][c] = board[r2][c2];
+                b[r2][c2] = board[r][c];
                 if (Lines(b))
                 {
-                    Swap(r, c);
+                    Assert.True(_game.RunUntil(() => MyTurn(), 20), "the board takes the finger");
+                    Drag(Point(r2, c2), Point(r, c));
                     return;
                 }
             }
