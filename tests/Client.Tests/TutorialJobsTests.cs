@@ -95,7 +95,8 @@ namespace Client.Tests
         {
             var battle = BattleGame.Instance;
             return battle != null && battle.IsInited && battle.State == BattleState.Wait && battle.CurrentPlayer != null
-                && battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left && battle.StoneBoardController.InputAllowed;
+                && battle.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left && battle.StoneBoardController.InputAllowed
+                && battle.StoneBoardManualInputController.Enabled;
         }
 
         /// <summary>
@@ -136,7 +137,7 @@ namespace Client.Tests
             var board = Enumerable.Range(0, 5).Select(r => Colours(r).Split(' ')).ToArray();
             for (var r = 0; r < board.Length; r++)
             for (var c = 0; c < board[r].Length; c++)
-            foreach (var (r2, c2) in new[] { (r, c + 1) })
+            foreach (var (r2, c2) in new[] { (r, c + 1), (r + 1, c) })
             {
                 if (r2 >= board.Length || c2 >= board[r].Length) continue;
                 var b = board.Select(x => x.ToArray()).ToArray();
