@@ -466,6 +466,9 @@ namespace Client.Tests
                 // The popup is asked for; it may wait behind one still open (the day's reward shown at the map's start).
                 Assert.True(_game.RunUntil(() => views.GetView("NotEnoughResourcesPopup") != null));
                 Assert.Equal(NotEnoughResourcesType.Gems, ((NotEnoughResourcesPopup)views.GetView("NotEnoughResourcesPopup")).Data.Type);
+                // The player turns it down once it shows.
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("NotEnoughResourcesPopup")) && Host.Scenes.Tap("_closeButton"));
+                Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("NotEnoughResourcesPopup")));
                 App.UserInfo.Wallet.AddCurrency(CurrencyType.Gems, had - price + 1);
                 Assert.Equal(cards, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
 
