@@ -157,7 +157,7 @@ namespace Client.Tests
             }
         }
 
-        /// <summary>A second device: the Facebook user is already linked to the first device's account.</summary>
+        /// <summary>A second device: the Facebook user is already linked to the first device's account, whose profile is taken.</summary>
         public class FacebookOfAnotherAccount : OwnGame, IClassFixture<ReturningGame>
         {
             public FacebookOfAnotherAccount(ReturningGame returning) : base(returning.Game)
@@ -165,11 +165,12 @@ namespace Client.Tests
             }
 
             [Fact]
-            public void ConnectingAFacebookUserOfAnotherAccountOffersItsProfile()
+            public void ConnectingAFacebookUserOfAnotherAccountOffersItsProfileAndTakingItSignsInToThatAccount()
             {
+                Character first;
                 lock (_game.Server.State)
                 {
-                    var first = _game.Server.State.CreateCharacter(ObjectId.Empty, ObjectId.Empty);
+                    first = _game.Server.State.CreateCharacter(ObjectId.Empty, ObjectId.Empty);
                     first.SocialId = FB.LocalUserId;
                     first.Profile.Name = "First device";
                 }
@@ -179,6 +180,12 @@ namespace Client.Tests
                 var offer = Object.FindObjectsOfType<UnityEngine.UI.Text>().Single(t => t.name == "_playerNameText");
                 Assert.Equal("First device", offer.text);
                 Assert.Null(_game.Server.State.FindCharacter(_game.App.UserData.CharacterId).SocialId);
+
+                Assert.True(Host.Scenes.Tap("_noButton"));
+                Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Auth", 10));
+                Assert.True(OnMap(_game));
+                Assert.Equal(first.Id, _game.App.UserData.CharacterId);
+                Assert.Equal(FB.LocalUserId, first.SocialId);
             }
         }
 
