@@ -33,11 +33,6 @@ namespace Minonix.Client.Scene.States
         
         private IEnumerator BeginInitialization()
         {
-            if (App.Instance.IsDebug)
-            {
-                UnityConsole.Instance.Initialize();
-            }
-
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 // Accessing Instance is enough to create the iOS focus connection checker; the
@@ -49,6 +44,12 @@ namespace Minonix.Client.Scene.States
             // Each step waits one frame, so the bar can redraw between 1 and 4.
             yield return new WaitForEndOfFrame();
             
+            // Read after the first frame, once the debug mode toggle has started with the saved choice.
+            if (App.Instance.IsDebug)
+            {
+                UnityConsole.Instance.Initialize();
+            }
+
             ProgressBar.Progress = 2;
             yield return new WaitForEndOfFrame();
 
