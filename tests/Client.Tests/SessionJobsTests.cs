@@ -444,6 +444,40 @@ namespace Client.Tests
             }
         }
 
+        /// <summary>The program started again, its debug mode toggle tapped while the loader shows ("First").</summary>
+        private void StartAgainTappingDebugMode()
+        {
+            _game.Server.PushNow(Character.Id, new Bye { Reason = Bye.ByeReason.NewSessionOpened });
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Auth"));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_retryButton")));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "First"));
+            _game.RunFrames(2);
+            Assert.True(Host.Scenes.Tap("DebugModeToggle"));
+            Assert.True(OnMap());
+        }
+
+        [Fact]
+        public void DebugModeSwitchedOnOpensTheConsoleAtTheNextStart()
+        {
+            StartAgainTappingDebugMode();
+            try
+            {
+                StartAgain();
+                Assert.Contains(Host.Scenes.Tappable(), l => l.Contains("Console(Clone)/TopButtonsPanel/"));
+            }
+            finally
+            {
+                // Switched off again, and the console, which outlives a start in this process, put away.
+                StartAgainTappingDebugMode();
+                Object.Destroy(UnityConsole.Instance.gameObject);
+                // The day's reward that the starts offer is left for later.
+                var views = Get<IViewManager>();
+                if (_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 5))
+                    Assert.True(Host.Scenes.Tap("DailyRewardPopup(Clone)/_closeButton"));
+                Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DailyRewardPopup")));
+            }
+        }
+
         // The rules the jobs rest on.
 
         [Fact]
