@@ -258,6 +258,7 @@ namespace Host
             }
             SetField(GetField(builder, "_guardiansList"), "_deck", GetField(builder, "_guardiansDeckView"));
             SetField(GetField(builder, "_spellsList"), "_deck", GetField(builder, "_spellsDeckView"));
+            DeckBuilderValues(map);
 
             // An obelisk's card wheel: the width of one card.
             var obelisk = GetField(map.GetComponentInChildren<ObelisksListView>(true), "ItemPrefab");

@@ -10,6 +10,10 @@ using System.Threading;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.New;
+using Minonix.Client.Gui.Views.New.DropAreas;
+using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -270,6 +274,41 @@ namespace Host
         {
             var collider = go.GetComponents<Collider>().FirstOrDefault();
             return Camera.main.WorldToScreenPoint(collider != null ? collider.bounds.center : go.transform.position);
+        }
+
+        /// <summary>
+        /// The deck builder's layout, which a finger needs to drag a card out of a deck and back: each deck a column of
+        /// slots on the left (guardians above spells), a slot's card in front of its picture; the pools to their right,
+        /// their cards in front of the list; the pools' area takes a card dragged out of a deck, and each deck's area (and
+        /// each slot) a card dragged from its pool, both behind the cards.
+        /// </summary>
+        private static void DeckBuilderValues(GameObject map)
+        {
+            var builder = map.GetComponentInChildren<DeckBuilderScreenView>(true);
+            foreach (var kind in new[] { "guardians", "spells" })
+            {
+                var deck = (DeckView)GetField(builder, "_" + kind + "DeckView");
+                deck.transform.position = new Vector3(-7f, kind == "guardians" ? 3.5f : -1f, 0f);
+                SetField(GetField(deck, "_deckViewSettings"), "ItemsShift", new Vector3(0f, 0f, -1f));
+                var settings = deck.ItemPrefab.Settings;
+                settings.DropArea = deck.ItemPrefab.gameObject.AddComponent<SlotDropArea>();
+                foreach (var card in new BaseScrollViewItem[] { settings.GuardianCardPrefab, settings.SpellCardPrefab })
+                    card.GetComponent<BoxCollider>().center = new Vector3(0f, 0f, -0.5f);
+
+                var pool = (Component)GetField(builder, "_" + kind + "List");
+                pool.transform.position = new Vector3(-2f, 2.5f, 0f);
+                pool.GetComponent<BoxCollider>().center = Vector3.forward;
+                var collection = kind == "guardians" ? (Component)deck.GuardiansCollectionDropArea : deck.SpellsCollectionDropArea;
+                collection.transform.position = new Vector3(2f, 0f, 0f);
+                collection.GetComponent<BoxCollider>().size = new Vector3(9f, 10f, 1f);
+                collection.GetComponent<BoxCollider>().center = Vector3.forward;
+                var area = new GameObject(kind + "DeckDropArea").AddComponent<BoxCollider>();
+                area.transform.SetParent(builder.transform);
+                area.transform.position = deck.transform.position + new Vector3(0.5f, -2f, 0f);
+                area.size = new Vector3(3.5f, 5f, 1f);
+                area.center = Vector3.forward;
+                SetField(pool, "_mainDropArea", area.gameObject.AddComponent<SlotDropArea>());
+            }
         }
 
         /// <summary>

@@ -148,7 +148,8 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera[] allCameras { get { s_All.RemoveAll(c => !c); return s_All.FindAll(c => c.isActiveAndEnabled).ToArray(); } }
+        /// <summary>The enabled cameras of the scene (a loaded prefab's camera is none).</summary>
+        public static Camera[] allCameras { get { s_All.RemoveAll(c => !c); return s_All.FindAll(c => c.isActiveAndEnabled && c.gameObject.m_InScene).ToArray(); } }
         public Camera() { s_All.Add(this); }
 
         public float orthographicSize { get; set; } = 5f;

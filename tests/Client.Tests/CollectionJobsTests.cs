@@ -176,39 +176,51 @@ namespace Client.Tests
         public void DeckLeftOnTheDeckBuilderIsSentAndKeptAsTheChampionsDeck()
         {
             var navigation = _game.Injector.GetInstance<INavigationService>();
-            var map = navigation.GetScreen<MapScreenView>();
-            if (NavigationService.Instance.Navigator.History.Count == 0)
-                navigation.Navigate(map);
+            _game.Injector.GetInstance<IViewManager>().CloseAllViews(true);
             var champion = App.UserInfo.UserChampions.CurrentChampion;
             var units = champion.UserChampion.Deck.Units.ToList();
             var screen = navigation.GetScreen<DeckBuilderScreenView>();
             // The deck of guardians the screen shows (a part of its prefab).
             var deck = (DeckView)typeof(DeckBuilderScreenView).GetField("_guardiansDeckView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+            Func<List<ObjectId>> sent = () => { lock (_game.Server.State) return Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units.ToList(); };
             try
             {
-                navigation.Navigate(screen);
+                Assert.True(Host.Scenes.Tap("_decksButton"));
+                Assert.True(Host.Scenes.Tap("_changeTabsView/toggleBtns[0]/uiItem"));
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && deck.Items.Length > 0 && screen.GuardiansList.isActiveAndEnabled));
                 Assert.Equal(units, deck.UnitsInDeck.Select(g => g.Id));
                 var moved = deck.UnitsInDeck[0];
-                // As dragging the first guardian from the deck to the pool does.
-                deck.ReturnCard(0);
-                Assert.False(screen.GuardiansList.Items.Single(x => x.Guardian != null && x.Guardian.Id == moved.Id).Guardian.IsInDeck);
-                navigation.Navigate(map);
+                // The finger drags the first guardian out of the deck, to the right, onto the pool.
+                var dragged = deck.Items[0].GuardianCard;
+                var from = Camera.main.WorldToScreenPoint(dragged.GetComponent<Collider>().bounds.center);
+                Host.Scenes.Drag(from.x, from.y, from.x + 600, from.y);
+                Assert.Equal(units.Skip(1), deck.UnitsInDeck.Select(g => g.Id));
+                Assert.False(screen.GuardiansList.Items.Single(x => x.isActiveAndEnabled && x.Guardian != null && x.Guardian.Id == moved.Id).Guardian.IsInDeck);
+                // The card flies to its place in the pool.
+                Assert.True(_game.RunUntil(() => dragged == null));
+                Assert.True(Host.Scenes.Tap("_mapButton"));
 
-                Assert.True(_game.RunUntil(() => Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units.Count == units.Count - 1));
-                Assert.Equal(units.Skip(1), Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units);
+                Assert.True(_game.RunUntil(() => sent().Count == units.Count - 1));
+                Assert.Equal(units.Skip(1), sent());
                 Assert.Equal(units.Skip(1), App.UserInfo.UserChampions.CurrentChampion.UserChampion.Deck.Units);
                 Assert.Equal(units.Skip(1), Data.GetDeckGuardians(App.UserInfo.UserChampions.CurrentChampion).Select(g => g.Id));
 
-                // As dragging it from the pool back into the deck's first free slot does.
-                navigation.Navigate(screen);
-                deck.InsertCard(moved);
-                navigation.Navigate(map);
-                Assert.True(_game.RunUntil(() => Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units.Count == units.Count));
-                Assert.Equal(units.Skip(1).Concat(new[] { moved.Id }), Profile.ChampionSlots.Single(x => x.ChampionId == champion.BaseId).Deck.Units);
+                // And drags it from the pool back onto the deck, which takes it into its first free slot.
+                Assert.True(Host.Scenes.Tap("_decksButton"));
+                DeckGuardianCardView card = null;
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && deck.Items.Count(x => x.GuardianCard != null) == units.Count - 1
+                    && (card = screen.GuardiansList.Items.SingleOrDefault(x => x.isActiveAndEnabled && x.Guardian != null && x.Guardian.Id == moved.Id)) != null));
+                from = Camera.main.WorldToScreenPoint(card.GetComponent<Collider>().bounds.center);
+                var to = Camera.main.WorldToScreenPoint(deck.Items[0].GetComponent<Collider>().bounds.center);
+                Host.Scenes.Drag(from.x, from.y, to.x, to.y);
+                Assert.Equal(units.Skip(1).Concat(new[] { moved.Id }), deck.UnitsInDeck.Select(g => g.Id));
+                Assert.True(Host.Scenes.Tap("_mapButton"));
+                Assert.True(_game.RunUntil(() => sent().Count == units.Count));
+                Assert.Equal(units.Skip(1).Concat(new[] { moved.Id }), sent());
             }
             finally
             {
-                navigation.Navigate(map);
+                navigation.Navigate(navigation.GetScreen<MapScreenView>());
             }
         }
 
