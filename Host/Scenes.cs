@@ -71,10 +71,10 @@ namespace Host
 
         public static void MakeRoots(string scene)
         {
-            // Each scene has its camera, the tk2d one that the views ask for, 10 units in front of the scene as a new scene's.
+            // Each scene has its camera, the tk2d one that the views ask for, in front of the views' layers (a system popup stands at -60).
             var camera = EngineLoop.CreateRoot("Main Camera", typeof(Camera), typeof(tk2dCamera));
             camera.tag = "MainCamera";
-            camera.transform.position = new Vector3(0f, 0f, -10f);
+            camera.transform.position = new Vector3(0f, 0f, -100f);
             LeaveTutorials();
             switch (scene)
             {

@@ -297,12 +297,20 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
-        /// <summary>At an equal distance an object is above one inside it (a part drawn on it), else above the one shown before it.</summary>
+        /// <summary>At an equal distance an object is above one inside it (a part drawn on it) unless only the inner one takes
+        /// touches (a row of a list), else above the one shown before it.</summary>
         static bool Above(Transform t, Transform other, bool later)
         {
-            for (var p = other.parent; p != null; p = p.parent) if (p == t) return true;
-            for (var p = t.parent; p != null; p = p.parent) if (p == other) return false;
+            for (var p = other.parent; p != null; p = p.parent) if (p == t) return TakesTouches(t) || !TakesTouches(other);
+            for (var p = t.parent; p != null; p = p.parent) if (p == other) return TakesTouches(t) && !TakesTouches(other);
             return later;
+        }
+
+        static readonly string[] s_MouseMessages = { "OnMouseDown", "OnMouseDrag", "OnMouseUp", "OnMouseUpAsButton" };
+
+        static bool TakesTouches(Transform t)
+        {
+            return t.GetComponents<MonoBehaviour>().Any(b => s_MouseMessages.Any(m => EngineLoop.FindMethod(b.GetType(), m, 0) != null));
         }
 
         /// <summary>The object the pointer is on (also for the host): the hit of the deepest camera that has one, within its culling mask.</summary>

@@ -493,6 +493,41 @@ namespace Client.Tests
             }
         }
 
+        /// <summary>Job 29 as a player without a clan finds one: the map's clan button lists the open clans, a row touched shows its info, where it is joined.</summary>
+        public class ClanRow : ClanGame, IClassFixture<MapPlayer>
+        {
+            public ClanRow(MapPlayer game) : base(game)
+            {
+            }
+
+            [Fact]
+            public void AnOpenClansRowIsTouchedAndTheClanJoined()
+            {
+                var leader = new OtherPlayer(_game);
+                Assert.IsType<CreateClanSuccess>(leader.Ask(new CreateClan { Title = "Clan " + _game.Server.State.Clans.Count, Logo = new ClanLogoInfo(), EntryType = ClanEntry.Opened, MinEntryLevel = 1 }));
+                var theirs = _game.Server.State.Clans.Values.Single(c => c.Members.ContainsKey(leader.Id));
+                var views = Get<IViewManager>();
+                views.CloseAllViews(true);
+                _game.RunFrames(5);
+
+                Assert.True(Host.Scenes.Tap("ClanButton/_uiItem"));
+                ClanItem row = null;
+                Assert.True(_game.RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<ClanItem>().FirstOrDefault(i => i.ClanInfo != null && i.ClanInfo.Id == theirs.Id)) != null));
+                // The finger on the row, lifted again.
+                var point = UnityEngine.Camera.main.WorldToScreenPoint(row.GetComponent<UnityEngine.Collider>().bounds.center);
+                Host.Scenes.Press(point.x, point.y);
+                _game.RunFrames(2);
+                Host.Scenes.Release();
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ClanInfoPopup")));
+                Assert.True(_game.RunUntil(() => Host.Scenes.Tap("ClanInfoPopup(Clone)/_btn")));
+
+                Assert.True(_game.RunUntil(() => App.ClanInfo != null && App.ClanInfo.Id == theirs.Id && theirs.Members.ContainsKey(Me.Id)));
+                Assert.True(_game.RunUntil(() => leader.Got<JoinClanNotification>() != null));
+                var screens = Get<INavigationService>();
+                screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
+            }
+        }
+
         /// <summary>The rules the jobs rest on, as the client has them; no started game.</summary>
         public class Rules
         {
