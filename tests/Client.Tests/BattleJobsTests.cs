@@ -377,9 +377,9 @@ namespace Client.Tests
             var views = _game.Injector.GetInstance<IViewManager>();
             // What the map opened by itself (the daily reward) is put away first.
             views.CloseAllViews();
-            // The touch on the mission's marker on the island.
+            // The tap on the mission's marker on the island, the K-th of the island's markers as they are numbered.
             var marker = UnityEngine.Object.FindObjectsOfType<QuestMarker>().Single(m => m.MissionId == missionId);
-            ((tk2dUIItem)typeof(QuestMarker).GetField("_uiItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(marker)).SimulateClick();
+            Assert.True(Host.Scenes.Tap("QuestMarker(Clone)/_uiItem " + marker.PositionIndex));
             StartMissionPopup popup = null;
             Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && !popup.IsDisable
                 && popup.MayDropContent.GetComponent<CampaignMayDropContent>().RewardInfoList.Items.Count > 0), "the preview gets its drops");
