@@ -76,8 +76,10 @@ namespace Host
                                 Scenes.Drag(p[0], p[1], p[2], p[3]);
                                 break;
                             case "type":
-                                var text = rest.Length > words[1].Length ? rest.Substring(words[1].Length + 1) : "";
-                                Console.WriteLine(Scenes.Type(words[1], text) ? "typed" : "nothing to type into of that name");
+                                // "type NAME TEXT" or "type NAME K TEXT".
+                                var field = words.Length > 3 && int.TryParse(words[2], out k) ? words[1] + " " + words[2] : words[1];
+                                var text = rest.Length > field.Length ? rest.Substring(field.Length + 1) : "";
+                                Console.WriteLine(Scenes.Type(field, text) ? "typed" : "nothing to type into of that name");
                                 break;
                             case "pause":
                                 Scenes.Pause();
