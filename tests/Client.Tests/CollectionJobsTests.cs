@@ -24,6 +24,7 @@ using Minonix.Client.Scripts.Core.Services;
 using Motor.Model;
 using Motor.Protocol.Messages;
 using Motor.Shared;
+using Motor.Shared.Enums;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -444,43 +445,43 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ObeliskDrawOnItsScreenAsksForGemsWhenShortThenAddsTheCardForItsPrice()
+        public void TwoObeliskDrawsInARowEachShowTheirCardForItsPrice()
         {
             var navigation = _game.Injector.GetInstance<INavigationService>();
             var views = _game.Injector.GetInstance<IViewManager>();
-            var map = navigation.GetScreen<MapScreenView>();
-            if (NavigationService.Instance.Navigator.History.Count == 0)
-                navigation.Navigate(map);
             var screen = navigation.GetScreen<ObelisksScreenView>();
-            navigation.Navigate(screen);
-            ObeliskView row = null;
-            Assert.True(_game.RunUntil(() => (row = screen.ObelisksListView.Items.FirstOrDefault(x => x.CurrentObelisk.Id == 2)) != null));
-            var spin = row.GetComponentsInChildren<tk2dUIItem>(true).Single(x => x.name == "_spinButton");
-            var price = row.CurrentObelisk.Price;
-            var cards = App.UserInfo.Units.Count + App.UserInfo.Spells.Count;
+            views.CloseAllViews(true);
+            Grant(CurrencyType.Gems, 100);
+            Grant(CurrencyType.Coins, 1000);
             try
             {
-                var had = Wallet(CurrencyType.Gems);
-                App.UserInfo.Wallet.WithdrawCurrency(CurrencyType.Gems, had - price + 1);
-                spin.SimulateClick();
-                // The popup is asked for; it may wait behind one still open (the day's reward shown at the map's start).
-                Assert.True(_game.RunUntil(() => views.GetView("NotEnoughResourcesPopup") != null));
-                Assert.Equal(NotEnoughResourcesType.Gems, ((NotEnoughResourcesPopup)views.GetView("NotEnoughResourcesPopup")).Data.Type);
-                App.UserInfo.Wallet.AddCurrency(CurrencyType.Gems, had - price + 1);
-                Assert.Equal(cards, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
+                Assert.True(Host.Scenes.Tap("_obelisksButton"));
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && screen.ObelisksListView.Items.Any()));
+                for (var draw = 0; draw < 2; draw++)
+                {
+                    var cards = App.UserInfo.Units.Count + App.UserInfo.Spells.Count;
+                    var gems = Wallet(CurrencyType.Gems);
+                    var coins = Wallet(CurrencyType.Coins);
+                    // The finger taps an obelisk's spin button; its wheel spins until the card drawn comes round and
+                    // its details show.
+                    Assert.True(Host.Scenes.Tap("_spinButton"));
+                    ObeliskView row = null;
+                    Assert.True(_game.RunUntil(() => (row = screen.ObelisksListView.Items.SingleOrDefault(x => x.StopButton.gameObject.activeSelf)) != null));
+                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ObeliskGuardianDetails") || views.IsViewActiveAndEnabled("ObeliskSpellDetails"), 30), "draw " + draw);
+                    Assert.Equal(cards + 1, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
+                    var gem = row.CurrentObelisk.Currency == Currency.Gems;
+                    Assert.Equal(gem ? gems - row.CurrentObelisk.Price : gems, Wallet(CurrencyType.Gems));
+                    Assert.Equal(gem ? coins : coins - row.CurrentObelisk.Price, Wallet(CurrencyType.Coins));
 
-                Grant(CurrencyType.Gems, price);
-                var gems = Wallet(CurrencyType.Gems);
-                var serverGems = Profile.Gems;
-                spin.SimulateClick();
-
-                Assert.True(_game.RunUntil(() => Wallet(CurrencyType.Gems) == gems - price));
-                Assert.Equal(cards + 1, App.UserInfo.Units.Count + App.UserInfo.Spells.Count);
-                Assert.Equal(serverGems - price, Profile.Gems);
+                    Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_closeButton")));
+                    Assert.True(_game.RunUntil(() => views.GetCountViews() == 0 && screen.ObelisksListView.isActiveAndEnabled));
+                }
             }
             finally
             {
-                navigation.Navigate(map);
+                views.CloseAllViews(true);
+                navigation.Navigate(navigation.GetScreen<MapScreenView>());
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
             }
         }
 

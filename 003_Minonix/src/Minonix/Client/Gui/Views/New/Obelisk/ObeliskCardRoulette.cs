@@ -245,19 +245,19 @@ namespace Minonix.Client.Gui.Views.New.Obelisk
 
       if (_state == State.PlusOne)
       {
-        // Retries until an owned card that is present in the strip is picked; it is placed at the
-        // first stop slot, one before the reward.
+        // A random owned card, found in the wheel's own order (which holds every card; the strip may
+        // have lost it to the reward), is placed at the first stop slot, one before the reward.
         do
         {
           var collectedIndex = UnityEngine.Random.Range(0, collectedCards.Count);
           var itemIndex = _cards.IndexOf(collectedCards[collectedIndex]);
 
-          stopItemIndex = _spinItemsIndexs.FindIndex(i => i == itemIndex);
+          stopItemIndex = _itemsIndexs.FindIndex(i => i == itemIndex);
         }
         while (stopItemIndex == -1);
 
         replaceIndex = (_currentItemIndex + VisibleCount) % _items.Count;
-        _spinItemsIndexs[replaceIndex] = _spinItemsIndexs[stopItemIndex];
+        _spinItemsIndexs[replaceIndex] = _itemsIndexs[stopItemIndex];
 
         _waitTime = 0.0f;
       }
