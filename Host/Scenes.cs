@@ -283,10 +283,12 @@ namespace Host
             var stars = (tk2dUIItem[])GetField(rating, "_stars");
             SetField(rating, "_stars", stars.Concat(new[] { 3, 4 }.Select(i => ((Component)rating).transform.Find("_stars[" + i + "]").GetComponent<tk2dUIItem>())).ToArray());
 
-            // The chat's clan and private panels are the chat view's.
+            // The chat's clan and private panels are the chat view's, each shown by its tab (clan first).
             var chat = Prefab<ChatView>("DefaultResources/Prefabs/UI/Chat/ChatView.prefab");
             Link(GetField(chat, "_clanChatView"), "_chatView", chat);
             Link(GetField(chat, "_privateChatView"), "_chatView", chat);
+            Tabs(chat.gameObject.AddComponent<TabsController>(), chat.TabsButtonGroup,
+                new[] { (Component)GetField(chat, "_clanChatView"), (Component)GetField(chat, "_privateChatView") });
 
             // The loader's tips: those the language has.
             SetField(GetField(GetField(Prefab<SceneLoader>("Prefabs/SceneLoader"), "_doorLoaderView"), "_tipsView"), "_tipIdList", new List<int> { 0, 1, 2 });
