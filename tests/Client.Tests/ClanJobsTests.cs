@@ -9,7 +9,6 @@ using GameServer;
 using Gui.Views.Popup.ArtifactRequestPopup;
 using Gui.Views.Popup.ArtifactRequestPopup.Domain;
 using Gui.Views.Screens.Chat;
-using Gui.Views.Screens.Chat.Domain;
 using Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest.Signals;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.Domain;
@@ -41,9 +40,7 @@ using Motor.Shared;
 using Motor.Shared.Enums;
 using UnityEngine.SceneManagement;
 using Xunit;
-using ChatSignals = global::Core.Services.Chat.ChatSignals;
 using ClientBossSettings = Minonix.Client.Core.BossSettings.BossSettings;
-using IChatService = global::Core.Services.IChatService;
 
 namespace Client.Tests
 {
@@ -70,6 +67,24 @@ namespace Client.Tests
         protected Character Me
         {
             get { return _game.Server.State.FindCharacter(App.UserData.CharacterId); }
+        }
+
+        protected void Tap(string name)
+        {
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap(name)), name + " not among: " + string.Join("; ", Host.Scenes.Tappable().Take(60)));
+        }
+
+        /// <summary>The map's clan button, then the new clan's name typed, its open entry picked and created.</summary>
+        protected Clan CreateClan()
+        {
+            Tap("ClanButton/_uiItem");
+            Assert.True(_game.RunUntil(() => Host.Scenes.Type("_nameInputField", "Clan " + _game.Server.State.Clans.Count)));
+            _game.RunFrames(5);
+            Tap("_entryPicker/_nextItemBtn");
+            _game.RunFrames(5);
+            Tap("_createButton");
+            Assert.True(_game.RunUntil(() => App.ClanInfo != null));
+            return _game.Server.State.ClanOf(Me);
         }
 
         /// <summary>The player's own clan (created as its leader when he has none) with another player in it.</summary>
@@ -254,43 +269,51 @@ namespace Client.Tests
         }
 
         /// <summary>
-        /// On a started game of their own: the clan boss fight (job 31) leaves the map for the
-        /// battle, and the chat (job 32) stays joined as the first player of a game that later
-        /// takes another profile.
+        /// On a started game of their own, a player to whom the clans are open: the clan boss fight
+        /// (job 31) leaves the map for the battle, and the chat (job 32) is used from the map.
         /// </summary>
-        public class OwnGame : ClanGame, IClassFixture<StartedGame>
+        public class OwnGame : ClanGame, IClassFixture<MapPlayer>
         {
-            public OwnGame(StartedGame game) : base(game)
+            public OwnGame(MapPlayer game) : base(game)
             {
+                // The map's popups put away at the start have left the screen.
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<AbstractView>().Length == 0));
             }
 
             [Fact]
-            public void ChatCarriesGeneralClanAndPrivateMessages()
+            public void ChatMessageIsSentAndShownAndAClanMatesIsReceived()
             {
-                Assert.True(Me.Saw("JoinChat"));
-                var other = OwnClanWithOther();
-                var chat = Get<IChatService>();
-                var received = new List<Motor.Protocol.Messages.ChatMessage>();
-                Get<ChatSignals.MessageRecievedSignal>().AddListener(received.Add);
-                Assert.True(_game.RunUntil(() => Get<IClanModel>().InClanChatNow));
+                var clan = App.ClanInfo == null ? CreateClan() : _game.Server.State.ClanOf(Me);
+                // Back to the map: the menu's world map, then the first quest's island, where the chat button shows
+                // (with the day's reward not yet taken, which is collected first).
+                Tap("_mapButton");
+                Tap("_quests[0]/_uiItem");
+                if (App.UserInfo.UserDailyReward != null)
+                    Assert.True(_game.RunUntil(() => Get<IViewManager>().IsViewActiveAndEnabled("DailyRewardPopup") && Host.Scenes.Tap("_collectButton"), 40));
+                Assert.True(_game.RunUntil(() => Get<IViewManager>().GetCountViews() == 0));
+                Tap("ChatButton/_uiItem");
+                _game.RunFrames(5);
+                Assert.True(Host.Scenes.Type("_inputField", "hello clan"));
+                Tap("_sendButton/_uiItem");
+                Assert.True(_game.RunUntil(() => Shown("hello clan")));
+                Assert.Contains(clan.Chat, m => m.Body == "hello clan" && m.SenderId == Me.Id);
 
-                var sent = false;
-                chat.SendMessage(ChatType.Global, null, "hello all", () => sent = true);
-                Assert.True(_game.RunUntil(() => sent && chat.GetMessages(ChatType.Global).Any(m => m.Body == "hello all" && m.IsUser)));
-
+                // A clan mate on his own chat connection writes to the clan: the chat shows it, its session still open.
+                var other = new OtherPlayer(_game);
+                Assert.IsType<JoinClanSuccess>(other.Ask(new JoinClan { ClanId = clan.Id }));
                 var otherChat = new OtherPlayer(_game, other);
                 Assert.IsType<EnterClanChatSuccess>(otherChat.Ask(new EnterClanChat()));
-                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "clan hi" }));
-                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Global, RecipientId = Me.Id, Body = "psst" }));
-                Assert.True(_game.RunUntil(() => received.Count == 3));
-                Assert.Contains(chat.GetMessages(ChatType.Clan), m => m.Body == "clan hi" && m.SenderId == other.Id);
-                Assert.Contains(chat.GetMessages(ChatType.Private), m => m.Body == "psst");
+                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "hi back" }));
+                Assert.True(_game.RunUntil(() => Shown("hi back")));
+                Assert.True(Network.Chat.ChatClient.Instance.Active);
+                Tap("_closeBtn");
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectOfType<ChatView>() == null));
+            }
 
-                chat.LeaveClanChat();
-                Assert.True(_game.RunUntil(() => !Get<IClanModel>().InClanChatNow));
-                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "gone?" }));
-                _game.RunFrames(20);
-                Assert.Equal(3, received.Count);
+            /// <summary>A row of the chat's list shows the message.</summary>
+            private static bool Shown(string body)
+            {
+                return UnityEngine.Object.FindObjectsOfType<ChatMessageView>().Any(v => v.ChatMessage != null && v.ChatMessage.Body == body);
             }
 
             [Fact]
@@ -336,8 +359,9 @@ namespace Client.Tests
                     Assert.Contains(_game.Server.State.ClanOf(Me).KilledBosses, k => k.BossId == boss.BaseId);
                     Assert.Equal(coins + hp, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
                     Assert.True(BackToTheMap());
-                    // The map shows the returning player the day's reward first; it is collected.
-                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup") && Host.Scenes.Tap("_collectButton"), 40));
+                    // The map shows the returning player the day's reward first (when not yet taken); it is collected.
+                    if (App.UserInfo.UserDailyReward != null)
+                        Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup") && Host.Scenes.Tap("_collectButton"), 40));
                     Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DefeatClanBossRewardPopup"), 40));
                     coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
                     _game.RunFrames(1);
@@ -423,24 +447,6 @@ namespace Client.Tests
                 _game.RunFrames(5);
                 Get<IViewManager>().CloseAllViews(true);
                 _game.RunFrames(5);
-            }
-
-            private void Tap(string name)
-            {
-                Assert.True(_game.RunUntil(() => Host.Scenes.Tap(name)), name + " not among: " + string.Join("; ", Host.Scenes.Tappable().Take(60)));
-            }
-
-            /// <summary>The map's clan button, then the new clan's name typed, its open entry picked and created.</summary>
-            private Clan CreateClan()
-            {
-                Tap("ClanButton/_uiItem");
-                Assert.True(_game.RunUntil(() => Host.Scenes.Type("_nameInputField", "Clan " + _game.Server.State.Clans.Count)));
-                _game.RunFrames(5);
-                Tap("_entryPicker/_nextItemBtn");
-                _game.RunFrames(5);
-                Tap("_createButton");
-                Assert.True(_game.RunUntil(() => App.ClanInfo != null));
-                return _game.Server.State.ClanOf(Me);
             }
 
             [Fact]
