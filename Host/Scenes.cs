@@ -272,11 +272,13 @@ namespace Host
                 SetField(slot, "_dropArea", slot.gameObject.AddComponent<SlotDropArea>());
             }
 
-            // The clan info's tabs (info, artifact requests, raids) in a layout that the requests' status view joins.
+            // The clan info's tabs (info, artifact requests, raids) in a layout that the requests' status view joins. The
+            // pages wake with the view (their parts join the context), and the group's first selection hides all but the info.
             var info = Prefab<ClanInfoView>("UI/View/Clans/ClanInfoView.prefab");
             info.gameObject.AddComponent<tk2dUILayout>();
-            Tabs(info.gameObject.AddComponent<TabsController>(), (tk2dUIToggleButtonGroup)GetField(info, "_buttonGroup"),
-                new[] { (Component)GetField(info, "_clanInfoContent"), (Component)GetField(info, "_clanRequestsContent"), info.transform.Find("_clanRaidsContent").GetComponent<ClanRaidsContent>() });
+            var pages = new[] { (Component)GetField(info, "_clanInfoContent"), (Component)GetField(info, "_clanRequestsContent"), info.transform.Find("_clanRaidsContent").GetComponent<ClanRaidsContent>() };
+            Tabs(info.gameObject.AddComponent<TabsController>(), (tk2dUIToggleButtonGroup)GetField(info, "_buttonGroup"), pages);
+            foreach (var page in pages) page.gameObject.SetActive(true);
 
             // The rating's five stars.
             var rating = GetField(Prefab<RateUsPopupView>("UI/Popups/RateUsPopup.prefab"), "_ratingControl");
