@@ -7,9 +7,8 @@ using Common.Models.Clans;
 using Core.Services.Domain;
 using GameServer;
 using Gui.Views.Popup.ArtifactRequestPopup;
-using Gui.Views.Popup.ArtifactRequestPopup.Domain;
 using Gui.Views.Screens.Chat;
-using Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest.Signals;
+using Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.Domain;
 using Minonix.Client.Battle.Game;
@@ -230,27 +229,24 @@ namespace Client.Tests
 
 
         [Fact]
-        public void ClanArtifactIsAskedForAndVotedFor()
+        public void AClanMatesArtifactRequestIsVotedForOnTheRequestsTab()
         {
             var other = OwnClanWithOther();
             var clan = _game.Server.State.ClanOf(Me);
-
-            Get<IViewManager>().CloseAllViews(true);
-            Get<IViewManager>().AddView("ArtifactRequestPopup", new AvailableArtifactItemInfo { Artifact = Get<ISettings>().BaseArtifacts[1] });
-            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_requestButton")));
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == Me.Id)));
-            var mine = clan.ArtifactRequests.Single(r => r.CharacterId == Me.Id);
-
-            Assert.IsType<VoteForClanArtifactSuccess>(other.Ask(new VoteForClanArtifact { RequestId = mine.Id }));
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Single(r => r.Id == mine.Id).VotesReceived == 1));
-
             Assert.IsType<AskClanArtifactSuccess>(other.Ask(new AskClanArtifact { ArtifactId = 2 }));
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == other.Id)));
-            var theirs = App.ClanInfo.ArtifactRequests.Single(r => r.CharacterId == other.Id);
-            Get<VoteForArtifactSignal>().Dispatch(theirs.Id);
+            var theirs = clan.ArtifactRequests.Single(r => r.CharacterId == other.Id);
+
+            // The map's clan button, the requests tab: the mate's request is listed with its gift button, which votes.
+            Get<IViewManager>().CloseAllViews(true);
+            Tap("ClanButton/_uiItem");
+            Tap("_buttonGroup/toggleBtns[1]/uiItem");
+            Tap("ArtifactRequestItemView(Clone)/_giftButton");
             Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactVotes.Any(v => v.RequestId == theirs.Id)));
-            Assert.Equal(1, clan.ArtifactRequests.Single(r => r.Id == theirs.Id).VotesReceived);
+            Assert.Equal(1, theirs.VotesReceived);
             Assert.True(_game.RunUntil(() => other.Got<VoteForClanArtifactNotification>() != null));
+            Assert.DoesNotContain(Host.Scenes.Tappable(), t => t.Contains("/_giftButton "));
+            var screens = Get<INavigationService>();
+            screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
         }
 
         [Fact]
@@ -450,19 +446,24 @@ namespace Client.Tests
             }
 
             [Fact]
-            public void ClanIsCreatedFromTheMapsClanButtonAndOnItsTabsArtifactsAreOfferedAndItsBossOpened()
+            public void ClanIsCreatedFromTheMapsClanButtonAndOnItsTabsAnArtifactIsRequestedAndItsBossOpened()
             {
                 var clan = CreateClan();
                 Assert.Equal(ClanRights.Leader, clan.Members[Me.Id]);
                 Assert.Equal(ClanEntry.Opened, clan.EntryType);
 
-                // The requests tab's request button offers the artifacts to ask for.
+                // The requests tab's request button offers the artifacts to ask for; the first one touched is requested,
+                // and the tab lists the player's request in place of the button.
                 Tap("_buttonGroup/toggleBtns[1]/uiItem");
                 Tap("ClanArtifactRequestStatusView(Clone)/_requestButton");
                 Assert.True(_game.RunUntil(() => Get<IViewManager>().IsViewActiveAndEnabled("AvailableArtifactPopup")));
-                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<AvailableArtifactItemView>().Any()));
-                Tap("AvailableArtifactPopup(Clone)/_closeButton");
-                Assert.True(_game.RunUntil(() => !Get<IViewManager>().IsViewActiveAndEnabled("AvailableArtifactPopup")));
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<AvailableArtifactItemView>().Any(r => r.Data != null)));
+                _game.RunFrames(20);
+                Assert.Equal("AvailableArtifactItemView(Clone)", Host.Scenes.Touch("AvailableArtifactItemView(Clone)"));
+                Tap("ArtifactRequestPopup(Clone)/_requestButton");
+                Assert.True(_game.RunUntil(() => clan.ArtifactRequests.Any(r => r.CharacterId == Me.Id)));
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ArtifactRequestItemView>().Length == 1
+                    && !Host.Scenes.Tappable().Any(t => t.Contains("/_requestButton "))));
 
                 // The raids tab: the clan's first boss opened.
                 Tap("_buttonGroup/toggleBtns[2]/uiItem");
