@@ -171,7 +171,9 @@ namespace GameServer
                 if (clan == null) return EnterClanChatFail.NotInClan;
                 if (Me(s).InClanChat) return EnterClanChatFail.AlreadyEntered;
                 Me(s).InClanChat = true;
-                return new EnterClanChatSuccess { Messages = clan.Chat.Skip(Math.Max(0, clan.Chat.Count - 50)).ToList() };
+                // The room's last messages, of those private ones the player's own.
+                var seen = clan.Chat.Where(c => c.RecipientId == null || c.RecipientId.Value == Me(s).Id || c.SenderId == Me(s).Id).ToList();
+                return new EnterClanChatSuccess { Messages = seen.Skip(Math.Max(0, seen.Count - 50)).ToList() };
             });
             On<LeaveClanChat>((s, m) =>
             {
@@ -414,7 +416,8 @@ namespace GameServer
             return new FinishClanBossSuccess { Reward = State.Give(character, new GameItem[] { new CoinsGameItem { Amount = damage } }) };
         }
 
-        /// <summary>Sent to every chat connection: of the room's clan members in the clan chat, of the recipient, or of everyone.</summary>
+        /// <summary>Sent to every chat connection: a private message (one with a recipient, in either room) to its recipient's
+        /// and the sender's, else of the room's clan members in the clan chat, or of everyone.</summary>
         private IMessage SendChatMessage(Session session, SendChatMessage message)
         {
             var character = Me(session);
@@ -426,8 +429,8 @@ namespace GameServer
             foreach (var target in ChatSessions())
             {
                 var to = target.Character;
-                if (message.Room == ChatRoom.Clan ? clan.Members.ContainsKey(to.Id) && to.InClanChat
-                    : message.RecipientId == null || to.Id == message.RecipientId.Value || to == character)
+                if (message.RecipientId != null ? to.Id == message.RecipientId.Value || to == character
+                    : message.Room != ChatRoom.Clan || clan.Members.ContainsKey(to.Id) && to.InClanChat)
                     Push(target, new ChatMessageReceived { Message = chat });
             }
             return new SendChatMessageSuccess();

@@ -277,7 +277,7 @@ namespace Client.Tests
             }
 
             [Fact]
-            public void ChatMessageIsSentAndShownAndAClanMatesIsReceived()
+            public void ChatMessageIsSentAndShownAClanMatesIsReceivedAndAPrivateReplyReachesHimAlone()
             {
                 var clan = App.ClanInfo == null ? CreateClan() : _game.Server.State.ClanOf(Me);
                 // Back to the map: the menu's world map, then the first quest's island, where the chat button shows
@@ -302,6 +302,22 @@ namespace Client.Tests
                 Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "hi back" }));
                 Assert.True(_game.RunUntil(() => Shown("hi back")));
                 Assert.True(Network.Chat.ChatClient.Instance.Active);
+
+                // The mate's message touched, its details' private chat: the reply goes to him alone, not to the clan.
+                var third = new OtherPlayer(_game);
+                Assert.IsType<JoinClanSuccess>(third.Ask(new JoinClan { ClanId = clan.Id }));
+                var thirdChat = new OtherPlayer(_game, third);
+                Assert.IsType<EnterClanChatSuccess>(thirdChat.Ask(new EnterClanChat()));
+                var rows = UnityEngine.Object.FindObjectsOfType<ChatMessageView>().Where(v => v.GetComponent<UnityEngine.Collider>().enabled).ToList();
+                Assert.Equal("ChatMessageView(Clone)", Host.Scenes.Touch("ChatMessageView(Clone)", rows.FindIndex(v => v.ChatMessage.Body == "hi back") + 1));
+                Tap("_privateChatBtn");
+                Assert.True(Host.Scenes.Type("_inputField", "psst"));
+                Tap("_sendButton/_uiItem");
+                Assert.True(_game.RunUntil(() => otherChat.Got<ChatMessageReceived>().Message.Body == "psst"));
+                Assert.Equal(other.Id, otherChat.Got<ChatMessageReceived>().Message.RecipientId);
+                _game.RunFrames(10);
+                thirdChat.Got<ChatMessageReceived>();
+                Assert.DoesNotContain(thirdChat.Received.OfType<ChatMessageReceived>(), m => m.Message.Body == "psst");
                 Tap("_closeBtn");
                 Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectOfType<ChatView>() == null));
             }
