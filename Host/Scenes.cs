@@ -273,21 +273,25 @@ namespace Host
                 SetField(slot, "_dropArea", slot.gameObject.AddComponent<SlotDropArea>());
             }
 
-            // The clan info's tabs (info, artifact requests, raids) in a layout that the requests' status view joins.
+            // The clan info's tabs (info, artifact requests, raids) in a layout that the requests' status view joins. The
+            // pages wake with the view (their parts join the context), and the group's first selection hides all but the info.
             var info = Prefab<ClanInfoView>("UI/View/Clans/ClanInfoView.prefab");
             info.gameObject.AddComponent<tk2dUILayout>();
-            Tabs(info.gameObject.AddComponent<TabsController>(), (tk2dUIToggleButtonGroup)GetField(info, "_buttonGroup"),
-                new[] { (Component)GetField(info, "_clanInfoContent"), (Component)GetField(info, "_clanRequestsContent"), info.transform.Find("_clanRaidsContent").GetComponent<ClanRaidsContent>() });
+            var pages = new[] { (Component)GetField(info, "_clanInfoContent"), (Component)GetField(info, "_clanRequestsContent"), info.transform.Find("_clanRaidsContent").GetComponent<ClanRaidsContent>() };
+            Tabs(info.gameObject.AddComponent<TabsController>(), (tk2dUIToggleButtonGroup)GetField(info, "_buttonGroup"), pages);
+            foreach (var page in pages) page.gameObject.SetActive(true);
 
             // The rating's five stars.
             var rating = GetField(Prefab<RateUsPopupView>("UI/Popups/RateUsPopup.prefab"), "_ratingControl");
             var stars = (tk2dUIItem[])GetField(rating, "_stars");
             SetField(rating, "_stars", stars.Concat(new[] { 3, 4 }.Select(i => ((Component)rating).transform.Find("_stars[" + i + "]").GetComponent<tk2dUIItem>())).ToArray());
 
-            // The chat's clan and private panels are the chat view's.
+            // The chat's clan and private panels are the chat view's, each shown by its tab (clan first).
             var chat = Prefab<ChatView>("DefaultResources/Prefabs/UI/Chat/ChatView.prefab");
             Link(GetField(chat, "_clanChatView"), "_chatView", chat);
             Link(GetField(chat, "_privateChatView"), "_chatView", chat);
+            Tabs(chat.gameObject.AddComponent<TabsController>(), chat.TabsButtonGroup,
+                new[] { (Component)GetField(chat, "_clanChatView"), (Component)GetField(chat, "_privateChatView") });
 
             // The loader's tips: those the language has.
             SetField(GetField(GetField(Prefab<SceneLoader>("Prefabs/SceneLoader"), "_doorLoaderView"), "_tipsView"), "_tipIdList", new List<int> { 0, 1, 2 });

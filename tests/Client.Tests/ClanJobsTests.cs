@@ -7,10 +7,8 @@ using Common.Models.Clans;
 using Core.Services.Domain;
 using GameServer;
 using Gui.Views.Popup.ArtifactRequestPopup;
-using Gui.Views.Popup.ArtifactRequestPopup.Domain;
 using Gui.Views.Screens.Chat;
-using Gui.Views.Screens.Chat.Domain;
-using Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest.Signals;
+using Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.Domain;
 using Minonix.Client.Battle.Game;
@@ -41,9 +39,7 @@ using Motor.Shared;
 using Motor.Shared.Enums;
 using UnityEngine.SceneManagement;
 using Xunit;
-using ChatSignals = global::Core.Services.Chat.ChatSignals;
 using ClientBossSettings = Minonix.Client.Core.BossSettings.BossSettings;
-using IChatService = global::Core.Services.IChatService;
 
 namespace Client.Tests
 {
@@ -70,6 +66,24 @@ namespace Client.Tests
         protected Character Me
         {
             get { return _game.Server.State.FindCharacter(App.UserData.CharacterId); }
+        }
+
+        protected void Tap(string name)
+        {
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap(name)), name + " not among: " + string.Join("; ", Host.Scenes.Tappable().Take(60)));
+        }
+
+        /// <summary>The map's clan button, then the new clan's name typed, its open entry picked and created.</summary>
+        protected Clan CreateClan()
+        {
+            Tap("ClanButton/_uiItem");
+            Assert.True(_game.RunUntil(() => Host.Scenes.Type("_nameInputField", "Clan " + _game.Server.State.Clans.Count)));
+            _game.RunFrames(5);
+            Tap("_entryPicker/_nextItemBtn");
+            _game.RunFrames(5);
+            Tap("_createButton");
+            Assert.True(_game.RunUntil(() => App.ClanInfo != null));
+            return _game.Server.State.ClanOf(Me);
         }
 
         /// <summary>The player's own clan (created as its leader when he has none) with another player in it.</summary>
@@ -215,27 +229,24 @@ namespace Client.Tests
 
 
         [Fact]
-        public void ClanArtifactIsAskedForAndVotedFor()
+        public void AClanMatesArtifactRequestIsVotedForOnTheRequestsTab()
         {
             var other = OwnClanWithOther();
             var clan = _game.Server.State.ClanOf(Me);
-
-            Get<IViewManager>().CloseAllViews(true);
-            Get<IViewManager>().AddView("ArtifactRequestPopup", new AvailableArtifactItemInfo { Artifact = Get<ISettings>().BaseArtifacts[1] });
-            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_requestButton")));
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == Me.Id)));
-            var mine = clan.ArtifactRequests.Single(r => r.CharacterId == Me.Id);
-
-            Assert.IsType<VoteForClanArtifactSuccess>(other.Ask(new VoteForClanArtifact { RequestId = mine.Id }));
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Single(r => r.Id == mine.Id).VotesReceived == 1));
-
             Assert.IsType<AskClanArtifactSuccess>(other.Ask(new AskClanArtifact { ArtifactId = 2 }));
-            Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactRequests.Any(r => r.CharacterId == other.Id)));
-            var theirs = App.ClanInfo.ArtifactRequests.Single(r => r.CharacterId == other.Id);
-            Get<VoteForArtifactSignal>().Dispatch(theirs.Id);
+            var theirs = clan.ArtifactRequests.Single(r => r.CharacterId == other.Id);
+
+            // The map's clan button, the requests tab: the mate's request is listed with its gift button, which votes.
+            Get<IViewManager>().CloseAllViews(true);
+            Tap("ClanButton/_uiItem");
+            Tap("_buttonGroup/toggleBtns[1]/uiItem");
+            Tap("ArtifactRequestItemView(Clone)/_giftButton");
             Assert.True(_game.RunUntil(() => App.ClanInfo.ArtifactVotes.Any(v => v.RequestId == theirs.Id)));
-            Assert.Equal(1, clan.ArtifactRequests.Single(r => r.Id == theirs.Id).VotesReceived);
+            Assert.Equal(1, theirs.VotesReceived);
             Assert.True(_game.RunUntil(() => other.Got<VoteForClanArtifactNotification>() != null));
+            Assert.DoesNotContain(Host.Scenes.Tappable(), t => t.Contains("/_giftButton "));
+            var screens = Get<INavigationService>();
+            screens.Navigate(screens.GetScreen<Minonix.Client.Gui.Views.Screens.MapScreenView>());
         }
 
         [Fact]
@@ -254,43 +265,67 @@ namespace Client.Tests
         }
 
         /// <summary>
-        /// On a started game of their own: the clan boss fight (job 31) leaves the map for the
-        /// battle, and the chat (job 32) stays joined as the first player of a game that later
-        /// takes another profile.
+        /// On a started game of their own, a player to whom the clans are open: the clan boss fight
+        /// (job 31) leaves the map for the battle, and the chat (job 32) is used from the map.
         /// </summary>
-        public class OwnGame : ClanGame, IClassFixture<StartedGame>
+        public class OwnGame : ClanGame, IClassFixture<MapPlayer>
         {
-            public OwnGame(StartedGame game) : base(game)
+            public OwnGame(MapPlayer game) : base(game)
             {
+                // The map's popups put away at the start have left the screen.
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<AbstractView>().Length == 0));
             }
 
             [Fact]
-            public void ChatCarriesGeneralClanAndPrivateMessages()
+            public void ChatMessageIsSentAndShownAClanMatesIsReceivedAndAPrivateReplyReachesHimAlone()
             {
-                Assert.True(Me.Saw("JoinChat"));
-                var other = OwnClanWithOther();
-                var chat = Get<IChatService>();
-                var received = new List<Motor.Protocol.Messages.ChatMessage>();
-                Get<ChatSignals.MessageRecievedSignal>().AddListener(received.Add);
-                Assert.True(_game.RunUntil(() => Get<IClanModel>().InClanChatNow));
+                var clan = App.ClanInfo == null ? CreateClan() : _game.Server.State.ClanOf(Me);
+                // Back to the map: the menu's world map, then the first quest's island, where the chat button shows
+                // (with the day's reward not yet taken, which is collected first).
+                Tap("_mapButton");
+                Tap("_quests[0]/_uiItem");
+                if (App.UserInfo.UserDailyReward != null)
+                    Assert.True(_game.RunUntil(() => Get<IViewManager>().IsViewActiveAndEnabled("DailyRewardPopup") && Host.Scenes.Tap("_collectButton"), 40));
+                Assert.True(_game.RunUntil(() => Get<IViewManager>().GetCountViews() == 0));
+                Tap("ChatButton/_uiItem");
+                _game.RunFrames(5);
+                Assert.True(Host.Scenes.Type("_inputField", "hello clan"));
+                Tap("_sendButton/_uiItem");
+                Assert.True(_game.RunUntil(() => Shown("hello clan")));
+                Assert.Contains(clan.Chat, m => m.Body == "hello clan" && m.SenderId == Me.Id);
 
-                var sent = false;
-                chat.SendMessage(ChatType.Global, null, "hello all", () => sent = true);
-                Assert.True(_game.RunUntil(() => sent && chat.GetMessages(ChatType.Global).Any(m => m.Body == "hello all" && m.IsUser)));
-
+                // A clan mate on his own chat connection writes to the clan: the chat shows it, its session still open.
+                var other = new OtherPlayer(_game);
+                Assert.IsType<JoinClanSuccess>(other.Ask(new JoinClan { ClanId = clan.Id }));
                 var otherChat = new OtherPlayer(_game, other);
                 Assert.IsType<EnterClanChatSuccess>(otherChat.Ask(new EnterClanChat()));
-                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "clan hi" }));
-                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Global, RecipientId = Me.Id, Body = "psst" }));
-                Assert.True(_game.RunUntil(() => received.Count == 3));
-                Assert.Contains(chat.GetMessages(ChatType.Clan), m => m.Body == "clan hi" && m.SenderId == other.Id);
-                Assert.Contains(chat.GetMessages(ChatType.Private), m => m.Body == "psst");
+                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "hi back" }));
+                Assert.True(_game.RunUntil(() => Shown("hi back")));
+                Assert.True(Network.Chat.ChatClient.Instance.Active);
 
-                chat.LeaveClanChat();
-                Assert.True(_game.RunUntil(() => !Get<IClanModel>().InClanChatNow));
-                Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, Body = "gone?" }));
-                _game.RunFrames(20);
-                Assert.Equal(3, received.Count);
+                // The mate's message touched, its details' private chat: the reply goes to him alone, not to the clan.
+                var third = new OtherPlayer(_game);
+                Assert.IsType<JoinClanSuccess>(third.Ask(new JoinClan { ClanId = clan.Id }));
+                var thirdChat = new OtherPlayer(_game, third);
+                Assert.IsType<EnterClanChatSuccess>(thirdChat.Ask(new EnterClanChat()));
+                var rows = UnityEngine.Object.FindObjectsOfType<ChatMessageView>().Where(v => v.GetComponent<UnityEngine.Collider>().enabled).ToList();
+                Assert.Equal("ChatMessageView(Clone)", Host.Scenes.Touch("ChatMessageView(Clone)", rows.FindIndex(v => v.ChatMessage.Body == "hi back") + 1));
+                Tap("_privateChatBtn");
+                Assert.True(Host.Scenes.Type("_inputField", "psst"));
+                Tap("_sendButton/_uiItem");
+                Assert.True(_game.RunUntil(() => otherChat.Got<ChatMessageReceived>().Message.Body == "psst"));
+                Assert.Equal(other.Id, otherChat.Got<ChatMessageReceived>().Message.RecipientId);
+                _game.RunFrames(10);
+                thirdChat.Got<ChatMessageReceived>();
+                Assert.DoesNotContain(thirdChat.Received.OfType<ChatMessageReceived>(), m => m.Message.Body == "psst");
+                Tap("_closeBtn");
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectOfType<ChatView>() == null));
+            }
+
+            /// <summary>A row of the chat's list shows the message.</summary>
+            private static bool Shown(string body)
+            {
+                return UnityEngine.Object.FindObjectsOfType<ChatMessageView>().Any(v => v.ChatMessage != null && v.ChatMessage.Body == body);
             }
 
             [Fact]
@@ -336,8 +371,9 @@ namespace Client.Tests
                     Assert.Contains(_game.Server.State.ClanOf(Me).KilledBosses, k => k.BossId == boss.BaseId);
                     Assert.Equal(coins + hp, App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins));
                     Assert.True(BackToTheMap());
-                    // The map shows the returning player the day's reward first; it is collected.
-                    Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup") && Host.Scenes.Tap("_collectButton"), 40));
+                    // The map shows the returning player the day's reward first (when not yet taken); it is collected.
+                    if (App.UserInfo.UserDailyReward != null)
+                        Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup") && Host.Scenes.Tap("_collectButton"), 40));
                     Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DefeatClanBossRewardPopup"), 40));
                     coins = App.UserInfo.Wallet.GetCurrencyValue(CurrencyType.Coins);
                     _game.RunFrames(1);
@@ -425,38 +461,25 @@ namespace Client.Tests
                 _game.RunFrames(5);
             }
 
-            private void Tap(string name)
-            {
-                Assert.True(_game.RunUntil(() => Host.Scenes.Tap(name)), name + " not among: " + string.Join("; ", Host.Scenes.Tappable().Take(60)));
-            }
-
-            /// <summary>The map's clan button, then the new clan's name typed, its open entry picked and created.</summary>
-            private Clan CreateClan()
-            {
-                Tap("ClanButton/_uiItem");
-                Assert.True(_game.RunUntil(() => Host.Scenes.Type("_nameInputField", "Clan " + _game.Server.State.Clans.Count)));
-                _game.RunFrames(5);
-                Tap("_entryPicker/_nextItemBtn");
-                _game.RunFrames(5);
-                Tap("_createButton");
-                Assert.True(_game.RunUntil(() => App.ClanInfo != null));
-                return _game.Server.State.ClanOf(Me);
-            }
-
             [Fact]
-            public void ClanIsCreatedFromTheMapsClanButtonAndOnItsTabsArtifactsAreOfferedAndItsBossOpened()
+            public void ClanIsCreatedFromTheMapsClanButtonAndOnItsTabsAnArtifactIsRequestedAndItsBossOpened()
             {
                 var clan = CreateClan();
                 Assert.Equal(ClanRights.Leader, clan.Members[Me.Id]);
                 Assert.Equal(ClanEntry.Opened, clan.EntryType);
 
-                // The requests tab's request button offers the artifacts to ask for.
+                // The requests tab's request button offers the artifacts to ask for; the first one touched is requested,
+                // and the tab lists the player's request in place of the button.
                 Tap("_buttonGroup/toggleBtns[1]/uiItem");
                 Tap("ClanArtifactRequestStatusView(Clone)/_requestButton");
                 Assert.True(_game.RunUntil(() => Get<IViewManager>().IsViewActiveAndEnabled("AvailableArtifactPopup")));
-                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<AvailableArtifactItemView>().Any()));
-                Tap("AvailableArtifactPopup(Clone)/_closeButton");
-                Assert.True(_game.RunUntil(() => !Get<IViewManager>().IsViewActiveAndEnabled("AvailableArtifactPopup")));
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<AvailableArtifactItemView>().Any(r => r.Data != null)));
+                _game.RunFrames(20);
+                Assert.Equal("AvailableArtifactItemView(Clone)", Host.Scenes.Touch("AvailableArtifactItemView(Clone)"));
+                Tap("ArtifactRequestPopup(Clone)/_requestButton");
+                Assert.True(_game.RunUntil(() => clan.ArtifactRequests.Any(r => r.CharacterId == Me.Id)));
+                Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<ArtifactRequestItemView>().Length == 1
+                    && !Host.Scenes.Tappable().Any(t => t.Contains("/_requestButton "))));
 
                 // The raids tab: the clan's first boss opened.
                 Tap("_buttonGroup/toggleBtns[2]/uiItem");
