@@ -57,7 +57,7 @@ namespace Host
                 match(1, 3, 2, 3), guardian(227, 0), match(0, 0, 1, 0), guardian(233, 2),
                 Step(Session1 + "Battle.Steps.WaitForWinStep"), Step(Session1 + "Battle.ShowFirstWinStep", "WindowPosition", DialoguePlayer.WindowNpcPosition.Middle));
 
-            Frames("Dialogues/03_Battle", 9);
+            Frames("Dialogues/03_Battle", 11);
             var second = Tutorial(Session3 + "Battle.SessionThreeBattleTutorial",
                 Step(Session3 + "Battle.Steps.StartBattleStep"), Step("StartDialogStep", "DialoguePath", "Dialogues/03_Battle"),
                 match(3, 2, 4, 2), guardian(115, 0), match(2, 4, 3, 4),

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -9,6 +10,7 @@ using Minonix.Client.Battle.Type;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Popup.StartMission;
 using Motor.Protocol.Messages;
+using Motor.Shared.Enums;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -31,10 +33,12 @@ namespace Client.Tests
         }
 
         private readonly StartedGame _game;
+        private readonly GuidedBattle _play;
 
         public TutorialJobsTests(NewPlayer game)
         {
             _game = game;
+            _play = new GuidedBattle(game);
         }
 
         [Fact]
@@ -44,22 +48,13 @@ namespace Client.Tests
             var views = _game.Injector.GetInstance<IViewManager>();
 
             // The map's tutorial points at the first mission's marker; its popup's dialogue goes on, then Play.
-            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 30), "the map's tutorial begins");
-            _game.RunFrames(10);
-            Assert.True(Host.Scenes.Tap("QuestMarker(Clone)/_uiItem"));
-            StartMissionPopup popup = null;
-            Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && popup.IsActiveNow && !popup.IsDisable));
-            _game.RunFrames(10);
-            Assert.True(Host.Scenes.Tap("_nextFrameButton"));
-            _game.RunFrames(10);
-            Assert.True(Host.Scenes.Tap("_playButton"));
-            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 30));
+            _play.PlayTheMarkedMission("QuestMarker(Clone)/_uiItem", true);
             Assert.True(character.Saw("StartMission"));
             Assert.Contains(((int)TutorialGroup.SessionOne).ToString(), character.Profile.TutorialProgress.Split(','));
 
             // The tutorial's board and cards: two guardians in hand, one on the field.
-            Assert.True(_game.RunUntil(() => MyTurn(), 60), "the player's first turn");
-            Assert.Equal("H R B Y H R B Y", Colours(0));
+            Assert.True(_game.RunUntil(() => _play.MyTurn(), 60), "the player's first turn");
+            Assert.Equal("H R B Y H R B Y", _play.Colours(0));
             var left = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Left);
             Assert.Equal(new[] { 227, 233 }, left.Player.HandCards.Where(c => c != null).Select(c => c.GameCard.Unit.BaseId).ToArray());
             Assert.Equal(115, left.Units[1].Model.GameUnit.BaseId);
@@ -67,31 +62,118 @@ namespace Client.Tests
             // The guided swaps, each a match; the computer's scripted swaps between them match too.
             var swaps = new List<SwapResult>();
             BattleGame.Instance.StoneBoardController.Swapped += (p1, p2, result) => swaps.Add(result);
-            Swap(3, 1);
-            Assert.True(_game.RunUntil(() => !MyTurn(), 20) && _game.RunUntil(() => MyTurn(), 60), "the computer's turn");
-            PlayGuardian(227, 0);
-            Swap(0, 0);
-            Assert.True(_game.RunUntil(() => !MyTurn(), 20) && _game.RunUntil(() => MyTurn(), 60), "the computer's turn");
-            PlayGuardian(233, 2);
+            _play.Swap(3, 1);
+            Assert.True(_game.RunUntil(() => !_play.MyTurn(), 20) && _game.RunUntil(() => _play.MyTurn(), 60), "the computer's turn");
+            _play.PlayGuardian(227, 0);
+            _play.Swap(0, 0);
+            Assert.True(_game.RunUntil(() => !_play.MyTurn(), 20) && _game.RunUntil(() => _play.MyTurn(), 60), "the computer's turn");
+            _play.PlayGuardian(233, 2);
             Assert.Equal(Enumerable.Repeat(SwapResult.Valid, 4), swaps);
 
-            // Free moves until the enemy champion falls.
-            var battle = BattleGame.Instance;
-            while (!battle.BattleEnd)
-            {
-                Assert.True(_game.RunUntil(() => battle.BattleEnd || MyTurn(), 60), "the player's turn");
-                if (!battle.BattleEnd)
-                {
-                    AnyMatch();
-                    Assert.True(_game.RunUntil(() => battle.BattleEnd || !MyTurn(), 20), "the swap ends the turn");
-                }
-            }
+            _play.FreeMovesToTheWin();
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
             Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.StartFirstMission).ToString())));
             Assert.True(character.Saw("FinishMission"));
         }
+    }
 
-        private static bool MyTurn()
+    /// <summary>
+    /// A returning player who won the first tutorial mission (its progress and reward on the server): the map's tutorial
+    /// points at the second mission, whose battle is the second tutorial's.
+    /// </summary>
+    public class SecondTutorialMissionTests : IClassFixture<SecondTutorialMissionTests.AfterFirstMission>
+    {
+        public class AfterFirstMission : StartedGame
+        {
+            public AfterFirstMission() : base(profile =>
+            {
+                profile.TutorialProgress = string.Join(",", (int)TutorialGroup.SessionOne, (int)TutorialGroup.StartFirstMission);
+                profile.CompletedMissions = new List<CompletedMission> { new CompletedMission { Id = 1001, Stars = MissionStar.First } };
+                profile.CurrentMissions = new List<int> { 1002 };
+                profile.Units.Add(new UserUnit { BaseId = 322, Evolve = 1, Level = 1 });
+                profile.Spells.Add(new UserSpell { BaseId = 47, Evolve = 1 });
+            })
+            {
+            }
+        }
+
+        private readonly StartedGame _game;
+        private readonly GuidedBattle _play;
+
+        public SecondTutorialMissionTests(AfterFirstMission game)
+        {
+            _game = game;
+            _play = new GuidedBattle(game);
+        }
+
+        [Fact]
+        public void TheSecondMissionIsTheSecondTutorialBattleOnItsBoardWithTheFirstMissionsReward()
+        {
+            var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
+            var views = _game.Injector.GetInstance<IViewManager>();
+
+            // The map's tutorial points at the second mission's marker, then at Play.
+            _play.PlayTheMarkedMission("QuestMarker(Clone)/_uiItem 2", false);
+            Assert.True(character.Saw("StartMission"));
+
+            // Its board and cards: the deck of the four tutorial guardians, a guardian and the first mission's spell in hand,
+            // a guardian on the field.
+            Assert.True(_game.RunUntil(() => _play.MyTurn(), 60), "the player's first turn");
+            Assert.Equal("Y G G R G B Y G", _play.Colours(0));
+            var left = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Left);
+            Assert.Equal(new[] { "115", "s47" }, left.Player.HandCards.Where(c => c != null).Select(c => c.GameCard.Unit != null ? c.GameCard.Unit.BaseId.ToString() : "s" + c.GameCard.Spell.BaseId).OrderBy(x => x).ToArray());
+            Assert.Equal(227, left.Units[1].Model.GameUnit.BaseId);
+
+            // The guided swaps and cards; the computer's scripted swaps between them match too.
+            var swaps = new List<SwapResult>();
+            BattleGame.Instance.StoneBoardController.Swapped += (p1, p2, result) => swaps.Add(result);
+            _play.Swap(2, 3);
+            Assert.True(_game.RunUntil(() => !_play.MyTurn(), 20) && _game.RunUntil(() => _play.MyTurn(), 60), "the computer's turn");
+            _play.PlayGuardian(115, 0);
+            _play.Swap(4, 2);
+            Assert.True(_game.RunUntil(() => !_play.MyTurn(), 20) && _game.RunUntil(() => _play.MyTurn(), 60), "the computer's turn");
+            // The spell pulled up out of the hand, then the enemy guardian it points at touched.
+            var spell = left.Player.HandCards.First(c => c != null && c.GameCard.Spell != null && c.GameCard.Spell.BaseId == 47);
+            Assert.True(_game.RunUntil(() => spell.IsCharged, 10), "the spell is charged");
+            var point = UnityEngine.Camera.main.WorldToScreenPoint(spell.Transform.position);
+            Host.Scenes.Drag(point.x, point.y, point.x, point.y + 250);
+            _game.RunFrames(30);
+            var right = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right);
+            var hp = right.Units[1].Model.CurrentHp;
+            Assert.Equal("RightUnit 1", Host.Scenes.Touch("RightUnit 1"));
+            Assert.True(_game.RunUntil(() => right.Units[1] == null || right.Units[1].Model.CurrentHp < hp, 10), "the spell hits");
+            _play.NextFrame();
+            _play.Swap(3, 3);
+            Assert.Equal(Enumerable.Repeat(SwapResult.Valid, 5), swaps);
+
+            _play.FreeMovesToTheWin();
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
+            Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.StartSecondMission).ToString())));
+            // The guide's frames show the rewards one by one, then Continue goes back to the map.
+            for (var i = 0; i < 3; i++)
+            {
+                _play.NextFrame();
+            }
+            // Continue takes the tap once the popup's buttons have shown.
+            _game.RunUntil(() => false, 3);
+            Assert.True(Host.Scenes.Tap("_continueButton"));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60));
+        }
+    }
+
+    /// <summary>
+    /// A tutorial battle as the player plays it: the board as the Host prints it, swaps and cards by the finger.
+    /// </summary>
+    internal class GuidedBattle
+    {
+        private readonly StartedGame _game;
+
+        public GuidedBattle(StartedGame game)
+        {
+            _game = game;
+        }
+
+        public bool MyTurn()
         {
             var battle = BattleGame.Instance;
             return battle != null && battle.IsInited && battle.State == BattleState.Wait && battle.CurrentPlayer != null
@@ -102,7 +184,7 @@ namespace Client.Tests
         /// <summary>
         /// The stone board as the Host prints it: each row's colours and each stone's screen point.
         /// </summary>
-        private static string Colours(int row)
+        public string Colours(int row)
         {
             return string.Join(" ", Regex.Matches(Host.Scenes.Board()[row], @"(\w)\(").Select(m => m.Groups[1].Value));
         }
@@ -116,7 +198,7 @@ namespace Client.Tests
         /// <summary>
         /// The stone at (row, col + 1) dragged onto its left neighbour.
         /// </summary>
-        private void Swap(int row, int col)
+        public void Swap(int row, int col)
         {
             Assert.True(_game.RunUntil(() => MyTurn(), 20), "the board takes the finger");
             // As a player looks at the board a moment.
@@ -130,9 +212,57 @@ namespace Client.Tests
         }
 
         /// <summary>
+        /// Free moves, swaps that match, until the enemy champion falls.
+        /// </summary>
+        public void FreeMovesToTheWin()
+        {
+            var battle = BattleGame.Instance;
+            while (!battle.BattleEnd)
+            {
+                Assert.True(_game.RunUntil(() => battle.BattleEnd || MyTurn(), 60), "the player's turn");
+                if (!battle.BattleEnd)
+                {
+                    AnyMatch();
+                    Assert.True(_game.RunUntil(() => battle.BattleEnd || !MyTurn(), 20), "the swap ends the turn");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The map's tutorial begins; the marker it points at is tapped, its popup's dialogue (if it has one) goes on, then Play.
+        /// </summary>
+        public void PlayTheMarkedMission(string marker, bool dialogue)
+        {
+            var views = _game.Injector.GetInstance<IViewManager>();
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 30), "the map's tutorial begins");
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap(marker));
+            StartMissionPopup popup = null;
+            Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && popup.IsActiveNow && !popup.IsDisable));
+            _game.RunFrames(10);
+            if (dialogue)
+            {
+                Assert.True(Host.Scenes.Tap("_nextFrameButton"));
+                _game.RunFrames(10);
+            }
+            Assert.True(Host.Scenes.Tap("_playButton"));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 30));
+        }
+
+        /// <summary>
+        /// The guide's dialogue tapped on once it takes the tap.
+        /// </summary>
+        public void NextFrame()
+        {
+            Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectsOfType<tk2dUIItem>().Any(x => x.name == "_nextFrameButton" && x.enabled && x.gameObject.activeInHierarchy), 20), "the guide's dialogue takes the tap");
+            Assert.True(Host.Scenes.Tap("_nextFrameButton"));
+            _game.RunFrames(5);
+        }
+
+        /// <summary>
         /// A swap of two neighbours, in a row or a column, that the player sees makes a line of three on the printed board.
         /// </summary>
-        private void AnyMatch()
+        public void AnyMatch()
         {
             var board = Enumerable.Range(0, 5).Select(r => Colours(r).Split(' ')).ToArray();
             for (var r = 0; r < board.Length; r++)
@@ -167,11 +297,12 @@ namespace Client.Tests
         /// <summary>
         /// The tutorial's charged guardian card pulled up out of the hand, then its cell touched.
         /// </summary>
-        private void PlayGuardian(int baseId, int cell)
+        public void PlayGuardian(int baseId, int cell)
         {
             var left = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Left);
-            Assert.True(_game.RunUntil(() => left.Player.HandCards.Any(c => c != null && c.GameCard.Unit.BaseId == baseId && c.IsCharged), 10), "the card is charged");
-            var card = left.Player.HandCards.First(c => c != null && c.GameCard.Unit.BaseId == baseId);
+            Assert.True(_game.RunUntil(() => left.Player.HandCards.Any(c => c != null && c.GameCard.Unit != null && c.GameCard.Unit.BaseId == baseId && c.IsCharged)
+                && !BattleGame.Instance.CardManager.EffectManager.IsProcessing, 10), "the card is charged");
+            var card = left.Player.HandCards.First(c => c != null && c.GameCard.Unit != null && c.GameCard.Unit.BaseId == baseId);
             var point = UnityEngine.Camera.main.WorldToScreenPoint(card.Transform.position);
             Host.Scenes.Drag(point.x, point.y, point.x, point.y + 250);
             Assert.True(_game.RunUntil(() => left.Cells[cell].gameObject.activeSelf, 5), "the free cells light up");
