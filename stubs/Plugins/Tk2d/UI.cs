@@ -351,6 +351,13 @@ public class tk2dUIMask : MonoBehaviour
 
 public class tk2dUIDragItem : tk2dUIBaseItemControl
 {
+	/// <summary>A finger held down on the item drags it: its touch follows the pointer.</summary>
+	protected virtual void OnMouseDrag()
+	{
+		uiItem.Touch = new tk2dUITouch { position = Input.mousePosition };
+		UpdateBtnPosition();
+	}
+
 	protected virtual void UpdateBtnPosition()
 	{
 		transform.position = CalculateNewPos();
