@@ -95,6 +95,8 @@ namespace Host
                     EngineLoop.CreateRoot("ScreenBase", typeof(ScreenBaseHelper));
                     EngineLoop.CreateRoot("MapSceneController", typeof(MapSceneController));
                     EngineLoop.CreateRoot("MapTutorials", typeof(MapTutorialsMaker));
+                    // The back key's listener, which the map's screens and popups hear.
+                    EngineLoop.CreateRoot("EventController", typeof(EventController));
                     break;
                 case "Battle":
                     BattleTutorials(EngineLoop.CreateRoot("BattleGame", BattleValues, typeof(BattleGameView), typeof(BattleGame)).GetComponent<BattleGame>());
