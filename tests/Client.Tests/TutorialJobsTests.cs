@@ -8,6 +8,7 @@ using Minonix.Client.Battle;
 using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Gui.Services;
+using Minonix.Client.Gui.Views.ChestReward;
 using Minonix.Client.Gui.Views.Popup.StartMission;
 using Motor.Protocol.Messages;
 using Motor.Shared.Enums;
@@ -158,6 +159,81 @@ namespace Client.Tests
             _game.RunUntil(() => false, 3);
             Assert.True(Host.Scenes.Tap("_continueButton"));
             Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60));
+        }
+    }
+
+    /// <summary>
+    /// A returning player who won both tutorial missions: the map's tutorials lead on to the base tutorial's end.
+    /// </summary>
+    public class BaseTutorialTests : IClassFixture<BaseTutorialTests.AfterSecondMission>
+    {
+        public class AfterSecondMission : StartedGame
+        {
+            public AfterSecondMission() : base(profile =>
+            {
+                profile.TutorialProgress = string.Join(",", new[] { TutorialGroup.SessionOne, TutorialGroup.StartFirstMission, TutorialGroup.SessionThree, TutorialGroup.StartSecondMission }.Cast<int>());
+                profile.CompletedMissions = new[] { 1001, 1002 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
+                profile.CurrentMissions = new List<int> { 1003 };
+                profile.Units.Add(new UserUnit { BaseId = 322, Evolve = 1, Level = 1 });
+                profile.Spells.Add(new UserSpell { BaseId = 47, Evolve = 1 });
+                profile.Spells.Add(new UserSpell { BaseId = 3, Evolve = 1 });
+            })
+            {
+            }
+        }
+
+        private readonly StartedGame _game;
+
+        public BaseTutorialTests(AfterSecondMission game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void TheMapsTutorialsLeadOnToTheBaseTutorialsEndAndTheNextStartShowsTheDailyRewardAndTheChestWithoutThemAgain()
+        {
+            var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
+            var views = _game.Injector.GetInstance<IViewManager>();
+
+            // The world map's tutorial points at the first quest, the chest's at the chest.
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_quests[0]/_uiItem"), 20), "the world map's tutorial points at the first quest");
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_chestBtn"), 20), "the chest's tutorial points at the chest");
+            // The chest opens; a touch on the screen after its reward brings the day's reward, collected.
+            _game.RunUntil(() => false, 4);
+            Assert.True(Host.Scenes.Tap("_chestView/_background"));
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 10), "the day's reward shows");
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_collectButton"));
+            Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DailyRewardPopup"), 10), "the day's reward is collected");
+
+            // The last one points at the next mission, then at Play: the base tutorial is complete.
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("QuestMarker(Clone)/_uiItem 3"));
+            StartMissionPopup popup = null;
+            Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && popup.IsActiveNow && !popup.IsDisable));
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("_playButton"));
+            Assert.True(_game.RunUntil(() => character.Saw("CompleteTutorial") && character.Profile.TutorialCompleted, 20));
+            Assert.Contains(((int)TutorialGroup.EnterToFirstBattle).ToString(), character.Profile.TutorialProgress.Split(','));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 30));
+
+            // The next day's start of the same device: the day's reward and the chest, and no base tutorial again.
+            var progress = character.Profile.TutorialProgress;
+            lock (_game.Server.State)
+            {
+                character.DailyChestDate = DateTime.UtcNow.Date.AddDays(-1);
+            }
+            _game.Server.PushNow(character.Id, new Bye { Reason = Bye.ByeReason.NewSessionOpened });
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Auth"));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_retryButton")));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60));
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 20), "the day's reward shows");
+            var chest = UnityEngine.Object.FindObjectOfType<ChestView>();
+            Assert.True(chest.transform.parent.parent.gameObject.activeInHierarchy, "the map's chest shows");
+            Assert.Equal(progress, character.Profile.TutorialProgress);
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_collectButton"));
+            Assert.True(_game.RunUntil(() => views.GetCountViews() == 0, 10), "the day's reward is collected");
         }
     }
 
