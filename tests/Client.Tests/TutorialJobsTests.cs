@@ -75,6 +75,9 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
             Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.StartFirstMission).ToString())));
             Assert.True(character.Saw("FinishMission"));
+            // Its reward is the second tutorial battle's guardian and spell.
+            Assert.Contains(character.Profile.Units, x => x.BaseId == 322);
+            Assert.Contains(character.Profile.Spells, x => x.BaseId == 47);
         }
     }
 
