@@ -271,6 +271,11 @@ namespace Host
                 var slot = (ChampionSelectorItem)GetField(selector, "_itemPrefab");
                 SetField(slot, "_dropArea", slot.gameObject.AddComponent<SlotDropArea>());
             }
+            // The screen's slots a page (a slot wide) apart above the pool, from its left: the tk2d stand-in's area
+            // doesn't move its content to the page, so all of them show.
+            var area = (tk2dUIScrollableArea)GetField(GetField(champions, "_championSelector"), "_scrollableArea");
+            area.BackgroundLayoutItem.SetBounds(new Vector3(0f, -3f, 0f), new Vector3(3f, 0f, 0f));
+            area.contentContainer.transform.localPosition = new Vector3(-7.5f, 4.5f, 0f);
 
             // The clan info's tabs (info, artifact requests, raids) in a layout that the requests' status view joins.
             var info = Prefab<ClanInfoView>("UI/View/Clans/ClanInfoView.prefab");

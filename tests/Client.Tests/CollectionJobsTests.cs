@@ -15,6 +15,8 @@ using Minonix.Client.Gui.Views.Popup.NotEnoughResources;
 using Minonix.Client.Gui.Views.Popup.PopupVO;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Views.Screens.Pvp;
+using Minonix.Client.Gui.Views.Screens.SelectChampion;
+using Minonix.Client.Gui.Views.SelectChampion;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Filters.Strategies;
 using Minonix.Client.Gui.Views.New.DeckBuilder.Sorting;
@@ -214,49 +216,67 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ChampionSwapTakesItsPriceAndABoughtSlotIsAdded()
+        public void AChampionDraggedOntoTheCurrentOnesSlotTakesItAndASlotIsBoughtForItsPrice()
         {
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var views = _game.Injector.GetInstance<IViewManager>();
             var champions = App.UserInfo.UserChampions;
-            var price = App.Settings.GameSettings.ChampionChangePrice;
             var oldChampion = champions.CurrentChampion.BaseId;
             var newChampion = champions.Champions.Keys.First(id => champions.Champions[id].UserChampion.UserChampionSlot == null);
-            // The slot was swapped a moment ago, so this swap is not free.
-            lock (_game.Server.State)
-                Profile.ChampionSlots.Single(x => x.ChampionId == oldChampion).FreeSwapTimeStamp = DateTime.UtcNow;
-            Grant(CurrencyType.Gems, price);
-            var gems = Wallet(CurrencyType.Gems);
-            var serverGems = Profile.Gems;
+            var screen = navigation.GetScreen<SelectChampionScreenView>();
+            var selector = (ChampionSelector)typeof(SelectChampionScreenView).GetField("_championSelector", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+            var pool = (ChampionsPoolList)typeof(SelectChampionScreenView).GetField("_championsPoolList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+            views.CloseAllViews(true);
+            try
+            {
+                Assert.True(Host.Scenes.Tap("_decksButton"));
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is DeckBuilderScreenView));
+                Assert.True(Host.Scenes.Tap("_championCardView"));
+                ChampionCardSlotView card = null;
+                Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen
+                    && (card = pool.Items.FirstOrDefault(x => x.isActiveAndEnabled && x.ChampionData.GameChampion.BaseId == newChampion)) != null));
 
-            Await<object>(done => Data.SelectChampion(newChampion, oldChampion, price, () => done(null), reason => Assert.Fail(reason.ToString())));
+                // The finger drags the champion's card from the pool onto the current champion's slot (a free swap).
+                var slot = selector.ChampionSelectorItems.Single(x => x.CurrentItemData.Champion != null && x.CurrentItemData.Champion.BaseId == oldChampion);
+                var from = Camera.main.WorldToScreenPoint(card.GetComponent<Collider>().bounds.center);
+                var to = Camera.main.WorldToScreenPoint(slot.DropArea.GetComponent<Collider>().bounds.center);
+                Host.Scenes.Drag(from.x, from.y, to.x, to.y);
+                Assert.True(_game.RunUntil(() => champions.CurrentChampion.BaseId == newChampion));
+                Assert.Null(champions.Champions[oldChampion].UserChampion.UserChampionSlot);
+                lock (_game.Server.State)
+                    Assert.Equal(newChampion, Profile.ChampionSlots.Single(x => x.IsCurrent).ChampionId);
 
-            Assert.Equal(newChampion, champions.CurrentChampion.BaseId);
-            Assert.Null(champions.Champions[oldChampion].UserChampion.UserChampionSlot);
-            Assert.Equal(gems - price, Wallet(CurrencyType.Gems));
-            Assert.Equal(serverGems - price, Profile.Gems);
-
-            var slotPrice = champions.PlayerChampionSlots.First(x => x.SlotPrice > 0).SlotPrice;
-            var slots = champions.ChampionsSlot.Count;
-            Grant(CurrencyType.Gems, slotPrice);
-            gems = Wallet(CurrencyType.Gems);
-            serverGems = Profile.Gems;
-
-            // As ChampionSelector offers a slot for sale: its popup with the price, then the buy button.
-            var views = _game.Injector.GetInstance<IViewManager>();
-            var bought = false;
-            views.SetView("BuySlotPopup", new BuySlotVo { SlotCost = slotPrice, CallbackAction = () => bought = true });
-            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("BuySlotPopup")));
-            views.GetView("BuySlotPopup").GetComponentsInChildren<tk2dUIItem>(true).Single(x => x.name == "_buyButton").SimulateClick();
-            Assert.True(_game.RunUntil(() => bought && !views.IsViewActiveAndEnabled("BuySlotPopup")));
-
-            Assert.Equal(slots + 1, champions.ChampionsSlot.Count);
-            Assert.Equal(Profile.BoughtChampionSlots, champions.BoughtChampionSlots);
-            Assert.Equal(gems - slotPrice, Wallet(CurrencyType.Gems));
-            Assert.Equal(serverGems - slotPrice, Profile.Gems);
-            Assert.Equal(slots + 1, champions.PlayerChampionSlots.Count(x => x.SlotPrice == 0 && x.UnlockLevel == 0 && !x.IsStub));
-
-            Grant(CurrencyType.Gems, price);
-            Await<object>(done => Data.SelectChampion(oldChampion, newChampion, price, () => done(null), reason => Assert.Fail(reason.ToString())));
-            Assert.Equal(oldChampion, champions.CurrentChampion.BaseId);
+                // Then taps the slot for sale and buys it in its popup.
+                var slotPrice = champions.PlayerChampionSlots.First(x => x.SlotPrice > 0).SlotPrice;
+                var slots = champions.ChampionsSlot.Count;
+                Grant(CurrencyType.Gems, slotPrice);
+                var gems = Wallet(CurrencyType.Gems);
+                var serverGems = Profile.Gems;
+                var open = selector.ChampionSelectorItems.Count(x => !x.CurrentItemData.IsLocked);
+                var forSale = selector.ChampionSelectorItems.FindIndex(x => x.CurrentItemData.SlotPrice > 0);
+                Assert.True(Host.Scenes.Tap("_tk2dUiItem " + (forSale + 1)));
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("BuySlotPopup") && Host.Scenes.Tap("_buyButton")));
+                Assert.True(_game.RunUntil(() => champions.ChampionsSlot.Count == slots + 1 && !views.IsViewActiveAndEnabled("BuySlotPopup")));
+                Assert.Equal(Profile.BoughtChampionSlots, champions.BoughtChampionSlots);
+                Assert.Equal(gems - slotPrice, Wallet(CurrencyType.Gems));
+                Assert.Equal(serverGems - slotPrice, Profile.Gems);
+                // The screen shows one more open slot, and an empty one on its page.
+                Assert.True(_game.RunUntil(() => selector.ChampionSelectorItems.Count(x => !x.CurrentItemData.IsLocked) == open + 1
+                    && selector.ChampionSelectorItems[selector.CurrentPage].CurrentItemData.IsEmptySlot));
+            }
+            finally
+            {
+                views.CloseAllViews(true);
+                navigation.Navigate(navigation.GetScreen<MapScreenView>());
+                _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
+                // The old champion back in its slot.
+                if (champions.CurrentChampion.BaseId != oldChampion)
+                {
+                    var price = App.Settings.GameSettings.ChampionChangePrice;
+                    Grant(CurrencyType.Gems, price);
+                    Await<object>(done => Data.SelectChampion(oldChampion, newChampion, price, () => done(null), reason => Assert.Fail(reason.ToString())));
+                }
+            }
         }
 
         [Fact]
