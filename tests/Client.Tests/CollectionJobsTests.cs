@@ -165,6 +165,14 @@ namespace Client.Tests
             }
         }
 
+        /// <summary>The map shows a returning player the day's reward once it has loaded (and it may wait in its layer, over
+        /// another screen's popups): it is put away, as at the start.</summary>
+        private void PutAwayTheDaysReward(IViewManager views)
+        {
+            _game.RunUntil(() => views.GetCountViews() > 0, 1);
+            views.CloseAllViews(true);
+        }
+
         /// <summary>Runs frames until the program's callback has set the value.</summary>
         private T Await<T>(Action<Action<T>> call) where T : class
         {
@@ -226,7 +234,7 @@ namespace Client.Tests
             var screen = navigation.GetScreen<SelectChampionScreenView>();
             var selector = (ChampionSelector)typeof(SelectChampionScreenView).GetField("_championSelector", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
             var pool = (ChampionsPoolList)typeof(SelectChampionScreenView).GetField("_championsPoolList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
-            views.CloseAllViews(true);
+            PutAwayTheDaysReward(views);
             try
             {
                 Assert.True(Host.Scenes.Tap("_decksButton"));
@@ -254,7 +262,8 @@ namespace Client.Tests
                 var serverGems = Profile.Gems;
                 var open = selector.ChampionSelectorItems.Count(x => !x.CurrentItemData.IsLocked);
                 var forSale = selector.ChampionSelectorItems.FindIndex(x => x.CurrentItemData.SlotPrice > 0);
-                Assert.True(Host.Scenes.Tap("_tk2dUiItem " + (forSale + 1)));
+                PutAwayTheDaysReward(views);
+                Assert.True(Host.Scenes.Tap("SelectChampionScreenView/_tk2dUiItem " + (forSale + 1)));
                 Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("BuySlotPopup") && Host.Scenes.Tap("_buyButton")));
                 Assert.True(_game.RunUntil(() => champions.ChampionsSlot.Count == slots + 1 && !views.IsViewActiveAndEnabled("BuySlotPopup")));
                 Assert.Equal(Profile.BoughtChampionSlots, champions.BoughtChampionSlots);
@@ -470,7 +479,7 @@ namespace Client.Tests
             var navigation = _game.Injector.GetInstance<INavigationService>();
             var views = _game.Injector.GetInstance<IViewManager>();
             var screen = navigation.GetScreen<ObelisksScreenView>();
-            views.CloseAllViews(true);
+            PutAwayTheDaysReward(views);
             Grant(CurrencyType.Gems, 100);
             Grant(CurrencyType.Coins, 1000);
             try
@@ -482,6 +491,7 @@ namespace Client.Tests
                     var cards = App.UserInfo.Units.Count + App.UserInfo.Spells.Count;
                     var gems = Wallet(CurrencyType.Gems);
                     var coins = Wallet(CurrencyType.Coins);
+                    PutAwayTheDaysReward(views);
                     // The finger taps an obelisk's spin button; its wheel spins until the card drawn comes round and
                     // its details show.
                     Assert.True(Host.Scenes.Tap("_spinButton"));
