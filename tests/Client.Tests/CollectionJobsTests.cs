@@ -504,9 +504,14 @@ namespace Client.Tests
                     var gems = Wallet(CurrencyType.Gems);
                     var coins = Wallet(CurrencyType.Coins);
                     PutAwayTheDaysReward(views);
-                    // The finger taps an obelisk's spin button; its wheel spins until the card drawn comes round and
-                    // its details show.
-                    Assert.True(Host.Scenes.Tap("_spinButton"));
+                    // The finger taps the spin button of an obelisk that still holds a card the player lacks (a row
+                    // not drawn from keeps its button after the other's draw gave it its last card); its wheel spins
+                    // until the card drawn comes round and its details show.
+                    var shown = screen.ObelisksListView.Items.Where(x => x.SpinButton.gameObject.activeInHierarchy).ToList();
+                    var lacking = shown.FindIndex(x => (x.CurrentObelisk.Units ?? new List<UserUnit>()).Any(u => !Profile.Units.Any(o => o.BaseId == u.BaseId && o.Evolve >= u.Evolve))
+                        || (x.CurrentObelisk.Spells ?? new List<UserSpell>()).Any(u => !Profile.Spells.Any(o => o.BaseId == u.BaseId && o.Evolve >= u.Evolve)));
+                    Assert.True(lacking >= 0, "no obelisk holds a card to find");
+                    Assert.True(Host.Scenes.Tap("_spinButton " + (lacking + 1)));
                     ObeliskView row = null;
                     Assert.True(_game.RunUntil(() => (row = screen.ObelisksListView.Items.SingleOrDefault(x => x.StopButton.gameObject.activeSelf)) != null));
                     Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ObeliskGuardianDetails") || views.IsViewActiveAndEnabled("ObeliskSpellDetails"), 30), "draw " + draw);
