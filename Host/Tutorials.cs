@@ -158,7 +158,7 @@ namespace Host
                         "_spellAccordion", GetField(builder, "_accordion")),
                     back((tk2dUIItem)GetField(menu, "_mapButton")))),
                 Item(TutorialGroup.Obelisk, Tutorial(Session2 + "Obelisks.ObeliskTutorial", "_mapCameraController", mapCamera,
-                    "_tutorialService", service.GetComponent<TutorialService>(),
+                    "_tutorialService", service.GetComponent<TutorialService>(), start,
                     Step(Session2 + "Obelisks.OpenObeliskStep", "_obeliskButton", GetField(menu, "_obelisksButton")),
                     Step(Session2 + "Obelisks.ObeliskStep", "_obelisksScreenView", ui.GetComponentInChildren<ObelisksScreenView>(true), "_backButton", GetField(menu, "_mapButton"))))
             };

@@ -10,6 +10,8 @@ using Minonix.Client.Battle.Type;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.ChestReward;
 using Minonix.Client.Gui.Views.Popup.StartMission;
+using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Map;
 using Motor.Protocol.Messages;
 using Motor.Shared.Enums;
 using UnityEngine.SceneManagement;
@@ -237,6 +239,72 @@ namespace Client.Tests
             _game.RunUntil(() => false, 2);
             Assert.True(Host.Scenes.Tap("_collectButton"));
             Assert.True(_game.RunUntil(() => views.GetCountViews() == 0, 10), "the day's reward is collected");
+        }
+    }
+
+    /// <summary>
+    /// A returning player past the third mission whose saved progress holds every group up to the deck's spells: the map's
+    /// obelisk tutorial points at the obelisk button and guides the first draw, from the tutorial obelisk alone.
+    /// </summary>
+    public class ObeliskTutorialTests : IClassFixture<ObeliskTutorialTests.AfterThirdMission>
+    {
+        public class AfterThirdMission : StartedGame
+        {
+            public AfterThirdMission() : base(profile =>
+            {
+                profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.DeckSpell + 1));
+                profile.TutorialCompleted = true;
+                profile.CompletedMissions = new[] { 1001, 1002, 1003 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
+                profile.CurrentMissions = new List<int> { 2001 };
+            })
+            {
+            }
+        }
+
+        private readonly StartedGame _game;
+
+        public ObeliskTutorialTests(AfterThirdMission game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void TheObeliskTutorialGuidesTheFirstDrawFromTheTutorialObeliskAndSavesTheProgress()
+        {
+            var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var screen = navigation.GetScreen<ObelisksScreenView>();
+            var units = character.Profile.Units.Count;
+            var coins = character.Profile.Coins;
+
+            // The tutorial points at the obelisk button; the obelisks show the tutorial obelisk alone, its spin button pointed at.
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 20), "the obelisk tutorial begins");
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_obelisksButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && screen.ObelisksListView.Items.Any()));
+            Assert.True(screen.ObelisksListView.Items.Single().CurrentObelisk.IsTutorialObelisk);
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_spinButton"));
+
+            // The spin saves the progress; the wheel stops on the card drawn, free, and its details show until closed.
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ObeliskGuardianDetails"), 30), "the card drawn shows");
+            Assert.Contains(((int)TutorialGroup.Obelisk).ToString(), character.Profile.TutorialProgress.Split(','));
+            Assert.Equal(units + 1, character.Profile.Units.Count);
+            Assert.Equal(coins, character.Profile.Coins);
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_closeButton")));
+            Assert.True(_game.RunUntil(() => views.GetCountViews() == 0));
+
+            // The tutorial then points at the way back, which ends it; the obelisks show the others from then on.
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_mapButton"));
+            Assert.True(_game.RunUntil(() => !_game.App.IsTutorialMode && navigation.Navigator.GetCurrent() is WorldMap));
+            Assert.True(Host.Scenes.Tap("_obelisksButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && screen.ObelisksListView.Items.Count() == 2));
+            Assert.DoesNotContain(screen.ObelisksListView.Items, x => x.CurrentObelisk.IsTutorialObelisk);
+            Assert.True(Host.Scenes.Tap("_mapButton"));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_quests[0]/_uiItem")));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView));
         }
     }
 
