@@ -33,10 +33,10 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Obelisks
 
         public override void Run(Action action = null)
         {
-            // Runs when the group is unfinished and the user flag allows it, or when it is already
-            // the current specific group. && binds tighter than ||.
-            if (!App.UserInfo.IsTutorialComplete(TutorialGroup.Obelisk) && App.UserInfo.ShowObeliskTutorial ||
-                _tutorialService.CurrentSpecificTutorialGroup == TutorialGroup.Obelisk)
+            // Runs while the group is unfinished, when the user flag allows it or it is already the
+            // current specific group.
+            if (!App.UserInfo.IsTutorialComplete(TutorialGroup.Obelisk) && (App.UserInfo.ShowObeliskTutorial ||
+                _tutorialService.CurrentSpecificTutorialGroup == TutorialGroup.Obelisk))
             {
                 // Marks this group as the current one, so the check above passes on a later run.
                 _tutorialService.CurrentSpecificTutorialGroup = TutorialGroup.Obelisk;
