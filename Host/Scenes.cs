@@ -248,6 +248,8 @@ namespace Host
             var tabs = new Component[] { map.GetComponentInChildren<UpgradeScreen>(true), map.GetComponentInChildren<EvolveScreen>(true) };
             foreach (var tab in tabs) tab.transform.SetParent(screen.transform);
             Tabs(controller, (tk2dUIToggleButtonGroup)GetField(screen, "_toggleButtonGroup"), tabs);
+            // Its back button goes back (the Android back key clicks it).
+            screen.BackButton.gameObject.AddComponent<GoBackButtonTk2dView>();
 
             // The deck builder's decks and card pools feed each other.
             var builder = map.GetComponentInChildren<DeckBuilderScreenView>(true);

@@ -10,6 +10,7 @@ using Minonix.Client.Battle.Game;
 using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Common;
 using Minonix.Client.Dialogues;
+using Minonix.Client.Gui.Animation;
 using Minonix.Client.Gui.Views.ChestReward;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Widgets;
@@ -135,7 +136,7 @@ namespace Host
                 "_guardiansPoolList", GetField(builder, "_guardiansList"), "_cardIndex", 0, "_toEvolve", toEvolve);
             Func<tk2dUIItem, Func<GameObject, BaseTutorialStep>> back = button => Step(Session2 + "Deck.BackScreenStep", "_backButton", button, "_exit", true, "_hideBg", true);
             Frames("Dialogues/02_01", 3);
-            Frames("Dialogues/02_03", 5);
+            Frames("Dialogues/02_03", 10);
             return new[]
             {
                 Item(TutorialGroup.DeckGuardian, Tutorial(Session2 + "Deck.DeckTutorial", "_mapCameraController", mapCamera, start, openDeck(),
@@ -201,8 +202,8 @@ namespace Host
         /// <summary>
         /// What the tutorials' prefabs hold: the finger that shows a move moves the object it is under, is driven by its
         /// animator (its own part stays disabled, so nothing hides it while it waits for a move to show) and is drawn only
-        /// (no collider of its own stops the touch under it), and the block screen's collider is the object the board's touch
-        /// input lets through.
+        /// (no collider of its own stops the touch under it), as are the glows and the pointer a step puts on what it points
+        /// at, and the block screen's collider is the object the board's touch input lets through.
         /// </summary>
         private static void TutorialPrefabs()
         {
@@ -210,6 +211,9 @@ namespace Host
             var finger = HeroesAssetManager.Instance.GetAsset<GameObject>("Tutorial/AiFinger/AiFinger.prefab").GetComponentInChildren<AiFinger>(true);
             finger.enabled = false;
             ((Animator)GetField(finger, "_animator")).GetComponent<Collider>().enabled = false;
+            HeroesAssetManager.Instance.GetAsset<GlowAnimation>("Tutorial/BigGlow.prefab").GetComponent<Collider>().enabled = false;
+            HeroesAssetManager.Instance.GetAsset<GlowAnimation>("Tutorial/SmallGlow.prefab").GetComponent<Collider>().enabled = false;
+            HeroesAssetManager.Instance.GetAsset<PointerAnimation>("Tutorial/PointerArrow.prefab").GetComponent<Collider>().enabled = false;
             var block = (BlockScreen)GetField(HeroesAssetManager.Instance.GetAsset<TutorialBackground>("Tutorial/TutorialBackground.prefab"), "_blockScreen");
             block.Collider.name = "TutorialBackground";
         }

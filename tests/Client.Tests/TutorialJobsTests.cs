@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Assets.Scripts.Tutorials;
 using Minonix.Client.Battle;
@@ -9,9 +10,12 @@ using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.ChestReward;
+using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.Popup.StartMission;
+using Minonix.Client.Gui.Views.Screens;
 using Motor.Protocol.Messages;
 using Motor.Shared.Enums;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -237,6 +241,105 @@ namespace Client.Tests
             _game.RunUntil(() => false, 2);
             Assert.True(Host.Scenes.Tap("_collectButton"));
             Assert.True(_game.RunUntil(() => views.GetCountViews() == 0, 10), "the day's reward is collected");
+        }
+    }
+
+    /// <summary>
+    /// A returning player past the base tutorial whose deck holds three of its four guardians: the map's deck tutorial
+    /// has the fourth dragged into the deck's free slot, then leads through a guardian's details to its upgrade.
+    /// </summary>
+    public class DeckTutorialTests : IClassFixture<DeckTutorialTests.AfterBaseTutorial>
+    {
+        public class AfterBaseTutorial : StartedGame
+        {
+            public AfterBaseTutorial() : base(profile =>
+            {
+                Returning(profile);
+                profile.Units = new[] { 115, 227, 233, 322 }.Select(id => new UserUnit { BaseId = id, Evolve = 1, Level = 1 }).ToList();
+            })
+            {
+                // The player's deck on the server holds three guardians and its progress ends with the base tutorial; the
+                // same device starts again.
+                var character = Server.State.FindCharacter(App.UserData.CharacterId);
+                lock (Server.State)
+                {
+                    var deck = character.Profile.ChampionSlots.Single(x => x.IsCurrent).Deck;
+                    deck.Units = deck.Units.Take(3).ToList();
+                    character.Profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.EnterToFirstBattle + 1));
+                }
+                Server.PushNow(character.Id, new Bye { Reason = Bye.ByeReason.NewSessionOpened });
+                if (!RunUntil(() => SceneManager.GetActiveScene().name == "Auth") || !RunUntil(() => Host.Scenes.Tap("_retryButton"))
+                    || !RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60))
+                {
+                    throw new TimeoutException("The program did not start again.");
+                }
+                // The day's reward the map shows first, collected.
+                var views = Injector.GetInstance<IViewManager>();
+                RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 20);
+                RunUntil(() => false, 2);
+                if (!Host.Scenes.Tap("_collectButton") || !RunUntil(() => views.GetCountViews() == 0, 10))
+                {
+                    throw new TimeoutException("The day's reward did not show.");
+                }
+            }
+        }
+
+        private readonly StartedGame _game;
+
+        public DeckTutorialTests(AfterBaseTutorial game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void TheFourthGuardianGoesIntoTheDecksFreeSlotThenAGuardianIsUpgradedAndBothTutorialsAreSaved()
+        {
+            var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var builder = navigation.GetScreen<DeckBuilderScreenView>();
+            var deck = (DeckView)typeof(DeckBuilderScreenView).GetField("_guardiansDeckView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(builder);
+            var play = new GuidedBattle(_game);
+            Func<TutorialGroup, bool> saved = group => character.Profile.TutorialProgress.Split(',').Contains(((int)group).ToString());
+
+            // The map's tutorial points at the deck button.
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 30), "the deck tutorial begins");
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("_decksButton"));
+
+            // It points from the pool's fourth guardian, the one not in the deck, to the deck's free slot; the finger drags it there.
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder && builder.GuardiansList.IsTutorial, 10), "the deck builder points at a guardian");
+            _game.RunUntil(() => false, 1);
+            var fourth = builder.GuardiansList.Items[3];
+            Assert.Equal(322, fourth.Guardian.BaseId);
+            var from = Camera.main.WorldToScreenPoint(fourth.GetComponent<Collider>().bounds.center);
+            var to = Camera.main.WorldToScreenPoint(deck.Items[3].GetComponent<Collider>().bounds.center);
+            Host.Scenes.Drag(from.x, from.y, to.x, to.y);
+            Assert.Equal(new[] { 115, 227, 233, 322 }, deck.UnitsInDeck.Select(g => g.BaseId));
+
+            // Then at the pool's first guardian: its details, the guide's next word, their upgrade button.
+            Assert.True(_game.RunUntil(() => !builder.GuardiansList.IsTutorial, 5));
+            Assert.NotNull(Host.Scenes.Touch("DeckGuardianCardView(Clone)"));
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("GuardianCardDetailsPopup"), 10), "the guardian's details show");
+            play.NextFrame();
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("_upgradeButton"));
+            Assert.True(_game.RunUntil(() => saved(TutorialGroup.DeckGuardian) && navigation.Navigator.GetCurrent() is UpgradeEvolveScreenView, 10), "the deck tutorial is saved");
+
+            // The upgrade tutorial: the guide shows the screen and the dust bar, then its upgrade button; the upgrade is saved.
+            play.NextFrame();
+            play.NextFrame();
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("_upgradeButton"));
+            Assert.True(_game.RunUntil(() => saved(TutorialGroup.Upgrade) && character.Profile.Units.Single(u => u.BaseId == 115).Level == 2, 10), "the guardian is upgraded");
+
+            // Its button again goes on, then back points the way to the map; the deck with the fourth guardian is the champion's.
+            _game.RunUntil(() => false, 3);
+            Assert.True(Host.Scenes.Tap("_upgradeButton"));
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_backButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView && views.GetCountViews() == 0, 10), "back on the map");
+            Assert.True(_game.RunUntil(() => character.Profile.ChampionSlots.Single(x => x.IsCurrent).Deck.Units.Count == 4, 10), "the deck is saved");
         }
     }
 
