@@ -111,16 +111,18 @@ namespace Host
             };
             var service = new GameObject("TutorialService");
             service.SetActive(false);
-            service.AddComponent<TutorialService>().Items.AddRange(items);
-            service.GetComponent<TutorialService>().Items.AddRange(CollectionTutorials(ui, mapCamera, service));
-            SetField(service.AddComponent<TutorialServiceStarter>(), "_tutorialService", service.GetComponent<TutorialService>());
+            SetField(service.AddComponent<TutorialServiceStarter>(), "_tutorialService", service.AddComponent<TutorialService>());
+            var collection = CollectionTutorials(ui, mapCamera, service);
+            // The deck's and the upgrade's tutorials are session two's (their dialogues are 02_*), between the first mission
+            // and the second: the deck one has the first mission's guardian dragged into the deck's free fourth slot.
+            service.GetComponent<TutorialService>().Items.AddRange(items.Take(1).Concat(collection.Take(2)).Concat(items.Skip(1)).Concat(collection.Skip(2)));
             service.SetActive(true);
         }
 
         /// <summary>
-        /// The map's tutorials of the features that open after the base tutorial, in TutorialGroup order: the deck (a
-        /// guardian dragged into it, its details, on to its upgrade), the upgrade, the evolve, the deck's spells and the
-        /// obelisk (which the obelisk button also asks for).
+        /// The map's tutorials of the collection's features, in TutorialGroup order: the deck (a guardian dragged into it,
+        /// its details, on to its upgrade), the upgrade, the evolve, the deck's spells and the obelisk (which the obelisk
+        /// button also asks for).
         /// </summary>
         private static TutorialService.TutorialServiceItem[] CollectionTutorials(Transform ui, OrthoCameraController mapCamera, GameObject service)
         {

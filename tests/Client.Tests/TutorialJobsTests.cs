@@ -96,7 +96,7 @@ namespace Client.Tests
         {
             public AfterFirstMission() : base(profile =>
             {
-                profile.TutorialProgress = string.Join(",", (int)TutorialGroup.SessionOne, (int)TutorialGroup.StartFirstMission);
+                profile.TutorialProgress = string.Join(",", new[] { TutorialGroup.SessionOne, TutorialGroup.StartFirstMission, TutorialGroup.DeckGuardian, TutorialGroup.Upgrade }.Cast<int>());
                 profile.CompletedMissions = new List<CompletedMission> { new CompletedMission { Id = 1001, Stars = MissionStar.First } };
                 profile.CurrentMissions = new List<int> { 1002 };
                 profile.Units.Add(new UserUnit { BaseId = 322, Evolve = 1, Level = 1 });
@@ -179,7 +179,7 @@ namespace Client.Tests
         {
             public AfterSecondMission() : base(profile =>
             {
-                profile.TutorialProgress = string.Join(",", new[] { TutorialGroup.SessionOne, TutorialGroup.StartFirstMission, TutorialGroup.SessionThree, TutorialGroup.StartSecondMission }.Cast<int>());
+                profile.TutorialProgress = string.Join(",", new[] { TutorialGroup.SessionOne, TutorialGroup.StartFirstMission, TutorialGroup.DeckGuardian, TutorialGroup.Upgrade, TutorialGroup.SessionThree, TutorialGroup.StartSecondMission }.Cast<int>());
                 profile.CompletedMissions = new[] { 1001, 1002 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
                 profile.CurrentMissions = new List<int> { 1003 };
                 profile.Units.Add(new UserUnit { BaseId = 322, Evolve = 1, Level = 1 });
@@ -312,27 +312,31 @@ namespace Client.Tests
     }
 
     /// <summary>
-    /// A returning player past the base tutorial whose deck holds three of its four guardians: the map's deck tutorial
-    /// has the fourth dragged into the deck's free slot, then leads through a guardian's details to its upgrade.
+    /// A returning player who won the first tutorial mission: its deck holds the three guardians it began with, and its
+    /// reward the fourth. The map's deck tutorial has the fourth dragged into the deck's free slot, then leads through a
+    /// guardian's details to its upgrade.
     /// </summary>
-    public class DeckTutorialTests : IClassFixture<DeckTutorialTests.AfterBaseTutorial>
+    public class DeckTutorialTests : IClassFixture<DeckTutorialTests.AfterFirstMission>
     {
-        public class AfterBaseTutorial : StartedGame
+        public class AfterFirstMission : StartedGame
         {
-            public AfterBaseTutorial() : base(profile =>
+            public AfterFirstMission() : base(profile =>
             {
                 Returning(profile);
+                profile.CompletedMissions = new List<CompletedMission> { new CompletedMission { Id = 1001, Stars = MissionStar.First } };
+                profile.CurrentMissions = new List<int> { 1002 };
                 profile.Units = new[] { 115, 227, 233, 322 }.Select(id => new UserUnit { BaseId = id, Evolve = 1, Level = 1 }).ToList();
             })
             {
-                // The player's deck on the server holds three guardians and its progress ends with the base tutorial; the
-                // same device starts again.
+                // The player's deck on the server holds the first three guardians and its progress ends with the first
+                // mission; the same device starts again.
                 var character = Server.State.FindCharacter(App.UserData.CharacterId);
                 lock (Server.State)
                 {
                     var deck = character.Profile.ChampionSlots.Single(x => x.IsCurrent).Deck;
                     deck.Units = deck.Units.Take(3).ToList();
-                    character.Profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.EnterToFirstBattle + 1));
+                    character.Profile.TutorialProgress = string.Join(",", (int)TutorialGroup.SessionOne, (int)TutorialGroup.StartFirstMission);
+                    character.Profile.TutorialCompleted = false;
                 }
                 Server.PushNow(character.Id, new Bye { Reason = Bye.ByeReason.NewSessionOpened });
                 if (!RunUntil(() => SceneManager.GetActiveScene().name == "Auth") || !RunUntil(() => Host.Scenes.Tap("_retryButton"))
@@ -340,20 +344,12 @@ namespace Client.Tests
                 {
                     throw new TimeoutException("The program did not start again.");
                 }
-                // The day's reward the map shows first, collected.
-                var views = Injector.GetInstance<IViewManager>();
-                RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 20);
-                RunUntil(() => false, 2);
-                if (!Host.Scenes.Tap("_collectButton") || !RunUntil(() => views.GetCountViews() == 0, 10))
-                {
-                    throw new TimeoutException("The day's reward did not show.");
-                }
             }
         }
 
         private readonly StartedGame _game;
 
-        public DeckTutorialTests(AfterBaseTutorial game)
+        public DeckTutorialTests(AfterFirstMission game)
         {
             _game = game;
         }
