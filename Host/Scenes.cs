@@ -260,6 +260,8 @@ namespace Host
             }
             SetField(GetField(builder, "_guardiansList"), "_deck", GetField(builder, "_guardiansDeckView"));
             SetField(GetField(builder, "_spellsList"), "_deck", GetField(builder, "_spellsDeckView"));
+            // Its accordion of the decks' parts opens the part of the tab chosen.
+            SetField(GetField(builder, "_accordion"), "_toggleButtonGroup", GetField(builder, "_changeTabsView"));
             DeckBuilderValues(map);
 
             // An obelisk's card wheel: the width of one card.

@@ -135,7 +135,7 @@ namespace Host
                 "_guardiansPoolList", GetField(builder, "_guardiansList"), "_cardIndex", 0, "_toEvolve", toEvolve);
             Func<tk2dUIItem, Func<GameObject, BaseTutorialStep>> back = button => Step(Session2 + "Deck.BackScreenStep", "_backButton", button, "_exit", true, "_hideBg", true);
             Frames("Dialogues/02_01", 3);
-            Frames("Dialogues/02_03", 5);
+            Frames("Dialogues/02_03", 8);
             return new[]
             {
                 Item(TutorialGroup.DeckGuardian, Tutorial(Session2 + "Deck.DeckTutorial", "_mapCameraController", mapCamera, start, openDeck(),
@@ -150,11 +150,11 @@ namespace Host
                 Item(TutorialGroup.Evolve, Tutorial(Session2 + "Evolve.EvolveTutorial", "_mapCameraController", mapCamera,
                     "_tutorialServiceStarter", service.GetComponent<TutorialServiceStarter>(), start, openDeck(), details(true),
                     Step(Session2 + "Deck.EvolveGuardianStep", "_evolveContent", new Transform[0], "_materialsForEvolve", ((Component)GetField(evolve, "_cardsForEvolve")).transform,
-                        "_evolveButton", ((Component)GetField(evolve, "_evolveButton")).GetComponent<tk2dUIItem>()),
+                        "_evolveButton", ((Component)GetField(evolve, "_evolveButton")).GetComponent<tk2dUIItem>(), "_evolveScreen", evolve),
                     back(upgradeEvolve.BackButton))),
                 Item(TutorialGroup.DeckSpell, Tutorial(Session2 + "DeckSpell.DeckSpellTutorial", "_mapCameraController", mapCamera,
                     "_tutorialServiceStarter", service.GetComponent<TutorialServiceStarter>(), start, openDeck(),
-                    Step(Session2 + "Deck.OpenSpellsStep", "_spellButton", ((tk2dUIToggleButtonGroup)GetField(builder, "_changeTabsView")).ToggleBtns[1].GetComponent<tk2dUIItem>(),
+                    Step(Session2 + "Deck.OpenSpellsStep", "_spellButton", ((tk2dUIToggleButtonGroup)GetField(builder, "_changeTabsView")).ToggleBtns[1].uiItem,
                         "_spellAccordion", GetField(builder, "_accordion")),
                     back((tk2dUIItem)GetField(menu, "_mapButton")))),
                 Item(TutorialGroup.Obelisk, Tutorial(Session2 + "Obelisks.ObeliskTutorial", "_mapCameraController", mapCamera,

@@ -2,7 +2,7 @@ using System;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Animation;
 using Minonix.Client.Gui.Services;
-using Minonix.Client.Gui.Views.New;
+using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Scripts.Core.Services;
 using UnityEngine;
 
@@ -14,8 +14,8 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Deck
 		[SerializeField] private Transform[] _evolveContent;
 		[SerializeField] private Transform _materialsForEvolve;
 		[SerializeField] private tk2dUIItem _evolveButton;
+		[SerializeField] private EvolveScreen _evolveScreen;
 
-		private GuardianCardDetailsPopup _guardianCardDetailsPopup;
 		/// <summary>
 		/// Counts dialogue frame changes; the first and second each move the highlight.
 		/// </summary>
@@ -81,37 +81,15 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Deck
 		private void OnEvolveClickHandler ()
 		{
 			_evolveButton.OnClick -= OnEvolveClickHandler;
-			// Evolve is marked complete as soon as the button is clicked, before the details popup
-			// closes.
+			// Evolve is marked complete as soon as the button is clicked, before the evolve
+			// completes.
 			TutorialProxy.UpdateTutorial(TutorialGroup.Evolve);
 			TutorialBackground.Hide(0.2f);
 			DialoguePlayer.SetWindowModePosition(DialoguePlayer.WindowNpcPosition.Bottom, -5.0f, true, OnMoveDialog);
-			
-			_guardianCardDetailsPopup = (GuardianCardDetailsPopup) ViewManager.Instance.GetView("GuardianCardDetailsPopup");
-
-			// The popup may not exist yet; if so the step waits for the view manager to add it.
-			if (_guardianCardDetailsPopup == null)
-			{
-				ViewManager.Instance.OnAddView += AddViewHandler;
-			}
-			else
-			{
-				_guardianCardDetailsPopup.OnHideViewComplete += OnHideViewComplete;
-				// The overlay collider is off while the popup is open and turned back on when it
-				// hides.
-				TutorialBackground.Collider.enabled = false;
-			}
-		}
-
-		private void AddViewHandler (string viewName, IValueObject vo, ViewLayer layer)
-		{
-			if (viewName == "GuardianCardDetailsPopup")
-			{
-				ViewManager.Instance.OnAddView -= AddViewHandler;
-				_guardianCardDetailsPopup = (GuardianCardDetailsPopup) ViewManager.Instance.GetView(viewName);
-				_guardianCardDetailsPopup.OnHideViewComplete += OnHideViewComplete;
-				TutorialBackground.Collider.enabled = false;
-			}
+			_evolveScreen.OnEvolveCompleteAction += OnEvolveComplete;
+			// The overlay collider is off while the evolve plays (its continue button takes the
+			// tap) and turned back on when it completes.
+			TutorialBackground.Collider.enabled = false;
 		}
 
 		private void OnMoveDialog()
@@ -120,11 +98,11 @@ namespace Assets.Scripts.Tutorials.Session2.Map.Deck
 		}
 
 		/// <summary>
-		/// Completes only after the details popup has finished hiding.
+		/// Completes only after the evolve screen has shown the evolved card.
 		/// </summary>
-		private void OnHideViewComplete (AbstractView view)
+		private void OnEvolveComplete ()
 		{
-			_guardianCardDetailsPopup.OnHideViewComplete -= OnHideViewComplete;
+			_evolveScreen.OnEvolveCompleteAction -= OnEvolveComplete;
 			TutorialBackground.Collider.enabled = true;
 			DialoguePlayer.HideNpc(true);
 			RaiseCompletedEvent(true);
