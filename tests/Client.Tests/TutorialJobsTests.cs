@@ -9,7 +9,9 @@ using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.ChestReward;
+using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.Popup.StartMission;
+using Minonix.Client.Gui.Views.Screens;
 using Motor.Protocol.Messages;
 using Motor.Shared.Enums;
 using UnityEngine.SceneManagement;
@@ -237,6 +239,96 @@ namespace Client.Tests
             _game.RunUntil(() => false, 2);
             Assert.True(Host.Scenes.Tap("_collectButton"));
             Assert.True(_game.RunUntil(() => views.GetCountViews() == 0, 10), "the day's reward is collected");
+        }
+    }
+
+    /// <summary>
+    /// A returning player past the upgrade tutorial, whose deck's first guardian is at its level's cap with the material its
+    /// evolve asks for: the map's evolve tutorial guides that guardian's evolve, then the deck-spell tutorial the spells' tab.
+    /// </summary>
+    public class EvolveTutorialTests : IClassFixture<EvolveTutorialTests.AfterUpgrade>
+    {
+        public class AfterUpgrade : StartedGame
+        {
+            public AfterUpgrade() : base(profile =>
+            {
+                profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.Upgrade + 1));
+                profile.TutorialCompleted = true;
+                profile.CompletedMissions = new[] { 1001, 1002, 1003 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
+                profile.CurrentMissions = new List<int> { 2001 };
+                profile.Units = new[] { 115, 227, 233, 322 }.Select(id => new UserUnit { BaseId = id, Evolve = 1, Level = id == 115 ? 5 : 1 }).ToList();
+                profile.Spells.Add(new UserSpell { BaseId = 47, Evolve = 1 });
+            })
+            {
+            }
+        }
+
+        private readonly StartedGame _game;
+        private readonly GuidedBattle _play;
+
+        public EvolveTutorialTests(AfterUpgrade game)
+        {
+            _game = game;
+            _play = new GuidedBattle(game);
+        }
+
+        [Fact]
+        public void TheEvolveTutorialEvolvesTheGuardianItPointsAtAndTheDeckSpellTutorialOpensTheSpells()
+        {
+            var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var wolf = character.Profile.Units.Single(u => u.BaseId == 115);
+            Func<TutorialGroup, bool> saved = group => character.Profile.TutorialProgress.Split(',').Contains(((int)group).ToString());
+
+            // The guide points at the deck button, then at the pool's first card (the guardian at its cap), whose details
+            // point at Evolve.
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 30), "the evolve tutorial begins");
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("_decksButton"));
+            var builder = navigation.GetScreen<DeckBuilderScreenView>();
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder && builder.GuardiansList.isActiveAndEnabled, 10));
+            _game.RunFrames(10);
+            Assert.Equal("DeckGuardianCardView(Clone)", Host.Scenes.Touch("DeckGuardianCardView(Clone)"));
+            GuardianCardDetailsPopup details = null;
+            Assert.True(_game.RunUntil(() => (details = views.GetView("GuardianCardDetailsPopup") as GuardianCardDetailsPopup) != null && details.IsActiveNow, 10));
+            Assert.True(details.EvolveButton.gameObject.activeInHierarchy, "the details offer the evolve");
+            Assert.True(Host.Scenes.Tap("GuardianCardDetailsPopup(Clone)/_evolveButton"));
+
+            // On the evolve screen the guide shows the evolve and its material, then points at Evolve.
+            _play.NextFrame();
+            _play.NextFrame();
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("EvolveScreen/_evolveButton"));
+            Assert.True(_game.RunUntil(() => wolf.Evolve == 2 && saved(TutorialGroup.Evolve), 10), "the guardian evolves and the tutorial's progress is saved");
+            Assert.Equal(0, character.Profile.Artifacts[1]);
+            // The evolved card shows with Continue; then the guide points at Back.
+            var evolve = UnityEngine.Object.FindObjectOfType<EvolveButton>();
+            Assert.True(_game.RunUntil(() => evolve.gameObject.activeInHierarchy && !evolve.CurrencyImg.activeInHierarchy, 10), "Continue shows");
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("EvolveScreen/_evolveButton"));
+            _game.RunUntil(() => false, 3);
+            Assert.True(Host.Scenes.Tap("UpgradeEvolveScreenView/_backButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder, 5));
+            Assert.Equal(2, _game.App.UserInfo.Units[wolf.Id].EvolveIndex);
+
+            // Back on the map (through the world map's first quest, the day's reward put away) the deck-spell tutorial
+            // points at the deck, then at the spells' tab, then at the map.
+            Assert.True(Host.Scenes.Tap("_mapButton"));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_quests[0]/_uiItem"), 10));
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 10), "the day's reward shows");
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_collectButton"));
+            Assert.True(_game.RunUntil(() => views.GetCountViews() == 0 && _game.App.IsTutorialMode, 10), "the deck-spell tutorial begins");
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("_decksButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder, 10));
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("_changeTabsView/toggleBtns[1]/uiItem"));
+            Assert.True(_game.RunUntil(() => builder.SpellsList.isActiveAndEnabled, 5), "the spells' tab opens");
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("_mapButton"));
+            Assert.True(_game.RunUntil(() => saved(TutorialGroup.DeckSpell), 10), "the deck-spell tutorial's progress is saved");
         }
     }
 
