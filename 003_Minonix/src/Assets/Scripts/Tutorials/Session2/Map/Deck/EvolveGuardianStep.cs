@@ -1,7 +1,6 @@
 using System;
 using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Animation;
-using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Scripts.Core.Services;
 using UnityEngine;
