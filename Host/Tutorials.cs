@@ -136,7 +136,8 @@ namespace Host
             Func<Func<GameObject, BaseTutorialStep>> openDeck = () => Step(Session2 + "Deck.OpenDeckBuildingStep", "_openDeckButton", GetField(menu, "_decksButton"));
             Func<bool, Func<GameObject, BaseTutorialStep>> details = toEvolve => Step(Session2 + "Deck.GuardianDetailsStep", "_deckBuilderScreenView", builder,
                 "_guardiansPoolList", GetField(builder, "_guardiansList"), "_cardIndex", 0, "_toEvolve", toEvolve);
-            Func<tk2dUIItem, Func<GameObject, BaseTutorialStep>> back = button => Step(Session2 + "Deck.BackScreenStep", "_backButton", button, "_exit", true, "_hideBg", true);
+            // The upgrade and evolve screen's back button goes back itself; the step goes back for the map button.
+            Func<tk2dUIItem, bool, Func<GameObject, BaseTutorialStep>> back = (button, exit) => Step(Session2 + "Deck.BackScreenStep", "_backButton", button, "_exit", exit, "_hideBg", true);
             Frames("Dialogues/02_01", 3);
             Frames("Dialogues/02_03", 10);
             return new[]
@@ -149,17 +150,17 @@ namespace Host
                     Step(Session2 + "Deck.UpgradeGuardianStep", "_upgradeEvolveScreenView", upgradeEvolve, "_upgradeContent", new Transform[0],
                         "_upgradeDustBar", ((Component)GetField(upgrade, "_dustProgressBar")).transform, "_upgradeButton", GetField(upgrade, "_upgradeButton"),
                         "_upgradeBtnPointer", ((Component)GetField(upgrade, "_upgradeButton")).transform),
-                    back(upgradeEvolve.BackButton))),
+                    back(upgradeEvolve.BackButton, false))),
                 Item(TutorialGroup.Evolve, Tutorial(Session2 + "Evolve.EvolveTutorial", "_mapCameraController", mapCamera,
                     "_tutorialServiceStarter", service.GetComponent<TutorialServiceStarter>(), start, openDeck(), details(true),
                     Step(Session2 + "Deck.EvolveGuardianStep", "_evolveContent", new Transform[0], "_materialsForEvolve", ((Component)GetField(evolve, "_cardsForEvolve")).transform,
                         "_evolveButton", ((Component)GetField(evolve, "_evolveButton")).GetComponent<tk2dUIItem>(), "_evolveScreen", evolve),
-                    back(upgradeEvolve.BackButton))),
+                    back(upgradeEvolve.BackButton, false))),
                 Item(TutorialGroup.DeckSpell, Tutorial(Session2 + "DeckSpell.DeckSpellTutorial", "_mapCameraController", mapCamera,
                     "_tutorialServiceStarter", service.GetComponent<TutorialServiceStarter>(), start, openDeck(),
                     Step(Session2 + "Deck.OpenSpellsStep", "_spellButton", ((tk2dUIToggleButtonGroup)GetField(builder, "_changeTabsView")).ToggleBtns[1].uiItem,
                         "_spellAccordion", GetField(builder, "_accordion")),
-                    back((tk2dUIItem)GetField(menu, "_mapButton")))),
+                    back((tk2dUIItem)GetField(menu, "_mapButton"), true))),
                 Item(TutorialGroup.Obelisk, Tutorial(Session2 + "Obelisks.ObeliskTutorial", "_mapCameraController", mapCamera,
                     "_tutorialService", service.GetComponent<TutorialService>(), start,
                     Step(Session2 + "Obelisks.OpenObeliskStep", "_obeliskButton", GetField(menu, "_obelisksButton")),

@@ -396,12 +396,16 @@ namespace Client.Tests
             Assert.True(Host.Scenes.Tap("_upgradeButton"));
             Assert.True(_game.RunUntil(() => saved(TutorialGroup.Upgrade) && character.Profile.Units.Single(u => u.BaseId == 115).Level == 2, 10), "the guardian is upgraded");
 
-            // Its button again goes on, then back points the way to the map; the deck with the fourth guardian is the champion's.
+            // Its button again goes on, then back returns to the deck builder; left for the map (through the world map's first
+            // quest), the deck with the fourth guardian is the champion's.
             _game.RunUntil(() => false, 3);
             Assert.True(Host.Scenes.Tap("_upgradeButton"));
             _game.RunUntil(() => false, 2);
             Assert.True(Host.Scenes.Tap("_backButton"));
-            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView && views.GetCountViews() == 0, 10), "back on the map");
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder && views.GetCountViews() == 0, 10), "back on the deck builder");
+            Assert.True(Host.Scenes.Tap("_mapButton"));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_quests[0]/_uiItem"), 10));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView, 10), "back on the map");
             Assert.True(_game.RunUntil(() => character.Profile.ChampionSlots.Single(x => x.IsCurrent).Deck.Units.Count == 4, 10), "the deck is saved");
         }
     }
