@@ -206,7 +206,13 @@ namespace Host
         private static void AddPrefabValues()
         {
             const string battleEnd = "DefaultResources/Prefabs/Battle/BattleEnd/";
-            SetField(Prefab<PveWinContent>(battleEnd + "PveWinContent.prefab"), "_battleEndContentType", BattleEndContentType.PveWin);
+            var pveWin = Prefab<PveWinContent>(battleEnd + "PveWinContent.prefab");
+            SetField(pveWin, "_battleEndContentType", BattleEndContentType.PveWin);
+            // The win's buttons show (and take taps) once its rewards are shown.
+            var buttons = (GameObject)GetField(pveWin, "_btnsGameObject");
+            buttons.SetActive(false);
+            ((Component)GetField(pveWin, "_continueButton")).transform.parent.parent.SetParent(buttons.transform);
+            ((Component)GetField(pveWin, "_replayButton")).transform.parent.parent.SetParent(buttons.transform);
             SetField(Prefab<PveLooseContent>(battleEnd + "PveLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PveLoose);
             SetField(Prefab<PvpWinContent>(battleEnd + "PvpWinContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpWin);
             SetField(Prefab<PvpLooseContent>(battleEnd + "PvpLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpLoose);

@@ -43,7 +43,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void TheFirstMissionIsTheTutorialBattleItsGuidedMovesWinItAndTheWinSavesTheProgress()
+        public void TheFirstMissionIsTheTutorialBattleItsGuidedMovesWinItTheWinSavesTheProgressAndContinueLeadsToTheSecondMission()
         {
             var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
             var views = _game.Injector.GetInstance<IViewManager>();
@@ -78,6 +78,28 @@ namespace Client.Tests
             // Its reward is the second tutorial battle's guardian and spell.
             Assert.Contains(character.Profile.Units, x => x.BaseId == 322);
             Assert.Contains(character.Profile.Spells, x => x.BaseId == 47);
+
+            // The new cards' details, each closed; then Continue, once it has slid in, goes back to the map.
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("GuardianCardDetailsPopup(Clone)/_closeButton"), 20), "the new guardian's details");
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("SpellCardDetailsPopup(Clone)/_closeButton"), 20), "the new spell's details");
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tappable().Any(x => x.StartsWith("tap _continueButton ")), 20), "Continue shows");
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("_continueButton"));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60));
+
+            // The map's tutorial points at the second mission: its deck of the four tutorial guardians is saved and its battle starts.
+            _play.PlayTheMarkedMission("QuestMarker(Clone)/_uiItem 2", false);
+            Assert.Equal(new[] { 115, 227, 233, 322 }, character.Profile.ChampionSlots.Single(s => s.IsCurrent).Deck.Units
+                .Select(id => character.Profile.Units.Single(u => u.Id == id).BaseId).OrderBy(x => x));
+            Assert.True(_game.RunUntil(() => _play.MyTurn(), 60), "the second battle's first turn");
+            Assert.Equal("Y G G R G B Y G", _play.Colours(0));
+
+            // The pause menu's way back to the map gives the battle up; the loss's Continue goes back to the map.
+            Assert.True(Host.Scenes.Tap("_pauseButton"));
+            Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_returnOnMapButton"); return views.IsViewActiveAndEnabled("QuitBattlePopup"); }, 10), "the pause menu");
+            Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_quitButton"); return views.IsViewActiveAndEnabled("LooseBattlePopup"); }, 20), "the battle is given up");
+            Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("LooseBattlePopup(Clone)/_continueButton"); return SceneManager.GetActiveScene().name == "Map"
+                && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible; }, 60), "back on the map");
         }
     }
 
