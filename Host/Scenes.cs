@@ -213,6 +213,10 @@ namespace Host
             buttons.SetActive(false);
             ((Component)GetField(pveWin, "_continueButton")).transform.parent.parent.SetParent(buttons.transform);
             ((Component)GetField(pveWin, "_replayButton")).transform.parent.parent.SetParent(buttons.transform);
+            // The battle's pause window is left by its own buttons and the back key, which let the battle go on: it has no
+            // close button (hidden).
+            var pause = Prefab<Minonix.Client.Gui.Views.Popup.PausePopup.PauseWindow>("UI/Popups/PauseWindow.prefab");
+            ((Component)GetField(pause, "_closeButton")).transform.parent.parent.gameObject.SetActive(false);
             SetField(Prefab<PveLooseContent>(battleEnd + "PveLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PveLoose);
             SetField(Prefab<PvpWinContent>(battleEnd + "PvpWinContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpWin);
             SetField(Prefab<PvpLooseContent>(battleEnd + "PvpLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpLoose);
