@@ -200,8 +200,9 @@ namespace Host
 
         /// <summary>
         /// What the prefabs hold that the engine can't guess, set on the one copy of the prefab that its path loads:
-        /// the kind of each battle result content, the number the HUD's energy label starts with and its buttons' kinds, the map's
-        /// upgrade/evolve tabs and the deck builder's links between its decks and pools.
+        /// the kind of each battle result content, the PvE win's buttons, the pause window (no close button), the number the
+        /// HUD's energy label starts with and its buttons' kinds, the map's upgrade/evolve tabs and the deck builder's links
+        /// between its decks and pools.
         /// </summary>
         private static void AddPrefabValues()
         {
@@ -213,14 +214,14 @@ namespace Host
             buttons.SetActive(false);
             ((Component)GetField(pveWin, "_continueButton")).transform.parent.parent.SetParent(buttons.transform);
             ((Component)GetField(pveWin, "_replayButton")).transform.parent.parent.SetParent(buttons.transform);
-            // The battle's pause window is left by its own buttons and the back key, which let the battle go on: it has no
-            // close button (hidden).
-            var pause = Prefab<Minonix.Client.Gui.Views.Popup.PausePopup.PauseWindow>("UI/Popups/PauseWindow.prefab");
-            ((Component)GetField(pause, "_closeButton")).transform.parent.parent.gameObject.SetActive(false);
             SetField(Prefab<PveLooseContent>(battleEnd + "PveLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PveLoose);
             SetField(Prefab<PvpWinContent>(battleEnd + "PvpWinContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpWin);
             SetField(Prefab<PvpLooseContent>(battleEnd + "PvpLooseContent.prefab"), "_battleEndContentType", BattleEndContentType.PvpLoose);
             SetField(Prefab<SpecialMissionWinContent>(battleEnd + "SpecialMissionWinContent.prefab"), "_battleEndContentType", BattleEndContentType.SpecialBattleWin);
+            // The battle's pause window is left by its own buttons and the back key, which let the battle go on: it has no
+            // close button (hidden).
+            var pause = Prefab<Minonix.Client.Gui.Views.Popup.PausePopup.PauseWindow>("UI/Popups/PauseWindow.prefab");
+            ((Component)GetField(pause, "_closeButton")).transform.parent.parent.gameObject.SetActive(false);
             var map = Prefab<GameObject>("UI/Map.prefab");
             // The map's HUD, and the window's own that the other screens show (the window hidden until then) while
             // the map's is hidden.
