@@ -390,8 +390,11 @@ namespace Client.Tests
         {
             if (SceneManager.GetActiveScene().name == "Battle" && !BattleGame.Instance.BattleEnd)
             {
-                // Quit from the pause menu.
-                ((BattleGameView)BattleGame.Instance.View).OnBackToMapClickHandler();
+                // Quit from the pause menu: its way back to the map, then the quit's confirmation.
+                var views = _game.Injector.GetInstance<IViewManager>();
+                Assert.True(Host.Scenes.Tap("_pauseButton"));
+                Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_returnOnMapButton"); return views.IsViewActiveAndEnabled("QuitBattlePopup"); }, 10), "the pause menu");
+                Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_quitButton"); return !views.IsViewActiveAndEnabled("QuitBattlePopup"); }, 20), "the battle is given up");
             }
             // Taps on through the result popup, new cards' details and a level-up popup once their
             // buttons take taps.

@@ -48,7 +48,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void TheFirstMissionIsTheTutorialBattleItsGuidedMovesWinItTheWinSavesTheProgressAndContinueLeadsToTheSecondMission()
+        public void TheFirstMissionIsTheTutorialBattleItsGuidedMovesWinItTheWinSavesTheProgressAndContinueLeadsToTheDeckTutorial()
         {
             var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
             var views = _game.Injector.GetInstance<IViewManager>();
@@ -92,19 +92,15 @@ namespace Client.Tests
             Assert.True(Host.Scenes.Tap("_continueButton"));
             Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60));
 
-            // The map's tutorial points at the second mission: its deck of the four tutorial guardians is saved and its battle starts.
-            _play.PlayTheMarkedMission("QuestMarker(Clone)/_uiItem 2", false);
-            Assert.Equal(new[] { 115, 227, 233, 322 }, character.Profile.ChampionSlots.Single(s => s.IsCurrent).Deck.Units
-                .Select(id => character.Profile.Units.Single(u => u.Id == id).BaseId).OrderBy(x => x));
-            Assert.True(_game.RunUntil(() => _play.MyTurn(), 60), "the second battle's first turn");
-            Assert.Equal("Y G G R G B Y G", _play.Colours(0));
-
-            // The pause menu's way back to the map gives the battle up; the loss's Continue goes back to the map.
-            Assert.True(Host.Scenes.Tap("_pauseButton"));
-            Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_returnOnMapButton"); return views.IsViewActiveAndEnabled("QuitBattlePopup"); }, 10), "the pause menu");
-            Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_quitButton"); return views.IsViewActiveAndEnabled("LooseBattlePopup"); }, 20), "the battle is given up");
-            Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("LooseBattlePopup(Clone)/_continueButton"); return SceneManager.GetActiveScene().name == "Map"
-                && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible; }, 60), "back on the map");
+            // On the map the deck tutorial points at the deck button, then from the first mission's guardian, the pool's fourth
+            // and the one not in the deck, to the deck's free slot.
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 30), "the deck tutorial begins");
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("_decksButton"));
+            var builder = _game.Injector.GetInstance<INavigationService>().GetScreen<DeckBuilderScreenView>();
+            Assert.True(_game.RunUntil(() => builder.GuardiansList.IsTutorial, 10), "the deck builder points at a guardian");
+            Assert.Equal(322, builder.GuardiansList.Items[3].Guardian.BaseId);
+            Assert.Equal(3, character.Profile.ChampionSlots.Single(s => s.IsCurrent).Deck.Units.Count);
         }
     }
 
