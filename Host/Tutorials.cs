@@ -116,6 +116,7 @@ namespace Host
             // The deck's and the upgrade's tutorials are session two's (their dialogues are 02_*), between the first mission
             // and the second: the deck one has the first mission's guardian dragged into the deck's free fourth slot.
             service.GetComponent<TutorialService>().Items.AddRange(items.Take(1).Concat(collection.Take(2)).Concat(items.Skip(1)).Concat(collection.Skip(2)));
+            service.GetComponent<TutorialService>().Items.Add(EvolveUnitTutorial(ui, mapCamera));
             service.SetActive(true);
         }
 
@@ -166,6 +167,28 @@ namespace Host
                     Step(Session2 + "Obelisks.OpenObeliskStep", "_obeliskButton", GetField(menu, "_obelisksButton")),
                     Step(Session2 + "Obelisks.ObeliskStep", "_obelisksScreenView", ui.GetComponentInChildren<ObelisksScreenView>(true), "_backButton", GetField(menu, "_mapButton"))))
             };
+        }
+
+        /// <summary>
+        /// The map's evolve-unit tutorial, once the replay-mission one is done: the guide shows the tutorial's guardian (its
+        /// details, until closed), points at the deck button, at the pool's first card (that guardian) and its details'
+        /// Evolve, then at the evolve screen's Evolve, whose click saves the group and evolves the player's guardian.
+        /// </summary>
+        private static TutorialService.TutorialServiceItem EvolveUnitTutorial(Transform ui, OrthoCameraController mapCamera)
+        {
+            const string EvolveUnit = "Assets.Scripts.Tutorials.EvolveUnit.";
+            var builder = ui.GetComponentInChildren<DeckBuilderScreenView>(true);
+            var upgradeEvolve = ui.GetComponentInChildren<UpgradeEvolveScreenView>(true);
+            var evolve = ui.GetComponentInChildren<EvolveScreen>(true);
+            var evolveButton = (UpgradeEvolveButton)GetField(evolve, "_evolveButton");
+            Frames("Dialogues/10_01", 6);
+            return Item(TutorialGroup.EvolveUnit, Tutorial(EvolveUnit + "EvolveUnitTutorial", "_mapCameraController", mapCamera,
+                Step("Assets.Scripts.Tutorials.StartTutorialStep"), Step(EvolveUnit + "ShowUnitStep"),
+                Step(EvolveUnit + "OpenDeckForEvolveStep", "_openDeckButton", GetField(ui.GetComponentInChildren<MainMenuBarView>(true), "_decksButton")),
+                Step(EvolveUnit + "GuardiansDetailsForEvolveStep", "_deckBuilderScreenView", builder, "_guardiansPoolList", GetField(builder, "_guardiansList"),
+                    "_cardIndex", 0, "_toEvolve", true),
+                Step(EvolveUnit + "EvolveUnitStep", "_upgradeEvolveScreenView", upgradeEvolve, "_evolveScreen", evolve, "_evolveContent", new Transform[0],
+                    "_evolveButton", evolveButton, "_evovleBtnPointer", evolveButton.transform)));
         }
 
         /// <summary>

@@ -519,6 +519,74 @@ namespace Client.Tests
     }
 
     /// <summary>
+    /// A returning player with every tutorial done but the evolve-unit one, and the tutorial's guardian (base id 1) at its first
+    /// evolve: the map's evolve-unit tutorial shows that guardian, then guides the player through the deck and its details to
+    /// its evolve, which the server makes and whose progress it saves.
+    /// </summary>
+    public class EvolveUnitTutorialTests : IClassFixture<EvolveUnitTutorialTests.BeforeEvolveUnit>
+    {
+        public class BeforeEvolveUnit : StartedGame
+        {
+            public BeforeEvolveUnit() : base(profile =>
+            {
+                Returning(profile);
+                profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.EvolveUnit));
+            })
+            {
+            }
+        }
+
+        private readonly StartedGame _game;
+
+        public EvolveUnitTutorialTests(BeforeEvolveUnit game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void TheEvolveUnitTutorialShowsTheGuardianThenGuidesItsEvolveWhichTheServerMakesAndSaves()
+        {
+            var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var guardian = character.Profile.Units.Single(u => u.BaseId == 1);
+
+            // The guide shows the tutorial's guardian: its details, until closed.
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 30), "the evolve-unit tutorial begins");
+            GuardianCardDetailsPopup details = null;
+            Assert.True(_game.RunUntil(() => (details = views.GetView("GuardianCardDetailsPopup") as GuardianCardDetailsPopup) != null && details.IsActiveNow, 10), "the guardian's details show");
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("_closeButton"));
+            Assert.True(_game.RunUntil(() => views.GetCountViews() == 0, 10), "the details close");
+
+            // Then it points at the deck button, at the pool's first card (that guardian), whose details point at Evolve.
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("_decksButton"));
+            var builder = navigation.GetScreen<DeckBuilderScreenView>();
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder && builder.GuardiansList.isActiveAndEnabled, 10));
+            _game.RunUntil(() => false, 1);
+            Assert.Equal("DeckGuardianCardView(Clone)", Host.Scenes.Touch("DeckGuardianCardView(Clone)"));
+            Assert.True(_game.RunUntil(() => (details = views.GetView("GuardianCardDetailsPopup") as GuardianCardDetailsPopup) != null && details.IsActiveNow, 10), "the guardian's details show again");
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("GuardianCardDetailsPopup(Clone)/_evolveButton"));
+
+            // On the evolve screen it points at Evolve: the server evolves the guardian and saves the tutorial's progress.
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is UpgradeEvolveScreenView, 10));
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("EvolveScreen/_evolveButton"));
+            Assert.True(_game.RunUntil(() => guardian.Evolve == 2
+                && character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.EvolveUnit).ToString()), 10), "the guardian evolves and the tutorial's progress is saved");
+            // The evolved card shows with Continue, which ends the tutorial.
+            var evolve = UnityEngine.Object.FindObjectOfType<EvolveButton>();
+            Assert.True(_game.RunUntil(() => evolve.gameObject.activeInHierarchy && !evolve.CurrencyImg.activeInHierarchy, 10), "Continue shows");
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("EvolveScreen/_evolveButton"));
+            Assert.True(_game.RunUntil(() => !_game.App.IsTutorialMode, 10), "the tutorial ends with the evolve");
+            Assert.Equal(2, _game.App.UserInfo.Units[guardian.Id].EvolveIndex);
+        }
+    }
+
+    /// <summary>
     /// A tutorial battle as the player plays it: the board as the Host prints it, swaps and cards by the finger.
     /// </summary>
     internal class GuidedBattle
