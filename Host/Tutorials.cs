@@ -172,7 +172,8 @@ namespace Host
         /// <summary>
         /// The map's evolve-unit tutorial, once the replay-mission one is done: the guide shows the tutorial's guardian (its
         /// details, until closed), points at the deck button, at the pool's first card (that guardian) and its details'
-        /// Evolve, then at the evolve screen's Evolve, whose click saves the group and evolves the player's guardian.
+        /// Evolve, then at the evolve screen's Evolve: its click saves the group and has the server evolve the player's
+        /// guardian, and the evolved card's Continue ends the tutorial.
         /// </summary>
         private static TutorialService.TutorialServiceItem EvolveUnitTutorial(Transform ui, OrthoCameraController mapCamera)
         {
