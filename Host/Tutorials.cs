@@ -13,6 +13,7 @@ using Minonix.Client.Dialogues;
 using Minonix.Client.Gui.Animation;
 using Minonix.Client.Gui.Views.ChestReward;
 using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Views.Screens.Pvp;
 using Minonix.Client.Gui.Widgets;
 using Minonix.Client.Map;
 using UnityEngine;
@@ -122,7 +123,7 @@ namespace Host
         /// <summary>
         /// The map's tutorials of the collection's features, in TutorialGroup order: the deck (a guardian dragged into it,
         /// its details, on to its upgrade), the upgrade, the evolve, the deck's spells and the obelisk (which the obelisk
-        /// button also asks for).
+        /// button also asks for), then the PvP one.
         /// </summary>
         private static TutorialService.TutorialServiceItem[] CollectionTutorials(Transform ui, OrthoCameraController mapCamera, GameObject service)
         {
@@ -164,8 +165,31 @@ namespace Host
                 Item(TutorialGroup.Obelisk, Tutorial(Session2 + "Obelisks.ObeliskTutorial", "_mapCameraController", mapCamera,
                     "_tutorialService", service.GetComponent<TutorialService>(), start,
                     Step(Session2 + "Obelisks.OpenObeliskStep", "_obeliskButton", GetField(menu, "_obelisksButton")),
-                    Step(Session2 + "Obelisks.ObeliskStep", "_obelisksScreenView", ui.GetComponentInChildren<ObelisksScreenView>(true), "_backButton", GetField(menu, "_mapButton"))))
+                    Step(Session2 + "Obelisks.ObeliskStep", "_obelisksScreenView", ui.GetComponentInChildren<ObelisksScreenView>(true), "_backButton", GetField(menu, "_mapButton")))),
+                PvpTutorial(ui, mapCamera, service)
             };
+        }
+
+        /// <summary>
+        /// The map's PvP tutorial, after the obelisk's once PvP is open: the guide points at the PvP button, shows the PvP
+        /// screen's league and chest, then points at its battle button, and a player with no name is asked for one. It is no
+        /// save point: the battle that follows is the Battle scene's PvP tutorial, whose win saves the group (PvpWaitWinStep).
+        /// </summary>
+        private static TutorialService.TutorialServiceItem PvpTutorial(Transform ui, OrthoCameraController mapCamera, GameObject service)
+        {
+            const string Pvp = "Assets.Scripts.Tutorials.PvpTutorial.";
+            var screen = ui.GetComponentInChildren<PvpScreenView>(true);
+            // Its steps play five frames: the start's, the PvP button's and the screen's, the league's and the chest's, the
+            // battle button's.
+            Frames("Dialogues/Pvp", 5);
+            var tutorial = Tutorial(Pvp + "PvpTutorial", "_mapCameraController", mapCamera, "_tutorialService", service.GetComponent<TutorialService>(),
+                Step("Assets.Scripts.Tutorials.StartTutorialStep"), Step("StartDialogStep", "DialoguePath", "Dialogues/Pvp"),
+                Step(Pvp + "OpenPvpStep", "_pvpButton", GetField(ui.GetComponentInChildren<MainMenuBarView>(true), "_pvpButton")),
+                Step(Pvp + "PvpScreenViewStep", "_pvpScreenView", screen, "_leagueGameObject", ((Component)GetField(screen, "_leagueSprite")).gameObject,
+                    "_chestGameObject", ((Component)GetField(screen, "_pvpChestTransform")).gameObject, "_startPvpButton", GetField(screen, "_battleButton")),
+                Step(Pvp + "AskNameStep"));
+            SetField(tutorial, "_isSavePoint", false);
+            return Item(TutorialGroup.PvpTutorial, tutorial);
         }
 
         /// <summary>

@@ -264,8 +264,9 @@ namespace Client.Tests
     }
 
     /// <summary>
-    /// A returning player past the third mission whose saved progress holds every group up to the deck's spells: the map's
-    /// obelisk tutorial points at the obelisk button and guides the first draw, from the tutorial obelisk alone.
+    /// A returning player past the third mission whose saved progress holds every group up to the deck's spells, and the PvP
+    /// one (which would follow): the map's obelisk tutorial points at the obelisk button and guides the first draw, from the
+    /// tutorial obelisk alone.
     /// </summary>
     public class ObeliskTutorialTests : IClassFixture<ObeliskTutorialTests.AfterThirdMission>
     {
@@ -273,7 +274,7 @@ namespace Client.Tests
         {
             public AfterThirdMission() : base(profile =>
             {
-                profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.DeckSpell + 1));
+                profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.DeckSpell + 1).Append((int)TutorialGroup.PvpTutorial));
                 profile.TutorialCompleted = true;
                 profile.CompletedMissions = new[] { 1001, 1002, 1003 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
                 profile.CurrentMissions = new List<int> { 2001 };
@@ -515,6 +516,77 @@ namespace Client.Tests
             _game.RunUntil(() => false, 1);
             Assert.True(Host.Scenes.Tap("_mapButton"));
             Assert.True(_game.RunUntil(() => saved(TutorialGroup.DeckSpell), 10), "the deck-spell tutorial's progress is saved");
+        }
+    }
+
+    /// <summary>
+    /// A returning player past the third mission, PvP open, whose saved progress holds every group up to the obelisk and who
+    /// has no name yet: the map's PvP tutorial points at the PvP button, shows the PvP screen, points at its battle button and
+    /// has the player give a name; then the PvP battle begins with its tutorial.
+    /// </summary>
+    public class PvpTutorialTests : IClassFixture<PvpTutorialTests.AfterObelisk>
+    {
+        public class AfterObelisk : StartedGame
+        {
+            public AfterObelisk() : base(profile =>
+            {
+                profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.Obelisk + 1));
+                profile.TutorialCompleted = true;
+                profile.CompletedMissions = new[] { 1001, 1002, 1003 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
+                profile.CurrentMissions = new List<int> { 2001 };
+                // The deck's fourth, the guardian the design model's PvP tutorial puts on the player's field (TutorialPlayerUnits).
+                profile.Units.Add(new UserUnit { BaseId = 1, Evolve = 1, Level = 1 });
+            })
+            {
+            }
+        }
+
+        private readonly StartedGame _game;
+        private readonly GuidedBattle _play;
+
+        public PvpTutorialTests(AfterObelisk game)
+        {
+            _game = game;
+            _play = new GuidedBattle(game);
+        }
+
+        [Fact]
+        public void ThePvpTutorialLeadsToThePvpScreenHasTheNameGivenAndStartsTheTutorialPvpBattle()
+        {
+            var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+
+            // The guide points at the PvP button; the PvP screen shows.
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 20), "the PvP tutorial begins");
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_pvpButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is Minonix.Client.Gui.Views.Screens.Pvp.PvpScreenView, 10), "the PvP screen shows");
+
+            // The guide shows the league, then the chest, then points at the battle button, which asks for a name.
+            _play.NextFrame();
+            _play.NextFrame();
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("_battleButton"));
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("AskNamePopup"), 10), "the name is asked for");
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Type("_inputField", "Tester"));
+            _game.RunUntil(() => false, 1);
+            Assert.True(Host.Scenes.Tap("_confirmButton/_uiItem"));
+
+            // The name is saved, and the PvP battle against the server's bot begins with its tutorial: the guide shows the
+            // units and the timer, then the player moves first. Its win, which saves the tutorial, is PvpJobsTests'.
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 60), "the PvP battle loads");
+            Assert.Equal("Tester", character.Profile.Name);
+            Assert.True(character.Saw("BeginPvpSearch"));
+            Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60));
+            Assert.Equal(Minonix.Client.Battle.Domain.BattleType.PvpAi, _game.App.BattleSettings.BattleType);
+            for (var i = 0; i < 3; i++)
+            {
+                _play.NextFrame();
+            }
+            Assert.True(_game.RunUntil(() => _play.MyTurn(), 30), "the player's first turn");
+            Assert.DoesNotContain(((int)TutorialGroup.PvpTutorial).ToString(), character.Profile.TutorialProgress.Split(','));
         }
     }
 
