@@ -113,9 +113,10 @@ namespace Host
             service.SetActive(false);
             SetField(service.AddComponent<TutorialServiceStarter>(), "_tutorialService", service.AddComponent<TutorialService>());
             var collection = CollectionTutorials(ui, mapCamera, service);
-            // The deck's and the upgrade's tutorials are session two's (their dialogues are 02_*), between the first mission
-            // and the second: the deck one has the first mission's guardian dragged into the deck's free fourth slot.
-            service.GetComponent<TutorialService>().Items.AddRange(items.Take(1).Concat(collection.Take(2)).Concat(items.Skip(1)).Concat(collection.Skip(2)));
+            // The deck's, the upgrade's, the evolve's and the deck spells' tutorials are session two's (their dialogues are 02_*),
+            // between the first mission and the second: the deck one has the first mission's guardian dragged into the deck's free
+            // fourth slot, and the evolve one evolves the guardian the upgrade brought to its level's cap.
+            service.GetComponent<TutorialService>().Items.AddRange(items.Take(1).Concat(collection.Take(4)).Concat(items.Skip(1)).Concat(collection.Skip(4)));
             service.SetActive(true);
         }
 
@@ -136,8 +137,8 @@ namespace Host
             Func<Func<GameObject, BaseTutorialStep>> openDeck = () => Step(Session2 + "Deck.OpenDeckBuildingStep", "_openDeckButton", GetField(menu, "_decksButton"));
             Func<bool, Func<GameObject, BaseTutorialStep>> details = toEvolve => Step(Session2 + "Deck.GuardianDetailsStep", "_deckBuilderScreenView", builder,
                 "_guardiansPoolList", GetField(builder, "_guardiansList"), "_cardIndex", 0, "_toEvolve", toEvolve);
-            // The upgrade and evolve screen's back button goes back itself; the step goes back for the map button.
-            Func<tk2dUIItem, bool, Func<GameObject, BaseTutorialStep>> back = (button, exit) => Step(Session2 + "Deck.BackScreenStep", "_backButton", button, "_exit", exit, "_hideBg", true);
+            // The button goes back itself (the upgrade and evolve screen's back, the menu's map button): the step only waits for it.
+            Func<tk2dUIItem, Func<GameObject, BaseTutorialStep>> back = button => Step(Session2 + "Deck.BackScreenStep", "_backButton", button, "_exit", false, "_hideBg", true);
             Frames("Dialogues/02_01", 3);
             Frames("Dialogues/02_03", 10);
             return new[]
@@ -150,17 +151,17 @@ namespace Host
                     Step(Session2 + "Deck.UpgradeGuardianStep", "_upgradeEvolveScreenView", upgradeEvolve, "_upgradeContent", new Transform[0],
                         "_upgradeDustBar", ((Component)GetField(upgrade, "_dustProgressBar")).transform, "_upgradeButton", GetField(upgrade, "_upgradeButton"),
                         "_upgradeBtnPointer", ((Component)GetField(upgrade, "_upgradeButton")).transform),
-                    back(upgradeEvolve.BackButton, false))),
+                    back(upgradeEvolve.BackButton))),
                 Item(TutorialGroup.Evolve, Tutorial(Session2 + "Evolve.EvolveTutorial", "_mapCameraController", mapCamera,
                     "_tutorialServiceStarter", service.GetComponent<TutorialServiceStarter>(), start, openDeck(), details(true),
                     Step(Session2 + "Deck.EvolveGuardianStep", "_evolveContent", new Transform[0], "_materialsForEvolve", ((Component)GetField(evolve, "_cardsForEvolve")).transform,
                         "_evolveButton", ((Component)GetField(evolve, "_evolveButton")).GetComponent<tk2dUIItem>(), "_evolveScreen", evolve),
-                    back(upgradeEvolve.BackButton, false))),
+                    back(upgradeEvolve.BackButton))),
                 Item(TutorialGroup.DeckSpell, Tutorial(Session2 + "DeckSpell.DeckSpellTutorial", "_mapCameraController", mapCamera,
                     "_tutorialServiceStarter", service.GetComponent<TutorialServiceStarter>(), start, openDeck(),
                     Step(Session2 + "Deck.OpenSpellsStep", "_spellButton", ((tk2dUIToggleButtonGroup)GetField(builder, "_changeTabsView")).ToggleBtns[1].uiItem,
                         "_spellAccordion", GetField(builder, "_accordion")),
-                    back((tk2dUIItem)GetField(menu, "_mapButton"), true))),
+                    back((tk2dUIItem)GetField(menu, "_mapButton")))),
                 Item(TutorialGroup.Obelisk, Tutorial(Session2 + "Obelisks.ObeliskTutorial", "_mapCameraController", mapCamera,
                     "_tutorialService", service.GetComponent<TutorialService>(), start,
                     Step(Session2 + "Obelisks.OpenObeliskStep", "_obeliskButton", GetField(menu, "_obelisksButton")),

@@ -429,8 +429,9 @@ namespace Client.Tests
     }
 
     /// <summary>
-    /// A returning player past the upgrade tutorial, whose deck's first guardian is at its level's cap with the material its
-    /// evolve asks for: the map's evolve tutorial guides that guardian's evolve, then the deck-spell tutorial the spells' tab.
+    /// A returning player past session two's upgrade, whose deck's first guardian the upgrade brought to its level's cap and
+    /// who holds the material its evolve asks for (the start's): the map's evolve tutorial guides that guardian's evolve, the
+    /// deck-spell tutorial the spells' tab, and the map goes on to the second mission's tutorial.
     /// </summary>
     public class EvolveTutorialTests : IClassFixture<EvolveTutorialTests.AfterUpgrade>
     {
@@ -438,11 +439,10 @@ namespace Client.Tests
         {
             public AfterUpgrade() : base(profile =>
             {
-                profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.Upgrade + 1));
-                profile.TutorialCompleted = true;
-                profile.CompletedMissions = new[] { 1001, 1002, 1003 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
-                profile.CurrentMissions = new List<int> { 2001 };
-                profile.Units = new[] { 115, 227, 233, 322 }.Select(id => new UserUnit { BaseId = id, Evolve = 1, Level = id == 115 ? 5 : 1 }).ToList();
+                profile.TutorialProgress = string.Join(",", new[] { TutorialGroup.SessionOne, TutorialGroup.StartFirstMission, TutorialGroup.DeckGuardian, TutorialGroup.Upgrade }.Cast<int>());
+                profile.CompletedMissions = new List<CompletedMission> { new CompletedMission { Id = 1001, Stars = MissionStar.First } };
+                profile.CurrentMissions = new List<int> { 1002 };
+                profile.Units = new[] { 115, 227, 233, 322 }.Select(id => new UserUnit { BaseId = id, Evolve = 1, Level = id == 115 ? 2 : 1 }).ToList();
                 profile.Spells.Add(new UserSpell { BaseId = 47, Evolve = 1 });
             })
             {
@@ -459,7 +459,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void TheEvolveTutorialEvolvesTheGuardianItPointsAtAndTheDeckSpellTutorialOpensTheSpells()
+        public void TheEvolveTutorialEvolvesTheUpgradedGuardianTheDeckSpellTutorialOpensTheSpellsThenTheSecondMissionsFollows()
         {
             var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
             var views = _game.Injector.GetInstance<IViewManager>();
@@ -475,6 +475,7 @@ namespace Client.Tests
             var builder = navigation.GetScreen<DeckBuilderScreenView>();
             Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder && builder.GuardiansList.isActiveAndEnabled, 10));
             _game.RunFrames(10);
+            Assert.Equal(115, builder.GuardiansList.Items[0].Guardian.BaseId);
             Assert.Equal("DeckGuardianCardView(Clone)", Host.Scenes.Touch("DeckGuardianCardView(Clone)"));
             GuardianCardDetailsPopup details = null;
             Assert.True(_game.RunUntil(() => (details = views.GetView("GuardianCardDetailsPopup") as GuardianCardDetailsPopup) != null && details.IsActiveNow, 10));
@@ -498,14 +499,11 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder, 5));
             Assert.Equal(2, _game.App.UserInfo.Units[wolf.Id].EvolveIndex);
 
-            // Back on the map (through the world map's first quest, the day's reward put away) the deck-spell tutorial
-            // points at the deck, then at the spells' tab, then at the map.
+            // Back on the map (through the world map's first quest) the deck-spell tutorial points at the deck, then at the
+            // spells' tab, then at the map button, which leads to the world map.
             Assert.True(Host.Scenes.Tap("_mapButton"));
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_quests[0]/_uiItem"), 10));
-            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 10), "the day's reward shows");
-            _game.RunUntil(() => false, 2);
-            Assert.True(Host.Scenes.Tap("_collectButton"));
-            Assert.True(_game.RunUntil(() => views.GetCountViews() == 0 && _game.App.IsTutorialMode, 10), "the deck-spell tutorial begins");
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView && views.GetCountViews() == 0, 10), "back on the map");
             _game.RunFrames(10);
             Assert.True(Host.Scenes.Tap("_decksButton"));
             Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder, 10));
@@ -514,7 +512,12 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => builder.SpellsList.isActiveAndEnabled, 5), "the spells' tab opens");
             _game.RunUntil(() => false, 1);
             Assert.True(Host.Scenes.Tap("_mapButton"));
-            Assert.True(_game.RunUntil(() => saved(TutorialGroup.DeckSpell), 10), "the deck-spell tutorial's progress is saved");
+            Assert.True(_game.RunUntil(() => saved(TutorialGroup.DeckSpell) && navigation.Navigator.GetCurrent() is WorldMap, 10), "the deck-spell tutorial's progress is saved");
+
+            // Through the world map's first quest, the map's next tutorial points at the second mission, then at Play.
+            Assert.True(Host.Scenes.Tap("_quests[0]/_uiItem"));
+            _play.PlayTheMarkedMission("QuestMarker(Clone)/_uiItem 2", false);
+            Assert.True(_game.RunUntil(() => saved(TutorialGroup.SessionThree), 10), "the second mission's tutorial is saved");
         }
     }
 
