@@ -114,7 +114,7 @@ namespace Client.Tests
         {
             public AfterFirstMission() : base(profile =>
             {
-                profile.TutorialProgress = string.Join(",", new[] { TutorialGroup.SessionOne, TutorialGroup.StartFirstMission, TutorialGroup.DeckGuardian, TutorialGroup.Upgrade }.Cast<int>());
+                profile.TutorialProgress = string.Join(",", new[] { TutorialGroup.SessionOne, TutorialGroup.StartFirstMission, TutorialGroup.DeckGuardian, TutorialGroup.Upgrade, TutorialGroup.Evolve, TutorialGroup.DeckSpell }.Cast<int>());
                 profile.CompletedMissions = new List<CompletedMission> { new CompletedMission { Id = 1001, Stars = MissionStar.First } };
                 profile.CurrentMissions = new List<int> { 1002 };
                 profile.Units.Add(new UserUnit { BaseId = 322, Evolve = 1, Level = 1 });
@@ -197,7 +197,7 @@ namespace Client.Tests
         {
             public AfterSecondMission() : base(profile =>
             {
-                profile.TutorialProgress = string.Join(",", new[] { TutorialGroup.SessionOne, TutorialGroup.StartFirstMission, TutorialGroup.DeckGuardian, TutorialGroup.Upgrade, TutorialGroup.SessionThree, TutorialGroup.StartSecondMission }.Cast<int>());
+                profile.TutorialProgress = string.Join(",", new[] { TutorialGroup.SessionOne, TutorialGroup.StartFirstMission, TutorialGroup.DeckGuardian, TutorialGroup.Upgrade, TutorialGroup.Evolve, TutorialGroup.DeckSpell, TutorialGroup.SessionThree, TutorialGroup.StartSecondMission }.Cast<int>());
                 profile.CompletedMissions = new[] { 1001, 1002 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
                 profile.CurrentMissions = new List<int> { 1003 };
                 profile.Units.Add(new UserUnit { BaseId = 322, Evolve = 1, Level = 1 });
