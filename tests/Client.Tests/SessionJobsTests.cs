@@ -545,24 +545,38 @@ namespace Client.Tests
         public void TutorialProgressIsWrittenAsGroupIdsAndReadBackSkippingUnknownOnes()
         {
             var character = Character;
+            var progress = character.Profile.TutorialProgress;
+            Action init = () =>
+            {
+                InitUserProfileSuccess profile = null;
+                NetworkManager.Instance.UserInit(r => profile = r, f => { });
+                Assert.True(_game.RunUntil(() => profile != null));
+                _game.App.InitUser(profile);
+            };
             character.Profile.TutorialProgress = "2,,5,99,x";
-            InitUserProfileSuccess profile = null;
-            NetworkManager.Instance.UserInit(r => profile = r, f => { });
-            Assert.True(_game.RunUntil(() => profile != null));
-            _game.App.InitUser(profile);
-            Assert.Equal(new[] { TutorialGroup.SessionThree, TutorialGroup.ChestReward }, _game.App.UserInfo.CompletedTutorials.ToArray());
+            try
+            {
+                init();
+                Assert.Equal(new[] { TutorialGroup.SessionThree, TutorialGroup.ChestReward }, _game.App.UserInfo.CompletedTutorials.ToArray());
 
-            var proxy = Get<ITutorialProxy>();
-            var done = 0;
-            proxy.UpdateTutorial(TutorialGroup.Upgrade, ok => done += ok ? 1 : 0);
-            Assert.True(_game.RunUntil(() => done == 1));
-            Assert.Equal("2,5,8", character.Profile.TutorialProgress);
+                var proxy = Get<ITutorialProxy>();
+                var done = 0;
+                proxy.UpdateTutorial(TutorialGroup.Upgrade, ok => done += ok ? 1 : 0);
+                Assert.True(_game.RunUntil(() => done == 1));
+                Assert.Equal("2,5,8", character.Profile.TutorialProgress);
 
-            var sent = character.Received.Count(m => m == "UpdateTutorialProgress");
-            proxy.UpdateTutorial(TutorialGroup.Upgrade, ok => done += ok ? 1 : 0);
-            Assert.Equal(2, done);
-            _game.RunFrames(10);
-            Assert.Equal(sent, character.Received.Count(m => m == "UpdateTutorialProgress"));
+                var sent = character.Received.Count(m => m == "UpdateTutorialProgress");
+                proxy.UpdateTutorial(TutorialGroup.Upgrade, ok => done += ok ? 1 : 0);
+                Assert.Equal(2, done);
+                _game.RunFrames(10);
+                Assert.Equal(sent, character.Received.Count(m => m == "UpdateTutorialProgress"));
+            }
+            finally
+            {
+                // The shared game's player has the tutorials done again, as the other tests' returning player.
+                character.Profile.TutorialProgress = progress;
+                init();
+            }
         }
 
         /// <summary>A campaign battle in a game of its own (it stays in the battle).</summary>
