@@ -24,6 +24,7 @@ namespace Host
     {
         private const string Session1 = "Assets.Scripts.Tutorials.Session1.";
         private const string Session3 = "Assets.Scripts.Tutorials.Session3.";
+        private const string ReplayMission = "Assets.Scripts.Tutorials.ReplayMission.";
 
         /// <summary>
         /// The first and second missions' battle tutorials, before the PvP one in the battle scene's service. Each
@@ -72,6 +73,12 @@ namespace Host
                 new TutorialService.TutorialServiceItem { Item = first, Group = TutorialGroup.StartFirstMission },
                 new TutorialService.TutorialServiceItem { Item = second, Group = TutorialGroup.StartSecondMission }
             });
+            // After the PvP one: the replayed mission's battle (started as a tutorial from the map's replay tutorial) waits
+            // for the win, whose step plays its dialogue and saves the group; a loss ends it unsaved.
+            Frames("Dialogues/09_02", 1);
+            Object.FindObjectOfType<TutorialService>().Items.Add(Item(TutorialGroup.ReplayMission, Tutorial(ReplayMission + "ReplayMissionBattleTutorial",
+                "_isSavePoint", false, Step(Session1 + "Battle.Steps.WaitForWinStep"),
+                Step(ReplayMission + "ShowWinReplayedMission", "WindowPosition", DialoguePlayer.WindowNpcPosition.Middle))));
         }
 
         /// <summary>
@@ -164,8 +171,28 @@ namespace Host
                 Item(TutorialGroup.Obelisk, Tutorial(Session2 + "Obelisks.ObeliskTutorial", "_mapCameraController", mapCamera,
                     "_tutorialService", service.GetComponent<TutorialService>(), start,
                     Step(Session2 + "Obelisks.OpenObeliskStep", "_obeliskButton", GetField(menu, "_obelisksButton")),
-                    Step(Session2 + "Obelisks.ObeliskStep", "_obelisksScreenView", ui.GetComponentInChildren<ObelisksScreenView>(true), "_backButton", GetField(menu, "_mapButton"))))
+                    Step(Session2 + "Obelisks.ObeliskStep", "_obelisksScreenView", ui.GetComponentInChildren<ObelisksScreenView>(true), "_backButton", GetField(menu, "_mapButton")))),
+                ReplayMissionTutorial(ui, mapCamera, service)
             };
+        }
+
+        /// <summary>
+        /// The map's replay-mission tutorial, run back on the map after a lost campaign battle: it points at a won mission
+        /// whose second reward holds a guardian the player lacks (through the world map if its quest is another), then in
+        /// the mission's popup at the artifact and the guardian it may drop and at Play, which starts it as a tutorial. Not a
+        /// save point: the replayed battle's win saves the group (ShowWinReplayedMission), and the battle's tutorial runs
+        /// only while the group is unsaved.
+        /// </summary>
+        private static TutorialService.TutorialServiceItem ReplayMissionTutorial(Transform ui, OrthoCameraController mapCamera, GameObject service)
+        {
+            var worldMap = ui.GetComponentInChildren<WorldMap>(true);
+            Frames("Dialogues/09_01", 4);
+            return Item(TutorialGroup.ReplayMission, Tutorial(ReplayMission + "ReplayMissionTutorial", "_mapCameraController", mapCamera,
+                "_tutorialService", service.GetComponent<TutorialService>(), "_isSavePoint", false, Step("Assets.Scripts.Tutorials.StartTutorialStep"),
+                Step(ReplayMission + "SelectMissionForReplayStep", "_mapNavigation", ui.GetComponentInChildren<MapNavigation>(true),
+                    "_camera", mapCamera.GetComponent<Camera>(), "_tk2dCamera", Camera.main, "_dialogName", "09_01",
+                    "_islandsCarouselView", GetField(worldMap, "_carousel"), "_worldMap", worldMap),
+                Step(ReplayMission + "StartReplayMissionStep")));
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Assets.Scripts.Tutorials;
 using Minonix.Client.Battle;
+using Minonix.Client.Battle.Domain;
 using Minonix.Client.Battle.StoneBoard;
 using Minonix.Client.Battle.Type;
 using Minonix.Client.Gui.Services;
@@ -515,6 +516,142 @@ namespace Client.Tests
             _game.RunUntil(() => false, 1);
             Assert.True(Host.Scenes.Tap("_mapButton"));
             Assert.True(_game.RunUntil(() => saved(TutorialGroup.DeckSpell), 10), "the deck-spell tutorial's progress is saved");
+        }
+    }
+
+    /// <summary>
+    /// A returning player past the PvP tutorial who has won mission 2001 but lacks the guardian its second reward holds:
+    /// after a lost battle the map's replay tutorial points at that mission, whose replay, started as a tutorial, is won,
+    /// and the win saves the progress.
+    /// </summary>
+    public class ReplayMissionTutorialTests : IClassFixture<ReplayMissionTutorialTests.AfterPvpTutorial>
+    {
+        public class AfterPvpTutorial : StartedGame
+        {
+            public AfterPvpTutorial() : base(profile =>
+            {
+                profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.PvpTutorial + 1));
+                profile.TutorialCompleted = true;
+                profile.CompletedMissions = new[] { 1001, 1002, 1003, 2001 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
+                profile.CurrentMissions = new List<int> { 2001 };
+                profile.Units = new[] { 115, 227, 233, 322, 4 }.Select(id => new UserUnit { BaseId = id, Evolve = 1, Level = 5 }).ToList();
+            })
+            {
+            }
+        }
+
+        private readonly StartedGame _game;
+        private readonly GuidedBattle _play;
+
+        public ReplayMissionTutorialTests(AfterPvpTutorial game)
+        {
+            _game = game;
+            _play = new GuidedBattle(game);
+        }
+
+        [Fact]
+        public void AfterALostBattleTheTutorialPointsAtAWonMissionWhoseReplayIsWonAndSavesTheProgress()
+        {
+            var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
+            var views = _game.Injector.GetInstance<IViewManager>();
+            Func<int, QuestMarker> marker = id => UnityEngine.Object.FindObjectsOfType<QuestMarker>().SingleOrDefault(m => m.MissionId == id);
+
+            // Mission 1003 on the first island is played again and given up from the pause menu.
+            Assert.True(Host.Scenes.Tap("QuestMarker(Clone)/_uiItem " + marker(1003).PositionIndex));
+            StartMissionPopup popup = null;
+            Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && popup.IsActiveNow && !popup.IsDisable));
+            Assert.True(Host.Scenes.Tap("_playButton"));
+            Assert.True(_game.RunUntil(() => _play.MyTurn(), 60), "the player's first turn");
+            Assert.True(Host.Scenes.Tap("_pauseButton"));
+            Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_returnOnMapButton"); return views.IsViewActiveAndEnabled("QuitBattlePopup"); }, 10), "the pause menu");
+            Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_quitButton"); return !views.IsViewActiveAndEnabled("QuitBattlePopup"); }, 20), "the battle is given up");
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("LooseBattlePopup"), 20), "the loss shows");
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tappable().Any(x => x.StartsWith("tap _continueButton ")), 20), "Continue shows");
+            _game.RunUntil(() => false, 3);
+            Assert.True(Host.Scenes.Tap("_continueButton"));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60), "back on the map");
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 10), "the day's reward shows");
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_collectButton"));
+
+            // Once it is collected, the replay tutorial takes the player over the world map to the second campaign's island, where the mission won
+            // whose second reward is the guardian the player lacks is pointed at.
+            // (The map's screens are new with the scene, and so is their navigation.)
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode && navigation.Navigator.GetCurrent() is WorldMap, 30), "the replay tutorial shows the world map");
+            var island = navigation.GetScreen<WorldMap>().GetCampaignById(2).GetQuest(0);
+            Assert.Equal(201, island.Quest.Id);
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("_quests[0]/_uiItem 2"));
+            Assert.True(_game.RunUntil(() => marker(2001) != null && marker(2001).gameObject.layer == 5, 10), "the tutorial points at mission 2001");
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("QuestMarker(Clone)/_uiItem " + marker(2001).PositionIndex));
+
+            // Its popup's guide shows the artifact and the guardian it may drop, then Play, which starts it as a tutorial.
+            Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && popup.IsActiveNow && !popup.IsDisable));
+            _play.NextFrame();
+            _play.NextFrame();
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("_playButton"));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 30));
+            Assert.True(Assert.IsType<CampaignBattleSettings>(_game.App.BattleSettings).IsTutorial, "the replay starts as a tutorial");
+
+            // The replay is won; the win's guide saves the replay tutorial, and the mission's second reward is the guardian.
+            PlayToTheWin();
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
+            Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.ReplayMission).ToString()), 10), "the progress is saved");
+            Assert.Contains(character.Profile.Units, x => x.BaseId == 1);
+
+            // The new guardian's details closed, Continue goes on to the level the mission's xp reached, then back to the map.
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("GuardianCardDetailsPopup(Clone)/_closeButton"), 20), "the new guardian's details");
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tappable().Any(x => x.StartsWith("tap _continueButton ")), 20), "Continue shows");
+            _game.RunUntil(() => false, 3);
+            Assert.True(Host.Scenes.Tap("_continueButton"));
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("LevelUpPopup") && Host.Scenes.Tappable().Any(x => x.StartsWith("tap _continueButton ")), 20), "the level up shows");
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("LevelUpPopup(Clone)/_continueButton"));
+            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60), "back on the map");
+        }
+
+        /// <summary>
+        /// The player's turns until the enemy champion falls: a charged guardian in hand pulled up onto a free cell, then a
+        /// swap that matches.
+        /// </summary>
+        private void PlayToTheWin()
+        {
+            var battle = BattleGame.Instance;
+            var left = battle.BattleField.GetSideModel(BattleFieldSide.Left);
+            bool? won = null;
+            battle.OnBattleEnd += w => won = w;
+            while (!battle.BattleEnd)
+            {
+                Assert.True(_game.RunUntil(() => battle.BattleEnd || _play.MyTurn(), 60), "the player's turn");
+                if (battle.BattleEnd)
+                {
+                    break;
+                }
+                var card = left.Player.HandCards.FirstOrDefault(c => c != null && c.GameCard.Unit != null && c.IsCharged);
+                var cell = Array.FindIndex(left.Units, u => u == null);
+                if (card != null && cell >= 0)
+                {
+                    // As a player looks at the hand a moment, until the card drawn is in its place and the effects are over.
+                    _game.RunUntil(() => false, 1);
+                    Assert.True(_game.RunUntil(() => !battle.CardManager.EffectManager.IsProcessing, 10), "the effects are over");
+                    var units = left.Units.Count(u => u != null);
+                    var point = Camera.main.WorldToScreenPoint(card.Transform.position);
+                    Host.Scenes.Drag(point.x, point.y, point.x, point.y + 250);
+                    Assert.True(_game.RunUntil(() => left.Cells[cell].gameObject.activeSelf, 5), "the free cells light up");
+                    Assert.NotNull(Host.Scenes.Touch("cell Left" + cell));
+                    Assert.True(_game.RunUntil(() => left.Units.Count(u => u != null) > units, 20), "the guardian comes onto the field");
+                    Assert.True(_game.RunUntil(() => battle.BattleEnd || _play.MyTurn(), 20), "the board takes the finger");
+                }
+                if (!battle.BattleEnd)
+                {
+                    _play.AnyMatch();
+                    Assert.True(_game.RunUntil(() => battle.BattleEnd || !_play.MyTurn(), 20), "the swap ends the turn");
+                }
+            }
+            Assert.True(_game.RunUntil(() => won.HasValue, 10) && won.Value, "the battle is won");
         }
     }
 
