@@ -595,10 +595,13 @@ namespace Client.Tests
             Assert.True(Host.Scenes.Tap("_playButton"));
             Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 30));
             Assert.True(Assert.IsType<CampaignBattleSettings>(_game.App.BattleSettings).IsTutorial, "the replay starts as a tutorial");
+            Assert.DoesNotContain(((int)TutorialGroup.ReplayMission).ToString(), character.Profile.TutorialProgress.Split(','));
 
-            // The replay is won; the win's guide saves the replay tutorial, and the mission's second reward is the guardian.
+            // The replay is won; the guide speaks over the win and saves the replay tutorial, and the mission's second reward is
+            // the guardian.
             PlayToTheWin();
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<Minonix.Client.Dialogues.DialoguePlayer>());
             Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.ReplayMission).ToString()), 10), "the progress is saved");
             Assert.Contains(character.Profile.Units, x => x.BaseId == 1);
 
@@ -630,7 +633,10 @@ namespace Client.Tests
                 {
                     break;
                 }
-                var card = left.Player.HandCards.FirstOrDefault(c => c != null && c.GameCard.Unit != null && c.IsCharged);
+                // A charged guardian the finger reaches: the battle log's strip, which the Host leaves at the screen's middle,
+                // may lie over the hand's middle card.
+                var card = left.Player.HandCards.FirstOrDefault(c => c != null && c.GameCard.Unit != null && c.IsCharged
+                    && c.Transform.GetComponentsInChildren<Collider>(true).Any(x => x.gameObject == Physics.UnderPointer(Camera.main.WorldToScreenPoint(c.Transform.position))));
                 var cell = Array.FindIndex(left.Units, u => u == null);
                 if (card != null && cell >= 0)
                 {
