@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using Assets.Scripts.Tutorials;
 using GameServer;
+using Minonix.Client.Battle.Unit;
 using Minonix.Client.Common;
 using Minonix.Client.Core;
 using Minonix.Client.Core.MonoBehaviourEvents;
@@ -66,6 +67,10 @@ namespace Client.Tests
             chat.OnClosed = null;
             chat.OnFail = null;
             EngineLoop.Reset();
+            // So are the battle units' static events: the battle field of an earlier game, forgotten with it, hears none of
+            // this game's units.
+            foreach (var field in typeof(UnitController).GetFields(BindingFlags.NonPublic | BindingFlags.Static).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                field.SetValue(null, null);
             MonoBehaviourEventManager.Instance.Subscribe(chat);
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
             PlayerPrefs.DeleteAll();

@@ -538,8 +538,6 @@ namespace Client.Tests
                 profile.TutorialCompleted = true;
                 profile.CompletedMissions = new[] { 1001, 1002, 1003 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
                 profile.CurrentMissions = new List<int> { 2001 };
-                // The deck's fourth, the guardian the design model's PvP tutorial puts on the player's field (TutorialPlayerUnits).
-                profile.Units.Add(new UserUnit { BaseId = 1, Evolve = 1, Level = 1 });
             })
             {
             }
@@ -860,8 +858,9 @@ namespace Client.Tests
         public void FreeMovesToTheWin()
         {
             var battle = BattleGame.Instance;
-            while (!battle.BattleEnd)
+            for (var turns = 0; !battle.BattleEnd; turns++)
             {
+                Assert.True(turns < 200, "the battle ends");
                 Assert.True(_game.RunUntil(() => battle.BattleEnd || MyTurn(), 60), "the player's turn");
                 if (!battle.BattleEnd)
                 {
