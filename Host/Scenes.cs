@@ -144,7 +144,8 @@ namespace Host
         /// and the scene's camera; the field above the stone board, the player's hand below it and the opponent's at the top;
         /// the board's swap distance (half a cell) and its "Solid" collider in front of the stones, which takes the board's
         /// touches; the cards' put-in point at their lower edge; a box collider on each of the field's cells, on the
-        /// "BattleFieldCell" layer that a guardian card's placement looks for.
+        /// "BattleFieldCell" layer that a guardian card's placement looks for; the battle log's strip at the screen's right
+        /// edge, hanging from its top (its entries go down from it, it closes upwards and its button keeps to the right edge).
         /// </summary>
         private static void BattleValues(GameObject scene)
         {
@@ -173,6 +174,7 @@ namespace Host
             Object.DestroyImmediate(cell.GetComponent<Collider>());
             cell.gameObject.AddComponent<BoxCollider>();
             cell.gameObject.layer = LayerMask.NameToLayer("BattleFieldCell");
+            Prefab<Minonix.Battle.BattleLog.Tape.TapeView>("DefaultResources/Prefabs/Battle/BattleLog/Tape/TapeView.prefab").transform.position = new Vector3(8.3f, 5f, 0f);
         }
 
         /// <summary>

@@ -776,8 +776,8 @@ namespace Client.Tests
                 {
                     break;
                 }
-                // A charged guardian the finger reaches: the battle log's strip, which the Host leaves at the screen's middle,
-                // may lie over the hand's middle card.
+                // A charged guardian the finger reaches: the hand's anchor, a blank with a collider that the Host leaves in
+                // place, lies over the hand's middle card.
                 var card = left.Player.HandCards.FirstOrDefault(c => c != null && c.GameCard.Unit != null && c.IsCharged
                     && c.Transform.GetComponentsInChildren<Collider>(true).Any(x => x.gameObject == Physics.UnderPointer(Camera.main.WorldToScreenPoint(c.Transform.position))));
                 var cell = Array.FindIndex(left.Units, u => u == null);
