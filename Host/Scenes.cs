@@ -141,8 +141,8 @@ namespace Host
 
         /// <summary>
         /// What the battle scene holds: one battle field, BattleGame's own, which the view shows (the view's blank one goes),
-        /// and the scene's camera; the field above the stone board, the player's hand below it and the opponent's at the top;
-        /// the board's swap distance (half a cell) and its "Solid" collider in front of the stones, which takes the board's
+        /// and the scene's camera; the field above the stone board, the player's hand below it and the opponent's at the top
+        /// (their anchors take no touch); the board's swap distance (half a cell) and its "Solid" collider in front of the stones, which takes the board's
         /// touches; the cards' put-in point at their lower edge; a box collider on each of the field's cells, on the
         /// "BattleFieldCell" layer that a guardian card's placement looks for; the battle log's strip at the screen's right
         /// edge, hanging from its top (its entries go down from it, it closes upwards and its button keeps to the right edge).
@@ -167,6 +167,7 @@ namespace Host
             {
                 var container = (PlayerContainer)GetField(view, side);
                 container.CardsPosition.position = new Vector3(0f, side == "_leftPlayerContainer" ? -4.3f : 4.3f, 0f);
+                Object.DestroyImmediate(container.CardsPosition.GetComponent<Collider>());
                 foreach (var card in new[] { GetField(container, "_spellCardPrefab"), GetField(container, "_unitCardPrefab") })
                     ((BaseCardView)card).PutInPoint.localPosition = new Vector3(0f, -0.5f, 0f);
             }

@@ -774,10 +774,7 @@ namespace Client.Tests
                 {
                     break;
                 }
-                // A charged guardian the finger reaches: the hand's anchor, a blank with a collider that the Host leaves in
-                // place, lies over the hand's middle card.
-                var card = left.Player.HandCards.FirstOrDefault(c => c != null && c.GameCard.Unit != null && c.IsCharged
-                    && c.Transform.GetComponentsInChildren<Collider>(true).Any(x => x.gameObject == Physics.UnderPointer(Camera.main.WorldToScreenPoint(c.Transform.position))));
+                var card = left.Player.HandCards.FirstOrDefault(c => c != null && c.GameCard.Unit != null && c.IsCharged);
                 var cell = Array.FindIndex(left.Units, u => u == null);
                 if (card != null && cell >= 0)
                 {
