@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Tutorials;
 using GameServer;
 using Minonix.Client.Battle;
 using Minonix.Client.Battle.AI;
@@ -14,7 +13,6 @@ using Minonix.Client.Core;
 using Minonix.Client.Core.Singleton;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
-using Minonix.Client.Gui.Views.Popup.AskNamePopup;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Views.Screens.Models;
 using Minonix.Client.Gui.Views.Screens.Pvp;
@@ -230,54 +228,6 @@ namespace Client.Tests
                 MonoSingleton<SceneLoader>.Instance.LoadScene("Map");
             Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !MonoSingleton<SceneLoader>.Instance.IsVisible, 60));
             _game.Injector.GetInstance<IViewManager>().CloseAllViews();
-        }
-
-        [Fact]
-        public void ANewPlayerNamesHimselfOnThePvpScreenAndPlaysTheTutorialBattleThrough()
-        {
-            ReadyForPvp();
-            lock (_game.Server.State)
-                Me.Profile.Name = null;
-            App.UserInfo.Name.Change(null);
-            App.UserInfo.CompletedTutorials.Remove(TutorialGroup.PvpTutorial);
-            var searches = Sent("BeginPvpSearch");
-            Assert.True(Host.Scenes.Tap("_pvpButton"));
-            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_battleButton")));
-            AskNamePopup popup = null;
-            Assert.True(_game.RunUntil(() => (popup = (AskNamePopup)_game.Injector.GetInstance<IViewManager>().GetView("AskNamePopup")) != null && popup.isActiveAndEnabled));
-            popup.InputField.Text = "Tester";
-            Assert.True(TapIn("_confirmButton"));
-
-            Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 60));
-            Assert.Equal("Tester", Me.Profile.Name);
-            Assert.Equal(searches + 1, Sent("BeginPvpSearch"));
-            var settings = Assert.IsType<PvpAiBattleSettings>(App.BattleSettings);
-            Assert.Equal(_game.Server.State.Data.Bot.Name, settings.OpponentName);
-            try
-            {
-                // The tutorial's dialogue shows the units and the timer, then its battle starts: the player moves first.
-                Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited && !MonoSingleton<SceneLoader>.Instance.IsVisible, 60));
-                Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_nextFrameButton"); return BattleGame.Instance.CurrentPlayer != null; }, 30));
-                Assert.True(Turn(true));
-                var move = AMove();
-                BattleGame.Instance.CurrentPlayer.SwapStone(move.position1, move.position2);
-                Assert.True(Turn(false));
-                Assert.True(Turn(true));
-
-                // Won, the tutorial shows the chest and Continue, which ends it.
-                var views = _game.Injector.GetInstance<IViewManager>();
-                BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Right).Champion.Kill();
-                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
-                Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_nextFrameButton"); TapIn("_continueButton"); return MonoSingleton<SceneLoader>.Instance.IsVisible; }, 30));
-                Assert.True(App.UserInfo.IsTutorialComplete(TutorialGroup.PvpTutorial));
-                Assert.Contains(((int)TutorialGroup.PvpTutorial).ToString(), Me.Profile.TutorialProgress.Split(','));
-            }
-            finally
-            {
-                if (!App.UserInfo.IsTutorialComplete(TutorialGroup.PvpTutorial))
-                    App.UserInfo.CompletedTutorials.Add(TutorialGroup.PvpTutorial);
-                ToMap();
-            }
         }
 
         [Fact]

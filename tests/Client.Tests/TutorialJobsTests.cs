@@ -553,7 +553,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ThePvpTutorialLeadsToThePvpScreenHasTheNameGivenAndStartsTheTutorialPvpBattle()
+        public void ThePvpTutorialLeadsToThePvpScreenHasTheNameGivenAndItsTutorialPvpBattlesWinSavesIt()
         {
             var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
             var views = _game.Injector.GetInstance<IViewManager>();
@@ -577,18 +577,24 @@ namespace Client.Tests
             Assert.True(Host.Scenes.Tap("_confirmButton/_uiItem"));
 
             // The name is saved, and the PvP battle against the server's bot begins with its tutorial: the guide shows the
-            // units and the timer, then the player moves first. Its win, which saves the tutorial, is PvpJobsTests'.
+            // units and the timer, then the player moves first.
             Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Battle", 60), "the PvP battle loads");
             Assert.Equal("Tester", character.Profile.Name);
             Assert.True(character.Saw("BeginPvpSearch"));
             Assert.True(_game.RunUntil(() => BattleGame.Instance != null && BattleGame.Instance.IsInited && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60));
-            Assert.Equal(Minonix.Client.Battle.Domain.BattleType.PvpAi, _game.App.BattleSettings.BattleType);
+            Assert.Equal(_game.Server.State.Data.Bot.Name, Assert.IsType<Minonix.Client.Battle.Settings.PvpAiBattleSettings>(_game.App.BattleSettings).OpponentName);
             for (var i = 0; i < 3; i++)
             {
                 _play.NextFrame();
             }
             Assert.True(_game.RunUntil(() => _play.MyTurn(), 30), "the player's first turn");
             Assert.DoesNotContain(((int)TutorialGroup.PvpTutorial).ToString(), character.Profile.TutorialProgress.Split(','));
+
+            // Won, the guide speaks over the win and shows the chest; then Continue ends the tutorial, whose progress is saved.
+            _play.FreeMovesToTheWin();
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
+            Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_nextFrameButton"); Host.Scenes.Tap("_continueButton"); return Minonix.Client.Scene.SceneLoader.Instance.IsVisible; }, 60), "Continue leaves the battle");
+            Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.PvpTutorial).ToString()), 10), "the progress is saved");
         }
     }
 
