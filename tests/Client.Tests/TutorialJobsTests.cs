@@ -591,7 +591,7 @@ namespace Client.Tests
             Assert.DoesNotContain(((int)TutorialGroup.PvpTutorial).ToString(), character.Profile.TutorialProgress.Split(','));
 
             // Won, the guide speaks over the win and shows the chest; then Continue ends the tutorial, whose progress is saved.
-            _play.FreeMovesToTheWin();
+            _play.PlayToTheWin();
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
             Assert.True(_game.RunUntil(() => { Host.Scenes.Tap("_nextFrameButton"); Host.Scenes.Tap("_continueButton"); return Minonix.Client.Scene.SceneLoader.Instance.IsVisible; }, 60), "Continue leaves the battle");
             Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.PvpTutorial).ToString()), 10), "the progress is saved");
@@ -746,7 +746,7 @@ namespace Client.Tests
 
             // The replay is won; the guide speaks over the win and saves the replay tutorial, and the mission's second reward is
             // the guardian.
-            PlayToTheWin();
+            _play.PlayToTheWin();
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<Minonix.Client.Dialogues.DialoguePlayer>());
             Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.ReplayMission).ToString()), 10), "the progress is saved");
@@ -761,47 +761,6 @@ namespace Client.Tests
             _game.RunUntil(() => false, 2);
             Assert.True(Host.Scenes.Tap("LevelUpPopup(Clone)/_continueButton"));
             Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !Minonix.Client.Scene.SceneLoader.Instance.IsVisible, 60), "back on the map");
-        }
-
-        /// <summary>
-        /// The player's turns until the enemy champion falls: a charged guardian in hand pulled up onto a free cell, then a
-        /// swap that matches.
-        /// </summary>
-        private void PlayToTheWin()
-        {
-            var battle = BattleGame.Instance;
-            var left = battle.BattleField.GetSideModel(BattleFieldSide.Left);
-            bool? won = null;
-            battle.OnBattleEnd += w => won = w;
-            while (!battle.BattleEnd)
-            {
-                Assert.True(_game.RunUntil(() => battle.BattleEnd || _play.MyTurn(), 60), "the player's turn");
-                if (battle.BattleEnd)
-                {
-                    break;
-                }
-                var card = left.Player.HandCards.FirstOrDefault(c => c != null && c.GameCard.Unit != null && c.IsCharged);
-                var cell = Array.FindIndex(left.Units, u => u == null);
-                if (card != null && cell >= 0)
-                {
-                    // As a player looks at the hand a moment, until the card drawn is in its place and the effects are over.
-                    _game.RunUntil(() => false, 1);
-                    Assert.True(_game.RunUntil(() => !battle.CardManager.EffectManager.IsProcessing, 10), "the effects are over");
-                    var units = left.Units.Count(u => u != null);
-                    var point = Camera.main.WorldToScreenPoint(card.Transform.position);
-                    Host.Scenes.Drag(point.x, point.y, point.x, point.y + 250);
-                    Assert.True(_game.RunUntil(() => left.Cells[cell].gameObject.activeSelf, 5), "the free cells light up");
-                    Assert.NotNull(Host.Scenes.Touch("cell Left" + cell));
-                    Assert.True(_game.RunUntil(() => left.Units.Count(u => u != null) > units, 20), "the guardian comes onto the field");
-                    Assert.True(_game.RunUntil(() => battle.BattleEnd || _play.MyTurn(), 20), "the board takes the finger");
-                }
-                if (!battle.BattleEnd)
-                {
-                    _play.AnyMatch();
-                    Assert.True(_game.RunUntil(() => battle.BattleEnd || !_play.MyTurn(), 20), "the swap ends the turn");
-                }
-            }
-            Assert.True(_game.RunUntil(() => won.HasValue, 10) && won.Value, "the battle is won");
         }
     }
 
@@ -871,6 +830,46 @@ namespace Client.Tests
                     Assert.True(_game.RunUntil(() => battle.BattleEnd || !MyTurn(), 20), "the swap ends the turn");
                 }
             }
+        }
+
+        /// <summary>
+        /// The player's turns until the enemy champion falls: a charged guardian in hand pulled up onto a free cell, then a
+        /// swap that matches.
+        /// </summary>
+        public void PlayToTheWin()
+        {
+            var battle = BattleGame.Instance;
+            var left = battle.BattleField.GetSideModel(BattleFieldSide.Left);
+            while (!battle.BattleEnd)
+            {
+                Assert.True(_game.RunUntil(() => battle.BattleEnd || MyTurn(), 60), "the player's turn");
+                if (battle.BattleEnd)
+                {
+                    break;
+                }
+                var card = left.Player.HandCards.FirstOrDefault(c => c != null && c.GameCard.Unit != null && c.IsCharged);
+                var cell = Array.FindIndex(left.Units, u => u == null);
+                if (card != null && cell >= 0)
+                {
+                    // As a player looks at the hand a moment, until the card drawn is in its place and the effects are over.
+                    _game.RunUntil(() => false, 1);
+                    Assert.True(_game.RunUntil(() => !battle.CardManager.EffectManager.IsProcessing, 10), "the effects are over");
+                    var units = left.Units.Count(u => u != null);
+                    var point = Camera.main.WorldToScreenPoint(card.Transform.position);
+                    Host.Scenes.Drag(point.x, point.y, point.x, point.y + 250);
+                    Assert.True(_game.RunUntil(() => left.Cells[cell].gameObject.activeSelf, 5), "the free cells light up");
+                    Assert.NotNull(Host.Scenes.Touch("cell Left" + cell));
+                    Assert.True(_game.RunUntil(() => left.Units.Count(u => u != null) > units, 20), "the guardian comes onto the field");
+                    Assert.True(_game.RunUntil(() => battle.BattleEnd || MyTurn(), 20), "the board takes the finger");
+                }
+                if (!battle.BattleEnd)
+                {
+                    AnyMatch();
+                    Assert.True(_game.RunUntil(() => battle.BattleEnd || !MyTurn(), 20), "the swap ends the turn");
+                }
+            }
+            var enemy = battle.BattleField.GetSideModel(BattleFieldSide.Right).Champion;
+            Assert.True(enemy == null || enemy.Model.CurrentHp <= 0, "the battle is won");
         }
 
         /// <summary>
