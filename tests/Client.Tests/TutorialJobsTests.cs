@@ -77,7 +77,7 @@ namespace Client.Tests
             _play.PlayGuardian(233, 2);
             Assert.Equal(Enumerable.Repeat(SwapResult.Valid, 4), swaps);
 
-            _play.FreeMovesToTheWin();
+            _play.PlayToTheWin();
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
             Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.StartFirstMission).ToString())));
             Assert.True(character.Saw("FinishMission"));
@@ -174,7 +174,7 @@ namespace Client.Tests
             _play.Swap(3, 3);
             Assert.Equal(Enumerable.Repeat(SwapResult.Valid, 5), swaps);
 
-            _play.FreeMovesToTheWin();
+            _play.PlayToTheWin();
             Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("WinBattlePopup"), 30));
             Assert.True(_game.RunUntil(() => character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.StartSecondMission).ToString())));
             // The guide's frames show the rewards one by one, then Continue goes back to the map.
@@ -812,24 +812,6 @@ namespace Client.Tests
         private static void Drag(float[] from, float[] to)
         {
             Host.Scenes.Drag(from[0], from[1], to[0], to[1]);
-        }
-
-        /// <summary>
-        /// Free moves, swaps that match, until the enemy champion falls.
-        /// </summary>
-        public void FreeMovesToTheWin()
-        {
-            var battle = BattleGame.Instance;
-            for (var turns = 0; !battle.BattleEnd; turns++)
-            {
-                Assert.True(turns < 200, "the battle ends");
-                Assert.True(_game.RunUntil(() => battle.BattleEnd || MyTurn(), 60), "the player's turn");
-                if (!battle.BattleEnd)
-                {
-                    AnyMatch();
-                    Assert.True(_game.RunUntil(() => battle.BattleEnd || !MyTurn(), 20), "the swap ends the turn");
-                }
-            }
         }
 
         /// <summary>
