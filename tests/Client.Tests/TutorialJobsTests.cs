@@ -785,6 +785,14 @@ namespace Client.Tests
         }
 
         /// <summary>
+        /// The player's turn, and no guide's card step keeps the board from the finger (it does until it has faded out).
+        /// </summary>
+        private bool BoardTakesTheFinger()
+        {
+            return MyTurn() && !BattleGame.Instance.StoneBoardManualInputController.TutorialStepNow;
+        }
+
+        /// <summary>
         /// The stone board as the Host prints it: each row's colours and each stone's screen point.
         /// </summary>
         public string Colours(int row)
@@ -803,7 +811,7 @@ namespace Client.Tests
         /// </summary>
         public void Swap(int row, int col)
         {
-            Assert.True(_game.RunUntil(() => MyTurn(), 20), "the board takes the finger");
+            Assert.True(_game.RunUntil(BoardTakesTheFinger, 20), "the board takes the finger");
             // As a player looks at the board a moment.
             _game.RunUntil(() => false, 1);
             Drag(Point(row, col + 1), Point(row, col));
@@ -901,7 +909,7 @@ namespace Client.Tests
                 b[r2][c2] = board[r][c];
                 if (Lines(b))
                 {
-                    Assert.True(_game.RunUntil(() => MyTurn(), 20), "the board takes the finger");
+                    Assert.True(_game.RunUntil(BoardTakesTheFinger, 20), "the board takes the finger");
                     Drag(Point(r2, c2), Point(r, c));
                     return;
                 }
