@@ -841,15 +841,9 @@ namespace Client.Tests
                 var cell = Array.FindIndex(left.Units, u => u == null);
                 if (card != null && cell >= 0)
                 {
-                    // As a player looks at the hand a moment, until the card drawn is in its place and the effects are over.
+                    // As a player looks at the hand a moment, until the card drawn is in its place.
                     _game.RunUntil(() => false, 1);
-                    Assert.True(_game.RunUntil(() => !battle.CardManager.EffectManager.IsProcessing, 10), "the effects are over");
-                    var units = left.Units.Count(u => u != null);
-                    var point = Camera.main.WorldToScreenPoint(card.Transform.position);
-                    Host.Scenes.Drag(point.x, point.y, point.x, point.y + 250);
-                    Assert.True(_game.RunUntil(() => left.Cells[cell].gameObject.activeSelf, 5), "the free cells light up");
-                    Assert.NotNull(Host.Scenes.Touch("cell Left" + cell));
-                    Assert.True(_game.RunUntil(() => left.Units.Count(u => u != null) > units, 20), "the guardian comes onto the field");
+                    PlayGuardian(card.GameCard.Unit.BaseId, cell);
                     Assert.True(_game.RunUntil(() => battle.BattleEnd || MyTurn(), 20), "the board takes the finger");
                 }
                 if (!battle.BattleEnd)
@@ -929,19 +923,19 @@ namespace Client.Tests
         }
 
         /// <summary>
-        /// The tutorial's charged guardian card pulled up out of the hand, then its cell touched.
+        /// A charged guardian card pulled up out of the hand, then its free cell touched.
         /// </summary>
         public void PlayGuardian(int baseId, int cell)
         {
             var left = BattleGame.Instance.BattleField.GetSideModel(BattleFieldSide.Left);
             Assert.True(_game.RunUntil(() => left.Player.HandCards.Any(c => c != null && c.GameCard.Unit != null && c.GameCard.Unit.BaseId == baseId && c.IsCharged)
                 && !BattleGame.Instance.CardManager.EffectManager.IsProcessing, 10), "the card is charged");
-            var card = left.Player.HandCards.First(c => c != null && c.GameCard.Unit != null && c.GameCard.Unit.BaseId == baseId);
+            var card = left.Player.HandCards.First(c => c != null && c.GameCard.Unit != null && c.GameCard.Unit.BaseId == baseId && c.IsCharged);
             var point = UnityEngine.Camera.main.WorldToScreenPoint(card.Transform.position);
             Host.Scenes.Drag(point.x, point.y, point.x, point.y + 250);
             Assert.True(_game.RunUntil(() => left.Cells[cell].gameObject.activeSelf, 5), "the free cells light up");
             Assert.NotNull(Host.Scenes.Touch("cell Left" + cell));
-            Assert.True(_game.RunUntil(() => left.Units.Any(u => u != null && u.Model.GameUnit.BaseId == baseId), 20), "the guardian comes onto the field");
+            Assert.True(_game.RunUntil(() => left.Units[cell] != null && left.Units[cell].Model.GameUnit.BaseId == baseId, 20), "the guardian comes onto the field");
         }
     }
 }
