@@ -31,6 +31,8 @@ namespace GameServer
         public int PvpBotWait { get; set; }
         /// <summary>Seconds of a PvP turn; when they are over the server passes the turn.</summary>
         public int PvpTurnTime { get; set; }
+        /// <summary>Sent in LoginSuccess: the client sends its log to Graylog (the GELF port) while it is on.</summary>
+        public bool DebugLogging { get; set; }
     }
 
     public class Character

@@ -179,7 +179,7 @@ namespace GameServer
                 return LoginFail.AccessDenied;
             session.Character = character;
             character.PvpState = 0;
-            return new LoginSuccess { ServerTime = DateTime.UtcNow, DebugLogging = false, PendingPve = false, PendingPvp = PendingPvp(character) };
+            return new LoginSuccess { ServerTime = DateTime.UtcNow, DebugLogging = State.Data.DebugLogging, PendingPve = false, PendingPvp = PendingPvp(character) };
         }
 
         /// <summary>The first login of a day grants that day's reward (the client adds it to the wallet it is sent) and moves on to the next day.</summary>

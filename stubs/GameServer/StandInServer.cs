@@ -1,5 +1,6 @@
 // Stand-in for the game's servers (not rebuilt): answers plainly from memory.
-// The server a test or the command line starts: HTTP on 127.0.0.1, Motor TCP (frontend and chat) on 127.0.0.2.
+// The server a test or the command line starts: HTTP on 127.0.0.1, Motor TCP (frontend and chat) on 127.0.0.2,
+// Graylog's GELF TCP on 127.0.0.1.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,18 +38,20 @@ namespace GameServer
         /// <summary>The URL the client's environment gets its Endpoints from.</summary>
         public string EndpointsUrl { get { return "http://127.0.0.1:" + HttpPort + "/endpoints"; } }
 
-        /// <summary>Starts listening; a port of 0 takes a free one (see HttpPort, TcpPort).</summary>
-        public void Start(int httpPort = 0, int tcpPort = 0)
+        /// <summary>Starts listening; a port of 0 takes a free one (see HttpPort, TcpPort, LoggerEndpoint).</summary>
+        public void Start(int httpPort = 0, int tcpPort = 0, int logPort = 0)
         {
             _motor.Start(tcpPort);
             _http.Start(httpPort);
-            Console.WriteLine("GameServer: endpoints {0}, Motor TCP 127.0.0.2:{1}", EndpointsUrl, TcpPort);
+            _gelf.Start(logPort);
+            Console.WriteLine("GameServer: endpoints {0}, Motor TCP 127.0.0.2:{1}, GELF TCP {2}", EndpointsUrl, TcpPort, LoggerEndpoint);
         }
 
         public void Stop()
         {
             _http.Stop();
             _motor.Stop();
+            _gelf.Stop();
         }
 
         public void Dispose()

@@ -478,6 +478,34 @@ namespace Client.Tests
             }
         }
 
+        [Fact]
+        public void WithDebugLoggingOnTheServerAStartSendsItsLogToGraylogNamingTheDeviceAndTheVersion()
+        {
+            var messages = _game.Server.LogMessages;
+            // Off, as the game started: none of its log arrived.
+            lock (messages)
+                Assert.Empty(messages);
+            _game.Server.State.Data.DebugLogging = true;
+            try
+            {
+                StartAgain();
+                // Each a GELF JSON message naming the device and the version; the start's lines up to the map among them.
+                Func<JObject> map = () =>
+                {
+                    lock (messages)
+                        return messages.Select(JObject.Parse).FirstOrDefault(m => ((string)m["short_message"]).Contains("Load level <Map>"));
+                };
+                Assert.True(_game.RunUntil(() => map() != null));
+                Assert.Equal(_game.App.UserData.DeviceData.DeviceId, (string)map()["deviceId"]);
+                Assert.Equal(SystemInfo.deviceModel, (string)map()["deviceModel"]);
+                Assert.Equal(_game.App.BuildInfo.BundleVersionName, (string)map()["bundleVersion"]);
+            }
+            finally
+            {
+                _game.Server.State.Data.DebugLogging = false;
+            }
+        }
+
         // The rules the jobs rest on.
 
         [Fact]

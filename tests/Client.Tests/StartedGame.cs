@@ -80,6 +80,7 @@ namespace Client.Tests
             Server.Start();
             if (BeforeStart != null) BeforeStart(Server);
             Environment.SetEnvironmentVariable("GAME_ENDPOINTS_URL", Server.EndpointsUrl);
+            Environment.SetEnvironmentVariable("GAME_LOGGER_ENDPOINT", Server.LoggerEndpoint);
 
             Host.Scenes.Start();
             if (!RunUntil(() => Host.Scenes.Tap("_agreeButton"), 60) ||

@@ -16,6 +16,7 @@ using Minonix.Client.Network;
 using Minonix.Client.Notifications.OneSignalNotification;
 using Minonix.Client.Scene;
 using Minonix.Client.Statistics.Signals;
+using Minonix.Core.Logger.Handlers;
 using Minonix.Utils.Logger;
 using JetBrains.Annotations;
 using Motor.Model;
@@ -53,6 +54,7 @@ namespace Minonix.Client.Core
         private TimeSpan _timeDiff;
         private IUserData _userData;
         private bool _logAvailable;
+        private GraylogHandler _graylogHandler;
         #endregion
 
         #region Constructor
@@ -235,6 +237,9 @@ namespace Minonix.Client.Core
             {
                 _logAvailable = value;
                 PlayerPrefs.SetInt(LogAvailableKey, _logAvailable ? 1 : 0);
+                // While the server has debug logging on for the player, the log also goes to the environment's Graylog.
+                if (_logAvailable && _graylogHandler == null)
+                    LogService.AddHandler(_graylogHandler = new GraylogHandler(UserData.DeviceData, MonoSingleton<AppManager>.Instance.Environment, BuildInfo.BundleVersionName));
             }
         }
 

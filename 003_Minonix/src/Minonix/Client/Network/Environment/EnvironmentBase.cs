@@ -5,7 +5,8 @@ namespace Minonix.Client.Network.Environment
 {
     /// <summary>
     /// An environment's addresses come from the build settings under its prefix; the variable
-    /// GAME_ENDPOINTS_URL, when set, gives the endpoints url of every environment.
+    /// GAME_ENDPOINTS_URL, when set, gives the endpoints url of every environment, and GAME_LOGGER_ENDPOINT
+    /// ("host:port") its logger endpoint.
     /// </summary>
     public abstract class EnvironmentBase : IEnvironment
     {
@@ -24,7 +25,7 @@ namespace Minonix.Client.Network.Environment
             {
                 string endpoint;
                 _buildInfo.LoggerEndpoints.TryGetValue(Prefix, out endpoint);
-                return endpoint;
+                return System.Environment.GetEnvironmentVariable("GAME_LOGGER_ENDPOINT") ?? endpoint;
             }
         }
 
