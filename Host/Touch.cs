@@ -144,7 +144,8 @@ namespace Host
         }
 
         /// <summary>
-        /// Types text into the input field of that name ("NAME", "NAME K" or "PARENT/NAME"), as its keyboard does.
+        /// Types text into the input field of that name ("NAME", "NAME K" or "PARENT/NAME"), as its keyboard does; the two
+        /// characters \b are its backspace.
         /// </summary>
         public static bool Type(string name, string text)
         {
@@ -153,7 +154,7 @@ namespace Host
             {
                 return false;
             }
-            field.Type(text);
+            field.Type(text.Replace("\\b", "\b"));
             return true;
         }
 
@@ -278,9 +279,9 @@ namespace Host
 
         /// <summary>
         /// The deck builder's layout, which a finger needs to drag a card out of a deck and back: each deck a column of
-        /// slots on the left (guardians above spells), a slot's card in front of its picture; the pools to their right,
-        /// their cards in front of the list; the pools' area takes a card dragged out of a deck, and each deck's area (and
-        /// each slot) a card dragged from its pool, both behind the cards.
+        /// slots on the left (guardians above spells, below the guardians' last slot), a slot's card in front of its
+        /// picture; the pools to their right, their cards in front of the list; the pools' area takes a card dragged out
+        /// of a deck, and each deck's area (and each slot) a card dragged from its pool, both behind the cards.
         /// </summary>
         private static void DeckBuilderValues(GameObject map)
         {
@@ -288,7 +289,7 @@ namespace Host
             foreach (var kind in new[] { "guardians", "spells" })
             {
                 var deck = (DeckView)GetField(builder, "_" + kind + "DeckView");
-                deck.transform.position = new Vector3(-7f, kind == "guardians" ? 3.5f : -1f, 0f);
+                deck.transform.position = new Vector3(-7f, kind == "guardians" ? 3.5f : -2f, 0f);
                 SetField(GetField(deck, "_deckViewSettings"), "ItemsShift", new Vector3(0f, 0f, -1f));
                 var settings = deck.ItemPrefab.Settings;
                 settings.DropArea = deck.ItemPrefab.gameObject.AddComponent<SlotDropArea>();

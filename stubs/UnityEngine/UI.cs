@@ -245,12 +245,14 @@ namespace UnityEngine.UI
                 m_OnValueChanged.Invoke(value);
             }
         }
-        /// <summary>For the host: types text as a user would (each character through onValidateInput), then ends editing.</summary>
+        /// <summary>For the host: types text as a user would (each character through onValidateInput, a backspace '\b'
+        /// erasing the last one), then ends editing.</summary>
         public void Type(string input)
         {
             isFocused = true;
             foreach (char ch in input)
             {
+                if (ch == '\b') { if (m_Text.Length > 0) text = m_Text.Substring(0, m_Text.Length - 1); continue; }
                 char c = m_OnValidateInput != null ? m_OnValidateInput(m_Text, m_Text.Length, ch) : ch;
                 if (c != '\0') text = m_Text + c;
             }

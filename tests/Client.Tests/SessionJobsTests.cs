@@ -229,7 +229,9 @@ namespace Client.Tests
 
             views.AddView("AskNamePopup", new AskNameVo());
             var popup = (AskNamePopup)views.GetView("AskNamePopup");
-            popup.InputField.Text = "Hero_1";
+            // A mistyped symbol is erased with the keyboard's backspace.
+            Assert.True(Host.Scenes.Type("_inputField", "Hero_!"));
+            Assert.True(Host.Scenes.Type("_inputField", @"\b1"));
             Touch(popup, "_confirmButton");
             Assert.True(_game.RunUntil(() => _game.App.UserInfo.Name.Value == "Hero_1"));
             Assert.Equal("Hero_1", character.Profile.Name);
