@@ -26,6 +26,8 @@ namespace GameServer
         public GetFbConnectRewardInfoSuccess FbConnectReward { get; set; }
         public int PvpWinScore { get; set; }
         public PvpChestRewardInfo PvpChest { get; set; }
+        /// <summary>How long the map's chest takes to open after the one before was claimed.</summary>
+        public TimeSpan ChestTimeToOpen { get; set; }
         public PvpBotProfile Bot { get; set; }
         /// <summary>Seconds a searcher waits for another player before it gets the bot (none: a timeout).</summary>
         public int PvpBotWait { get; set; }

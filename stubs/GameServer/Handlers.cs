@@ -197,12 +197,15 @@ namespace GameServer
                 profile = ProtoBuf.Serializer.DeepClone(profile);
                 PayDailyReward(character, true);
             }
+            // The chest is sent with the time it has left since it was given, which the client counts down.
+            var chest = character.DailyChest;
+            var left = chest.TimeToOpen - (DateTime.UtcNow - character.ChestTime);
             return new InitUserProfileSuccess
             {
                 Profile = profile,
                 ActiveBoss = State.ActiveBoss,
                 DailyReward = reward,
-                DailyRewardChest = character.DailyChest,
+                DailyRewardChest = new UserChest { Id = chest.Id, Identifier = chest.Identifier, TimeToOpen = left > TimeSpan.Zero ? left : TimeSpan.Zero },
                 Obelisks = State.Data.Obelisks
             };
         }
@@ -363,23 +366,22 @@ namespace GameServer
 
         /// <summary>
         /// A champion already in a slot becomes current; otherwise it takes the old champion's slot (a free slot when
-        /// no old champion is named), which costs ChampionChangePrice gems within ChampionSlotFreeTime of the slot's last swap.
+        /// no old champion is named). Replacing a champion costs ChampionChangePrice gems, as the client prices it, when the
+        /// champion brought in has a slot swapped within ChampionSlotFreeTime (none: free).
         /// </summary>
         private IMessage SelectChampion(Session session, SelectChampion message)
         {
             var profile = Me(session).Profile;
             if (!profile.Champions.Any(c => c.BaseId == message.NewChampionId)) return SelectChampionFail.ChampionNotFound;
             var current = profile.ChampionSlots.FirstOrDefault(s => s.IsCurrent);
-            var slot = profile.ChampionSlots.FirstOrDefault(s => s.ChampionId == message.NewChampionId)
-                ?? profile.ChampionSlots.FirstOrDefault(s => s.ChampionId == message.OldChampionId);
+            var own = profile.ChampionSlots.FirstOrDefault(s => s.ChampionId == message.NewChampionId);
+            var slot = own ?? profile.ChampionSlots.FirstOrDefault(s => s.ChampionId == message.OldChampionId);
             if (slot == null) return SelectChampionFail.ChampionSlotNotFound;
+            var price = message.OldChampionId != null && own != null && DateTime.UtcNow - own.FreeSwapTimeStamp < Design.GameSettings.ChampionSlotFreeTime ? Design.GameSettings.ChampionChangePrice : 0;
+            if (profile.Gems < price) return SelectChampionFail.NotEnoughMoney;
+            profile.Gems -= price;
             if (slot.ChampionId != null && slot.ChampionId != message.NewChampionId)
-            {
-                var price = DateTime.UtcNow - slot.FreeSwapTimeStamp < Design.GameSettings.ChampionSlotFreeTime ? Design.GameSettings.ChampionChangePrice : 0;
-                if (profile.Gems < price) return SelectChampionFail.NotEnoughMoney;
-                profile.Gems -= price;
                 slot.FreeSwapTimeStamp = DateTime.UtcNow;
-            }
             slot.ChampionId = message.NewChampionId;
             if (slot.Deck == null && current != null && current.Deck != null)
                 slot.Deck = new UserChampionSlot.ChampionDeck { Units = current.Deck.Units.ToList(), Spells = current.Deck.Spells.ToList() };
@@ -578,7 +580,7 @@ namespace GameServer
             return item;
         }
 
-        /// <summary>The chest pays the DailyRewards item of the current day for the character's level; the next chest opens four hours later.</summary>
+        /// <summary>The chest pays the DailyRewards item of the current day for the character's level; the next chest opens ChestTimeToOpen later.</summary>
         private IMessage CollectChestReward(Session session, CollectChestReward message)
         {
             var character = Me(session);
@@ -586,7 +588,7 @@ namespace GameServer
             if (chest == null || chest.Id != message.ChestId) return CollectChestRewardFail.ThereIsNoChest;
             if (chest.TimeToOpen > DateTime.UtcNow - character.ChestTime) return CollectChestRewardFail.ChestIsNotOpened;
             var item = PayDailyReward(character, false);
-            character.DailyChest = new UserChest { Id = chest.Id + 1, TimeToOpen = TimeSpan.FromHours(4), Identifier = "1" };
+            character.DailyChest = new UserChest { Id = chest.Id + 1, TimeToOpen = State.Data.ChestTimeToOpen, Identifier = "1" };
             character.ChestTime = DateTime.UtcNow;
             return new CollectChestRewardSuccess { Coins = item.Coins, Gems = item.Gems, Dust = item.Dust, Chest = character.DailyChest };
         }

@@ -290,13 +290,9 @@ namespace Client.Tests
                 views.CloseAllViews(true);
                 navigation.Navigate(navigation.GetScreen<MapScreenView>());
                 _game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView);
-                // The old champion back in its slot.
+                // The old champion back in its slot, free as the card of a champion with no slot.
                 if (champions.CurrentChampion.BaseId != oldChampion)
-                {
-                    var price = App.Settings.GameSettings.ChampionChangePrice;
-                    Grant(CurrencyType.Gems, price);
-                    Await<object>(done => Data.SelectChampion(oldChampion, newChampion, price, () => done(null), reason => Assert.Fail(reason.ToString())));
-                }
+                    Await<object>(done => Data.SelectChampion(oldChampion, newChampion, 0, () => done(null), reason => Assert.Fail(reason.ToString())));
             }
         }
 
