@@ -22,6 +22,7 @@ using Minonix.Client.Dialogues;
 using Minonix.Client.Gui;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views;
+using Minonix.Client.Gui.Views.ClanBadges;
 using Minonix.Client.Gui.Views.Hud;
 using Minonix.Client.Gui.Views.New;
 using Minonix.Client.Gui.Views.New.DropAreas;
@@ -32,6 +33,7 @@ using Minonix.Client.Gui.Views.Popup.BattleEndPopup;
 using Minonix.Client.Gui.Views.Popup.BattleEndPopup.Loose;
 using Minonix.Client.Gui.Views.Popup.BattleEndPopup.Win;
 using Minonix.Client.Gui.Views.Screens;
+using Minonix.Client.Gui.Views.Screens.Clans;
 using Minonix.Client.Gui.Views.Screens.Clans.ClanInfo;
 using Minonix.Client.Gui.Views.Screens.Clans.ClanRaids;
 using Minonix.Client.Gui.Views.Screens.Pvp;
@@ -42,6 +44,7 @@ using Minonix.Client.Gui.Views.SelectChampion;
 using Minonix.Client.Gui.Widgets;
 using Minonix.Client.Map;
 using Minonix.Client.Network;
+using Minonix.Client.Notifications.NewsNotification;
 using Minonix.Client.Scene;
 using Minonix.Client.Scene.BossFight;
 using Minonix.Client.SocialNetwork;
@@ -93,6 +96,10 @@ namespace Host
                     break;
                 case "Map":
                     EngineLoop.CreateRoot("ScreenBase", typeof(ScreenBaseHelper));
+                    // Each quest's island on the world map, which the find-it popups show with their missions' markers.
+                    var campaigns = App.Instance.Settings.CampaignSettings;
+                    foreach (var quest in campaigns.Quests.Values)
+                        Island(Resources.Load<WorldMapQuest>(string.Format("WorldMap/Campaign_{0}/Quests/Quest_{1}.prefab", campaigns.GetCampaignByQuestId(quest.Id).Identifier, quest.Order + 1)), "_background");
                     EngineLoop.CreateRoot("MapSceneController", typeof(MapSceneController));
                     EngineLoop.CreateRoot("MapTutorials", typeof(MapTutorialsMaker));
                     // The back key's listener, which the map's screens and popups hear.
@@ -255,6 +262,21 @@ namespace Host
             SetField(mailBox, "SocialNetworkButtonType", SocialNetworkButtonType.MailBox);
             SetField(social, "_buttons", new AbstractSocialButton[] { mailBox });
 
+            // The map's "new" badges on its buttons: new cards (guardians and spells) and champions on the decks button, new
+            // obelisks on the obelisks button, the clan's news on the clan button.
+            var bar = map.GetComponentInChildren<MainMenuBarView>(true);
+            var decks = (Component)GetField(bar, "_decksButton");
+            mapScreen.NewCardsSubscibers = new[]
+            {
+                NewBadge<NewsSubscriber>(decks, SubscriberType.TotalCard), NewBadge<NewChampionSubscriber>(decks, SubscriberType.ChampionsType),
+                NewBadge<NewsSubscriber>((Component)GetField(bar, "_obelisksButton"), SubscriberType.Obelisks),
+                NewBadge<NewsSubscriber>((Component)GetField(map.GetComponentInChildren<ClanButton>(true), "_uiItem"), SubscriberType.Clan)
+            };
+            // The island under the quest markers, which lie on it in hundredths of its width.
+            Island(map.GetComponentInChildren<MapNavigation>(true), "_island");
+            // The screens built at load (the world boss's and the clans') lie on the screen as the map's other screens.
+            map.GetComponentInChildren<UiComponentsInitializer>(true).transform.position = new Vector3(6.79f, -10.23f, 0f);
+
             // The upgrade/evolve screen's tabs, upgrade first: each toggle button shows its tab.
             var screen = map.GetComponentInChildren<UpgradeEvolveScreenView>(true);
             var controller = map.GetComponentInChildren<TabsController>(true);
@@ -318,8 +340,33 @@ namespace Host
             Tabs(chat.gameObject.AddComponent<TabsController>(), chat.TabsButtonGroup,
                 new[] { (Component)GetField(chat, "_clanChatView"), (Component)GetField(chat, "_privateChatView") });
 
+            // The clan badge screen's pickers: the images in a grid, a colour toggle per icon colour in its group.
+            var badge = Prefab<ClanBadgeScreenView>("UI/View/Clans/ClanBadgeScreen.prefab");
+            foreach (var picker in new[] { GetField(badge, "_shieldImagePicker"), GetField(badge, "_iconImagePicker") })
+                SetField(picker, "_imagesLayout", ((Component)picker).gameObject.AddComponent<GridLayoutGroup>());
+            var colors = (ToggleGroup)GetField(GetField(badge, "_iconColorPicker"), "_toggleGroup");
+            for (var i = 0; i < Badge.IconColors.Length; i++)
+                colors.transform.Find("_toggles[" + i + "]").gameObject.AddComponent<Toggle>().group = colors;
+
             // The loader's tips: those the language has.
             SetField(GetField(GetField(Prefab<SceneLoader>("Prefabs/SceneLoader"), "_doorLoaderView"), "_tipsView"), "_tipIdList", new List<int> { 0, 1, 2 });
+        }
+
+        /// <summary>A "new" badge of that kind on the button, shown while the kind has news.</summary>
+        private static AbstractSubscriber NewBadge<T>(Component button, SubscriberType type) where T : AbstractSubscriber
+        {
+            var badge = button.transform.Find("New" + type).gameObject.AddComponent<T>();
+            Object.DestroyImmediate(badge.GetComponent<Collider>());
+            SetField(badge, "SubscriberType", type);
+            return badge;
+        }
+
+        /// <summary>The island background in that field: 4 wide and high.</summary>
+        private static void Island(object owner, string name)
+        {
+            var island = GetField(owner, name);
+            var background = island as SpriteRenderer ?? ((Island)island).Background;
+            background.sprite = new Sprite { bounds = new Bounds(Vector3.zero, new Vector3(4f, 4f, 0f)) };
         }
 
         /// <summary>Each toggle button of the group shows its page (hidden until then).</summary>

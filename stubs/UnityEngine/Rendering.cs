@@ -91,7 +91,9 @@ namespace UnityEngine
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
         public Material material { get { return m_Material ?? (m_Material = new Material((Shader)null)); } set { m_Material = value; } }
-        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        /// <summary>What it draws (a sprite renderer its sprite's bounds), in the world.</summary>
+        public Bounds bounds { get { var local = LocalBounds; return new Bounds(transform.TransformPoint(local.center), Vector3.Scale(local.size, transform.lossyScale)); } }
+        internal virtual Bounds LocalBounds { get { return default(Bounds); } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -100,6 +102,7 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
+        internal override Bounds LocalBounds { get { return sprite != null ? sprite.bounds : default(Bounds); } }
     }
 
     public class CanvasRenderer : Component { }
