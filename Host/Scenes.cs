@@ -274,7 +274,7 @@ namespace Host
             };
             // The island under the quest markers, which lie on it in hundredths of its width.
             Island(map.GetComponentInChildren<MapNavigation>(true), "_island");
-            // The screens built at load (the world boss's and the clans') lie on the screen as the map's other screens.
+            // The world boss screen, built at load at an offset from this object, lies on the screen as the map's other screens.
             map.GetComponentInChildren<UiComponentsInitializer>(true).transform.position = new Vector3(6.79f, -10.23f, 0f);
 
             // The upgrade/evolve screen's tabs, upgrade first: each toggle button shows its tab.
