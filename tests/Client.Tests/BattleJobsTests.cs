@@ -278,19 +278,35 @@ namespace Client.Tests
             Assert.Equal(units + 2, _game.App.UserInfo.Units.Count);
         }
 
+        // Job 7
         [Fact]
-        public void ASwapThatMakesNoMatchIsRefusedAndUndone()
+        public void ASwapThatMakesNoMatchIsRefusedAndUndoneAndTheNextDragIsTaken()
         {
-            var model = Board(Board1);
+            var battle = Battle();
+            var board = battle.StoneBoardController;
+            for (var row = 0; row < Board1.Length; row++)
+            {
+                for (var col = 0; col < Board1[row].Length; col++)
+                {
+                    board.SetStone(row, col, Colors[Board1[row][col]]);
+                }
+            }
+            var play = new GuidedBattle(_game);
+            Assert.True(_game.RunUntil(() => play.Colours(0) == string.Join(" ", Board1[0].ToCharArray()), 10), "the board shows its stones");
             var results = new List<SwapResult>();
-            model.Swapped += (p1, p2, result) => results.Add(result);
+            board.Swapped += (p1, p2, result) => results.Add(result);
 
-            Assert.False(model.IsAllowedSwap(new GridPosition(0, 0), new GridPosition(1, 1)));
-            model.SwapStones(new GridPosition(4, 0), new GridPosition(4, 1));
-            model.SwapStones(new GridPosition(0, 0), new GridPosition(0, 2));
+            // The finger drags (4,1) onto (4,0): no match, the stones go back, and it is still the player's turn.
+            play.Swap(4, 0);
+            Assert.True(_game.RunUntil(() => results.Count == 1, 10), "the swap turns back");
+            Assert.Equal(SwapResult.Invalid, results[0]);
+            Assert.Equal(Board1, Rows(board.Model));
+            Assert.Equal(BattleFieldSide.Left, battle.CurrentPlayer.BattleFieldSide);
 
-            Assert.Equal(new[] { SwapResult.Invalid, SwapResult.Forbidden }, results);
-            Assert.Equal(Board1, Rows(model));
+            // The next drag, (0,3) onto (0,2), is taken and matches.
+            play.Swap(0, 2);
+            Assert.True(_game.RunUntil(() => results.Count == 2, 10), "the second swap is taken");
+            Assert.Equal(new[] { SwapResult.Invalid, SwapResult.Valid }, results);
         }
 
         [Fact]

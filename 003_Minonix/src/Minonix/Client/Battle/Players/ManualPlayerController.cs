@@ -6,7 +6,7 @@ namespace Minonix.Client.Battle.Players
 {
     /// <summary>
     /// Human side: cards plus stone board input. Board input is switched off on each swap and back
-    /// on only when the model reports a valid swap while this player is current.
+    /// on when the model reports its result while this player is current.
     /// </summary>
     public class ManualPlayerController : PlayerController
     {
@@ -122,9 +122,9 @@ namespace Minonix.Client.Battle.Players
 
         private void StoneBoardModelOnSwapped(GridPosition pos1, GridPosition pos2, SwapResult result)
         {
-            // An invalid swap leaves input disabled, as do swaps made while another player is
-            // current.
-            if (BattleGame.Instance.CurrentPlayer != this || result == SwapResult.Invalid)
+            // Swaps made while another player is current leave input disabled; after a refused
+            // swap this player swaps again.
+            if (BattleGame.Instance.CurrentPlayer != this)
             {
                 return;
             }
