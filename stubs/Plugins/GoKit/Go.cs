@@ -343,6 +343,8 @@ public class GoTween : AbstractGoTween
 		var last = _config.iterations < 0 ? _iteration : Math.Max(_config.iterations - 1, 0);
 		var t = _config.loopType == GoLoopType.PingPong && last % 2 == 1 ? 0f : 1f;
 		foreach (var property in _config.properties) property.Tick(target, t);
+		// The last frame's update, before the completion callbacks.
+		if (_config.onUpdateHandler != null) _config.onUpdateHandler(this);
 	}
 
 	internal override void Finish()
