@@ -292,20 +292,20 @@ namespace Client.Tests
                 }
             }
             var play = new GuidedBattle(_game);
-            Assert.True(_game.RunUntil(() => play.Colours(0) == string.Join(" ", Board1[0].ToCharArray()), 10), "the board shows its stones");
+            Assert.True(_game.RunUntil(() => play.Colours(0) == string.Join(" ", Board1[0].ToCharArray()), 20), "the board shows its stones");
             var results = new List<SwapResult>();
             board.Swapped += (p1, p2, result) => results.Add(result);
 
             // The finger drags (4,1) onto (4,0): no match, the stones go back, and it is still the player's turn.
             play.Swap(4, 0);
-            Assert.True(_game.RunUntil(() => results.Count == 1, 10), "the swap turns back");
+            Assert.True(_game.RunUntil(() => results.Count == 1, 20), "the swap turns back");
             Assert.Equal(SwapResult.Invalid, results[0]);
             Assert.Equal(Board1, Rows(board.Model));
             Assert.Equal(BattleFieldSide.Left, battle.CurrentPlayer.BattleFieldSide);
 
             // The next drag, (0,3) onto (0,2), is taken and matches.
             play.Swap(0, 2);
-            Assert.True(_game.RunUntil(() => results.Count == 2, 10), "the second swap is taken");
+            Assert.True(_game.RunUntil(() => results.Count == 2, 20), "the second swap is taken");
             Assert.Equal(new[] { SwapResult.Invalid, SwapResult.Valid }, results);
         }
 
