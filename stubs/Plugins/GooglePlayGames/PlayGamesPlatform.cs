@@ -1,6 +1,7 @@
 // Stand-in for Google Play Games, written from the program's calls: no Google Play here. Activate makes it the
 // social platform; Authenticate (and Social.localUser.Authenticate) signs in one fixed local player, an id and
-// a name, and gives a server auth code for it; SignOut signs it out.
+// a name, kept in the device's player prefs until SignOut, and gives a server auth code for it; the silent
+// Authenticate signs in only that kept player.
 using System;
 using GooglePlayGames.BasicApi;
 using UnityEngine.SocialPlatforms;
@@ -20,6 +21,7 @@ namespace GooglePlayGames
 	{
 		public const string LocalPlayerId = "g01234567890123456789";
 		public const string LocalPlayerName = "Local Player";
+		private const string SignedInKey = "PlayGamesStandInSignedIn";
 
 		public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
@@ -41,8 +43,10 @@ namespace GooglePlayGames
 
 		public void Authenticate(Action<bool> callback, bool silent = false)
 		{
-			authenticated = true;
-			callback(true);
+			authenticated = !silent || UnityEngine.PlayerPrefs.GetInt(SignedInKey, 0) == 1;
+			UnityEngine.PlayerPrefs.SetInt(SignedInKey, authenticated ? 1 : 0);
+			UnityEngine.PlayerPrefs.Save();
+			callback(authenticated);
 		}
 
 		public void GetServerAuthCode(Action<CommonStatusCodes, string> callback)
@@ -56,6 +60,8 @@ namespace GooglePlayGames
 		public void SignOut()
 		{
 			authenticated = false;
+			UnityEngine.PlayerPrefs.DeleteKey(SignedInKey);
+			UnityEngine.PlayerPrefs.Save();
 		}
 	}
 }
