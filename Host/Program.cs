@@ -38,7 +38,8 @@ namespace Host
                     }
                     if (line == "quit")
                     {
-                        return;
+                        // As the engine's player does, the process ends with the threads the program started.
+                        Environment.Exit(0);
                     }
                     var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                     var rest = line.Length > words[0].Length ? line.Substring(words[0].Length).Trim() : "";
