@@ -496,11 +496,12 @@ namespace GameServer
             return new EvolveUnitSuccess { Unit = unit };
         }
 
-        /// <summary>The tutorial evolves the unit named in TutorialSettings.EvolveUnit for free.</summary>
+        /// <summary>The tutorial evolves the unit named in TutorialSettings.EvolveUnit for free; a player who lacks it is given it so.</summary>
         private IMessage EvolveTutorialUnit(Session session, EvolveTutorialUnit message)
         {
             var wanted = Design.TutorialSettings.EvolveUnit;
             var unit = Me(session).Profile.Units.FirstOrDefault(u => wanted != null && u.BaseId == wanted.BaseId && EvolveOf(u, u.Evolve + 1) != null);
+            if (unit == null && wanted != null) return new EvolveTutorialUnitSuccess { Unit = State.AddUnit(Me(session), wanted.BaseId, wanted.Evolve, wanted.Level) };
             if (unit == null) return new EvolveTutorialUnitFail { Reason = EvolveTutorialUnitFail.FailedReason.UnitNotFound };
             unit.Evolve++;
             unit.Level = 1;

@@ -599,9 +599,9 @@ namespace Client.Tests
     }
 
     /// <summary>
-    /// A returning player with every tutorial done but the evolve-unit one, and the tutorial's guardian (base id 1) at its first
-    /// evolve: the map's evolve-unit tutorial shows that guardian, then guides the player through the deck and its details to
-    /// its evolve, which the server makes and whose progress it saves.
+    /// A returning player with every tutorial done but the evolve-unit one, who lacks the tutorial's guardian (base id 1): the
+    /// map's evolve-unit tutorial shows that guardian, then guides the player through the deck and its details to its evolve,
+    /// which the server makes and whose progress it saves; the player goes back to the map.
     /// </summary>
     public class EvolveUnitTutorialTests : IClassFixture<EvolveUnitTutorialTests.BeforeEvolveUnit>
     {
@@ -611,6 +611,7 @@ namespace Client.Tests
             {
                 Returning(profile);
                 profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.EvolveUnit));
+                profile.Units.RemoveAll(u => u.BaseId == 1);
             })
             {
             }
@@ -629,7 +630,6 @@ namespace Client.Tests
             var character = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
             var views = _game.Injector.GetInstance<IViewManager>();
             var navigation = _game.Injector.GetInstance<INavigationService>();
-            var guardian = character.Profile.Units.Single(u => u.BaseId == 1);
 
             // The guide shows the tutorial's guardian: its details, until closed.
             Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 30), "the evolve-unit tutorial begins");
@@ -654,7 +654,7 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is UpgradeEvolveScreenView, 10));
             _game.RunUntil(() => false, 1);
             Assert.True(Host.Scenes.Tap("EvolveScreen/_evolveButton"));
-            Assert.True(_game.RunUntil(() => guardian.Evolve == 2
+            Assert.True(_game.RunUntil(() => character.Profile.Units.Any(u => u.BaseId == 1 && u.Evolve == 2)
                 && character.Profile.TutorialProgress.Split(',').Contains(((int)TutorialGroup.EvolveUnit).ToString()), 10), "the guardian evolves and the tutorial's progress is saved");
             // The evolved card shows with Continue, which ends the tutorial.
             var evolve = UnityEngine.Object.FindObjectOfType<EvolveButton>();
@@ -662,7 +662,15 @@ namespace Client.Tests
             _game.RunUntil(() => false, 1);
             Assert.True(Host.Scenes.Tap("EvolveScreen/_evolveButton"));
             Assert.True(_game.RunUntil(() => !_game.App.IsTutorialMode, 10), "the tutorial ends with the evolve");
-            Assert.Equal(2, _game.App.UserInfo.Units[guardian.Id].EvolveIndex);
+            Assert.Equal(2, _game.App.UserInfo.Units[character.Profile.Units.Single(u => u.BaseId == 1).Id].EvolveIndex);
+
+            // Back gives the deck, whose map button leads (through the world map's first quest) to the map.
+            _game.RunUntil(() => false, 3);
+            Assert.True(Host.Scenes.Tap("UpgradeEvolveScreenView/_backButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == builder, 5));
+            Assert.True(Host.Scenes.Tap("_mapButton"));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_quests[0]/_uiItem"), 10));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView, 10), "back on the map");
         }
     }
 
