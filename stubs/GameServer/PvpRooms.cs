@@ -20,6 +20,8 @@ namespace GameServer
         public int Actor;
         public readonly bool[] Ready = new bool[2];
         public readonly bool[] Finished = new bool[2];
+        /// <summary>Each side that gave up or finished with a loss.</summary>
+        public readonly bool[] Lost = new bool[2];
         /// <summary>Each move with its side; a turn change with the side whose turn it became.</summary>
         public readonly List<KeyValuePair<int, Message>> History = new List<KeyValuePair<int, Message>>();
         public Character RevengeAsker;
@@ -197,7 +199,8 @@ namespace GameServer
             return new LoginSuccess.PvpSession { You = room.Profiles[side], Opponent = room.Profiles[1 - side], Area = room.Area, Seed = room.Seed };
         }
 
-        /// <summary>The battle goes on from its history; if the other side has finished it meanwhile, it is lost.</summary>
+        /// <summary>The battle goes on from its history; if the other side has won it meanwhile, it is lost; if the other side
+        /// gave up or lost meanwhile, its give-up follows the history and the returner wins.</summary>
         private IMessage RestorePvpSession(Session session, RestorePvpSession message)
         {
             var character = Me(session);
@@ -205,7 +208,9 @@ namespace GameServer
             if (room == null || room.Sides[1] == null || room.Finished[room.SideOf(character)])
                 return RestorePvpSessionFail.NoPendingSession;
             var side = room.SideOf(character);
-            if (room.Finished[1 - side])
+            if (room.Lost[1 - side])
+                Push(character, new PvpGiveUp());
+            else if (room.Finished[1 - side])
             {
                 room.Finished[side] = true;
                 EndPvp(character, false);

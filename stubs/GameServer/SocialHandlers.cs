@@ -37,8 +37,13 @@ namespace GameServer
             On<PvpTargetEffect>((s, m) => Me(s).PvpState < PvpInBattle ? PvpTargetEffectFail.NotInPvp : Relay(s, m, new PvpTargetEffectSuccess()));
             On<PvpEndTurn>((s, m) => Me(s).PvpState < PvpInBattle ? PvpEndTurnFail.NotInPvp : EndTurn(s));
             On<PvpShowEmotion>((s, m) => Me(s).PvpState < PvpInBattle ? PvpShowEmotionFail.NotInPvp : Relay(s, m, new PvpShowEmotionSuccess(), false));
-            // The opponent is told; each side then sends its PvpFinishBattle (the one who gave up a loss).
-            On<PvpGiveUp>((s, m) => Me(s).PvpState < PvpInBattle ? PvpGiveUpFail.NotInPvp : Relay(s, m, new PvpGiveUpSuccess(), false));
+            // The opponent is told (or, away, told when it comes back); each side then sends its PvpFinishBattle (the one who gave up a loss).
+            On<PvpGiveUp>((s, m) =>
+            {
+                if (Me(s).PvpState < PvpInBattle) return PvpGiveUpFail.NotInPvp;
+                RoomOf(Me(s)).Lost[RoomOf(Me(s)).SideOf(Me(s))] = true;
+                return Relay(s, m, new PvpGiveUpSuccess(), false);
+            });
             On<PvpFinishBattle>(PvpFinishBattle);
             On<PvpAskRevenge>(AskRevenge);
             On<PvpAcceptRevenge>(AcceptRevenge);
@@ -236,7 +241,9 @@ namespace GameServer
             pvp.TopScore = Math.Max(pvp.TopScore, pvp.Score);
             character.PvpState = 0;
             var room = RoomOf(character);
-            if (room != null) room.Finished[room.SideOf(character)] = true;
+            if (room == null) return;
+            room.Finished[room.SideOf(character)] = true;
+            room.Lost[room.SideOf(character)] |= !won;
         }
 
         private void PushToClan(Clan clan, IMessage message)

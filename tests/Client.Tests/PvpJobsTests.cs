@@ -490,6 +490,18 @@ namespace Client.Tests
                     && BattleGame.Instance != null && BattleGame.Instance.IsInited && !BattleGame.Instance.Reconnect, 120));
                 Assert.Equal(board, Board());
                 Assert.False(BattleGame.Instance.IsLeftSide);
+
+                // Away again while the opponent gives up: back, the player is shown the win and gains, the opponent loses.
+                var win = _game.Server.State.Data.PvpWinScore;
+                var score = Me.Profile.Pvp.Score + win;
+                lock (_game.Server.State)
+                    opponent.Character.Profile.Pvp.Score = 100;
+                _game.Server.PushNow(Me.Id, new Bye());
+                Assert.IsType<PvpGiveUpSuccess>(opponent.Ask(new PvpGiveUp()));
+                Assert.IsType<PvpFinishBattleSuccess>(opponent.Ask(new PvpFinishBattle { Result = PvpFinishBattle.BattleResult.Loss }));
+                Assert.True(_game.RunUntil(() => Sent("RestorePvpSession") > 1 && _game.Injector.GetInstance<IViewManager>().IsViewActiveAndEnabled("WinBattlePopup"), 120));
+                Assert.True(_game.RunUntil(() => Me.Profile.Pvp.Score == score && App.PvpInfo.Score == score));
+                Assert.Equal(100 - win, opponent.Character.Profile.Pvp.Score);
             }
             finally
             {
