@@ -15,6 +15,7 @@ using Minonix.Client.Gui.Views.ChestReward;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Views.Screens.Pvp;
 using Minonix.Client.Gui.Widgets;
+using Minonix.Client.Hints.Finger;
 using Minonix.Client.Map;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -44,6 +45,13 @@ namespace Host
             var center = battle.BattleField.transform;
             // A stone the tutorial lifts in front of the board is drawn only: the board's Solid collider takes the finger.
             foreach (var collider in board.GetComponentsInChildren<StoneView>(true).SelectMany(x => x.GetComponentsInChildren<Collider>(true)))
+            {
+                collider.enabled = false;
+            }
+            // The hand's charge spheres, which the tutorials' pointer and the hints' finger point at, sit on its cards (drawn only).
+            var spheres = view.LeftPlayerContainer.ChargeSpherePanel;
+            spheres.transform.position = view.LeftPlayerContainer.CardsPosition.position;
+            foreach (var collider in ((Component)GetField(spheres, "_spherePrefab")).GetComponentsInChildren<Collider>(true))
             {
                 collider.enabled = false;
             }
@@ -171,8 +179,9 @@ namespace Host
                     Step(Session2 + "Deck.OpenSpellsStep", "_spellButton", ((tk2dUIToggleButtonGroup)GetField(builder, "_changeTabsView")).ToggleBtns[1].uiItem,
                         "_spellAccordion", GetField(builder, "_accordion")),
                     back((tk2dUIItem)GetField(menu, "_mapButton")))),
+                // It begins on the world map as well, where the claim of the island reward leads once the island's last mission is won.
                 Item(TutorialGroup.Obelisk, Tutorial(Session2 + "Obelisks.ObeliskTutorial", "_mapCameraController", mapCamera,
-                    "_tutorialService", service.GetComponent<TutorialService>(), start,
+                    "_tutorialService", service.GetComponent<TutorialService>(), Step("Assets.Scripts.Tutorials.StartTutorialStep", "_worldMapTutorial", true),
                     Step(Session2 + "Obelisks.OpenObeliskStep", "_obeliskButton", GetField(menu, "_obelisksButton")),
                     Step(Session2 + "Obelisks.ObeliskStep", "_obelisksScreenView", ui.GetComponentInChildren<ObelisksScreenView>(true), "_backButton", GetField(menu, "_mapButton")))),
                 PvpTutorial(ui, mapCamera, service),
@@ -281,8 +290,9 @@ namespace Host
         /// <summary>
         /// What the tutorials' prefabs hold: the finger that shows a move moves the object it is under, is driven by its
         /// animator (its own part stays disabled, so nothing hides it while it waits for a move to show) and is drawn only
-        /// (no collider of its own stops the touch under it), as are the glows and the pointer a step puts on what it points
-        /// at, and the block screen's collider is the object the board's touch input lets through.
+        /// (no collider of its own stops the touch under it), as are the battle hints' finger, the glows and the pointer a step
+        /// puts on what it points at, and the block screen's collider is the object the board's touch input lets through, on
+        /// the layer "Tutorial" that a guardian's cell choice hits.
         /// </summary>
         private static void TutorialPrefabs()
         {
@@ -290,11 +300,16 @@ namespace Host
             var finger = HeroesAssetManager.Instance.GetAsset<GameObject>("Tutorial/AiFinger/AiFinger.prefab").GetComponentInChildren<AiFinger>(true);
             finger.enabled = false;
             ((Animator)GetField(finger, "_animator")).GetComponent<Collider>().enabled = false;
+            foreach (var collider in HeroesAssetManager.Instance.GetAsset<FingerController>("Tutorial/AiFinger/Finger.prefab").GetComponentsInChildren<Collider>(true))
+            {
+                collider.enabled = false;
+            }
             HeroesAssetManager.Instance.GetAsset<GlowAnimation>("Tutorial/BigGlow.prefab").GetComponent<Collider>().enabled = false;
             HeroesAssetManager.Instance.GetAsset<GlowAnimation>("Tutorial/SmallGlow.prefab").GetComponent<Collider>().enabled = false;
             HeroesAssetManager.Instance.GetAsset<PointerAnimation>("Tutorial/PointerArrow.prefab").GetComponent<Collider>().enabled = false;
             var block = (BlockScreen)GetField(HeroesAssetManager.Instance.GetAsset<TutorialBackground>("Tutorial/TutorialBackground.prefab"), "_blockScreen");
             block.Collider.name = "TutorialBackground";
+            block.Collider.gameObject.layer = LayerMask.NameToLayer("Tutorial");
         }
 
         /// <summary>
