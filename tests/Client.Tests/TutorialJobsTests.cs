@@ -711,7 +711,23 @@ namespace Client.Tests
             var views = _game.Injector.GetInstance<IViewManager>();
             Func<int, QuestMarker> marker = id => UnityEngine.Object.FindObjectsOfType<QuestMarker>().SingleOrDefault(m => m.MissionId == id);
 
-            // Mission 1003 on the first island is played again and given up from the pause menu.
+            // Mission 1003 on the first island is played again and given up from the pause menu: the map opens on the second,
+            // where 2001 is current, and the world map leads to the first; each island shows the day's reward, closed, not taken.
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            Action closeDailyReward = () =>
+            {
+                Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 20), "the day's reward shows");
+                _game.RunFrames(10);
+                Assert.True(Host.Scenes.Tap("DailyRewardPopup(Clone)/_closeButton"));
+                Assert.True(_game.RunUntil(() => !views.IsViewActiveAndEnabled("DailyRewardPopup"), 10), "the day's reward closes");
+            };
+            closeDailyReward();
+            Assert.True(Host.Scenes.Tap("_mapButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is WorldMap, 20), "the world map");
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("_quests[0]/_uiItem"));
+            Assert.True(_game.RunUntil(() => marker(1003) != null, 20), "the first island");
+            closeDailyReward();
             Assert.True(Host.Scenes.Tap("QuestMarker(Clone)/_uiItem " + marker(1003).PositionIndex));
             StartMissionPopup popup = null;
             Assert.True(_game.RunUntil(() => (popup = views.GetView("StartMissionPopup") as StartMissionPopup) != null && popup.IsActiveNow && !popup.IsDisable));
@@ -732,7 +748,7 @@ namespace Client.Tests
             // Once it is collected, the replay tutorial takes the player over the world map to the second campaign's island, where the mission won
             // whose second reward is the guardian the player lacks is pointed at.
             // (The map's screens are new with the scene, and so is their navigation.)
-            var navigation = _game.Injector.GetInstance<INavigationService>();
+            navigation = _game.Injector.GetInstance<INavigationService>();
             Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode && navigation.Navigator.GetCurrent() is WorldMap, 30), "the replay tutorial shows the world map");
             var island = navigation.GetScreen<WorldMap>().GetCampaignById(2).GetQuest(0);
             Assert.Equal(201, island.Quest.Id);
