@@ -273,7 +273,7 @@ namespace UnityEngine
 
 
     /// <summary>Nothing moves by itself; a ray hits the box (bounds) of each active, enabled collider on a layer in the mask, and
-    /// the nearest hit is taken; at an equal distance the outer of two nested objects, else the one shown last (drawn above). A ray starting inside a box misses it.</summary>
+    /// the nearest hit is taken; at an equal distance one that takes touches, else the outer of two nested objects, else the one shown last (drawn above). A ray starting inside a box misses it.</summary>
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
@@ -297,12 +297,13 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
-        /// <summary>At an equal distance an object is above one inside it (a part drawn on it) unless only the inner one takes
-        /// touches (a row of a list), else above the one shown before it.</summary>
+        /// <summary>At an equal distance an object that takes touches is above one that doesn't (a row of a list above its list,
+        /// a button above a blank drawn beside it), else an object above one inside it, else above the one shown before it.</summary>
         static bool Above(Transform t, Transform other, bool later)
         {
-            for (var p = other.parent; p != null; p = p.parent) if (p == t) return TakesTouches(t) || !TakesTouches(other);
-            for (var p = t.parent; p != null; p = p.parent) if (p == other) return TakesTouches(t) && !TakesTouches(other);
+            if (TakesTouches(t) != TakesTouches(other)) return TakesTouches(t);
+            for (var p = other.parent; p != null; p = p.parent) if (p == t) return true;
+            for (var p = t.parent; p != null; p = p.parent) if (p == other) return false;
             return later;
         }
 

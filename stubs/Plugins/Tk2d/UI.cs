@@ -1,5 +1,5 @@
 // Stand-in for 2D Toolkit (tk2d) UI, written from the program's calls: buttons (tk2dUIItem, tapped
-// with SimulateClick), toggle buttons and groups, progress bar, scrollable area and bar, layouts and
+// with SimulateClick or pressed by a finger on its collider), toggle buttons and groups, progress bar, scrollable area and bar, layouts and
 // masks, as state holders that raise their events.
 using System;
 using System.Collections.Generic;
@@ -30,6 +30,24 @@ public class tk2dUIItem : MonoBehaviour
 		if (OnUp != null) OnUp();
 		if (OnClick != null) OnClick();
 		if (OnClickUIItem != null) OnClickUIItem(this);
+		if (OnRelease != null) OnRelease();
+	}
+
+	/// <summary>A finger put down on the item's collider (the object the camera's ray hits, as the UI manager finds it).</summary>
+	private void OnMouseDown()
+	{
+		if (OnDown != null) OnDown();
+	}
+
+	/// <summary>The finger lifted: still over the item it is a click (OnUp, OnClick, OnClickUIItem), then OnRelease.</summary>
+	private void OnMouseUp()
+	{
+		if (Physics.UnderPointer(Input.mousePosition) == gameObject)
+		{
+			if (OnUp != null) OnUp();
+			if (OnClick != null) OnClick();
+			if (OnClickUIItem != null) OnClickUIItem(this);
+		}
 		if (OnRelease != null) OnRelease();
 	}
 
