@@ -298,10 +298,11 @@ namespace UnityEngine
         }
 
         /// <summary>At an equal distance an object that takes touches is above one that doesn't (a row of a list above its list,
-        /// a button above a blank drawn beside it), else an object above one inside it, else above the one shown before it.</summary>
+        /// a button above a blank drawn beside it), else a placed object above a blank (which lies where its owner does), else an object above one inside it, else above the one shown before it.</summary>
         static bool Above(Transform t, Transform other, bool later)
         {
             if (TakesTouches(t) != TakesTouches(other)) return TakesTouches(t);
+            if (t.gameObject.m_Blank != other.gameObject.m_Blank) return other.gameObject.m_Blank;
             for (var p = other.parent; p != null; p = p.parent) if (p == t) return true;
             for (var p = t.parent; p != null; p = p.parent) if (p == other) return false;
             return later;
