@@ -41,6 +41,7 @@ using Minonix.Client.Gui.Views.Screens.Pvp.Leaderboard;
 using Minonix.Client.Gui.Views.Screens.SelectChampion;
 using Minonix.Client.Gui.Views.Screens.Settings;
 using Minonix.Client.Gui.Views.SelectChampion;
+using Minonix.Client.Gui.Views.WorldBoss.StartBoss;
 using Minonix.Client.Gui.Widgets;
 using Minonix.Client.Map;
 using Minonix.Client.Network;
@@ -276,6 +277,15 @@ namespace Host
             Island(map.GetComponentInChildren<MapNavigation>(true), "_island");
             // The world boss screen, built at load at an offset from this object, lies on the screen as the map's other screens.
             map.GetComponentInChildren<UiComponentsInitializer>(true).transform.position = new Vector3(6.79f, -10.23f, 0f);
+            // Its start screen's four buttons lie apart on it: battle below the middle, back at the top left, chest info and
+            // leaderboard on the right.
+            var bossStart = Resources.Load<BossStartView>("UI/View/WorldBoss/BossStartView.prefab");
+            string[] bossButtons = { "_battleButton", "_backButton", "_chestInfoButton", "_leaderboardButton" };
+            Vector3[] bossPlaces = { new Vector3(0f, -3f, -1f), new Vector3(-7f, 4f, -1f), new Vector3(7f, 1f, -1f), new Vector3(7f, -1f, -1f) };
+            for (var i = 0; i < bossButtons.Length; i++)
+            {
+                ((Component)GetField(bossStart, bossButtons[i])).transform.localPosition = bossPlaces[i];
+            }
 
             // The upgrade/evolve screen's tabs, upgrade first: each toggle button shows its tab.
             var screen = map.GetComponentInChildren<UpgradeEvolveScreenView>(true);
