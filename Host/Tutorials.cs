@@ -292,8 +292,7 @@ namespace Host
         /// animator (its own part stays disabled, so nothing hides it while it waits for a move to show) and is drawn only
         /// (no collider of its own stops the touch under it), as are the battle hints' finger, the glows and the pointer a step
         /// puts on what it points at, and the block screen's collider is the object the board's touch input lets through, on
-        /// the layer "Tutorial" that a guardian's cell choice hits: it covers the screen just in front of the board's cells (z -4; a step
-        /// raises the cell it points at in front of it), so a touch on another cell chooses none.
+        /// the layer "Tutorial" that a guardian's cell choice hits.
         /// </summary>
         private static void TutorialPrefabs()
         {
@@ -309,16 +308,8 @@ namespace Host
             HeroesAssetManager.Instance.GetAsset<GlowAnimation>("Tutorial/SmallGlow.prefab").GetComponent<Collider>().enabled = false;
             HeroesAssetManager.Instance.GetAsset<PointerAnimation>("Tutorial/PointerArrow.prefab").GetComponent<Collider>().enabled = false;
             var block = (BlockScreen)GetField(HeroesAssetManager.Instance.GetAsset<TutorialBackground>("Tutorial/TutorialBackground.prefab"), "_blockScreen");
-            if (block.Collider.name != "TutorialBackground")
-            {
-                Object.DestroyImmediate(block.Collider);
-                var screen = new GameObject("TutorialBackground").AddComponent<BoxCollider>();
-                screen.transform.SetParent(block.Background.transform, false);
-                screen.transform.localPosition = new Vector3(0f, 0f, -5f);
-                screen.size = new Vector3(20f, 12f, 0.1f);
-                screen.gameObject.layer = LayerMask.NameToLayer("Tutorial");
-                SetField(block, "_collider", screen);
-            }
+            block.Collider.name = "TutorialBackground";
+            block.Collider.gameObject.layer = LayerMask.NameToLayer("Tutorial");
         }
 
         /// <summary>
