@@ -35,7 +35,7 @@ namespace Host
         /// </summary>
         private static void MissionTutorials()
         {
-            TutorialPrefabs();
+            TutorialPrefabs(true);
             // The tutorial lifts what it shows in front of its background (down to z -30, the card to play): the battle's
             // camera stands in front of that.
             Camera.main.transform.position = new Vector3(0f, 0f, -100f);
@@ -51,7 +51,7 @@ namespace Host
             // The hand's charge spheres, which the tutorials' pointer and the hints' finger point at, sit on its cards (drawn only).
             var spheres = view.LeftPlayerContainer.ChargeSpherePanel;
             spheres.transform.position = view.LeftPlayerContainer.CardsPosition.position;
-            foreach (var collider in ((Component)GetField(spheres, "_spherePrefab")).GetComponentsInChildren<Collider>(true))
+            foreach (var collider in spheres.GetComponentsInChildren<Collider>(true).Concat(((Component)GetField(spheres, "_spherePrefab")).GetComponentsInChildren<Collider>(true)))
             {
                 collider.enabled = false;
             }
@@ -97,7 +97,7 @@ namespace Host
         /// </summary>
         private static void MapTutorials(MapNavigation navigation)
         {
-            TutorialPrefabs();
+            TutorialPrefabs(false);
             var ui = navigation.transform.root;
             var mapCamera = ui.GetComponentInChildren<OrthoCameraController>(true);
             var worldMap = ui.GetComponentInChildren<WorldMap>(true);
@@ -292,9 +292,11 @@ namespace Host
         /// animator (its own part stays disabled, so nothing hides it while it waits for a move to show) and is drawn only
         /// (no collider of its own stops the touch under it), as are the battle hints' finger, the glows and the pointer a step
         /// puts on what it points at, and the block screen's collider is the object the board's touch input lets through, on
-        /// the layer "Tutorial" that a guardian's cell choice hits.
+        /// the layer "Tutorial" that a guardian's cell choice hits: in a battle it covers the screen just in front of the board's cells
+        /// (z -4; a step raises the cell it points at in front of it), so a touch on another cell chooses none; on the map it covers
+        /// nothing.
         /// </summary>
-        private static void TutorialPrefabs()
+        private static void TutorialPrefabs(bool battle)
         {
             Resources.PrefabComponents["Tutorial/AiFinger/AiFinger"] = new[] { typeof(AiFinger) };
             var finger = HeroesAssetManager.Instance.GetAsset<GameObject>("Tutorial/AiFinger/AiFinger.prefab").GetComponentInChildren<AiFinger>(true);
@@ -308,8 +310,16 @@ namespace Host
             HeroesAssetManager.Instance.GetAsset<GlowAnimation>("Tutorial/SmallGlow.prefab").GetComponent<Collider>().enabled = false;
             HeroesAssetManager.Instance.GetAsset<PointerAnimation>("Tutorial/PointerArrow.prefab").GetComponent<Collider>().enabled = false;
             var block = (BlockScreen)GetField(HeroesAssetManager.Instance.GetAsset<TutorialBackground>("Tutorial/TutorialBackground.prefab"), "_blockScreen");
-            block.Collider.name = "TutorialBackground";
-            block.Collider.gameObject.layer = LayerMask.NameToLayer("Tutorial");
+            if (block.Collider.name != "TutorialBackground")
+            {
+                Object.DestroyImmediate(block.Collider);
+                var screen = new GameObject("TutorialBackground").AddComponent<BoxCollider>();
+                screen.transform.SetParent(block.Background.transform, false);
+                screen.transform.localPosition = new Vector3(0f, 0f, -5f);
+                screen.gameObject.layer = LayerMask.NameToLayer("Tutorial");
+                SetField(block, "_collider", screen);
+            }
+            block.Collider.size = battle ? new Vector3(20f, 12f, 0.1f) : Vector3.zero;
         }
 
         /// <summary>
