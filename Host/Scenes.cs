@@ -354,6 +354,8 @@ namespace Host
             var badge = Prefab<ClanBadgeScreenView>("UI/View/Clans/ClanBadgeScreen.prefab");
             foreach (var picker in new[] { GetField(badge, "_shieldImagePicker"), GetField(badge, "_iconImagePicker") })
                 SetField(picker, "_imagesLayout", ((Component)picker).gameObject.AddComponent<GridLayoutGroup>());
+            // Its paid change button waits hidden until the design differs from the clan's.
+            ((Component)GetField(badge, "_changeButton")).gameObject.SetActive(false);
             var colors = (ToggleGroup)GetField(GetField(badge, "_iconColorPicker"), "_toggleGroup");
             for (var i = 0; i < Badge.IconColors.Length; i++)
                 colors.transform.Find("_toggles[" + i + "]").gameObject.AddComponent<Toggle>().group = colors;

@@ -15,6 +15,7 @@ using Minonix.Client.Gui.Views.New.DropAreas;
 using Minonix.Client.Gui.Views.Screens;
 using Minonix.Client.Gui.Widgets.tk2d.ScrollView;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
@@ -53,7 +54,8 @@ namespace Host
         /// <summary>
         /// Taps an object: "NAME" the first of that name, "NAME K" the K-th (as `list` counts them), "PARENT/NAME" the
         /// one under that parent; one in the topmost popup (the one opened last) before the ones below it and the
-        /// screens. Its tk2dUIItem is clicked, its Button pressed or its Toggle switched.
+        /// screens. Its tk2dUIItem is clicked, its Button pressed, its Toggle switched or, as the event system does, its
+        /// pointer click given.
         /// </summary>
         public static bool Tap(string name)
         {
@@ -71,7 +73,8 @@ namespace Host
             {
                 if (item != null) item.SimulateClick();
                 else if (button != null) button.onClick.Invoke();
-                else toggle.isOn = !toggle.isOn;
+                else if (toggle != null) toggle.isOn = !toggle.isOn;
+                else ((IPointerClickHandler)target).OnPointerClick(new PointerEventData(null) { position = ScreenPoint(target.gameObject) });
             }
             catch (Exception e)
             {
@@ -205,7 +208,7 @@ namespace Host
         }
 
         /// <summary>
-        /// The parts of the active objects that take taps (tk2dUIItem, Button, Toggle), touches (a collider with a
+        /// The parts of the active objects that take taps (tk2dUIItem, Button, Toggle, a pointer click), touches (a collider with a
         /// behaviour that has OnMouse* messages, or on a layer the code aims its rays at) or typing (InputField), found as the engine finds objects (asking an
         /// object for a part it lacks would give a blank one); the topmost popup's first, then the lower ones', then
         /// the screens'.
@@ -214,7 +217,7 @@ namespace Host
         {
             IEnumerable<Component> found;
             if (kind == "tap")
-                found = Object.FindObjectsOfType<Behaviour>().Where(x => x is tk2dUIItem || x is Button || x is Toggle);
+                found = Object.FindObjectsOfType<Behaviour>().Where(x => x is tk2dUIItem || x is Button || x is Toggle || x is IPointerClickHandler);
             else if (kind == "type")
                 found = Object.FindObjectsOfType<InputField>();
             else

@@ -155,7 +155,7 @@ namespace UnityEngine
     /// <summary>No touches, keys or buttons unless the host sets them (SetTouches, SetMouseButton, SetKey, mousePosition).
     /// As the engine does on a touch screen, while a finger is down the object whose collider is under it gets
     /// OnMouseEnter/Over/Exit, the one pressed OnMouseDown, then OnMouseDrag, and on release OnMouseUp (and OnMouseUpAsButton
-    /// if still under it).</summary>
+    /// and, as the event system gives it, OnPointerClick if still under it).</summary>
     public static class Input
     {
         static GameObject s_Over, s_Pressed;
@@ -194,13 +194,13 @@ namespace UnityEngine
             else if (GetMouseButton(0)) Send(s_Pressed, "OnMouseDrag");
             if (!GetMouseButtonUp(0)) return;
             Send(s_Pressed, "OnMouseUp");
-            if (hit != null && hit == s_Pressed) Send(hit, "OnMouseUpAsButton");
+            if (hit != null && hit == s_Pressed) { Send(hit, "OnMouseUpAsButton"); Send(hit, "OnPointerClick", new EventSystems.PointerEventData(null) { position = mousePosition }); }
             s_Pressed = null;
         }
-        static void Send(GameObject go, string message)
+        static void Send(GameObject go, string message, object value = null)
         {
             if (go == null) return;
-            foreach (var b in go.GetComponents<MonoBehaviour>()) if (b.m_Live) EngineLoop.Call(b, message);
+            foreach (var b in go.GetComponents<MonoBehaviour>()) if (b.m_Live) EngineLoop.Call(b, message, value, value != null);
         }
 
         // "Down"/"Up" hold for the one frame after the host changed a state.

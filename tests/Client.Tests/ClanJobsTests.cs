@@ -73,7 +73,8 @@ namespace Client.Tests
             Assert.True(_game.RunUntil(() => Host.Scenes.Tap(name)), name + " not among: " + string.Join("; ", Host.Scenes.Tappable().Take(60)));
         }
 
-        /// <summary>The map's clan button, then the new clan's name typed, its open entry picked and created.</summary>
+        /// <summary>The map's clan button, then the new clan's name typed, its open entry and its badge's third shield
+        /// picked (the badge screen offers no paid change here) and created.</summary>
         protected Clan CreateClan()
         {
             Tap("ClanButton/_uiItem");
@@ -81,7 +82,12 @@ namespace Client.Tests
             _game.RunFrames(5);
             Tap("_entryPicker/_nextItemBtn");
             _game.RunFrames(5);
-            Tap("_createButton");
+            Tap("_changeIconButton");
+            Tap("shield_02.png");
+            Assert.DoesNotContain(Host.Scenes.Tappable(), t => t.StartsWith("tap _changeButton "));
+            Tap("ClanBadgeScreen(Clone)/_createButton");
+            _game.RunFrames(5);
+            Tap("_createClanSubscreenView/_createButton");
             Assert.True(_game.RunUntil(() => App.ClanInfo != null));
             return _game.Server.State.ClanOf(Me);
         }
@@ -467,6 +473,7 @@ namespace Client.Tests
                 var clan = CreateClan();
                 Assert.Equal(ClanRights.Leader, clan.Members[Me.Id]);
                 Assert.Equal(ClanEntry.Opened, clan.EntryType);
+                Assert.Equal(2, clan.Logo.Shield);
 
                 // The requests tab's request button offers the artifacts to ask for; the first one touched is requested,
                 // and the tab lists the player's request in place of the button.
