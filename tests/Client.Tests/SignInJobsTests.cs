@@ -8,6 +8,7 @@ using Minonix.Client.Common.Models;
 using Minonix.Client.Gui.Services;
 using Minonix.Client.Gui.Views.Screens.Settings;
 using Minonix.Client.Scene;
+using Motor.Protocol.Authentication;
 using Motor.Shared;
 using Motor.Shared.Enums;
 using SmartLocalization.Editor;
@@ -73,7 +74,10 @@ namespace Client.Tests
                 File.WriteAllText(buildInfo, File.ReadAllText(buildInfo).Replace("\"Platform\": \"Unknown\"", "\"Platform\": \"Android\""));
                 Resources.Root = copy;
                 NewDevice();
+                // The start's account picker is declined: the player plays as a guest.
+                StartedGame.BeforeConsent = "GooglePlayCancel";
                 Game = new StartedGame();
+                StartedGame.BeforeConsent = null;
             }
 
             public void Dispose()
@@ -199,13 +203,20 @@ namespace Client.Tests
             public void TheAndroidStartLinksTheGooglePlayPlayerAndSigningOutInSettingsReturnsToTheAuthScene()
             {
                 var me = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
-                Assert.Equal(PlayGamesPlatform.LocalPlayerId, me.NativeId);
+                Assert.Null(me.NativeId);
                 OpenSettings(_game);
                 var label = Object.FindObjectsOfType<LocalizedText>().Single(t => t.name == "_socialButtonText");
+                Assert.Equal("SignInBtn", label.localizedKey);
+                // Signed in from the settings: the picker's account is linked to the guest's account.
+                Assert.True(Host.Scenes.Tap("_socialButton"));
+                Assert.True(_game.RunUntil(() => Host.Scenes.Tap("GooglePlayAccount")));
+                Assert.True(_game.RunUntil(() => _game.App.UserData.AuthenticationData is GooglePlayAuthenticationData));
+                Assert.Equal(PlayGamesPlatform.LocalPlayerId, me.NativeId);
                 Assert.Equal("SignOutBtn", label.localizedKey);
                 Assert.True(Host.Scenes.Tap("_socialButton"));
                 Assert.True(_game.RunUntil(() => SceneManager.GetActiveScene().name == "Auth", 10));
-                // The next start signs the same player in again, to the same account.
+                // The next start offers the picker again; declined, the same player plays on as a guest.
+                Assert.True(_game.RunUntil(() => Host.Scenes.Tap("GooglePlayCancel"), 30));
                 Assert.True(OnMap(_game));
                 Assert.Equal(me.Id, _game.App.UserData.CharacterId);
             }

@@ -83,7 +83,8 @@ namespace Client.Tests
             Environment.SetEnvironmentVariable("GAME_LOGGER_ENDPOINT", Server.LoggerEndpoint);
 
             Host.Scenes.Start();
-            if (!RunUntil(() => Host.Scenes.Tap("_agreeButton"), 60) ||
+            if ((BeforeConsent != null && !RunUntil(() => Host.Scenes.Tap(BeforeConsent), 60)) ||
+                !RunUntil(() => Host.Scenes.Tap("_agreeButton"), 60) ||
                 !RunUntil(() => SceneManager.GetActiveScene().name == "Map" && !SceneLoader.Instance.IsVisible, 120))
             {
                 throw new TimeoutException("The program did not reach the map.");
@@ -97,6 +98,9 @@ namespace Client.Tests
 
         /// <summary>When set, is given the new server before the program starts (e.g. a returning player's profile).</summary>
         public static Action<StandInServer> BeforeStart;
+
+        /// <summary>When set, what the start taps before the consent (e.g. the Android start's account picker).</summary>
+        public static string BeforeConsent;
 
         public StandInServer Server { get; private set; }
 

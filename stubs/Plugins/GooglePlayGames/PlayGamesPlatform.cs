@@ -1,7 +1,8 @@
 // Stand-in for Google Play Games, written from the program's calls: no Google Play here. Activate makes it the
-// social platform; Authenticate (and Social.localUser.Authenticate) signs in one fixed local player, an id and
-// a name, kept in the device's player prefs until SignOut, and gives a server auth code for it; the silent
-// Authenticate signs in only that kept player.
+// social platform; the interactive Authenticate (and Social.localUser.Authenticate) shows the account picker, a
+// root object "GooglePlayAccountPicker" with two buttons: "GooglePlayAccount" signs in one fixed local player (an
+// id and a name), kept in the device's player prefs until SignOut, and "GooglePlayCancel" declines; the callback
+// waits for that tap. The silent Authenticate signs in only the kept player. GetServerAuthCode gives a code for it.
 using System;
 using GooglePlayGames.BasicApi;
 using UnityEngine.SocialPlatforms;
@@ -43,7 +44,29 @@ namespace GooglePlayGames
 
 		public void Authenticate(Action<bool> callback, bool silent = false)
 		{
-			authenticated = !silent || UnityEngine.PlayerPrefs.GetInt(SignedInKey, 0) == 1;
+			if (silent)
+			{
+				Answer(callback, UnityEngine.PlayerPrefs.GetInt(SignedInKey, 0) == 1);
+				return;
+			}
+			// The account picker stands over every scene until the player picks the account or cancels.
+			var picker = new UnityEngine.GameObject("GooglePlayAccountPicker");
+			UnityEngine.Object.DontDestroyOnLoad(picker);
+			foreach (var account in new[] { true, false })
+			{
+				var button = new UnityEngine.GameObject(account ? "GooglePlayAccount" : "GooglePlayCancel").AddComponent<UnityEngine.UI.Button>();
+				button.transform.SetParent(picker.transform, false);
+				button.onClick.AddListener(() =>
+				{
+					UnityEngine.Object.Destroy(picker);
+					Answer(callback, account);
+				});
+			}
+		}
+
+		private void Answer(Action<bool> callback, bool signedIn)
+		{
+			authenticated = signedIn;
 			UnityEngine.PlayerPrefs.SetInt(SignedInKey, authenticated ? 1 : 0);
 			UnityEngine.PlayerPrefs.Save();
 			callback(authenticated);
