@@ -200,7 +200,7 @@ namespace Client.Tests
             }
 
             [Fact]
-            public void TheAndroidStartLinksTheGooglePlayPlayerAndSigningOutInSettingsReturnsToTheAuthScene()
+            public void OnTheAndroidStartTheAccountPickerIsDeclinedThenTheGooglePlayPlayerIsLinkedInSettingsAndSigningOutReturnsToThePicker()
             {
                 var me = _game.Server.State.FindCharacter(_game.App.UserData.CharacterId);
                 Assert.Null(me.NativeId);
