@@ -196,11 +196,12 @@ namespace Client.Tests
             Get<ChangeLanguageSignal>().Dispatch("en");
             Assert.True(_game.RunUntil(() => SmartLocalization.LanguageManager.Instance.GetTextValue("Loading_Slow_Internet") == "The connection is slow, please wait..."));
 
-            // Google Play signs its local player in and the server links it to the account.
+            // Google Play signs its local player in (picked in its account picker) and the server links it to the account.
             _game.App.BuildInfo.Platform = Com.Client.Common.Build.PlatformType.Android;
             try
             {
                 Touch(view, "_socialButton");
+                Assert.True(_game.RunUntil(() => Host.Scenes.Tap("GooglePlayAccount")));
                 Assert.True(_game.RunUntil(() => _game.App.UserData.AuthenticationData is GooglePlayAuthenticationData));
                 Assert.Equal(GooglePlayGames.PlayGamesPlatform.LocalPlayerId, Character.NativeId);
             }
