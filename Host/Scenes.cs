@@ -275,8 +275,9 @@ namespace Host
             };
             // The island under the quest markers, which lie on it in hundredths of its width; it lies behind the screens
             // opened over the map (z 0), so the markers (their icons 2.3 in front of it) lie behind them too.
-            Island(map.GetComponentInChildren<MapNavigation>(true), "_island");
-            map.GetComponentInChildren<MapNavigation>(true).transform.position = new Vector3(0f, 0f, 5f);
+            var navigation = map.GetComponentInChildren<MapNavigation>(true);
+            Island(navigation, "_island");
+            navigation.transform.position = new Vector3(0f, 0f, 5f);
             // The world boss screen, built at load at an offset from this object, lies on the screen as the map's other screens.
             map.GetComponentInChildren<UiComponentsInitializer>(true).transform.position = new Vector3(6.79f, -10.23f, 0f);
             // Its start screen's four buttons lie apart on it: battle below the middle, back at the top left, chest info and

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (no engine; nothing is drawn): UnityEngine.Events, EventSystems and UI.
 // The controls keep their state and raise their events when the host taps them: button.onClick.Invoke()
 // (or button.Press()), toggle.isOn = !toggle.isOn, inputField.text = ... then inputField.onEndEdit.Invoke(text),
-// and for EventTrigger / IPointer*Handler the host calls the handler itself.
+// and for EventTrigger / IPointer*Handler the host calls the handler itself (a finger lifted over the object it
+// pressed gives that object's OnPointerClick, see Input).
 using System;
 using System.Collections.Generic;
 using System.Linq;
