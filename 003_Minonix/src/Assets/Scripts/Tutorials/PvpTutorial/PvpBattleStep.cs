@@ -26,6 +26,7 @@ namespace Assets.Scripts.Tutorials.PvpTutorial
 
         private IUnitController _userUnit;
         private IUnitController _opponentUnit;
+        private Coroutine _showTimerRoutine;
 
         public override void Run(Action action = null)
         {
@@ -68,12 +69,17 @@ namespace Assets.Scripts.Tutorials.PvpTutorial
             else if (i == 2)
             {
                 TutorialBackground.Hide(0.1f, false);
-                StartCoroutine(ShowTimer());
+                _showTimerRoutine = StartCoroutine(ShowTimer());
             }
             else if (i == 3)
             {
                 // Tutorial timer mode is turned off before the battle starts so the battle timer
                 // runs normally.
+                if (_showTimerRoutine != null)
+                {
+                    StopCoroutine(_showTimerRoutine);
+                    _showTimerRoutine = null;
+                }
                 _timer.IsTutorial = false;
                 _timer.Hide();
                 TutorialBackground.Collider.enabled = false;
