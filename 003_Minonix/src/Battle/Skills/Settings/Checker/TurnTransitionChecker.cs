@@ -41,7 +41,7 @@ namespace Battle.Skills.Settings.Checker
                 case TargetSide.Enemy:
                     return false;
                 case TargetSide.Ally:
-                    check = !isSameSide;
+                    check = isSameSide;
                     break;
                 case TargetSide.All:
                     check = true;
