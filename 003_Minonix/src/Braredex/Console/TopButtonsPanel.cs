@@ -66,9 +66,6 @@ namespace Braredex.Console
 
         private void OnClickClearHandler()
         {
-            // Deactivating runs OnDisable, which removes every button listener until the panel is
-            // enabled again.
-            gameObject.SetActive(false);
             ui.ClearOutput();
         }
 
