@@ -46,6 +46,7 @@ namespace Core.Services
     public SendStatisticEventSignal SendStatisticEventSignal { get; private set; }
 
     private readonly Dictionary<ChatType, List<Gui.Views.Screens.Chat.Domain.ChatMessage>> _messages;
+    private readonly List<Gui.Views.Screens.Chat.Domain.ChatMessage> _sentPrivateMessages = new List<Gui.Views.Screens.Chat.Domain.ChatMessage>();
 
     [Construct]
     public ChatService([Name(PublisherType.ChatPublisher)] INetworkPublisher publisher)
@@ -67,7 +68,7 @@ namespace Core.Services
       // once the server echoes it back.
       if (id != null)
       {
-        _messages[ChatType.Private].Add(new Gui.Views.Screens.Chat.Domain.ChatMessage
+        var localMessage = new Gui.Views.Screens.Chat.Domain.ChatMessage
         {
           Body = message,
           SenderId = App.UserData.CharacterId,
@@ -75,7 +76,9 @@ namespace Core.Services
           Timestamp = DateTime.Now,
           IsUser = true,
           Name = LocalizedTextKey.ChatPlayerName.GetTextValueOrKeyname()
-        });
+        };
+        _messages[ChatType.Private].Add(localMessage);
+        _sentPrivateMessages.Add(localMessage);
         // Statistics are dispatched before the send, so they are recorded even when the send
         // fails.
         SendStatisticEventSignal.Dispatch(StatisticsEventType.ClanChatSendPrivateMessage, SendStatisticEventSignal.EmptyArgs);
@@ -202,23 +205,27 @@ namespace Core.Services
     }
 
     /// <summary>
-    /// Matching is on Body alone: an incoming message takes the place of the first private entry
-    /// with the same text, typically the local copy the user sent, otherwise it is appended.
+    /// An incoming message takes the place of the first private entry with the same text, sender
+    /// and recipient that is either the same message or a not yet echoed local copy the user sent,
+    /// otherwise it is appended.
     /// </summary>
     private void AddPrivateMessage(ChatMessage clanMessage)
     {
       var sendMessage = false;
       var privateMessages = _messages[ChatType.Private];
+      var received = GetMessage(clanMessage);
       for(var i = 0; i < privateMessages.Count; i++)
       {
-        if(privateMessages[i].Body == clanMessage.Body) {
-          privateMessages[i] = GetMessage(clanMessage);
+        var entry = privateMessages[i];
+        if(entry.Body == received.Body && entry.SenderId == received.SenderId && entry.RecipientId == received.RecipientId
+           && (entry.Timestamp == received.Timestamp || _sentPrivateMessages.Remove(entry))) {
+          privateMessages[i] = received;
           sendMessage = true;
           break;
         }
       }
       if(!sendMessage)
-        _messages[ChatType.Private].Add(GetMessage(clanMessage));
+        _messages[ChatType.Private].Add(received);
     }
   }
 }
