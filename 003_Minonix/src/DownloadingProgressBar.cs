@@ -53,9 +53,8 @@ public class DownloadingProgressBar : MonoBehaviour
     {
         Go.killAllTweensWithTarget(_tweenValue);
 
-        // Tween time is 5% of the gap in bar units; from 0.2 to 80 it is about 4 s, and a drop
-        // gives a negative duration.
-        float delta = (newValue - _progressBar.Value) * 0.05f;
+        // Tween time is 5% of the gap in percent, in either direction; from 20% to 80% it is 3 s.
+        float delta = Mathf.Abs(newValue - _progressBar.Value * 100f) * 0.05f;
 
         var tweenConfig = new GoTweenConfig();
         tweenConfig.floatProp("Value", newValue);
