@@ -8,7 +8,26 @@ public static class Ext
     /// <summary>
     /// Passed to Go.to as the duration of the animated Text change.
     /// </summary>
-    private static float ChangeTime = 2000f;
+    private static float ChangeTime = 2f;
+
+    private static readonly Dictionary<object, TweenText> Helpers = new Dictionary<object, TweenText>();
+
+    private static TweenText NewHelper(object owner)
+    {
+        TweenText previous;
+        if (Helpers.TryGetValue(owner, out previous))
+            Go.killAllTweensWithTarget(previous);
+        var helper = new TweenText();
+        Helpers[owner] = helper;
+        return helper;
+    }
+
+    private static void ReleaseHelper(object owner, TweenText helper)
+    {
+        TweenText current;
+        if (Helpers.TryGetValue(owner, out current) && current == helper)
+            Helpers.Remove(owner);
+    }
 
     private class TweenText
     {
@@ -27,7 +46,7 @@ public static class Ext
         }
 
         Go.killAllTweensWithTarget(text);
-        var textValue = new TweenText();
+        var textValue = NewHelper(text);
         float parsedValue;
         // The tween starts from the number currently shown; text that does not parse starts it
         // from 0.
@@ -47,6 +66,7 @@ public static class Ext
                         (r) =>
                         {
                             Go.killAllTweensWithTarget(textValue);
+                            ReleaseHelper(text, textValue);
                         }));
     }
 
@@ -65,7 +85,7 @@ public static class Ext
         }
 
         Go.killAllTweensWithTarget(progressBar);
-        var textValue = new TweenText();
+        var textValue = NewHelper(progressBar);
 
         // The tween starts from the bar's current value, not from 0.
         textValue.Value = progressBar.Value;
@@ -81,6 +101,7 @@ public static class Ext
                         (r) =>
                         {
                             Go.killAllTweensWithTarget(textValue);
+                            ReleaseHelper(progressBar, textValue);
                             // onComplete is called only on the animated path; with animated false
                             // it is never invoked.
                             if (onComplete != null)
