@@ -22,6 +22,7 @@ namespace Gui.Views.Elements.Guardians
         private readonly Vector2[] _secondUvs;
         private readonly int[] _firstUnitIds;
         private readonly int[] _secondUnitIds;
+        private int _iconRequestVersion;
 
         [SerializeField]
         [UsedImplicitlyAttribute]
@@ -87,11 +88,16 @@ namespace Gui.Views.Elements.Guardians
                     _imageUvEditor.Mesh.uv = _defaultUvs;
                 }
 
+                var requestVersion = ++_iconRequestVersion;
                 _unitFactory.GetUnitIconAsynk(model.Id.ToString(), model.EvolveId.ToString(), model.EvolveIdentifier,
                     texture =>
                     {
                         // The callback may arrive after the item has been reused for another
-                        // model. The last texture to finish is the one shown.
+                        // model. Only the texture for the latest model is shown.
+                        if (requestVersion != _iconRequestVersion)
+                        {
+                            return;
+                        }
                         Image.material.mainTexture = texture;
                     });
             }
