@@ -24,9 +24,10 @@ namespace Gui.Views.Screens.Chat.Commands
 		public override void Execute()
 		{
 			Retain();
-			// An active client returns without Release, so the retained command is never released.
+			// An active client needs no new connection, so the retained command is released at once.
 			if (ChatClient.Active)
 			{
+				Release();
 				return;
 			}
 
