@@ -52,10 +52,15 @@ namespace Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest
         public override void Initialize(ArtifactRequestItem data)
         {
             _data = data;
-            // Full requests show only the count, a full bar and the check mark; the name, card and
-            // request markers keep whatever the previous pooled data left there.
+            // Full requests show the name, card, request markers, the count, a full bar and the
+            // check mark, with no gift button.
             if (_data.VotesReceived >= _data.Artifact.RequiredVotes)
             {
+                _playerNameText.UpdateValue(LocalizedTextKey.ClanArtifactRequestBy, _data.CharacterName);
+                _cardView.ApplyModel(_data.Artifact);
+                _playerRequest.SetActive(!_data.CharacterRequest);
+                _characterRequest.SetActive(_data.CharacterRequest);
+                _giftProgressBar.gameObject.SetActive(true);
                 _giftCountText.text = string.Format("{0}/{1}", _data.VotesReceived, _data.Artifact.RequiredVotes);
                 _giftProgressBar.SetValue(_data.VotesReceived / (float)_data.Artifact.RequiredVotes, true);
                 _checkMarket.SetActive(true);
@@ -124,6 +129,7 @@ namespace Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest
             }
 
             _data.VotesReceived += 1;
+            _data.VoteAvailable = false;
             _giftCountText.text = string.Format("{0}/{1}", _data.VotesReceived, _data.Artifact.RequiredVotes);
             _giftProgressBar.SetValue(_data.VotesReceived / (float)_data.Artifact.RequiredVotes, true);
             _checkMarket.SetActive(true);
