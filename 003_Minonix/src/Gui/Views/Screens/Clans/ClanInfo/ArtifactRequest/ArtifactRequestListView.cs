@@ -9,7 +9,7 @@ namespace Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest
     {
         /// <summary>
         /// The first fill uses the base setup. Later fills update rows in place by RequestId if the
-        /// new list is not longer; a longer list replaces Items and rebuilds the sizing.
+        /// new list holds the same requests in the same order; otherwise Items is replaced and the sizing rebuilt.
         /// </summary>
         public override void InitializeList(List<ArtifactRequestItem> data)
         {
@@ -19,9 +19,8 @@ namespace Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest
                 return;
             }
 
-            if (data.Count <= Items.Count)
+            if (data.Count == Items.Count && HasSameRequestOrder(data))
             {
-                // Requests with no matching RequestId in Items are dropped in this branch.
                 foreach (var item in data)
                     UpdateListData(item);
                 UpdateListByItemId();
@@ -39,6 +38,16 @@ namespace Gui.Views.Screens.Clans.ClanInfo.ArtifactRequest
         {
             base.Awake();
             ItemPrefab = HeroesAssetManager.Instance.GetAsset<ArtifactRequestItemView>("UI/View/Clans/ArtifactRequestItemView.prefab");
+        }
+
+        private bool HasSameRequestOrder(List<ArtifactRequestItem> data)
+        {
+            for (int i = 0; i < data.Count; i++)
+            {
+                if (!Equals(Items[i].RequestId, data[i].RequestId))
+                    return false;
+            }
+            return true;
         }
 
         private void UpdateListData(ArtifactRequestItem requestItem)
