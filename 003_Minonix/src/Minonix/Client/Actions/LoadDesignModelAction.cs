@@ -10,6 +10,7 @@ using Extensions.AssetBundlesApi.Loader.Data;
 using HeroesOfPuzzleStone;
 using Motor.Model;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using Statics;
 using Minonix.Client.Common.Models;
 using Motor.Model.Bot;
@@ -74,7 +75,8 @@ namespace Minonix.Client.Actions
             var serviceModelSerializationSettings = new JsonSerializerSettings
             {
                 TypeNameHandling = TypeNameHandling.All,
-                TypeNameAssemblyFormat = FormatterAssemblyStyle.Simple
+                TypeNameAssemblyFormat = FormatterAssemblyStyle.Simple,
+                Binder = new DesignModelSerializationBinder()
             };
 
             var designModel = JsonConvert.DeserializeObject<DesignModel>(fileInfo.Text, serviceModelSerializationSettings);
@@ -207,6 +209,46 @@ namespace Minonix.Client.Actions
         {
             LogService.Log(this, LogType.Loading, "UI design model load failed: ", localization);
             GlobalErrorHandler.ShowLoadingErrorPopup(OnExecute);
+        }
+
+        private class DesignModelSerializationBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = base.BindToType(assemblyName, typeName);
+                if (type == null || !IsAllowed(type))
+                {
+                    throw new JsonSerializationException("Type is not allowed in design model: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+                if (type.IsGenericType)
+                {
+                    if (!type.GetGenericArguments().All(IsAllowed))
+                    {
+                        return false;
+                    }
+                    type = type.GetGenericTypeDefinition();
+                }
+                return type.Assembly == typeof(DesignModel).Assembly
+                       || type.Assembly == typeof(global::Motor.Protocol.Messages.GameItem).Assembly
+                       || type.IsPrimitive
+                       || type.IsEnum
+                       || type == typeof(string)
+                       || type == typeof(decimal)
+                       || type == typeof(DateTime)
+                       || type == typeof(TimeSpan)
+                       || type == typeof(Guid)
+                       || type == typeof(Nullable<>)
+                       || type.Namespace == "System.Collections.Generic";
+            }
         }
     }
 }
