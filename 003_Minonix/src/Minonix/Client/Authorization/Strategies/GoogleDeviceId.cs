@@ -17,7 +17,10 @@ namespace Minonix.Client.Authorization.Strategies
         protected override void OnGetDeviceId(Action<string> callback)
         {
             _callback = callback;
-            Application.RequestAdvertisingIdentifierAsync(OnRequestAdvertisingIdentifierAsync);
+            if (!Application.RequestAdvertisingIdentifierAsync(OnRequestAdvertisingIdentifierAsync))
+            {
+                OnRequestAdvertisingIdentifierAsync(null, false, "Advertising Identifier request is not supported.");
+            }
         }
 
         /// <summary>
@@ -25,8 +28,8 @@ namespace Minonix.Client.Authorization.Strategies
         /// </summary>
         private void OnRequestAdvertisingIdentifierAsync(string id, bool trackingEnabled, string errorMsg)
         {
-            // An empty id is treated as a failure, whatever the tracking flag says.
-            if (!string.IsNullOrEmpty(id))
+            // An empty or all-zero id is treated as a failure, whatever the tracking flag says.
+            if (!string.IsNullOrEmpty(id) && id.Trim('0', '-').Length > 0)
             {
                 _callback.Invoke(id);
                 return;
