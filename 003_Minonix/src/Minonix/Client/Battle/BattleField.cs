@@ -155,6 +155,9 @@ namespace Minonix.Client.Battle
 
             AttackDesc attackDesc = GetAttackDesc(unit, index);
 
+            if (attackDesc == null)
+                return;
+
             float damage = GetDamage(attackDesc);
 
             CommandToAttack(attackDesc, damage);
