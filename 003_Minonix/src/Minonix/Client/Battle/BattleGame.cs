@@ -177,7 +177,7 @@ namespace Minonix.Client.Battle
                     _restoreFreeze = value;
                     // Input is given back only when the left side is acting; the right side never
                     // gets the stone board or cards from here.
-                    if (_model.CurrentPlayer != null && _model.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left)
+                    if (!_restoreFreeze && _model.CurrentPlayer != null && _model.CurrentPlayer.BattleFieldSide == BattleFieldSide.Left)
                     {
                         _model.CurrentPlayer.EnableCards();
                         _model.CurrentPlayer.ActiveStoneBoard(true);
