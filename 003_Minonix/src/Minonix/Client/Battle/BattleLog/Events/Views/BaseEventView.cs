@@ -51,6 +51,7 @@ namespace Minonix.Client.Battle.BattleLog.Events.Views
 	        // Forced show skips the fade and uses the stored colours at once.
 	        if (force)
 	        {
+		        StopFadeTweener();
 		        gameObject.SetActive(true);
 		        _background.color = _color;
 				_stonesBackground.color = _stonesColor;
