@@ -68,7 +68,7 @@ namespace Minonix.Client.Battle.BattleLog.Events.Views
 
             // A cached view that Unity destroyed compares equal to null and forces a fresh
             // instantiation.
-            if (_cache.TryGetValue(typeof(TView), out cachedView) && cachedView != null)
+            if (_cache.TryGetValue(typeof(TView), out cachedView) && (cachedView as TView) != null)
             {
                 view = cachedView as TView;
             }
@@ -83,9 +83,9 @@ namespace Minonix.Client.Battle.BattleLog.Events.Views
 
                 view = viewGameObject.GetComponent<TView>();
 
-                // Add would throw on an existing key; it only runs when the cached entry is absent
-                // or null-equal, so a destroyed view's key would collide here.
-                _cache.Add(typeof(TView), view);
+                // Runs only when the cached entry is absent or null-equal; the indexer adds a new
+                // entry or replaces a destroyed view's entry.
+                _cache[typeof(TView)] = view;
             }
 
             if (view != null)
