@@ -41,6 +41,7 @@ namespace Minonix.Client.Battle.Card.State
                 if (CardView.PutInPoint.position.y <= Card.Transform.parent.position.y)
                 {
                     SelectedCard();
+                    return;
                 }
             }
 
