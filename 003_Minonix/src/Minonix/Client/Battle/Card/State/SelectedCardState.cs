@@ -41,6 +41,7 @@ namespace Minonix.Client.Battle.Card.State
                 if (!Input.GetMouseButton(0))
                 {
                     Wait();
+                    return;
                 }
 
                 var startDrag = _camera.ScreenToWorldPoint(_startDragMousePos);
