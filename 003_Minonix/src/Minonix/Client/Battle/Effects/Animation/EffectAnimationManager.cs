@@ -111,8 +111,7 @@ namespace Minonix.Client.Battle.Effects.Animation
         }
 
         /// <summary>
-        /// Unit entries are not cleared here, so later plays of those names on this unit are still
-        /// skipped as duplicates.
+        /// Unit entries are cleared here, so later plays of those names on this unit can run again.
         /// </summary>
         public void StopAllAnimation(IUnitController unit)
         {
@@ -127,6 +126,8 @@ namespace Minonix.Client.Battle.Effects.Animation
                         animation.Value.Remove();
                     }
                 }
+
+                this._unitsAnimations.Remove(unit);
             }
         }
     }
