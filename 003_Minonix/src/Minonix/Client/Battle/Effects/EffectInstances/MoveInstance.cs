@@ -96,6 +96,13 @@ namespace Minonix.Client.Battle.Effects.EffectInstances
 		/// </summary>
 		private void OnDiscardActiveCardsEvent()
 		{
+			var enemy = _battleField.GetSideModel(BattleFieldSide.Right).Player as NetworkOpponentController;
+			if (enemy != null)
+			{
+				enemy.UpdateEffectTargetEvent -= OnUpdateEffectTargetEvent;
+				enemy.DiscardActiveCardsEvent -= OnDiscardActiveCardsEvent;
+			}
+
 			_wait = false;
 			_battleField.Move(Unit, _battleField.GetUnitIndex(Unit));
 			_battleField.ClearCellHighlight(BattleFieldSide.Left);
