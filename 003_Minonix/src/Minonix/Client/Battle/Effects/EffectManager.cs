@@ -185,10 +185,11 @@ namespace Minonix.Client.Battle.Effects
             IsProcessing = false;
             if (EndEffects != null)
                 EndEffects();
-            if (CompleteAllEffectsEvent != null)
+            var completeAllEffectsEvent = CompleteAllEffectsEvent;
+            CompleteAllEffectsEvent = null;
+            if (completeAllEffectsEvent != null)
             {
-                CompleteAllEffectsEvent(succeed);
-                CompleteAllEffectsEvent = null;
+                completeAllEffectsEvent(succeed);
             }
         }
 
@@ -241,6 +242,7 @@ namespace Minonix.Client.Battle.Effects
         {
             if (_currentEffectEvent != null && EventProcessingFinished != null)
                 EventProcessingFinished(_currentEffectEvent);
+            _effectEventQueue.Clear();
             CompleteAllEffects(false);
         }
 
