@@ -66,7 +66,14 @@ namespace Minonix.Client.Battle.Game
         {
             _stringBuilder.AppendLine(message);
 
-            File.WriteAllText(_fileInfo.FullName, _stringBuilder.ToString());
+            try
+            {
+                Directory.CreateDirectory(_fileInfo.DirectoryName);
+                File.WriteAllText(_fileInfo.FullName, _stringBuilder.ToString());
+            }
+            catch (IOException)
+            {
+            }
 
             Debug.LogWarning(message);
         }
