@@ -52,7 +52,7 @@ namespace Minonix.Client.Battle.Game.Preparators
             _sendStatisticEventSignal.Dispatch(
                 StatisticsEventType.LevelLoadingComplete,
                 App.Settings.CampaignSettings.GetMissionIndex(_battleSettings.CurrentMission.MissionId),
-                (DateTime.UtcNow - App.StartTime).Seconds);
+                (int)(DateTime.UtcNow - App.StartTime).TotalSeconds);
         }
 
         protected override void OnSceneReady()
