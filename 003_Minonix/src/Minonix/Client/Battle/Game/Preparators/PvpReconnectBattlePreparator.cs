@@ -182,6 +182,8 @@ namespace Minonix.Client.Battle.Game.Preparators
             }, fail =>
             {
                 Debug.LogError("Failed RestorePvpSession");
+                App.AllowSceneActivation = true;
+                BattleGame.Reconnect = false;
             });
         }
 
