@@ -183,6 +183,19 @@ namespace Minonix.Client.Battle.Players
                 }
             }
 
+            // When every move exceeds the cap, any legal move is still better than none.
+            if (goodMatches.Count == 0)
+            {
+                foreach (var match in matches)
+                {
+                    goodMatches.Add(new Match(match));
+                }
+            }
+            if (goodMatches.Count == 0)
+            {
+                return;
+            }
+
             // Largest match first, so a fallback to index 0 picks the biggest allowed match.
             goodMatches.Sort((m1, m2) => m2.Count.CompareTo(m1.Count));
 
@@ -195,8 +208,7 @@ namespace Minonix.Client.Battle.Players
             }
             else
             {
-                // With no good matches, this indexes an empty list, and FindBestMove would return
-                // null, which the swap below then dereferences.
+                // The list is never empty here, so the random index is always valid.
                 move = goodMatches[BattleRandom.Instance.Next(0, goodMatches.Count)];
             }
             
