@@ -118,13 +118,24 @@ namespace Minonix.Client.Battle.Players
 				maxMatch = MinChainLen;
 			}
 			var goodMatches = new List<Match>();
+			var allMatches = new List<Match>();
 			foreach (var match in matches)
 			{
 				var m = new Match(match);
+				allMatches.Add(m);
 				if (m.Count <= maxMatch)
 				{
 					goodMatches.Add(m);
 				}
+			}
+
+			if (goodMatches.Count == 0)
+			{
+				goodMatches = allMatches;
+			}
+			if (goodMatches.Count == 0)
+			{
+				return;
 			}
 
 			goodMatches.Sort((m1, m2) => m2.Count.CompareTo(m1.Count));
