@@ -456,8 +456,16 @@ namespace Client.Tests
         /// <summary>
         /// The finger pulls the card up out of the hand, over the stone board, and lets it go.
         /// </summary>
-        private static void PullUp(BaseCard card)
+        private void PullUp(BaseCard card)
         {
+            // The finger takes the card where it shows once a card drawn into the hand has slid into place.
+            UnityEngine.Vector3 last;
+            do
+            {
+                last = card.Transform.position;
+                _game.RunFrames(5);
+            }
+            while (card.Transform.position != last);
             var point = UnityEngine.Camera.main.WorldToScreenPoint(card.Transform.position);
             Host.Scenes.Drag(point.x, point.y, point.x, point.y + 250);
         }

@@ -84,7 +84,7 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
                 // The draw uses one shared range over both lists. Values below units.Count pick a
                 // unit, and the rest pick a spell offset by units.Count. For example, with 3 units
                 // and 4 spells, a draw of 4 selects spells[1].
-                var i = BattleRandom.Instance.Next(0, units.Count + spells.Count - 1);
+                var i = BattleRandom.Instance.Next(0, units.Count + spells.Count);
                 if (i < units.Count)
                 {
                     pumpKins.Add(units[i]);
