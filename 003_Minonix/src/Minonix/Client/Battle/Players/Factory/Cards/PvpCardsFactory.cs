@@ -90,7 +90,7 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
             {
                 // A combined index over units then spells. For example, with 2 units and 3 spells,
                 // a draw of 3 gives spells[1].
-                var i = BattleRandom.Instance.Next(0, units.Count + spells.Count - 1);
+                var i = BattleRandom.Instance.Next(0, units.Count + spells.Count);
                 if (i < units.Count)
                 {
                     pumpkins.Add(units[i]);
