@@ -53,6 +53,11 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
             {
                 ObjectId id = champion.UserChampion.Deck.Units[index];
                 GameUnit unit = id == ObjectId.Empty ? null : App.UserInfo.Units[id];
+                if (unit == null)
+                {
+                    continue;
+                }
+
                 if (unit.BaseId == 115)
                 {
                     passives[0] = unit;
@@ -84,6 +89,10 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
             {
                 ObjectId id = champion.UserChampion.Deck.Spells[index];
                 GameSpell spell = id == ObjectId.Empty ? null : App.UserInfo.Spells[id];
+                if (spell == null)
+                {
+                    continue;
+                }
 
                 if (spell.BaseId == 47)
                 {
@@ -117,6 +126,11 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
             {
                 ObjectId id = champion.UserChampion.Deck.Units[index];
                 GameUnit unit = id == ObjectId.Empty ? null : App.UserInfo.Units[id];
+                if (unit == null)
+                {
+                    continue;
+                }
+
                 // all has two entries, so the deck may hold at most two units with these base ids;
                 // a third would throw IndexOutOfRangeException.
                 if (unit.BaseId == 227 || unit.BaseId == 233)
