@@ -74,6 +74,10 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
                 for (var i = 0; i < playerUnits.Count; i++)
                 {
                     var gameUnit = playerUnits[i];
+                    if (gameUnit == null)
+                    {
+                        continue;
+                    }
 
                     if (gameUnit.BaseId == rangedBaseId)
                     {
@@ -95,7 +99,7 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
                     // An index below pool.Count picks a unit; a higher one is offset past the
                     // units to pick a spell.
                     var meleesRandomIndex =
-                        BattleRandom.Instance.Next(0, pool.Count + poolSpells.Count - 1);
+                        BattleRandom.Instance.Next(0, pool.Count + poolSpells.Count);
 
                     if (meleesRandomIndex < pool.Count)
                     {
