@@ -61,8 +61,9 @@ namespace Minonix.Client.Battle.Players
         {
             if (active && CardManager.EffectManager.IsProcessing)
             {
-                // Assigning the field replaces the earlier handler reference, so a second deferral
-                // before EndEffects leaves the first subscription attached.
+                // Any earlier deferred handler is detached before the field is replaced, so only
+                // one subscription stays attached.
+                CardManager.EffectManager.EndEffects -= _endEffectManagerHandler;
                 _endEffectManagerHandler = () =>
                 {
                     if (BattleGame.Instance.CurrentPlayer == this)
@@ -94,6 +95,7 @@ namespace Minonix.Client.Battle.Players
             _stoneBoardInput.SwapEvent -= OnSwapped;
             _stoneBoardInput.CellSelected -= OnStoneSelected;
             _stoneBoardController.Model.Swapped -= StoneBoardModelOnSwapped;
+            CardManager.EffectManager.EndEffects -= _endEffectManagerHandler;
         }
 
         protected void OnSwapped(GridPosition pos1, GridPosition pos2)
