@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,6 +11,8 @@ namespace Minonix.Client.Battle.Popups
 		/// </summary>
 		private static float ChangeTime = 2000f;
 
+		private static readonly Dictionary<UnityEngine.UI.Text, TweenText> TextProxies = new Dictionary<UnityEngine.UI.Text, TweenText>();
+
 		public static void SetValue(this UnityEngine.UI.Text text, float value, bool animated = true)
 		{
 			if (!animated)
@@ -20,7 +23,12 @@ namespace Minonix.Client.Battle.Popups
 
 			var current = new TweenText();
 			// Killing earlier tweens stops two count-ups from fighting over the same text.
-			Go.killAllTweensWithTarget(text);
+			TweenText previous;
+			if (TextProxies.TryGetValue(text, out previous))
+			{
+				Go.killAllTweensWithTarget(previous);
+			}
+			TextProxies[text] = current;
 
 			float temp;
 			// Starts from the number currently shown; text that does not parse starts from 0.
@@ -32,7 +40,15 @@ namespace Minonix.Client.Battle.Popups
 			Go.to(current, ChangeTime,
 				  new GoTweenConfig().floatProp("Value", value)
 				  .onUpdate(tween => text.text = Mathf.RoundToInt(current.Value).ToString())
-				  .onComplete(r => Go.killAllTweensWithTarget(current)));
+				  .onComplete(r =>
+				  {
+					  Go.killAllTweensWithTarget(current);
+					  TweenText active;
+					  if (TextProxies.TryGetValue(text, out active) && active == current)
+					  {
+						  TextProxies.Remove(text);
+					  }
+				  }));
 		}
 
 		public static void SetValue(this tk2dUIProgressBar progressBar, float value, bool animated = true)
