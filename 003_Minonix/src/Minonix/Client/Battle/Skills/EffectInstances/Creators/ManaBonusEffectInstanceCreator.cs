@@ -48,7 +48,7 @@ namespace Minonix.Client.Battle.Skills.EffectInstances.Creators
 
                 var amount = unit.Player.ManaPool.GetAmount(color.Value);
                 // The amount is derived from the unit's current mana of the chosen color.
-                int bonus = Common.Helpers.GetAmount(amount, skillEffect.AmountValueType, effectIndex);
+                int bonus = Common.Helpers.GetAmount(amount, skillEffect.AmountValueType, skillEffect.Amount);
 
                 if (skillEffect.EffectType == SpellEffectType.BurnMana)
                 {
