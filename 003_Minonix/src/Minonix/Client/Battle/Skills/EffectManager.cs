@@ -34,11 +34,12 @@ namespace Minonix.Client.Battle.Skills
                 if (unitStateEfInst != null)
                 {
                     // An instance counts as the same as an earlier one when it hits the same unit
-                    // from the same holder and skill; the old one is undone and dropped first so
+                    // from the same holder, skill and effect; the old one is undone and dropped first so
                     // the effect is refreshed rather than stacked.
                     var oldInstance = _unitsStateEffectsInstances.Find(inst => inst.Unit == unitStateEfInst.Unit &&
                         inst.SkillEvent.SkillHolder == unitStateEfInst.SkillEvent.SkillHolder &&
-                        inst.SkillEvent.Skill == skillEvent.Skill);
+                        inst.SkillEvent.Skill == skillEvent.Skill &&
+                        inst.EffectIndex == unitStateEfInst.EffectIndex);
                     if (oldInstance != null)
                     {
                         oldInstance.Remove();
