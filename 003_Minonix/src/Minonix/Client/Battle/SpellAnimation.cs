@@ -65,6 +65,7 @@ namespace Minonix.Client.Battle
             }
             if (_targetAnimation != null && targets != null && targets.Count > 0)
             {
+                var baseRotation = _targetAnimation.transform.rotation;
                 foreach (var target in targets)
                 {
                     // One leader among the targets cancels the whole animation when champions are
@@ -86,6 +87,7 @@ namespace Minonix.Client.Battle
 
                     var animElement = (SpellAnimationElement)Instantiate(_targetAnimation);
                     animElement.transform.parent = transform;
+                    animElement.transform.rotation = baseRotation;
                     animElement.Init(target);
                 }
             }
