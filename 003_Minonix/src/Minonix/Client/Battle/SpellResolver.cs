@@ -142,7 +142,7 @@ namespace Minonix.Client.Battle
                 }
 
                 // Random.Range with ints excludes the upper bound; with no free cell the array is
-                // empty and indexing it would fail.
+                // empty and _cellIndex stays -1.
                 int randIdx = UnityEngine.Random.Range(0, freeCellsIdxs.Length);
                 // While online tutorials are unfinished, placement is fixed at cell 2, or at cell
                 // 1 if it is free, so the scripted layout is kept.
@@ -156,7 +156,7 @@ namespace Minonix.Client.Battle
                 }
                 else
                 {
-                    _cellIndex = freeCellsIdxs[randIdx];
+                    _cellIndex = freeCellsIdxs.Length > 0 ? freeCellsIdxs[randIdx] : -1;
                 }
             }
 
