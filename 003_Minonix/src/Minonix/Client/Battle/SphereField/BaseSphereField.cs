@@ -217,7 +217,10 @@ namespace Minonix.Client.Battle.SphereField
 
             foreach (Sphere sphere in _spheres.Values)
             {
-                BlowSphere(sphere);
+                if (sphere != null)
+                {
+                    BlowSphere(sphere);
+                }
             }
 
             // The board refills with random spheres once the blow tweens are over. The new spheres
@@ -246,7 +249,7 @@ namespace Minonix.Client.Battle.SphereField
             {
                 foreach (Sphere sphere in _spheres.Values)
                 {
-                    if (match != null && !match(sphere))
+                    if (sphere == null || (match != null && !match(sphere)))
                     {
                         continue;
                     }
@@ -257,7 +260,7 @@ namespace Minonix.Client.Battle.SphereField
             else
             {
                 List<Sphere> selected = _spheres.Values
-                    .Where(e => match == null || match(e))
+                    .Where(e => e != null && (match == null || match(e)))
                     .OrderBy(s => UnityEngine.Random.value)
                     .Take(amount).ToList();
 
@@ -283,6 +286,7 @@ namespace Minonix.Client.Battle.SphereField
             }
 
             List<Sphere> selected = _spheres.Values
+                    .Where(s => s != null)
                     .OrderBy(s => UnityEngine.Random.value)
                     .Take(amount).ToList();
             foreach (Sphere sphere in selected)
@@ -307,7 +311,7 @@ namespace Minonix.Client.Battle.SphereField
             }
 
             List<Sphere> selected = _spheres.Values
-                .Where(s => types.Contains(s.Type))
+                .Where(s => s != null && types.Contains(s.Type))
                 .OrderBy(s => UnityEngine.Random.value)
                 .Take(amount).ToList();
 
@@ -332,7 +336,7 @@ namespace Minonix.Client.Battle.SphereField
             }
 
             List<Sphere> selected = _spheres.Values
-                .Where(s => ids.Contains(s.Id))
+                .Where(s => s != null && ids.Contains(s.Id))
                 .OrderBy(s => UnityEngine.Random.value)
                 .Take(amount).ToList();
 
@@ -357,7 +361,7 @@ namespace Minonix.Client.Battle.SphereField
             }
 
             List<Sphere> selected = _spheres.Values
-                .Where(s => types.Contains(s.Type) && ids.Contains(s.Id))
+                .Where(s => s != null && types.Contains(s.Type) && ids.Contains(s.Id))
                 .OrderBy(s => UnityEngine.Random.value)
                 .Take(amount).ToList();
 
@@ -521,7 +525,10 @@ namespace Minonix.Client.Battle.SphereField
         {
             foreach (var sphere in Spheres)
             {
-                sphere.Value.IsVisible = true;
+                if (sphere.Value != null)
+                {
+                    sphere.Value.IsVisible = true;
+                }
             }
         }
 
@@ -592,11 +599,9 @@ namespace Minonix.Client.Battle.SphereField
                     // Except also drops duplicates and the -1 placeholders. Ids from several
                     // prefabs that share an id collapse into one entry.
                     int[] wantedIds = sphereIds.Except(notIncludedIdForPosition).ToArray();
-                    // Index 0 of wantedIds is never picked, because Random.Range(int, int)
-                    // excludes its upper bound. With four wanted ids, idx is 1, 2 or 3, so the
-                    // first id in sphereIds order is left out. If only one id remains, the range
-                    // is (1, 1), which returns 1 and indexes past the end.
-                    int idx = UnityEngine.Random.Range(1, wantedIds.Length);
+                    // Random.Range(int, int) excludes its upper bound, so idx covers every index
+                    // of wantedIds.
+                    int idx = UnityEngine.Random.Range(0, wantedIds.Length);
                     int id = wantedIds[idx];
 
                     // Each sphere starts one full board height above its cell (startY = y -
@@ -1158,7 +1163,12 @@ namespace Minonix.Client.Battle.SphereField
         {
             foreach (Sphere sphere in _spheres.Values)
             {
-                // This reads Id on every entry, including cells left null.
+                // Cells left null are skipped.
+                if (sphere == null)
+                {
+                    continue;
+                }
+
                 sphere.IsIgnored = _ignoreIds.Contains(sphere.Id);
             }
         }
