@@ -353,7 +353,7 @@ namespace Minonix.Client.Battle.SphereField
 
             // Refuses to swap with a sphere that is still tweening, so the swap does not fight a
             // running animation.
-            if (s == null || Go.tweensWithTarget(s.transform).Count > 0)
+            if (s == null || _firstSphere == null || Go.tweensWithTarget(s.transform).Count > 0)
             {
                 return;
             }
