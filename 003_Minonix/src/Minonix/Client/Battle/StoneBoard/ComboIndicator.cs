@@ -193,6 +193,7 @@ namespace Minonix.Client.Battle.StoneBoard
             Go.killAllTweensWithTarget(text);
             Go.killAllTweensWithTarget(text.transform);
             Go.killAllTweensWithTarget(_textBack);
+            Go.killAllTweensWithTarget(_textBack.transform);
 
             // Only one text is visible at a time; the previous one is hidden at once.
             if (_lastText != null)
