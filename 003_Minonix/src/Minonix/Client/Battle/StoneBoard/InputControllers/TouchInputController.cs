@@ -104,7 +104,7 @@ namespace Minonix.Client.Battle.StoneBoard.InputControllers
             GridPosition gridPositionFromScreenPoint =
                 this._stoneBoardView.GetGridPositionFromScreenPoint((Vector2) Input.mousePosition);
             // A tap counts only if the release is on the pressed cell.
-            if (gridPositionFromScreenPoint.Equals(this._downCell))
+            if (gridPositionFromScreenPoint != null && gridPositionFromScreenPoint.Equals(this._downCell))
             {
                 if (this._firstSelectedCell == null)
                 {
