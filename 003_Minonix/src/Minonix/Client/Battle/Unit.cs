@@ -802,10 +802,11 @@ namespace Minonix.Client.Battle
 			logSb.AppendFormat(" | Result damage: {0}", amount);
 			Debug.Log(logSb);
 
-			// CurrentHp clamps at 0, so the zero-HP event fires on every hit that lands while HP
-			// is already 0.
+			// CurrentHp clamps at 0, so the zero-HP event fires only on the hit that brings HP
+			// down to 0.
+			var wasAlive = CurrentHp > 0;
 			CurrentHp -= amount;
-			if (CurrentHp == 0)
+			if (wasAlive && CurrentHp == 0)
 				InvokeHpAtZero(this, false);
 			if(withHitParticles && attacker != null)
 				AttackEffectsManager.Play(attacker, this, isCritical);
