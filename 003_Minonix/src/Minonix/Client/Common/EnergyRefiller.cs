@@ -190,6 +190,7 @@ namespace Minonix.Client.Common
                 {
                     // Started refilling from the same place
                     StartRefillingHelper(0);
+                    _timer.AutoReset = true;
                 }
                 else if (newValue < _maxEnergy.Value)
                 {
