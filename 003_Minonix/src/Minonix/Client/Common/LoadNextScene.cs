@@ -230,6 +230,10 @@ namespace Minonix.Client.Common {
             MonoSingleton<AppManager>.Instance.Network.Dispose();
 
             MonoSingleton<AppManager>.Instance.Network.Connect(connectionSettings, config, success => {
+                if (!success) {
+                    LoadingNew.Hide();
+                    return;
+                }
                 onComplete();
                 HopStatistics.Instance.TrackLaunchFirstDayEvent();
             });
