@@ -175,7 +175,7 @@ namespace Minonix.Client.Common.Models.Progress
 			
 			// Stored before the empty check, so an empty or null list still replaces the current
 			// missions.
-			_currentMissionIds = currentMissionIds;
+			_currentMissionIds = currentMissionIds ?? new List<int>();
 			var prevBattleSettings = App.Instance.BattleSettings as CampaignBattleSettings;
 			
 			if (prevBattleSettings != null)
