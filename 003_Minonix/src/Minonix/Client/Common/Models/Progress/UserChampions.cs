@@ -301,7 +301,7 @@ namespace Minonix.Client.Common.Models.Progress
             var playerLevel = _app.UserInfo.Progress.LevelInfo.Level;
 
             // Dust is credited for every result. Fragments are added and the result skipped only
-            // when the champion already has a fragment entry; otherwise a champion not yet owned
+            // when the champion already has a fragment entry or is owned; otherwise a champion not yet owned
             // is added, marked new, and its fragment entry is removed.
             foreach (global::Motor.Protocol.Messages.ChampionAddedResult result in championResults)
             {
@@ -315,7 +315,7 @@ namespace Minonix.Client.Common.Models.Progress
                     _app.UserInfo.Wallet.AddCurrency(CurrencyType.Dust, result.Dust);
                 }
 
-                if ((result.Fragments != null) && _app.UserInfo.ChampionFragments.ContainsKey(result.Champion.BaseId))
+                if ((result.Fragments != null) && (_app.UserInfo.ChampionFragments.ContainsKey(result.Champion.BaseId) || Champions.ContainsKey(result.Champion.BaseId)))
                 {
                     if (_app.UserInfo.ChampionFragments.ContainsKey(result.Champion.BaseId))
                     {
