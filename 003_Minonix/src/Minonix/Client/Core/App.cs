@@ -481,9 +481,10 @@ namespace Minonix.Client.Core
             }
             
             HeroesAssetManager.AddAssetForLoading("worldmap");
-            // This assumes the last open campaign id resolves to a campaign, since the result is
-            // dereferenced with no null check.
-            HeroesAssetManager.AddAssetForLoading("campaign_" + Settings.CampaignSettings.GetCampaignById(UserInfo.CampaignProgress.GetLastOpenCampaignId(false)).Identifier);
+            // The last open campaign bundle is queued only when its id resolves to a campaign.
+            Campaign lastOpenCampaign = Settings.CampaignSettings.GetCampaignById(UserInfo.CampaignProgress.GetLastOpenCampaignId(false));
+            if (lastOpenCampaign != null)
+                HeroesAssetManager.AddAssetForLoading("campaign_" + lastOpenCampaign.Identifier);
 
             //User Spells
             UserInfo.Spells.Clear();
