@@ -19,6 +19,7 @@ namespace Minonix.Client.Dialogues
         [SerializeField] private SpeechBubble _speechBubblePrefab;
 
         private SpeechBubble _bubble;
+        private Vector3? _restPosition;
 
         public override void Show(bool isLeftSide, Action<BaseNpc> onComplete = null)
         {
@@ -29,11 +30,20 @@ namespace Minonix.Client.Dialogues
             {
                 goTween.complete();
             }
+            if (_restPosition.HasValue)
+            {
+                transform.localPosition = _restPosition.Value;
+            }
+            _restPosition = transform.localPosition;
 
             base.Show(isLeftSide, onComplete);
 
             // A new bubble is created on every Show; it starts hidden and appears only once
             // SetSpeech gives it non-empty text.
+            if (_bubble != null)
+            {
+                Destroy(_bubble.gameObject);
+            }
             _bubble = Instantiate(_speechBubblePrefab);
             _bubble.SetSide(isLeftSide);
             _bubble.transform.SetParent(isLeftSide ? _leftSpeechBubblePosition : _rightSpeechBubblePosition, false);
@@ -66,15 +76,14 @@ namespace Minonix.Client.Dialogues
             GoTweenConfig tweenConfig = new GoTweenConfig()
                 .localPosition(direction * 10f, true)
                 .setEaseType(GoEaseType.SineIn);
-            if (onComplete != null)
-            {
-                tweenConfig.onComplete(tween =>
+            tweenConfig.onComplete(tween =>
+                {
+                    if (onComplete != null)
                     {
                         onComplete.Invoke(this);
-                        _isVisible = false;
-                    });
-
-            }
+                    }
+                    _isVisible = false;
+                });
             Go.to(transform, 0.5f, tweenConfig);
         }
 
