@@ -64,10 +64,6 @@ namespace Minonix.Client.Dialogues
 	            GoTweenConfig tweenConfig = new GoTweenConfig()
 	                .localPosition(direction * HideDistance, true)
 	                .setEaseType(GoEaseType.BackIn);
-	            if (onComplete != null)
-	            {
-	                tweenConfig.onComplete(tween => onComplete.Invoke(this));
-	            }
 	            // On completion the window is deactivated, put back at its saved position and
 	            // marked hidden.
 	            Go.to(transform, 0.5f, tweenConfig.onComplete(t =>
@@ -75,6 +71,10 @@ namespace Minonix.Client.Dialogues
 	                    gameObject.SetActive(false);
 	                    transform.localPosition = oldPos;
 	                    _isVisible = false;
+	                    if (onComplete != null)
+	                    {
+	                        onComplete.Invoke(this);
+	                    }
 	                }));
 
 	        }
