@@ -55,8 +55,8 @@ namespace Minonix.Client.Gui
 
 		public void GoBack()
 		{
-			// Needs at least two entries; with only the start screen left, Peek throws on the
-			// empty stack.
+			// Needs at least two entries; with only the start screen left, nothing happens.
+			if (_history.Count < 2) return;
 			var fromScreen = _history.Pop();
 			var toScreen = _history.Peek();
 			Transition(fromScreen, toScreen, true);
