@@ -84,7 +84,7 @@ namespace Minonix.Client.Gui.Services.Transition
 					// with an unfinished one.
 					Go.killAllTweensWithTarget(ObjectTransform);
 					return Go.to(ObjectTransform,
-								Duration, new GoTweenConfig().localPosition(new Vector3(PositionTo.x, PositionTo.y, ObjectTransform.position.z))
+								Duration, new GoTweenConfig().localPosition(new Vector3(PositionTo.x, PositionTo.y, ObjectTransform.localPosition.z))
 								.setEaseType(Transition));
 				case AnimationType.Scale:
 					Go.killAllTweensWithTarget(ObjectTransform);
@@ -111,11 +111,11 @@ namespace Minonix.Client.Gui.Services.Transition
 		private Vector3 GetPosition(Vector2 pos)
 		{
 			float x, y, z;
-			// Zero means "keep the current world position", e.g. PositioFrom (0, 5) keeps x and
+			// Zero means "keep the current local position", e.g. PositioFrom (0, 5) keeps x and
 			// sets y to 5.
-			x = pos.x == 0 ? ObjectTransform.position.x : pos.x;
-			y = pos.y == 0 ? ObjectTransform.position.y : pos.y;
-			z = ObjectTransform.position.z;
+			x = pos.x == 0 ? ObjectTransform.localPosition.x : pos.x;
+			y = pos.y == 0 ? ObjectTransform.localPosition.y : pos.y;
+			z = ObjectTransform.localPosition.z;
 
 			return new Vector3(x, y, z);
 		}
