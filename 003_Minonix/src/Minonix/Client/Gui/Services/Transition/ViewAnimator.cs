@@ -27,11 +27,15 @@ namespace Minonix.Client.Gui.Services.Transition
 			_countStartedAnimations = 0;
 			for (int i = 0; i < Transitions.Count; ++i)
 			{
+				if (Transitions[i].IsHaveTarget())
+					_countStartedAnimations++;
+			}
+			for (int i = 0; i < Transitions.Count; ++i)
+			{
 
 				if (Transitions[i].IsHaveTarget())
 				{
 					Transitions[i].SetInitParams();
-					_countStartedAnimations++;
 					// Each transition's delay is awaited before the next one starts, so delays add
 					// up: delays of 0.5 and 0.5 start the second tween at 1.0 s. The tweens
 					// themselves overlap.
