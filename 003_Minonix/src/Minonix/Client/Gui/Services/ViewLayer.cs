@@ -54,9 +54,12 @@ namespace Minonix.Client.Gui.Services
         {
             var abstractView = CreateView(viewName);
             abstractView.ValueObject = abstractViewVo;
-            // A view already in the queue is added again here, since AddView does not check
-            // Contains.
-            _viewsInQueque.AddLast(abstractView);
+            // A view already in the queue is not added again, since CreateView returns the cached
+            // instance for a name.
+            if (!_viewsInQueque.Contains(abstractView))
+            {
+                _viewsInQueque.AddLast(abstractView);
+            }
 
             // Only a view that starts an empty queue is shown at once; later ones wait until the
             // views before them close.
