@@ -22,6 +22,7 @@ namespace Minonix.Client.Gui.Views
 			// cycle.
 			Popups.Background.SetActive(true);
 			_backButton.OnClick += OnBack;
+			_closeButton.OnClick -= Close;
 			_closeButton.OnClick += Close;
 		}
 
