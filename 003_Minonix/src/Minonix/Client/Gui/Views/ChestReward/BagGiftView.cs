@@ -55,7 +55,6 @@ namespace Minonix.Client.Gui.Views.ChestReward
         private IEnumerator StartShow()
         {
             yield return new WaitForSeconds(2.0f);
-            _chestResult.Show();
             _isCanStartShowRewards = true;
             if (_rewards != null)
             {
