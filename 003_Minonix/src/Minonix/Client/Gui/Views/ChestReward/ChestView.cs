@@ -165,6 +165,13 @@ namespace Minonix.Client.Gui.Views.ChestReward
         /// </summary>
         public void ShowRewards(BattleReward rewards)
         {
+            if (rewards == null)
+            {
+                StopAllCoroutines();
+                _isCanStartShowRewards = false;
+                StartCoroutine(StartHide());
+                return;
+            }
             _rewards = rewards;
             if (!_isCanStartShowRewards) return;
             _chestResult.Init(rewards, true);
@@ -344,7 +351,14 @@ namespace Minonix.Client.Gui.Views.ChestReward
                 _claimBtn.gameObject.SetActive(true);
                 Go.from(_claimBtn.transform, 0.5f,
                     new GoTweenConfig().position(Vector3.down*5f, true).setEaseType(GoEaseType.BackOut)
-                        .onComplete(tween => { _claimBtn.OnClick += BackgroundOnClick; }));
+                        .onComplete(tween =>
+                        {
+                            _claimBtn.OnClick -= BackgroundOnClick;
+                            if (_rewards != null)
+                            {
+                                _claimBtn.OnClick += BackgroundOnClick;
+                            }
+                        }));
             }
         }
 
@@ -402,12 +416,9 @@ namespace Minonix.Client.Gui.Views.ChestReward
 
         private void OnCompleteCollectChestReward(BattleReward battleReward)
         {
-            // A null result shows nothing. The chest stays open-blocked with its click handler
-            // already removed.
-            if (battleReward != null)
-            {
-                View.ShowRewards(battleReward);
-            }
+            // A null result shows nothing. The view closes the chest and returns it to its
+            // normal state.
+            View.ShowRewards(battleReward);
         }
     }
 }
