@@ -114,14 +114,14 @@ namespace Minonix.Client.Gui.Views.DailyReward
     {
       // Unsubscribed straight away so repeat clicks during the animation cannot collect twice.
       _collectButton.OnClick -= CollectButtonClickHandler;
-      if (_rewardAnimationType == -1)
+      if (_rewardAnimationType == -1 || _rewardAnimation == null)
       {
         OnAnimationComplete();
       }
       else
       {
-        // When the type is set but the animation has not loaded yet, nothing happens, and the
-        // button stays unsubscribed until the view is disabled and enabled again.
+        // When the type is set but the animation has not loaded yet, collecting skips the
+        // animation.
         if (_rewardAnimation != null)
         {
           var rewardAnimationTransform = _rewardAnimation.transform;
