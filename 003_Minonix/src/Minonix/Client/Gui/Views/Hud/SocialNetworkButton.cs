@@ -46,6 +46,8 @@ namespace Minonix.Client.Gui.Views.Hud
         private void OnDisable()
         {
             _socialLoginBtn.OnClick -= SocialLoginBtnOnClick;
+            Dispatcher.RemoveListener(SocialEvent.LOGIN_SUCCESS, OnLoginSuccessHandler);
+            Dispatcher.RemoveListener(SocialEvent.LOGOUT_SUCCESS, OnLogoutHandler);
         }
         
         /// <summary>
