@@ -20,7 +20,7 @@ namespace Minonix.Client.Gui.Views.New
             base.Initialize();
             
             // Shows the popup with the value object already set by the base Initialize.
-            Show(ValueObject, null);
+            Show((ArtifactDetailsVO)ValueObject, null);
         }
 
         protected override void Init(ArtifactDetailsVO artifact)
