@@ -79,10 +79,11 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder.Filters
         private void OnOpen()
         {
             Activate(true);
-            // The tween is relative: each open moves the panel +4.55 along x and each close moves
-            // it back. Alternating calls keep the panel between its two positions.
+            // The tween is absolute: open moves the panel 4.55 along x from its start position and
+            // close moves it back, so the panel stays between its two positions.
+            Go.killAllTweensWithTarget(_panel.transform);
             Go.to(_panel.transform, 0.5f, new GoTweenConfig()
-                .localPosition(new Vector3(4.55f, 0, 0), true)
+                .localPosition(new Vector3(-8.5f + 4.55f, 19.45f, 0), false)
                 .setEaseType(GoEaseType.ExpoOut));
         }
 
@@ -92,8 +93,9 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder.Filters
         private void OnClose()
         {
             Activate(false);
+            Go.killAllTweensWithTarget(_panel.transform);
             Go.to(_panel.transform, 0.5f, new GoTweenConfig()
-                .localPosition(new Vector3(-4.55f, 0, 0), true)
+                .localPosition(new Vector3(-8.5f, 19.45f, 0), false)
                 .setEaseType(GoEaseType.ExpoOut));
         }
 
