@@ -233,6 +233,7 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder {
             // are also told so they can react.
             if (dropArea == null || !dropArea.IsDropAccepted(item)) {
                 MoveDragItemBack(null);
+                if (dropArea != null) return;
             }
 
             if (dropArea == null) {
@@ -262,8 +263,8 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder {
 
             if (_mainDropArea != dropArea) return;
 
-            // When the deck is full, a drop on the main area still calls AddDragItemToDeck; when
-            // it is not full, the drop is refused with a no-empty-slots toast.
+            // IsDeckFull is true while a slot is still empty, so a drop on the main area calls
+            // AddDragItemToDeck while there is room; otherwise it is refused with a no-empty-slots toast.
             if (_deck.IsDeckFull()) {
                 if (_deck.SpellAlreadyInDeck(spellIdentifier)) {
                     MoveDragItemBack(() => ShowToast(LocalizedTextKey.ToastCardUsed, 0.75f));
