@@ -109,9 +109,8 @@ namespace Minonix.Client.Gui.Views.New.FindIt.FindInPvpChest
             }
             else if (_pvpChestView.LeagueId != leagueId)
             {
-                // Destroy gets the component, not its GameObject, so only the PvpChestView script
-                // is removed.
-                Destroy(_pvpChestView);
+                // Destroy gets the chest's GameObject, so the whole old chest is removed.
+                Destroy(_pvpChestView.gameObject);
                 _pvpChestView = null;
                 // After clearing the old chest, the call recurses once into the load branch.
                 LoadPvpChest(leagueId);
