@@ -66,6 +66,7 @@ namespace Minonix.Client.Gui.Views.New
         private PointerAnimation _pointerAnimation;
 
         private Color _lockSpriteColor;
+        private Vector3? _usedScale;
 
         public GuardianCardView()
         {
@@ -139,7 +140,7 @@ namespace Minonix.Client.Gui.Views.New
             if (guardian == null)
                 return;
 
-            if (_guardianCardSettings.Image != null)
+            if (_guardianCardSettings.Image != null && guardian.CurrentEvolve != null)
             {
                 // The icon loads asynchronously; LoadAssetsSignal tells listeners when the texture
                 // is set.
@@ -189,12 +190,18 @@ namespace Minonix.Client.Gui.Views.New
             // A used card cannot be dragged; clearing the flag makes it draggable again.
             IsDraggable = !flag;
 
+            if (_usedScale == null)
+                _usedScale = _guardianCardSettings.Used.transform.localScale;
+
             // Used and locked exclude each other; marking the card used always hides the lock.
             _guardianCardSettings.Locked.SetActive(false);
             _guardianCardSettings.Used.SetActive(flag);
 
             if (flag)
+            {
                 _guardianCardSettings.New.SetActive(false);
+                _guardianCardSettings.Used.transform.localScale = _usedScale.Value;
+            }
 
             if (_guardianCardSettings.LockSprite != null)
             {
