@@ -144,6 +144,7 @@ namespace Minonix.Client.Gui.Views.New
             }
         }
         Color _lockSpriteColor;
+        private Vector3? _usedScale;
 
         /// <summary>
         /// A used card cannot be dragged and loses its new marker. The lock sprite is shown at
@@ -153,12 +154,19 @@ namespace Minonix.Client.Gui.Views.New
         {
             IsDraggable = !flag;
 
+            if(_usedScale == null)
+            {
+                _usedScale = _spellCardSettings.Used.transform.localScale;
+            }
+
             _spellCardSettings.Locked.SetActive(false);
             _spellCardSettings.Used.SetActive(flag);
 
             if(flag)
             {
                 _spellCardSettings.New.SetActive(false);
+                Go.killAllTweensWithTarget(_spellCardSettings.Used.transform);
+                _spellCardSettings.Used.transform.localScale = _usedScale.Value;
             }
 
             if(_spellCardSettings.LockSprite != null)
