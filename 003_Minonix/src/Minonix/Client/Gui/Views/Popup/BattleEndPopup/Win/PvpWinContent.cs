@@ -34,6 +34,7 @@ namespace Minonix.Client.Gui.Views.Popup.BattleEndPopup.Win
         private Motor.Protocol.Messages.PvpInfo _pvpInfo;
         private float _revengeAvailabilityTime;
         private bool _shouldShowResult;
+        private bool _revengeExpired;
 
         public PvpWinContent()
         {
@@ -157,6 +158,7 @@ namespace Minonix.Client.Gui.Views.Popup.BattleEndPopup.Win
 
             if (_revengeAvailabilityTime <= 0)
             {
+                _revengeExpired = true;
                 _revengeButton.SetEnabled(false);
             }
         }
@@ -195,7 +197,7 @@ namespace Minonix.Client.Gui.Views.Popup.BattleEndPopup.Win
         private void ShowButtons()
         {
             _btns.SetActive(true);
-            _revengeButton.SetEnabled(true);
+            _revengeButton.SetEnabled(!_revengeExpired);
 
             if (IsTutorial)
             {
