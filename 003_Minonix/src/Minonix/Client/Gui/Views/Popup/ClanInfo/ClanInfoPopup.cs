@@ -228,7 +228,7 @@ namespace Minonix.Client.Gui.Views.Popup.ClanInfo
         /// </summary>
         private void OnGetMembers(List<ClanMemberModel> clanMemberModels)
         {
-            _clanInfoList.Items.Clear();
+            _clanInfoList.Items?.Clear();
             _clanInfoList.InitializeList(clanMemberModels);
             _loaderGameObject.SetActive(false);
         }
