@@ -38,6 +38,7 @@ namespace Minonix.Client.Gui.Views.Popup.CollectRewardPopup
         public override void Initialize()
         {
             base.Initialize();
+            Init();
             _image.material.mainTexture = HeroesAssetManager.Instance.GetAsset<Texture2D>("DefaultResources/journey_complete.png");
             SetData(ValueObject as CollectRewardVO);
         }
