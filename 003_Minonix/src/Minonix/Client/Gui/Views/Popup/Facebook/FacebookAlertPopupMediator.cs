@@ -72,6 +72,7 @@ namespace Minonix.Client.Gui.Views.Popup.Facebook
                 (string error) =>
                 {
                     Dispatcher.Dispatch(SocialEvent.LOGOUT);
+                    data.ConnectResponce(new ConnectResponse { Status = ConnectResponse.ConnectStatus.Failed });
                 }
             );
 
