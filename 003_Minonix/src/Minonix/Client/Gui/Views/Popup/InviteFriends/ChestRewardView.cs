@@ -197,7 +197,7 @@ namespace Minonix.Client.Gui.Views.Popup.InviteFriends {
                 Go.from(_claimBtn.transform,0.5f, new GoTweenConfig()
                     .position(Vector3.down*5f,true) 
                     .setEaseType(GoEaseType.BackOut)
-                    .onComplete((tween) => _claimBtn.OnClick += BackgroundOnClick));
+                    .onComplete((tween) => { _claimBtn.OnClick -= BackgroundOnClick; _claimBtn.OnClick += BackgroundOnClick; }));
             }
         }
 
@@ -207,6 +207,7 @@ namespace Minonix.Client.Gui.Views.Popup.InviteFriends {
         /// </summary>
         private void OnDisable() {
             _currentTransform.localPosition = _startPosition;
+            _currentTransform.localScale = Vector3.one;
 			if(_chestBtn != null) {
 				_chestBtn.OnClick -= ChestBtnOnClick;
 				_chestBtn.gameObject.SetActive(false);
