@@ -21,6 +21,12 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox {
         /// </summary>
         public override void Initialize(MailBoxVo dataVo) {
             IsSended = true;
+            _takeBtn.gameObject.SetActive(true);
+            _checkerGameObject.SetActive(false);
+            if (isActiveAndEnabled) {
+                _takeBtn.OnClick -= OnClickHandler;
+                _takeBtn.OnClick += OnClickHandler;
+            }
             base.Initialize(dataVo);
         }
 
