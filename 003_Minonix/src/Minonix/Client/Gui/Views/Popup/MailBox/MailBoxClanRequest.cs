@@ -37,6 +37,15 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox {
 
             base.Initialize(valueObject);
 
+            _refuseBtn.gameObject.SetActive(true);
+            _acceptBtn.gameObject.SetActive(true);
+            _refuseBtn.OnClick -= OnRefuseHandler;
+            _acceptBtn.OnClick -= OnAcceptHandler;
+            if (isActiveAndEnabled) {
+                _refuseBtn.OnClick += OnRefuseHandler;
+                _acceptBtn.OnClick += OnAcceptHandler;
+            }
+
             // An empty name falls back to the app's default name.
             _name.text = string.IsNullOrEmpty(valueObject.Name) ? Minonix.Client.Core.App.Instance.DefaultName : valueObject.Name;
             _level.text = valueObject.Level.ToString();
