@@ -30,7 +30,7 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox
     {
         /// <summary>
         /// Maps ids of gifts queued by Claim All to whether each is a promo gift (true) or a friend
-        /// gift (false). It is cleared only when the energy cap aborts Claim All.
+        /// gift (false). It is cleared once AcceptGifts has sent its ids.
         /// </summary>
         private Dictionary<ObjectId, bool> _giftsIds = new Dictionary<ObjectId, bool>();
         /// <summary>
@@ -116,9 +116,9 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox
                                 Description = LanguageManager.Instance.GetTextValue(LocalizedTextKey.EnergyLimitDesc.ToString()),
                             });
 
-                            // Gift ids queued earlier in this pass are dropped without being
-                            // accepted, although those items are already marked IsSended.
-                            _giftsIds.Clear();
+                            // Gift ids queued earlier in this pass are still accepted, because
+                            // those items are already marked IsSended.
+                            AcceptGifts();
                             CheckClaimAll();
                             return;
                         }
@@ -284,22 +284,22 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox
                     giftsIds.Add(key.Key);
                 }
             }
+            _giftsIds.Clear();
 
             if (giftsIds.Count != 0)
             {
                 if (promoIds.Count != 0)
                 {
-                    // No callback here. This only fills _giftReward, and the promo callback then
-                    // adds to it, but only if the gift response came back first.
-                    AcceptGift(giftsIds);
+                    // The promo call is made once the gift response has filled _giftReward, so
+                    // the promo callback adds to it.
+                    AcceptGift(giftsIds, () => AcceptPromoGift(promoIds, OnAcceptCompleteHandler));
                 }
                 else
                 {
                     AcceptGift(giftsIds, OnAcceptCompleteHandler);
                 }
             }
-
-            if (promoIds.Count != 0)
+            else if (promoIds.Count != 0)
             {
                 AcceptPromoGift(promoIds, OnAcceptCompleteHandler);
             }
@@ -322,11 +322,15 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox
                     mailBoxClanRequest.OnActionComplete(false);
                     return;
                 }
-                MailBoxService.AcceptJoinClan(requestId, OnAcceptClanRequest, OnAcceptFail);
+                MailBoxService.AcceptJoinClan(requestId,
+                    () => { _mailBoxItem = mailBoxClanRequest; OnAcceptClanRequest(); },
+                    reason => { _mailBoxItem = mailBoxClanRequest; OnAcceptFail(reason); });
             }
             else
             {
-                MailBoxService.RejectJoinClan(requestId, OnAcceptClanRequest, OnRejectFail);
+                MailBoxService.RejectJoinClan(requestId,
+                    () => { _mailBoxItem = mailBoxClanRequest; OnAcceptClanRequest(); },
+                    reason => { _mailBoxItem = mailBoxClanRequest; OnRejectFail(reason); });
             }
         }
 
@@ -439,14 +443,17 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox
             MailBoxService.TakeReward(promoIds,
                 giftReward =>
                 {
-                    // Merges into a pending friend gift reward, but only Coins, Dust and Energy.
-                    // The promo gems, units, spells and artifacts are not carried over on this
-                    // branch.
+                    // Merges into a pending friend gift reward, including the promo gems, units,
+                    // spells and artifacts.
                     if (_giftReward != null)
                     {
                         _giftReward.Coins = _giftReward.Coins + (giftReward.Coins ?? 0);
                         _giftReward.Dust = _giftReward.Dust + (giftReward.Dust ?? 0);
                         _giftReward.Energy = _giftReward.Energy + (giftReward.Energy ?? 0);
+                        _giftReward.Gems = _giftReward.Gems + (giftReward.Gems ?? 0);
+                        _giftReward.NewSpells = giftReward.Spells;
+                        _giftReward.NewUnits = giftReward.Units;
+                        _giftReward.NewArtifactsAddedResult = giftReward.Artifacts;
                     }
                     else
                     {
@@ -487,8 +494,9 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox
                 View.BagGift.Show();
                 View.BagGift.ShowRewards(_giftReward);
             }
-            // Subscribed on every call and removed in ClaimGiftReward. Each unclaimed bag adds one
-            // more subscription.
+            // Removed before subscribing, so at most one subscription exists. It is also removed
+            // in ClaimGiftReward.
+            View.BagGift.OnClaimButtonClick -= ClaimGiftReward;
             View.BagGift.OnClaimButtonClick += ClaimGiftReward;
         }
 
