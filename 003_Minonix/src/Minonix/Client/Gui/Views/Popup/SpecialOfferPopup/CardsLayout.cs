@@ -32,8 +32,12 @@ namespace Minonix.Client.Gui.Views.Popup.SpecialOfferPopup
 			for (int i = 0; i < cardItems.Length; i++)
 			{
 				CardGameItem item = cardItems[i];
-				// CreateCard can return null. Reading .transform on that null result throws.
+				// CreateCard can return null; such a card is skipped.
 				BaseScrollViewItem scrollViewItem = this._cardFactory.CreateCard(item);
+				if (scrollViewItem == null)
+				{
+					continue;
+				}
 				this.SetCardPosition(scrollViewItem.transform, array[i]);
 			}
 		}
