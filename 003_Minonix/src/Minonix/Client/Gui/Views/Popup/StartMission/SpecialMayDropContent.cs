@@ -42,9 +42,9 @@ namespace Minonix.Client.Gui.Views.Popup.StartMission
 
         public void Init(GetMissionRewardInfoSuccess reward, MissionStar missionStar, int missionId, int currentStep, int totalSteps, bool isUnlocked)
         {
-            // When isUnlocked is true, the timer prefix uses the "unlock in" key; otherwise it
-            // uses the "unlocked" key.
-            _timerPrefixText.UpdateValue(isUnlocked ? LocalizedTextKey.SpecialMissionUnlockInPrefix :  LocalizedTextKey.SpecialMissionUnlockedPrefix);
+            // When isUnlocked is true, the timer prefix uses the "unlocked" key; otherwise it
+            // uses the "unlock in" key.
+            _timerPrefixText.UpdateValue(isUnlocked ? LocalizedTextKey.SpecialMissionUnlockedPrefix :  LocalizedTextKey.SpecialMissionUnlockInPrefix);
             _progressBar.Init(currentStep, totalSteps);
             // Reward cards are keyed by count: a single reward goes to _cardPosition.
             _rewardInfoList.CardPositions = new System.Collections.Generic.Dictionary<int, Transform[]>()
