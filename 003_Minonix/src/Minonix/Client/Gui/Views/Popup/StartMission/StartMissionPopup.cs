@@ -221,6 +221,7 @@ namespace Minonix.Client.Gui.Views.Popup.StartMission
             }
             else if (IsClanBoss)
             {
+                _playButton.gameObject.SetActive(true);
                 _clanRaidContent.gameObject.SetActive(true);
                 _specialMayDropContent.gameObject.SetActive(false);
                 _campaignMayDropContent.gameObject.SetActive(false);
