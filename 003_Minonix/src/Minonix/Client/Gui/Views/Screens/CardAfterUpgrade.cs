@@ -97,11 +97,10 @@ namespace Minonix.Client.Gui.Views.Screens
             foreach (var statText in _statsSettings.LeftStatsTexts)
             {
                 var statTransform = statText.transform;
-                // The target x is built from the world position but applied as localPosition, so
-                // the distance moved depends on the parent's transform as well as on
-                // _moveTextDataStep.
+                // The target x is built from the local position and applied as localPosition, so
+                // the distance moved is _moveTextDataStep.
                 Go.to(statTransform, _animationDurations.MoveLeftStat, new GoTweenConfig()
-                    .localPosition(new Vector3(statTransform.position.x + _moveTextDataStep, statTransform.position.y, statTransform.position.z))
+                    .localPosition(new Vector3(statTransform.localPosition.x + _moveTextDataStep, statTransform.localPosition.y, statTransform.localPosition.z))
                     .setEaseType(GoEaseType.Linear)
                     .onComplete(OnCompleteMove)
                 );
@@ -111,7 +110,7 @@ namespace Minonix.Client.Gui.Views.Screens
             {
                 var statTransform = statText.transform;
                 Go.to(statTransform, _animationDurations.MoveRightStat, new GoTweenConfig()
-                    .localPosition(new Vector3(statTransform.position.x - _moveTextDataStep, statTransform.position.y, statTransform.position.z))
+                    .localPosition(new Vector3(statTransform.localPosition.x - _moveTextDataStep, statTransform.localPosition.y, statTransform.localPosition.z))
                     .setEaseType(GoEaseType.Linear)
                     .onComplete(OnCompleteMoveRight)
                 );
