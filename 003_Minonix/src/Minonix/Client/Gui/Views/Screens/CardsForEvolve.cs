@@ -44,6 +44,7 @@ namespace Minonix.Client.Gui.Views.Screens
 
         private Transform _viewTransform;
         private Vector3 _viewPosition;
+        private float _baseViewX;
 
         private float _x = StartX;
 
@@ -143,6 +144,7 @@ namespace Minonix.Client.Gui.Views.Screens
 
             _viewTransform = transform;
             _viewPosition = _viewTransform.localPosition;
+            _baseViewX = _viewPosition.x;
         }
 
         protected override void OnEnable()
@@ -249,6 +251,9 @@ namespace Minonix.Client.Gui.Views.Screens
                     break;
                 case 3:
                     _viewPosition.x = 2;
+                    break;
+                default:
+                    _viewPosition.x = _baseViewX;
                     break;
             }
 
