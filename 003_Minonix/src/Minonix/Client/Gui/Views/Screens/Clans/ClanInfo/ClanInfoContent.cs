@@ -111,8 +111,12 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.ClanInfo
 
         private void InitClanInfo(Motor.Protocol.Statistics.ClanInfo clanInfo)
         {
-            // Every call makes a new badge view under the container; the one made before is not
-            // removed here.
+            // Every call makes a new badge view under the container; the one made before is
+            // destroyed first.
+            if (_badgeView != null)
+            {
+                Destroy(_badgeView.gameObject);
+            }
             _badgeView = BadgeFactory.GetBadgeView(clanInfo.Logo);
             _badgeView.transform.SetParent(_badgeContainer, false);
             _badgeView.transform.localPosition = Vector3.zero;
