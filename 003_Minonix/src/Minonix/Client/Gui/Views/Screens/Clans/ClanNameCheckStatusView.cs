@@ -29,8 +29,8 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
 
         public void SetStatus(NamingExtensions.NameCheckStatus status)
         {
-            // Every status but None shows the warning icon, Ok included.
-            _negativeStatusIcon.gameObject.SetActive( status != NamingExtensions.NameCheckStatus.None);
+            // Every status but None and Ok shows the warning icon.
+            _negativeStatusIcon.gameObject.SetActive( status != NamingExtensions.NameCheckStatus.None && status != NamingExtensions.NameCheckStatus.Ok);
             
             switch (status)
             {
@@ -51,6 +51,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
                     break;
 
                 case NamingExtensions.NameCheckStatus.Ok:
+                    _text.SetText(string.Empty);
                     break;
                     
                 default:
