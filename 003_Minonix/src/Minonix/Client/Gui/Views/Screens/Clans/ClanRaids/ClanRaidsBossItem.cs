@@ -109,6 +109,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.ClanRaids
 
         public void RaidInProgressMode()
         {
+            _isTimerRun = false;
             _bossDefeatedGameObject.SetActive(false);
             _statusText.gameObject.SetActive(false);
             _btn.gameObject.SetActive(true);
@@ -179,6 +180,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.ClanRaids
 
         private void LockedMode()
         {
+            _isTimerRun = false;
             _bossDefeatedGameObject.SetActive(true);
             _statusText.gameObject.SetActive(true);
             _btn.gameObject.SetActive(false);
@@ -191,6 +193,7 @@ namespace Minonix.Client.Gui.Views.Screens.Clans.ClanRaids
 
         private void ReadyForRaidMode()
         {
+            _isTimerRun = false;
             _healthProgressBarGameObject.SetActive(false);
             _statusText.UpdateValue(LocalizedTextKey.ClanRaidBossStatusReady);
 
