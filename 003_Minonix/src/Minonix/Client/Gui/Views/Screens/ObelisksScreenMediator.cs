@@ -73,6 +73,7 @@ namespace Minonix.Client.Gui.Views.Screens
                     Type = Gui.Views.Popup.NotEnoughResources.NotEnoughResourcesType.Gems,
                     NotEnoughResourcesActionType = NotEnoughResourcesActionType.Obelisk
                 });
+                View.ApplyResult(null);
                 return;
             }
             
@@ -88,13 +89,13 @@ namespace Minonix.Client.Gui.Views.Screens
         }
         
         /// <summary>
-        /// A null result ends silently, with no charge, so the spin started by the view is stopped
-        /// later only by its own timers.
+        /// A null result ends the draw with no charge, and the view lets the player tap again.
         /// </summary>
         private void OnDrawObelisk(ObeliskDrawResult result, Obelisk obelisk)
         {
             if (result == null)
             {
+                View.ApplyResult(null);
                 return;
             }
             var cardIdentifier = string.Empty;

@@ -52,6 +52,7 @@ namespace Minonix.Client.Gui.Views.Screens
         /// Makes sure a back press can stop the spin only once per draw. ShowResult resets it.
         /// </summary>
         private bool _backClicked;
+        private bool _stopRequested;
 
         public void StartSpin()
         {
@@ -95,6 +96,11 @@ namespace Minonix.Client.Gui.Views.Screens
         public void ApplyResult(ObeliskDrawResult result)
         {
             _obeliskResult = result;
+            // A null result ends the draw, so a later tap may request a new one.
+            if (result == null)
+            {
+                _selectedObeliskView = null;
+            }
         }
 
         public void ShowDrawResult(ObeliskDrawResult result)
@@ -160,18 +166,19 @@ namespace Minonix.Client.Gui.Views.Screens
         
         /// <summary>
         /// Tapping the same shrine after the result arrives stops it. Tapping any shrine while no
-        /// result is pending starts a new draw. Other taps are ignored.
+        /// draw is under way starts a new draw. Other taps are ignored.
         /// </summary>
         private void ObelisksListViewOnItemClicked(ObeliskView obeliskView)
         {
-            if (_selectedObeliskView == obeliskView && _obeliskResult != null)
+            if (_selectedObeliskView == obeliskView && _obeliskResult != null && !_stopRequested)
             {
+                _stopRequested = true;
                 // Cancels the pending DelayStop, so the wheel is not stopped twice.
                 StopAllCoroutines();
                 _selectedObeliskView.Stop(_obeliskResult);
                 _selectedObeliskView.CardRoulette.SpinStoppedEvent += CardRouletteOnStopSpinEvent;
             }
-            else if (_obeliskResult == null)
+            else if (_obeliskResult == null && _selectedObeliskView == null)
             {
                 _selectedObeliskView = obeliskView;
                 DrawSignal.Dispatch(obeliskView.CurrentObelisk);
@@ -185,6 +192,7 @@ namespace Minonix.Client.Gui.Views.Screens
             // seconds later.
             StartCoroutine(ShowResult(_obeliskResult));
             _selectedObeliskView = null;
+            _stopRequested = false;
             roulette.SpinStoppedEvent -= CardRouletteOnStopSpinEvent;
         }
 
