@@ -198,7 +198,15 @@ namespace Minonix.Client.Gui.Views.Screens.Pvp
             }
 
             _pvpLeagueChestFactory.GetPvpLeagueChest(previousLeagueId,
-                obj => { InitializeChest(obj, previousLeagueId).Animator.Play("chest_open"); });
+                obj =>
+                {
+                    if (_pvpChestView != null)
+                    {
+                        Destroy(_pvpChestView.gameObject);
+                        _pvpChestView = null;
+                    }
+                    InitializeChest(obj, previousLeagueId).Animator.Play("chest_open");
+                });
 
             // The new chest is only stored here. OnShowChangeLeague instantiates it once the
             // league change popup reports back.
@@ -321,6 +329,7 @@ namespace Minonix.Client.Gui.Views.Screens.Pvp
             {
                 Destroy(_pvpChestView.gameObject);
                 InitializeChest(_newPvpChestGameObject, App.PvpInfo.UserLeague.Id);
+                _newPvpChestGameObject = null;
             }
 
             //tween
