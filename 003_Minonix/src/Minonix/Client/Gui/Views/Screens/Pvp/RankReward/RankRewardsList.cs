@@ -127,23 +127,22 @@ namespace Minonix.Client.Gui.Views.Screens.Pvp.RankReward
                 }
             }
 
-            // Gems, dust and coins are added whenever they have a value, even 0. RewardsCount
-            // skips zero values, so the two counts can differ.
-            if (_reward.Gems.HasValue)
+            // Gems, dust and coins are added only when greater than zero, matching RewardsCount.
+            if (_reward.Gems > 0)
             {
                 var item = CreateItemInstance();
                 item.InitGems(_reward.Gems.HasValue ? _reward.Gems.Value : 0);
                 AddItem(item);
             }
 
-            if (_reward.Dust.HasValue)
+            if (_reward.Dust > 0)
             {
                 var item = CreateItemInstance();
                 item.InitDust(_reward.Dust.HasValue ? _reward.Dust.Value : 0);
                 AddItem(item);
             }
 
-            if (_reward.Coins.HasValue)
+            if (_reward.Coins > 0)
             {
                 var item = CreateItemInstance();
                 item.InitCoins(_reward.Coins.HasValue ? _reward.Coins.Value : 0);
