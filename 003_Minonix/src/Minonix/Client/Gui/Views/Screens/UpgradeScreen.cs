@@ -284,6 +284,7 @@ namespace Minonix.Client.Gui.Views.Screens
 		{
 			_isCanShowResult = false;
 			SendStatisticEventSignal.Dispatch(StatisticsEventType.UpgradeSuccess, _screenView.Guardian.Identifier, _upgradedUnit.Level);
+			_upgradedUnit = null;
 		}
 
 		private void OnDustAnimationComplete()
