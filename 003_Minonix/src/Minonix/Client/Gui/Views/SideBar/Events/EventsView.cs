@@ -131,9 +131,9 @@ namespace Minonix.Client.Gui.Views.SideBar.Events
 
                 if (_time.TotalSeconds > 0)
                 {
-                    // Only Hours is shown, not Days, so 1 day 2 h 3 min 4 s displays as
-                    // "02:03:04".
-                    string s = this.AddZero(_time.Hours.ToString()) + ":" +
+                    // Whole days are folded into the hours, so 1 day 2 h 3 min 4 s displays as
+                    // "26:03:04".
+                    string s = this.AddZero(((int) _time.TotalHours).ToString()) + ":" +
                                this.AddZero(_time.Minutes.ToString()) + ":" +
                                this.AddZero(_time.Seconds.ToString());
 
