@@ -39,6 +39,7 @@ namespace Minonix.Client.Gui.Views.SideBar.Journey
 
         private Transform _transform;
         private float _moveTime = 0.25f;
+        private Coroutine _moveJourneysRoutine;
 
         #region lifecycle
 
@@ -136,7 +137,7 @@ namespace Minonix.Client.Gui.Views.SideBar.Journey
             _journeySettings.OpenGoalsToggleBtn.enabled = false;
             _journeySettings.OpenGoalsToggleBtn.OnToggle -= OpenGoalsToggleBtnOnOnToggle;
 
-            StartCoroutine(MoveJourneys(tk2dUiToggleButton));
+            _moveJourneysRoutine = StartCoroutine(MoveJourneys(tk2dUiToggleButton));
         }
 
         /// <summary>
@@ -205,6 +206,15 @@ namespace Minonix.Client.Gui.Views.SideBar.Journey
         {
             _journeySettings.OpenGoalsToggleBtn.OnToggle -= OpenGoalsToggleBtnOnOnToggle;
             _journeyGoalsCollectionView.ItemClicked -= JourneyGoalsOnItemClicked;
+
+            if (_moveJourneysRoutine != null)
+            {
+                StopCoroutine(_moveJourneysRoutine);
+                _moveJourneysRoutine = null;
+            }
+
+            _journeySettings.OpenGoalsToggleBtn.enabled = true;
+            _isClickToggle = false;
         }
 
         [Serializable]
