@@ -55,6 +55,7 @@ namespace Minonix.Client.Gui.Views.SideBar
         {
             _showHideButton.OnClick  -= ShowHideButtonClickHandler;
             _backgroundItem.OnClick  -= ShowHideButtonClickHandler;
+            Gui.Widgets.EventController.OnAndroidBackClick -= EventControllerOnAndroidBackClick;
         }
 
         /// <summary>
