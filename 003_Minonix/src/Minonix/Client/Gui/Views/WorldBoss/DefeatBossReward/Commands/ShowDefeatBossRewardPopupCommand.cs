@@ -44,9 +44,12 @@ namespace Minonix.Client.Gui.Views.WorldBoss.DefeatBossReward.Commands
                 ActiveBoss = App.WorldBossInfo.CurrentPercent > 0.0f
             };
 
-            // This cast assumes the first league reward is a gems item. Any other reward type
-            // would throw here.
-            SendStatisticEventSignal.Dispatch(StatisticsEventType.WorldBossOpenDefeatReward, ((GemsGameItem)reward).Amount);
+            // The statistics event is sent only when the first league reward is a gems item.
+            var gemsReward = reward as GemsGameItem;
+            if (gemsReward != null)
+            {
+                SendStatisticEventSignal.Dispatch(StatisticsEventType.WorldBossOpenDefeatReward, gemsReward.Amount);
+            }
 
             ViewManager.AddView("DefeatBossRewardPopup", data);
         }
