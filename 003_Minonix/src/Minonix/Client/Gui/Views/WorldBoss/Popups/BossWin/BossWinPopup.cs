@@ -97,6 +97,8 @@ namespace Minonix.Client.Gui.Views.WorldBoss.Popups.BossWin
             // Damages[0] is taken as the best dealer, so the list must be non-empty and sorted
             // descending.
             _leagueSprite.SetSprite("rank_" + App.WorldBossInfo.BossSettings.GetAttackIdentifierByScore(Data.TotalDamage));
+            _bestUnit = null;
+            _bestSpell = null;
             if (!Data.Damages[0].IsSpell)
             {
                 // TryGetValue leaves the field null if the unit is missing, and then the
