@@ -21,6 +21,11 @@ namespace Minonix.Client.Gui.Views.WorldBoss.SelectArmy
         private readonly UnitFactory _unitFactory = new UnitFactory();
 
         /// <summary>
+        /// Incremented per icon request; only the latest request may set the texture.
+        /// </summary>
+        private int _iconRequest;
+
+        /// <summary>
         /// The four UV arrays share the same corner order and x range; only the vertical band
         /// differs per unit group.
         /// </summary>
@@ -79,14 +84,17 @@ namespace Minonix.Client.Gui.Views.WorldBoss.SelectArmy
                 else
                     _imageUvEditor.Mesh.uv = _defaultUvs;
 
-                // The callback can arrive after another model is applied, so the last completed
-                // load decides the texture.
+                // The callback can arrive after another model is applied, so only the latest
+                // request sets the texture.
+                var request = ++_iconRequest;
                 _unitFactory.GetUnitIconAsynk(
                     model.Id.ToString(),
                     model.EvolveId.ToString(),
                     model.EvolveIdentifier,
                     (texture) =>
                     {
+                        if (request != _iconRequest)
+                            return;
                         Image.material.mainTexture = texture;
                     });
             }
