@@ -64,14 +64,14 @@ namespace Minonix.Client.Gui.Widgets.Accordion
             if (ExpandedItem != null)
             {
                 ExpandedItem.Collapse();
-                // Items from just after the lower index through the higher one move by the new
-                // item's panel height, up or down.
+                // Items from just after the lower index through the higher one move up by the
+                // collapsing item's panel height, or down by the new item's panel height.
                 if (ExpandedItem.Index < item.Index)
                 {
                     Debug.Log("ExpandedItem.Index < item.Index");
                     for (var i = ExpandedItem.Index + 1; i <= item.Index; ++i)
                     {
-                        _items[i].Move(Vector3.up * item.Panel.Height);
+                        _items[i].Move(Vector3.up * ExpandedItem.Panel.Height);
                     }
                 }
                 else
