@@ -393,6 +393,10 @@ namespace Minonix.Client.Gui.Widgets.CircularScrollingList
             if (!_scrollByFinger) return;
             _lastInputPosL = Camera.main.ScreenToWorldPoint(
                 new Vector3(Input.mousePosition.x, Input.mousePosition.y, _canvasDistance));
+            _lastInputPosL = DivideComponent(_lastInputPosL, transform.lossyScale);
+            _startInputPosL = _lastInputPosL;
+            _numofSlideFrames = 0;
+            _deltaInputPosL = Vector3.zero;
         }
 
         public virtual void MouseUp()
