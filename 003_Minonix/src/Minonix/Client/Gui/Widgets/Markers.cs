@@ -58,7 +58,10 @@ namespace Minonix.Client.Gui.Widgets
             if (!App.Instance.UserInfo.BaseTutorialCompleted)
             {
                 MoveCameraOnMission(_questData.LastOpenMissionIndex);
-                _markersList[_questData.LastOpenMissionIndex].Unlock(true, false);
+                if (_questData.LastOpenMissionIndex != -1)
+                {
+                    _markersList[_questData.LastOpenMissionIndex].Unlock(true, false);
+                }
                 MapInfo.NewMissionId = 0;
             }
             else
