@@ -92,7 +92,10 @@ namespace Minonix.Client.Gui.Widgets
                     _layoutContainerSizer.layoutItems[i].gameObj.SetActive(true);
                 }
 
-                Centering(GetCurrentCenterPoint(pageCount));
+                if (pageCount > 0)
+                {
+                    Centering(GetCurrentCenterPoint(pageCount));
+                }
             }
         }
 
