@@ -53,7 +53,7 @@ namespace Minonix.Client.Gui.Widgets.ProgressBar
             int tempItemIndex = Mathf.FloorToInt(value * _intervalsCount / 100);
             ItemIndex = tempItemIndex < CircleProgressBarItems.Length ? tempItemIndex : CircleProgressBarItems.Length - 1;
 
-            float tempItemPercent = (value * _intervalsCount) % 100 / 10;
+            float tempItemPercent = (value * _intervalsCount) % 100 / 100f;
             // A zero remainder means the target segment is full, e.g. 50 with 4 segments gives 200
             // % 100 = 0, so 1.
             _itemPercent = Math.Abs(tempItemPercent) <= 0 ? 1 : tempItemPercent;
@@ -120,8 +120,8 @@ namespace Minonix.Client.Gui.Widgets.ProgressBar
             ItemIndex = 0;
             _itemPercent = 0;
             _isHide = true;
-            _nextItemIndex = _currentItemIndex;
-            _currentItemIndex++;
+            _nextItemIndex = Math.Max(_currentItemIndex, 0);
+            _currentItemIndex = _nextItemIndex + 1;
         }
 
         private void SetActiveGlow(bool active)
