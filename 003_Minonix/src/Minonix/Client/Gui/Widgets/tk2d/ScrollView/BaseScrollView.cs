@@ -258,7 +258,7 @@ namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView
             {
                 // Mixed-height rows stack below the current content length instead of multiplying
                 // by a row height, so AddItem must call this before it grows ContentLength.
-                heightY = TopPadding + ScrollableArea.ContentLength + RowSpacing*rowForItem;
+                heightY = ScrollableArea.ContentLength - BottomPadding + (rowForItem > 0 ? RowSpacing : 0f);
             }
             else
             {
