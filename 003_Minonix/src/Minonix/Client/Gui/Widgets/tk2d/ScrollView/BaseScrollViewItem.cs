@@ -193,15 +193,15 @@ namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView {
                     this.IsDown = false;
                     this._isDetached = false;
                     this._dragItem.Enabled = false;
-                    if (ScrollView != null && _dropAreas != null && _dropAreas.Length > 0) {
+                    if (ScrollView != null) {
                         // Only the first entered area counts as the drop target when areas
                         // overlap; null means the item was dropped outside every area.
-                        var enterIndex = Array.FindIndex(_dropAreasEnteredStates, state => state);
+                        var enterIndex = _dropAreasEnteredStates == null ? -1 : Array.FindIndex(_dropAreasEnteredStates, state => state);
                         var enteredArea = enterIndex == -1 ? null : _dropAreas[enterIndex];
                         ScrollView.PerformItemEndDrag(this, enteredArea);
                     }
-                    if (OnEndDrag != null && _dropAreas != null && _dropAreas.Length > 0) {
-                        var enterIndex = Array.FindIndex(_dropAreasEnteredStates, state => state);
+                    if (OnEndDrag != null) {
+                        var enterIndex = _dropAreasEnteredStates == null ? -1 : Array.FindIndex(_dropAreasEnteredStates, state => state);
                         var enteredArea = enterIndex == -1 ? null : _dropAreas[enterIndex];
                         OnEndDrag(this, enteredArea);
                     }
