@@ -473,7 +473,10 @@ namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView {
             var row = itemId / ColumnCount;
             var col = itemId % ColumnCount;
             // Rows are placed by data index here, not by ItemPositioning.
-            content.transform.localPosition = new Vector3(col * _wStep, row * -_strideStep, content.transform.localPosition.z);
+            if (_scrollAxis == tk2dUIScrollableArea.Axes.XAxis)
+                content.transform.localPosition = new Vector3(row * _strideStep, col * -_wStep, content.transform.localPosition.z);
+            else
+                content.transform.localPosition = new Vector3(col * _wStep, row * -_strideStep, content.transform.localPosition.z);
             if (Items.Count > itemId) {
                 content.Initialize(Items[itemId]);
             }
