@@ -54,7 +54,7 @@ namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView {
         /// </summary>
         public void Show() {
             // Don't show, if it is already showing.
-            if (IsVisible || _showing)
+            if ((IsVisible && !_hiding) || _showing)
                 return;
             // The flag blocks repeat Show calls until the delayed end of the animation clears it.
             _showing = true;           
@@ -116,11 +116,13 @@ namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView {
             // Stopping running coroutines means a Show during a Hide cancels the pending
             // deactivation, and the reverse.
             StopAllCoroutines();
+            _hiding = false;
             StartCoroutine(ShowDelayed(delay));
         }
 
         protected void DelayedHiding(float delay) {
             StopAllCoroutines();
+            _showing = false;
             StartCoroutine(HideDelayed(delay));
         }
 
