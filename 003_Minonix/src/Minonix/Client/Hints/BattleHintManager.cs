@@ -64,6 +64,8 @@ namespace Minonix.Client.Hints
 			_eventSystem.Clicked -= OnClicked;
 			_eventSystem.Destroying -= OnDestroying;
 
+			CancelHint();
+
 			if (_finger != null)
 			{
 				UnityEngine.Object.Destroy(_finger.gameObject);
