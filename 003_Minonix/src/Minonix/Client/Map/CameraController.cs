@@ -64,7 +64,7 @@ namespace Minonix.Client.Map
 			
 			foreach(Transform t in FindObjectsOfType<Transform>())
 			{
-				if((_spritesLayer.value & 1 << t.gameObject.layer ) == gameObject.layer )
+				if((_spritesLayer.value & 1 << t.gameObject.layer ) == 0 )
 				{
 					continue;
 				}
