@@ -254,6 +254,7 @@ namespace Minonix.Client.Scene
         /// </summary>
         public ISceneContext LoadSceneImmediately(string sceneName)
         {
+            StateMachine.GameObject.SetActive(true);
             _stateMachine.AddState(SceneStateCommand.Start, new LoadSceneState(_downloadProgressData, sceneName));
             _stateMachine.AddState(SceneStateCommand.LoadSceneCompleted, new CompleteState(OnLoadingFinished));
             _stateMachine.Terminate();
