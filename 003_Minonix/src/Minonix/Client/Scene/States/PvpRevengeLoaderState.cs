@@ -79,12 +79,16 @@ namespace Minonix.Client.Scene.States
         }
 
         /// <summary>
-        /// On a failed cancel no transition happens and the listeners are already gone, so the
-        /// state gets no more events.
+        /// On a failed cancel no transition happens, so the listeners are attached again and the
+        /// state keeps waiting for events.
         /// </summary>
         private void OnCancelRevengeFail(PvpCancelRevengeFail pvpCancelRevengeFail)
         {
             LogService.Warning(this, LogType.PvP, "PvpCancelRevengeFail: " + pvpCancelRevengeFail.Reason);
+            _battleManager.SearchTimeout += OnSearchTimeout;
+            _battleManager.SearchCompleted += OnSearchCompleted;
+            _pvpLoaderView.OnClickCancelAction += CancelButtonOnClick;
+            _battleManager.PvpRevengeCanceled += OnPvpRevengeCanceled;
         }
 
         private void OnCancelRevengeSuccess(PvpCancelRevengeSuccess pvpCancelRevengeSuccess)
