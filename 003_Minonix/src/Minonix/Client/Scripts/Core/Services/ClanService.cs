@@ -783,9 +783,11 @@ namespace Minonix.Client.Scripts.Core.Services {
 		/// </summary>
 		/// <param name="message">Message.</param>
 		private void OnLeaveClanNotification(LeaveClanNotification message) {
-			// The count is decremented locally instead of refetched; this needs MyClanInfo to be
-			// loaded already.
-			this.ClanModel.MyClanInfo.MembersCount--;
+			// The count is decremented locally instead of refetched; nothing is done while
+			// MyClanInfo is not loaded.
+			if (this.ClanModel.MyClanInfo != null) {
+				this.ClanModel.MyClanInfo.MembersCount--;
+			}
 		}
 
 		/// <summary>
