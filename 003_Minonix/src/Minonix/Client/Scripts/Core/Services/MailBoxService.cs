@@ -59,10 +59,9 @@ namespace Minonix.Client.Scripts.Core.Services
                                                                     LogService.Error(this, LogType.Network, "Collect reward for connect to fb failed: {0}", failed.Reason);
                                                                     if (onComplete != null)
                                                                     {
-                                                                        // The failure path also reports true, so callers
-                                                                        // cannot tell a failed collect from a successful
-                                                                        // one. Only the log records the failure.
-                                                                        onComplete(true);
+                                                                        // The failure path reports false, so callers
+                                                                        // can tell a failed collect from a successful one.
+                                                                        onComplete(false);
                                                                     }
                                                                 });
         }
