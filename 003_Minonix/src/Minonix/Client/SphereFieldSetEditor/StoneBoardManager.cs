@@ -57,7 +57,7 @@ namespace Minonix.Client.SphereFieldSetEditor
                 _sphereField.Fill(GetSet());
             }
             var colCount = _gridLayout.constraintCount;
-            var rowCount = _sphereField.Height;
+            var rowCount = _sphereField != null ? _sphereField.Height : 0;
             // Highlights stones in the first Height rows. GetStone returns null past the last
             // child.
             for (var i = 0; i < colCount; i++)
