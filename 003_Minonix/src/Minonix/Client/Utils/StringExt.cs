@@ -23,11 +23,11 @@ namespace Minonix.Client.Utils
                 return value;
 
             var result = string.Empty;
-            var partCount = value.Length / maxLength;
+            var partCount = (value.Length + maxLength - 1) / maxLength;
 
             for (var i = 0; i < partCount; i++)
             {
-                var valueSlice = value.Substring(i * maxLength, value.Length > maxLength ? maxLength : value.Length);
+                var valueSlice = value.Substring(i * maxLength, Math.Min(maxLength, value.Length - i * maxLength));
                 if (i != partCount - 1)
                 {
                     var counter = 0;
