@@ -56,6 +56,7 @@ namespace Minonix.Core.Logger.Handlers
             // The pump thread starts here and loops for the life of the process. Nothing in this
             // class stops it.
             _thread = new Thread(PumpQueue);
+            _thread.IsBackground = true;
             _thread.Start();
         }
 
@@ -108,7 +109,7 @@ namespace Minonix.Core.Logger.Handlers
             lock (_lock)
             {
                 // At 256 queued messages new ones are counted and discarded.
-                if (_queue.Count == MaxQueueSize)
+                if (_queue.Count >= MaxQueueSize)
                 {
                     ++_skipCount;
                     return;
