@@ -30,9 +30,12 @@ namespace Network.Publisher
         {
             Delegate @delegate;
             _subscribers.TryGetValue(typeof(T), out @delegate);
-            // When the last handler is removed the entry stays in the dictionary with a null
-            // value.
-            _subscribers[typeof(T)] = Delegate.Remove(@delegate, handler);
+            // When the last handler is removed the entry is taken out of the dictionary.
+            Delegate remaining = Delegate.Remove(@delegate, handler);
+            if (remaining == null)
+                _subscribers.Remove(typeof(T));
+            else
+                _subscribers[typeof(T)] = remaining;
         }
 
         public void UnsubscribeAll()
@@ -43,7 +46,6 @@ namespace Network.Publisher
         protected void Publish(IMessage message)
         {
             Delegate @delegate;
-            // A null entry left behind by Unsubscribe would throw here on DynamicInvoke.
             if (_subscribers.TryGetValue(message.GetType(), out @delegate))
                 @delegate.DynamicInvoke(message);
         }
