@@ -51,6 +51,7 @@ namespace Scripts.Loading
         {
             SoundController.Instance.StopMusic(AudioStatics.LoadingScreen);
             _animator.Play("Door_02");
+            if (onComplete != null) onComplete();
         }
 
         void Awake()
