@@ -42,12 +42,6 @@ namespace Motor.Protocol.IO
 				throw new ArgumentOutOfRangeException("length");
 			}
 
-			// Data still buffered from earlier calls plus this chunk must fit in the buffer.
-			if (length + this._currentPosition > this._buffer.Length)
-			{
-				throw new ArgumentOutOfRangeException("length");
-			}
-
 			while (length > 0)
 			{
 				if (!this._isHeaderReceived)
