@@ -155,6 +155,7 @@ namespace Minonix.Client.Battle
             Go.killAllTweensWithTarget(text);
             Go.killAllTweensWithTarget(text.transform);
             Go.killAllTweensWithTarget(_textBack);
+            Go.killAllTweensWithTarget(_textBack.transform);
 
             if (_lastText != null)
             {
