@@ -35,11 +35,10 @@ namespace Minonix.Client.Gui.Views.WorldBoss.Commands
 
         public override void Execute()
         {
-            // Retained across the mailbox request. For any other notification type no request is
-            // made, so Release is never reached.
-            Retain();
+            // Retained across the mailbox request, which only a defeated boss makes.
             if (Response.Type == UserNotificationResponse.NotificationType.WorldBossDefeated)
             {
+                Retain();
                 MailBoxService.GetMailBoxCount(OnGetInboxResponce);
             }
         }
