@@ -60,6 +60,10 @@ namespace Minonix.Client.Gui.Views.Popup.ClanInfo
         {
             // The badge is parented without keeping its world position and then centred in the
             // container, whose scale is fixed at 0.8.
+            if (_badgeView != null)
+            {
+                Destroy(_badgeView.gameObject);
+            }
             _badgeView = BadgeFactory.GetBadgeView(Data.ClanInfo.Logo);
             _badgeView.transform.SetParent(_badgeContainer, false);
             _badgeView.transform.localPosition = Vector3.zero;
