@@ -25,6 +25,10 @@ namespace Minonix.Client.Gui.Views.Popup.ClanRequestInfo
 
         protected override void Init()
         {
+            if (_badgeView != null)
+            {
+                Destroy(_badgeView.gameObject);
+            }
             _badgeView = BadgeFactory.GetBadgeView(ClanModel.MyClanInfo.Logo);
             _badgeView.transform.SetParent(_badgeContainer, false);
             _badgeView.transform.localPosition = Vector3.zero;
