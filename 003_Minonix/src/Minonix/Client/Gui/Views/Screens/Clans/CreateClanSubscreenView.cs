@@ -217,6 +217,9 @@ namespace Minonix.Client.Gui.Views.Screens.Clans
 
 		private void InitBadge(Badge badge)
 		{
+			if (_badgeView != null) {
+				Destroy(_badgeView.gameObject);
+			}
 			_badgeView = BadgeFactory.GetBadgeView(badge);
 			_badgeView.transform.SetParent(_badgeContainer, false);
 			_badgeView.transform.localPosition = Vector3.zero;
