@@ -12,6 +12,11 @@ namespace Minonix.Client.Gui.Views.WorldBoss.SelectArmy
     {
         private readonly SpellFactory _spellFactory = new SpellFactory();
 
+        /// <summary>
+        /// Incremented per icon request; only the latest request may set the texture.
+        /// </summary>
+        private int _iconRequest;
+
         protected override SelectSpellView View { get { return this; } }
 
         protected override void OnApplyData(SelectSpellData model)
@@ -21,9 +26,12 @@ namespace Minonix.Client.Gui.Views.WorldBoss.SelectArmy
             if (Image != null)
             {
                 // Loaded asynchronously, so the texture appears after the callback rather than
-                // during OnApplyData.
+                // during OnApplyData; only the latest request sets the texture.
+                var request = ++_iconRequest;
                 _spellFactory.GetSpellIconAsynk(model.EvolveIdentifier, (texture) =>
                 {
+                    if (request != _iconRequest)
+                        return;
                     Image.material.mainTexture = texture;
                 });
             }
