@@ -76,8 +76,8 @@ namespace Minonix.Client.Scripts.Core.Services
 
         private void OnFailedHandler(string error)
         {
-            // On failure _complete is never called, so the caller receives no response.
             LogService.Error(this, LogType.Authentication, "Facebook connect error: {0}", error);
+            if (_complete != null) _complete(new ConnectResponse {Status = ConnectResponse.ConnectStatus.Failed});
         }
     }
 }
