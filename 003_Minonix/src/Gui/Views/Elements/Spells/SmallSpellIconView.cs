@@ -12,6 +12,7 @@ namespace Gui.Views.Elements.Spells
         #region Fields
 
         private readonly SpellFactory _spellFactory;
+        private int _iconRequestVersion;
         #endregion
 
         #region Ctor
@@ -41,9 +42,14 @@ namespace Gui.Views.Elements.Spells
             // Without a renderer, the icon load is skipped.
             if (Image != null)
             {
+                var requestVersion = ++_iconRequestVersion;
                 _spellFactory.GetSpellIconAsynk(model.EvolveIdentifier,
                     texture =>
                     {
+                        if (requestVersion != _iconRequestVersion)
+                        {
+                            return;
+                        }
                         Image.material.mainTexture = texture;
                     });
             }
