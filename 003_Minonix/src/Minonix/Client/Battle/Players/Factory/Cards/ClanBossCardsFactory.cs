@@ -72,7 +72,7 @@ namespace Minonix.Client.Battle.Players.Factory.Cards
             {
                 // A single draw covers units then spells. Values of units.Count or higher are
                 // turned into a spell index by subtracting units.Count.
-                var i = BattleRandom.Instance.Next(0, units.Count + spells.Count - 1);
+                var i = BattleRandom.Instance.Next(0, units.Count + spells.Count);
                 if (i < units.Count)
                 {
                     playerDiscardedUnits.Add(units[i]);
