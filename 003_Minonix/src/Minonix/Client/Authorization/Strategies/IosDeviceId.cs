@@ -17,7 +17,10 @@ namespace Minonix.Client.Authorization.Strategies
         protected override void OnGetDeviceId(Action<string> callback)
         {
             _callback = callback;
-            Application.RequestAdvertisingIdentifierAsync(OnRequestAdvertisingIdentifierAsync);
+            if (!Application.RequestAdvertisingIdentifierAsync(OnRequestAdvertisingIdentifierAsync))
+            {
+                OnRequestAdvertisingIdentifierAsync(null, false, "Advertising Identifier request is not supported.");
+            }
         }
 
         /// <summary>
@@ -25,7 +28,7 @@ namespace Minonix.Client.Authorization.Strategies
         /// </summary>
         private void OnRequestAdvertisingIdentifierAsync(string id, bool trackingEnabled, string errorMsg)
         {
-            if (!string.IsNullOrEmpty(id))
+            if (!string.IsNullOrEmpty(id) && id.Trim('0', '-').Length > 0)
             {
                 _callback.Invoke(id);
                 return;
