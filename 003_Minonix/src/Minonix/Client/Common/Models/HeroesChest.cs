@@ -10,7 +10,7 @@ namespace Minonix.Client.Common.Models
         /// <summary>
         /// Two extra seconds are added to the open time.
         /// </summary>
-        private const int TimeSynchroneСrutch = 2;
+        private const int TimeSynchroneCrutch = 2;
 
         public HeroesChest(UserChest chest, bool dailyChest = false)
 		{
@@ -18,7 +18,7 @@ namespace Minonix.Client.Common.Models
 			Identifier = chest.Identifier;
             // Seconds to open, plus the padding. A 60-second chest gives 62. StartTime is the
             // client time when this object is built.
-            TimeToOpen = (int)chest.TimeToOpen.TotalSeconds + TimeSynchroneСrutch;
+            TimeToOpen = (int)chest.TimeToOpen.TotalSeconds + TimeSynchroneCrutch;
 			DailyChest = dailyChest;
             StartTime = App.Instance.CurrentTime;
 		}

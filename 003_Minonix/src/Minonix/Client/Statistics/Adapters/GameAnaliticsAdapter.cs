@@ -24,7 +24,7 @@ namespace Minonix.Client.Statistics.Adapters
 
         public void SendBusinessEvent(IBusinessEvent businessEvent)
         {
-            GameAnalytics.NewBusinessEvent(businessEvent.Сurrency, businessEvent.Amount, businessEvent.ItemType,
+            GameAnalytics.NewBusinessEvent(businessEvent.Currency, businessEvent.Amount, businessEvent.ItemType,
                 businessEvent.ItemId, businessEvent.CardType);
         }
 

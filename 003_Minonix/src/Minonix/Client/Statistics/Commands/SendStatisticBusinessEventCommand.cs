@@ -19,7 +19,7 @@ namespace Minonix.Client.Statistics.Commands
         [Inject]
         public object[] Params { get; set; }
 
-        public string Сurrency
+        public string Currency
         {
             get { return (string)Params[0]; }
         }

@@ -2,7 +2,7 @@ namespace Minonix.Client.Statistics.Events
 {
 	public interface IBusinessEvent : IStatisticEvent
 	{
-		string Сurrency { get; }
+		string Currency { get; }
 
 		/// <summary>
 		/// Amount is an int, so fractional prices must be converted before the event is built.
