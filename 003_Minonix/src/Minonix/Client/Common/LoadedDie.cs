@@ -38,13 +38,13 @@ namespace Minonix.Client.Common
             even = false;
             List<int> small = new List<int>();
             List<int> large = new List<int>();
-            List<long> tryta = new List<long>();
-            foreach (var p in probs) tryta.Add(p);
-            n = tryta.Count;
+            List<long> weights = new List<long>();
+            foreach (var p in probs) weights.Add(p);
+            n = weights.Count;
             // Minus one marks "not yet set", which is why negative weights are rejected inside the
             // loop.
             long max = -1, min = -1;
-            foreach (var w in tryta)
+            foreach (var w in weights)
             {
                 if (w < 0) throw new ArgumentException("probs contains a negative probability.");
                 max = max < 0 || w > max ? w : max;
@@ -60,15 +60,15 @@ namespace Minonix.Client.Common
             }
             // Scaling by n makes the average column height equal total; e.g. weights 1 and 3
             // become 2 and 6 against total 4.
-            for (int j = 0; j < tryta.Count; j++)
+            for (int j = 0; j < weights.Count; j++)
             {
-                tryta[j] = tryta[j] * n;
+                weights[j] = weights[j] * n;
                 alias.Add(0);
                 prob.Add(0);
             }
-            for (int j = 0; j < tryta.Count; j++)
+            for (int j = 0; j < weights.Count; j++)
             {
-                if (tryta[j] < total)
+                if (weights[j] < total)
                     small.Add(j);
                 else
                     large.Add(j);
@@ -81,10 +81,10 @@ namespace Minonix.Client.Common
                 small.RemoveAt(small.Count - 1);
                 int g = large[large.Count - 1];
                 large.RemoveAt(large.Count - 1);
-                prob[l] = tryta[l];
+                prob[l] = weights[l];
                 alias[l] = g;
-                tryta[g] = (tryta[g] + tryta[l]) - total;
-                if (tryta[g] < total)
+                weights[g] = (weights[g] + weights[l]) - total;
+                if (weights[g] < total)
                     small.Add(g);
                 else
                     large.Add(g);

@@ -100,19 +100,19 @@ namespace Assets.Scripts.Tutorials.Session3.Battle.Steps
                 DialoguePlayer.ShowNpc();
             }
             
-            var array = new[] { this._gridPosition1, this._gridPosition2 };
+            var positions = new[] { this._gridPosition1, this._gridPosition2 };
 
-            for (var i = 0; i < array.Length; i++)
+            for (var i = 0; i < positions.Length; i++)
             {
                 // Each stone is lifted above the tutorial background by its MonoBehaviour
                 // transform, so every IStoneView the board returns must be a MonoBehaviour.
-                this.TutorialBackground.AddObjToTop(new[] { ((MonoBehaviour)this._stoneBoardView.GetStone(array[i])).transform }, false);
+                this.TutorialBackground.AddObjToTop(new[] { ((MonoBehaviour)this._stoneBoardView.GetStone(positions[i])).transform }, false);
             }
 
             this.HighlightSecondarySpheres();
 
-            this.stone1 = this._stoneBoardView.GetStone(array[0]);
-            var stone2 = this._stoneBoardView.GetStone(array[1]);
+            this.stone1 = this._stoneBoardView.GetStone(positions[0]);
+            var stone2 = this._stoneBoardView.GetStone(positions[1]);
 
             this.TutorialBackground.AddArrow(((MonoBehaviour)this.stone1).transform.position, ((MonoBehaviour)stone2).transform.position, Vector2.zero);
 

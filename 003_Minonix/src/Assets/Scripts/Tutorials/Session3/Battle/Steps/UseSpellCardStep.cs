@@ -182,8 +182,8 @@ namespace Assets.Scripts.Tutorials.Session3.Battle.Steps
 
             // The target unit must exist at _targetIndex on the right side, because it is used
             // without a null check.
-            var array = this._battleField.GetSideModel(BattleFieldSide.Right).Units;
-            var unit = array[this._targetIndex];
+            var units = this._battleField.GetSideModel(BattleFieldSide.Right).Units;
+            var unit = units[this._targetIndex];
             var collider = unit.View.Collider;
             // The arrow points at the top edge of the unit's collider. A collider 2 units tall
             // lifts the arrow 1 unit above the unit's center.
@@ -198,14 +198,14 @@ namespace Assets.Scripts.Tutorials.Session3.Battle.Steps
 
             // Only the target stays highlighted. Other units lose their highlight so the player
             // picks the intended one, and empty slots are skipped.
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < units.Length; i++)
             {
-                if (array[i] == null || i == this._targetIndex)
+                if (units[i] == null || i == this._targetIndex)
                 {
                     continue;
                 }
 
-                array[i].View.IsHighlighted = false;
+                units[i].View.IsHighlighted = false;
             }
 
             this.TutorialBackground.Show(0.3f);

@@ -36,10 +36,10 @@ namespace Minonix.Client.Battle.BattleLog.Events.Views
         /// </summary>
         public void ActiveName(BattleFieldSide side)
         {
-            bool flag = side == BattleFieldSide.Left;
+            bool isPlayer = side == BattleFieldSide.Left;
 
-            _playerTurnText.gameObject.SetActive(flag);
-            _opponentTurnText.gameObject.SetActive(!flag);
+            _playerTurnText.gameObject.SetActive(isPlayer);
+            _opponentTurnText.gameObject.SetActive(!isPlayer);
         }
 
         public void DeactiveTurns()
