@@ -46,7 +46,7 @@ public class FileDownloadingProgressBar : MonoBehaviour
 		if (HeroesAssetManager.Instance.BytesTotal != 0)
 		{
 			_content.SetActive(true);
-			SetProgress((long)HeroesAssetManager.Instance.BytesDownloaded, (long)HeroesAssetManager.Instance.BytesTotal);
+			SetProgress(HeroesAssetManager.Instance.BytesDownloaded, HeroesAssetManager.Instance.BytesTotal);
 		}
 		else
 		{

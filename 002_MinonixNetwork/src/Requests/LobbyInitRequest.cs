@@ -9,6 +9,6 @@ namespace Minonix.Network.Requests
 	[NetworkEvent(Events.LobbyInit)]
     public class LobbyInitRequest : IRequest
     {
-        public int Event { get { return (int)Events.LobbyInit; } }
+        public int Event { get { return Events.LobbyInit; } }
     }
 }

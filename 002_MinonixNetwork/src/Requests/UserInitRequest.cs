@@ -9,6 +9,6 @@ namespace Minonix.Network.Requests
 	[NetworkEvent(Events.UserInit)]
     public class UserInitRequest : IRequest
     {
-        public int Event { get { return (int)Events.UserInit; } }
+        public int Event { get { return Events.UserInit; } }
     }
 }

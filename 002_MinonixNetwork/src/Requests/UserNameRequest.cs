@@ -9,7 +9,7 @@ namespace Minonix.Network.Requests
 	[NetworkEvent(Events.UserName)]
     public class UserNameRequest : IRequest
     {
-        public int Event { get { return (int)Events.UserName; } }
+        public int Event { get { return Events.UserName; } }
 		
 		public string Name { get; set; }
     }

@@ -9,6 +9,6 @@ namespace Minonix.Network.Requests
 	[NetworkEvent(Events.UserPing)]
     public class UserPingRequest : IRequest
     {
-        public int Event { get { return (int)Events.UserPing; } }
+        public int Event { get { return Events.UserPing; } }
     }
 }

@@ -10,7 +10,7 @@ namespace Minonix.Network.Requests
 	[NetworkEvent(Events.GetUserUnit)]
     public class UserUnitRequest : IRequest
     {
-        public int Event { get { return (int)Events.GetUserUnit; } }
+        public int Event { get { return Events.GetUserUnit; } }
 		
 		public string UserUnitId { get; set; }
 		

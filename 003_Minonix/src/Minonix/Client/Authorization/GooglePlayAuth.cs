@@ -20,7 +20,7 @@ namespace Minonix.Client.Authorization
 		public GooglePlayAuth()
 		{
 		    // The GUI context must be set up before ConnectService creates this provider.
-		    _statisticErrorSignal = GuiBootstrap.Instance.GuiContext.injectionBinder.GetInstance<SendStatisticErrorSignal>() as SendStatisticErrorSignal;
+		    _statisticErrorSignal = GuiBootstrap.Instance.GuiContext.injectionBinder.GetInstance<SendStatisticErrorSignal>();
 		}
 
 		public float Timeout

@@ -25,7 +25,7 @@ namespace Heroes.Client.Network.Dispatcher
             // A null message still reaches the handler, so error replies without a body get
             // delivered.
             if (_handler == null || (message != null && message.Event != _event)) return false;
-            _handler((IClient)client, (T)message, code);
+            _handler(client, (T)message, code);
             return true;
         }
     }

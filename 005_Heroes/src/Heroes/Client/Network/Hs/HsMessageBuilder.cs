@@ -111,7 +111,7 @@ namespace Heroes.Client.Network.Hs
                         if (_currentPosition + read > _messageData.Length)
                         {
                             long grown = Math.Max((long)_messageData.Length * 2, (long)_currentPosition + read);
-                            Array.Resize(ref _messageData, (int)Math.Min((long)_messageSize, grown));
+                            Array.Resize(ref _messageData, (int)Math.Min(_messageSize, grown));
                         }
 
                         Buffer.BlockCopy(data, offset, _messageData, _currentPosition, read);

@@ -96,7 +96,7 @@ namespace Minonix.Client.Gui.Views.New
 				_onHideAction = cardDetails.OnHideAction;
 			}
 
-            ((Component) this._toDeckBtn).gameObject.SetActive(cardDetails.ShowDeckBtn);
+            this._toDeckBtn.gameObject.SetActive(cardDetails.ShowDeckBtn);
             _championDetailsList.Init(cardDetails.CardChampion, this.App.UserInfo.UserChampions.TotalDeckSize);
             
             // Opening the details clears the card's "new" flag unless the model asks to keep it.

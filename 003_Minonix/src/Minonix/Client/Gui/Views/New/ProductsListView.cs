@@ -44,7 +44,7 @@ namespace Minonix.Client.Gui.Views.New
         {
             for(var i = 0; i < Items.Length; ++i)
             {
-                ((ProductItem)Items[i]).EnableBuyButton(active);
+                Items[i].EnableBuyButton(active);
             }
         }
 

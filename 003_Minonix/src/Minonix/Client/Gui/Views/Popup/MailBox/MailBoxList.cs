@@ -122,7 +122,7 @@ namespace Minonix.Client.Gui.Views.Popup.MailBox
         private T CreateItemInstance<T>() where T : BaseMailBoxItem
         {
             // Stays null for any T not listed below, and the caller then fails on Initialize.
-            T itemPrefab = (T)(object)null;
+            T itemPrefab = null;
 
             if (typeof(T) == typeof(MailBoxItem))
             {
