@@ -71,10 +71,10 @@ namespace Minonix.Client.Common {
             GaStatics.Instance.Launch();
 
             App.Mode = mode;
-            Runnn();
+            Run();
         }
 
-        private void Runnn() {
+        private void Run() {
             if (!App.BattleId.HasValue)
             {
                 App.BattleId = 9;
@@ -111,7 +111,7 @@ namespace Minonix.Client.Common {
                     ConnectToLoginServer(loginServerUrl, response =>
                     {                       
                         if (response == null) {
-                            Runnn();
+                            Run();
                           
                             return;                  
                         }
@@ -199,7 +199,7 @@ namespace Minonix.Client.Common {
                         App.AuthInfo.AuthType = AuthType.Production;
                         App.AuthInfo.Id = App.GuestId;
                     }
-                    Runnn();
+                    Run();
                 };
             } else {
                 var config = new ClientConfig {
