@@ -19,15 +19,15 @@ namespace Minonix.Client.Gui.Views.Popup.SpecialOfferPopup
 		/// </summary>
 		public void Init(CardGameItem[] cardItems, bool topPosition)
 		{
-			bool flag = cardItems.Length % 2 == 0;
-			Transform[] array;
+			bool isEven = cardItems.Length % 2 == 0;
+			Transform[] positions;
 			if (topPosition)
 			{
-				array = ((!flag) ? this._topOddCountPositions : this._topEvenCountPositions);
+				positions = ((!isEven) ? this._topOddCountPositions : this._topEvenCountPositions);
 			}
 			else
 			{
-				array = ((!flag) ? this._bottomOddCountPositions : this._bottomEvenCountPositions);
+				positions = ((!isEven) ? this._bottomOddCountPositions : this._bottomEvenCountPositions);
 			}
 			for (int i = 0; i < cardItems.Length; i++)
 			{
@@ -38,7 +38,7 @@ namespace Minonix.Client.Gui.Views.Popup.SpecialOfferPopup
 				{
 					continue;
 				}
-				this.SetCardPosition(scrollViewItem.transform, array[i]);
+				this.SetCardPosition(scrollViewItem.transform, positions[i]);
 			}
 		}
 

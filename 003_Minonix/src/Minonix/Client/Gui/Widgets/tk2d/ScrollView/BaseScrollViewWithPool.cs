@@ -273,14 +273,14 @@ namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView {
         public void UpdateListByItemId () {
             for (int i = 0; i < _unusedContentItems.Count; i++) {
                 if (Items.Count > _unusedContentItems[i].CurrentItemId) {
-                    var obj = _unusedContentItems[i];
-                    obj.Initialize(Items[_unusedContentItems[i].CurrentItemId]);
+                    var item = _unusedContentItems[i];
+                    item.Initialize(Items[_unusedContentItems[i].CurrentItemId]);
                 }
             }
             for (int i = 0; i < _cachedContentItems.Count; i++) {
                 if (Items.Count > _cachedContentItems[i].CurrentItemId) {
-                    var obj = _cachedContentItems[i];
-                    obj.Initialize(Items[_cachedContentItems[i].CurrentItemId]);
+                    var item = _cachedContentItems[i];
+                    item.Initialize(Items[_cachedContentItems[i].CurrentItemId]);
                 }
             }
         }
@@ -288,14 +288,14 @@ namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView {
         public void UpdateListByIndex () {
             for (int i = 0; i < _unusedContentItems.Count; i++) {
                 if (Items.Count > _unusedContentItems[i].CurrentIndex) {
-                    var obj = _unusedContentItems[i];
-                    obj.Initialize(Items[_unusedContentItems[i].CurrentIndex]);
+                    var item = _unusedContentItems[i];
+                    item.Initialize(Items[_unusedContentItems[i].CurrentIndex]);
                 }
             }
             for (int i = 0; i < _cachedContentItems.Count; i++) {
                 if (Items.Count > _cachedContentItems[i].CurrentIndex) {
-                    var obj = _cachedContentItems[i];
-                    obj.Initialize(Items[_cachedContentItems[i].CurrentIndex]);
+                    var item = _cachedContentItems[i];
+                    item.Initialize(Items[_cachedContentItems[i].CurrentIndex]);
                 }
             }
         }
