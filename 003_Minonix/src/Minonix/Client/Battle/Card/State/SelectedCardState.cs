@@ -54,7 +54,7 @@ namespace Minonix.Client.Battle.Card.State
 
                 // A move is allowed only once the pointer is more than 2 units above the card's
                 // parent.
-                var putInPoint = ((Component) CardView).transform.parent.position.y - 2f;
+                var putInPoint = CardView.transform.parent.position.y - 2f;
 
                 // Both conditions must hold: the drag must be at least the pull-off distance, and
                 // it must be within the pull-off angle of straight up.

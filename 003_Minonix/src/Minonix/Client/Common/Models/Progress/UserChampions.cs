@@ -361,7 +361,7 @@ namespace Minonix.Client.Common.Models.Progress
                 {
                     Champion = championSlot.ChampionId != null ? Champions[(int)championSlot.ChampionId] : null,
                     HpStat   = _userStatsInfo.Hp,
-                    DeckStat = string.Concat((object) decksize, "/", TotalDeckSize)
+                    DeckStat = string.Concat(decksize, "/", TotalDeckSize)
                 };
 
                 championSlots.Add(data);

@@ -35,7 +35,7 @@ namespace Minonix.Client.Gui.Views.WorldBoss.DefeatBossReward.Commands
             var reward = App.WorldBossInfo.BossSettings.GetLeagueReward(result.LeagueId).Reward[0];
             var data = new DefeatBossData
             {
-                Id = ((RewardInfo)result).RewardId,
+                Id = result.RewardId,
                 Damage = result.TotalDamage,
                 LeagueId = result.LeagueId,
                 Rank = result.Rank,
