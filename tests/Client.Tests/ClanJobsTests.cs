@@ -324,6 +324,11 @@ namespace Client.Tests
                 _game.RunFrames(10);
                 thirdChat.Got<ChatMessageReceived>();
                 Assert.DoesNotContain(thirdChat.Received.OfType<ChatMessageReceived>(), m => m.Message.Body == "psst");
+                // He answers privately twice in the same words: the private chat keeps the reply and both answers.
+                for (var i = 0; i < 2; i++)
+                    Assert.IsType<SendChatMessageSuccess>(otherChat.Ask(new SendChatMessage { Room = ChatRoom.Clan, RecipientId = Me.Id, Body = "psst" }));
+                var privateChat = Get<global::Core.Services.IChatService>().GetMessages(global::Gui.Views.Screens.Chat.Domain.ChatType.Private);
+                Assert.True(_game.RunUntil(() => privateChat.Count(m => m.Body == "psst") == 3));
                 Tap("_closeBtn");
                 Assert.True(_game.RunUntil(() => UnityEngine.Object.FindObjectOfType<ChatView>() == null));
             }

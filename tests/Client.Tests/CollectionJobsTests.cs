@@ -508,6 +508,8 @@ namespace Client.Tests
                         || (x.CurrentObelisk.Spells ?? new List<UserSpell>()).Any(u => !Profile.Spells.Any(o => o.BaseId == u.BaseId && o.Evolve >= u.Evolve)));
                     Assert.True(lacking >= 0, "no obelisk holds a card to find");
                     Assert.True(Host.Scenes.Tap("_spinButton " + (lacking + 1)));
+                    // A second tap before the server answers draws no second card.
+                    Host.Scenes.Tap("_spinButton " + (lacking + 1));
                     ObeliskView row = null;
                     Assert.True(_game.RunUntil(() => (row = screen.ObelisksListView.Items.SingleOrDefault(x => x.StopButton.gameObject.activeSelf)) != null));
                     Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ObeliskGuardianDetails") || views.IsViewActiveAndEnabled("ObeliskSpellDetails"), 30), "draw " + draw);

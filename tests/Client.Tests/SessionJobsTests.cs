@@ -467,6 +467,9 @@ namespace Client.Tests
             {
                 StartAgain();
                 Assert.Contains(Host.Scenes.Tappable(), l => l.Contains("Console(Clone)/TopButtonsPanel/"));
+                // Clearing its output leaves the console's buttons in place.
+                Assert.True(Host.Scenes.Tap("TopButtonsPanel/Clear"));
+                Assert.Contains(Host.Scenes.Tappable(), l => l.StartsWith("tap Clear ") && l.Contains("Console(Clone)/TopButtonsPanel/"));
             }
             finally
             {
