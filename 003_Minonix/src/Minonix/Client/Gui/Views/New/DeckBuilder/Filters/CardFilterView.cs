@@ -33,6 +33,11 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder.Filters
         [SerializeField, UsedImplicitly]
         private BoxCollider _panelCollider;
 
+        /// <summary>
+        /// The panel's place while closed; open, it stands 4.55 further along x.
+        /// </summary>
+        private static readonly Vector3 ClosedPanelPosition = new Vector3(-8.5f, 19.45f, 0);
+
         protected override void Awake()
         {
             base.Awake();
@@ -52,7 +57,7 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder.Filters
             _openButton.gameObject.SetActive(true);
             _closeButton.gameObject.SetActive(false);
             _panel.SetActive(true);
-            _panel.transform.localPosition = new Vector3(-8.5f, 19.45f, 0);
+            _panel.transform.localPosition = ClosedPanelPosition;
         }
 
         private void OnEnable()
@@ -83,7 +88,7 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder.Filters
             // close moves it back, so the panel stays between its two positions.
             Go.killAllTweensWithTarget(_panel.transform);
             Go.to(_panel.transform, 0.5f, new GoTweenConfig()
-                .localPosition(new Vector3(-8.5f + 4.55f, 19.45f, 0), false)
+                .localPosition(ClosedPanelPosition + new Vector3(4.55f, 0, 0), false)
                 .setEaseType(GoEaseType.ExpoOut));
         }
 
@@ -95,7 +100,7 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder.Filters
             Activate(false);
             Go.killAllTweensWithTarget(_panel.transform);
             Go.to(_panel.transform, 0.5f, new GoTweenConfig()
-                .localPosition(new Vector3(-8.5f, 19.45f, 0), false)
+                .localPosition(ClosedPanelPosition, false)
                 .setEaseType(GoEaseType.ExpoOut));
         }
 
