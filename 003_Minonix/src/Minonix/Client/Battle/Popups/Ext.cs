@@ -7,9 +7,9 @@ namespace Minonix.Client.Battle.Popups
 	public static class Ext
 	{
 		/// <summary>
-		/// A tween duration in seconds, so the count-up on a Text lasts about 33 minutes.
+		/// The count-up's tween duration on a Text, in seconds.
 		/// </summary>
-		private static float ChangeTime = 2000f;
+		private static float ChangeTime = 2f;
 
 		private static readonly Dictionary<UnityEngine.UI.Text, TweenText> TextProxies = new Dictionary<UnityEngine.UI.Text, TweenText>();
 
