@@ -365,9 +365,12 @@ namespace Client.Tests
             var energy = App.UserInfo.Energy;
             var max = App.UserInfo.MaxEnergy.Value;
             var before = energy.Value;
+            var threads = new List<int>();
+            Action<int> onChanged = value => threads.Add(Environment.CurrentManagedThreadId);
             try
             {
                 energy.Change(max - 2);
+                energy.Changed += onChanged;
                 // Half of the first unit has passed already: it comes after 0.5 s, the next one a second later.
                 EnergyRefiller.Instance.Init(energy, App.UserInfo.MaxEnergy, new GameSettings { EnergyRechargeTime = 1 }, 0.5f);
                 _game.RunUntil(() => false, 0.2);
@@ -376,9 +379,12 @@ namespace Client.Tests
                 Assert.True(_game.RunUntil(() => energy.Value == max, 5));
                 _game.RunUntil(() => false, 2.5);
                 Assert.Equal(max, energy.Value);
+                // Both units were added on the game's own thread, not the timer's.
+                Assert.Equal(new[] { Environment.CurrentManagedThreadId, Environment.CurrentManagedThreadId }, threads);
             }
             finally
             {
+                energy.Changed -= onChanged;
                 EnergyRefiller.Instance.Init(energy, App.UserInfo.MaxEnergy, App.Settings.GameSettings, 0);
                 energy.Change(before);
             }

@@ -2,6 +2,7 @@ using Minonix.Client.Core;
 using Motor.Model;
 using Motor.Model.Settings;
 using System;
+using System.Threading;
 using System.Timers;
 using UnityEngine;
 using Timer = System.Timers.Timer;
@@ -28,8 +29,8 @@ namespace Minonix.Client.Common
                     return 0f;
                 }
 
-                // The game-time value is cached in Update, because Unity time cannot be read from
-                // the timer thread; while paused, wall-clock time from the app is used.
+                // The game-time value is cached in Update; while paused, wall-clock time from the
+                // app is used.
                 if (_isPaused == false)
                 {
                     return _realtimeSinceStartup - _unitRefillStartTime;
@@ -65,6 +66,7 @@ namespace Minonix.Client.Common
         private float _unitRefillStartTime;
         private DateTime _unitRefillStartDateTime;
         private bool _isPaused = false;
+        private int _refillsDue;
 
         private string GetTimestamp
         {
@@ -95,11 +97,12 @@ namespace Minonix.Client.Common
             _maxEnergy.Changed += MaxEnergyChangedHandler;
             _gameSettings = gameSettings;
 
-            // The timer and its handler are created once and reused on later calls.
+            // The timer and its handler are created once and reused on later calls. The timer
+            // thread only counts its ticks; Update adds the energy on the main thread.
             if (_timer == null)
             {
                 _timer = new Timer();
-                _timer.Elapsed += OneEnergyRefilledHandler;
+                _timer.Elapsed += (sender, elapsedEventArgs) => Interlocked.Increment(ref _refillsDue);
             }
 
             // Starting refilling
@@ -155,6 +158,11 @@ namespace Minonix.Client.Common
         void Update()
         {
             _realtimeSinceStartup = Time.realtimeSinceStartup;
+
+            for (int refillsDue = Interlocked.Exchange(ref _refillsDue, 0); refillsDue > 0; refillsDue--)
+            {
+                OneEnergyRefilledHandler(_timer, null);
+            }
         }
 
         /// <summary>
@@ -233,7 +241,7 @@ namespace Minonix.Client.Common
         }
 
         /// <summary>
-        /// Runs on a timer thread, so it reads the cached game time instead of calling Unity time.
+        /// Runs in Update, once for each tick the timer counted on its own thread.
         /// </summary>
         private void OneEnergyRefilledHandler(object sender, ElapsedEventArgs elapsedEventArgs)
         {
