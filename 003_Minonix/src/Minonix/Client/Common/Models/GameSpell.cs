@@ -36,8 +36,7 @@ namespace Minonix.Client.Common.Models
 
 		/// <summary>
 		/// Sorts the shared base evolve list in place by Order, which affects every other holder of
-		/// the same list. Effects and FullIdentifier are read before this sort, so they come from
-		/// the unsorted list.
+		/// the same list, before Effects and FullIdentifier are read from the current evolve.
 		/// </summary>
 		public GameSpell(Spell baseSpell, int currentEvolve, ObjectId id)
 		{
@@ -48,10 +47,10 @@ namespace Minonix.Client.Common.Models
 			Evolves = baseSpell.Evolves;
             ManaColor = baseSpell.ManaColor;
 			Evolves = baseSpell.Evolves;
+			Evolves.Sort((e1, e2) => e1.Order.CompareTo(e2.Order));
 			Effects = CurrentEvolve.SpellEffects;
 			FullIdentifier = CurrentEvolve.Identifier;
 			Identifier = baseSpell.Identifier;
-			Evolves.Sort((e1, e2) => e1.Order.CompareTo(e2.Order));
 			CommonAnimationId = baseSpell.CommonAnimationId;
 			MuteAnimationSound = baseSpell.MuteAnimationSound;
             SoundId = baseSpell.SoundId;
