@@ -44,9 +44,6 @@ namespace Minonix.Client.Core.Scene
                 return null;
             }
 
-            // Getting an object also removes it, so a second call for the same type returns null
-            // until it is added again.
-            _contextObjects.Remove(typeof(T));
             return (T)contextObject;
         }
 
