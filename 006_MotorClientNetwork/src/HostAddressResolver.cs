@@ -13,11 +13,11 @@ namespace Motor.Client.Network
 		/// <returns>The host address <see cref="IPAddress"/>.</returns>
 		public static IPAddress GetHostAddress(string host)
 		{
-			// Returns the first usable address in resolver order, skipping the unspecified, none
-			// and loopback addresses; yields null when every address is one of those.
+			// Returns the first usable address in resolver order, skipping the unspecified and none
+			// addresses; yields null when every address is one of those.
 			return Dns.GetHostAddresses(host)
-				.FirstOrDefault(x => (x.AddressFamily == AddressFamily.InterNetwork && !x.Equals(IPAddress.None) && !x.Equals(IPAddress.Any) && !x.Equals(IPAddress.Loopback)) // IP version 4
-				                     || x.AddressFamily == AddressFamily.InterNetworkV6 && !x.Equals(IPAddress.IPv6None) && !x.Equals(IPAddress.IPv6Any) && !x.Equals(IPAddress.IPv6Loopback)); // IP version 6
+				.FirstOrDefault(x => (x.AddressFamily == AddressFamily.InterNetwork && !x.Equals(IPAddress.None) && !x.Equals(IPAddress.Any)) // IP version 4
+				                     || x.AddressFamily == AddressFamily.InterNetworkV6 && !x.Equals(IPAddress.IPv6None) && !x.Equals(IPAddress.IPv6Any)); // IP version 6
 		}
 	}
 }

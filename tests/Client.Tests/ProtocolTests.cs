@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Heroes.Client.Network.Hs;
+using Motor.Client.Network;
 using Motor.Client.Network.Dispatcher;
 using Motor.Protocol.IO;
 using Motor.Protocol.Messages;
@@ -100,6 +103,32 @@ namespace Client.Tests
             var frame = builder.Build(1, body);
 
             Assert.Equal(body, Assert.Single(builder.Read(frame, 0, frame.Length)));
+        }
+
+        [Fact]
+        public void ClientOpensASessionWithAServerOnTheLocalMachine()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                var opened = false;
+                var client = new MotorClient("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, new MotorClientConfig());
+                client.SessionOpened += (sender, e) => opened = true;
+                client.Open();
+                for (var i = 0; i < 500 && !opened; i++)
+                {
+                    Thread.Sleep(10);
+                    client.ProcessMessages();
+                }
+                client.Close();
+
+                Assert.True(opened);
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
     }
 }
