@@ -87,13 +87,13 @@ namespace Minonix.Client.Gui.Views
                 switch (type)
                 {
                     case ColorType.Green:
-                        result = _yellow;
+                        result = _green;
                         break;
                     case ColorType.Red:
                         result = _red;
                         break;
                     case ColorType.Yellow:
-                        result = _green;
+                        result = _yellow;
                         break;
                     case ColorType.Blue:
                         result = _blue;
