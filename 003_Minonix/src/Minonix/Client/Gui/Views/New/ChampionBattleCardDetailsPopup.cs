@@ -85,12 +85,8 @@ namespace Minonix.Client.Gui.Views.New
             // each open.
             AlignPositionToBattlefield();
             
-			// A null hide action keeps the previous one, so an action from an earlier open can run
-			// again.
-			if (Data.OnHideAction != null)
-			{
-				_onHideAction = Data.OnHideAction;
-			}
+			// Each open sets its own hide action, or none, so an earlier open's action cannot run again.
+			_onHideAction = Data.OnHideAction;
             
             _unitHealth.text = Data.UnitModel.GameChampion.StatsInfo.Hp.ToString();
             _unitCards.text = Data.TotalDeckSize.ToString();

@@ -91,10 +91,7 @@ namespace Minonix.Client.Gui.Views.New
 		{
 			_championIconView.Init(cardDetails.CardChampion.Identifier);
 
-			if (cardDetails.OnHideAction != null)
-			{
-				_onHideAction = cardDetails.OnHideAction;
-			}
+			_onHideAction = cardDetails.OnHideAction;
 
             this._toDeckBtn.gameObject.SetActive(cardDetails.ShowDeckBtn);
             _championDetailsList.Init(cardDetails.CardChampion, this.App.UserInfo.UserChampions.TotalDeckSize);
