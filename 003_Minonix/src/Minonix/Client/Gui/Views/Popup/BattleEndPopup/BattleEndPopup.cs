@@ -101,22 +101,22 @@ namespace Minonix.Client.Gui.Views.Popup.BattleEndPopup
 		protected abstract void StartShow();
 
         /// <summary>
-        /// The order matters: OnPopupInit subscribers (the mediator) scale the view and call
-        /// InitData, so they must run before StartShow plays the panel.
+        /// The order matters: OnPopupInit subscribers (the mediator) scale the view, set ScaleProp
+        /// and call InitData, so they must run before the scale is applied and StartShow plays the panel.
         /// </summary>
         private void OnContentCreated()
         {
             IsPopupInit = true;
 
+            if (OnPopupInit != null)
+            {
+                OnPopupInit.Invoke();
+            }
+
             // A zero ScaleProp means nobody has set a scale, so the prefab scale is kept.
             if (ScaleProp != Vector3.zero)
             {
                 _battleEndContent.transform.localScale = ScaleProp;
-            }
-
-            if (OnPopupInit != null)
-            {
-                OnPopupInit.Invoke();
             }
 
             base.OnInitComplete();
