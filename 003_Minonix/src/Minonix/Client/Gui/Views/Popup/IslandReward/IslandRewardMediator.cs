@@ -70,10 +70,9 @@ namespace Minonix.Client.Gui.Views.Popup.IslandReward {
                 App.UserInfo.UpdateSpells(App.UserInfo.QuestReward.Spells);
             }
 
-            if (App.UserInfo.QuestReward.Champions != null) {
+            if (App.UserInfo.QuestReward.Champions != null && App.UserInfo.QuestReward.Champions.Count > 0) {
                 App.UserInfo.UserChampions.UpdateChampions(App.UserInfo.QuestReward.Champions);
-                // Only the first champion in the reward becomes NewUserChampion; an empty non-null
-                // list throws here.
+                // Only the first champion in the reward becomes NewUserChampion.
                 App.UserInfo.NewUserChampion = App.UserInfo.QuestReward.Champions[0].Champion;
             }
             App.UserInfo.QuestReward = null;
