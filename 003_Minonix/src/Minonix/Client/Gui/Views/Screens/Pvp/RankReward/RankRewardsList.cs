@@ -127,6 +127,16 @@ namespace Minonix.Client.Gui.Views.Screens.Pvp.RankReward
                 }
             }
 
+            if (_reward.Champions != null && _reward.Champions.Count > 0)
+            {
+                for (int i = 0; i < _reward.Champions.Count; i++)
+                {
+                    var item = CreateItemInstance();
+                    item.Init(App.GameFactory.CreateGameChampion(_reward.Champions[i].Champion.BaseId), _reward.Champions[i].Dust);
+                    AddItem(item);
+                }
+            }
+
             // Gems, dust and coins are added only when greater than zero, matching RewardsCount.
             if (_reward.Gems > 0)
             {
