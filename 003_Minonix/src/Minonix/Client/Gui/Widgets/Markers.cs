@@ -200,7 +200,7 @@ namespace Minonix.Client.Gui.Widgets
                 marker.MissionStar = _questData.MissionStars[i];
                 marker.Initialize(_questData.IsMissionUnlocked(i), _questData.IsLastMission(i), _questData.IsRewardAvailable());
 
-                var pos = new Vector3(worldBounds.x * (_questData.Missions[i].X / sizeX) - offset, worldBounds.y * (_questData.Missions[i].Y / sizeX) - offset, _parent.transform.position.z);
+                var pos = new Vector3(worldBounds.x * (_questData.Missions[i].X / sizeX) - offset, worldBounds.y * (_questData.Missions[i].Y / sizeX) - worldBounds.y / 2, _parent.transform.position.z);
                 marker.transform.position = pos;
             }
 
@@ -258,7 +258,7 @@ namespace Minonix.Client.Gui.Widgets
             marker.Quest = specialQuest;
             marker.Initialize();
             // Z is fixed at -1, unlike mission markers, which take the parent's z.
-            var pos = new Vector3(worldBounds.x * (specialQuest.SpecialParameters.MarkerX / sizeX) - offset, worldBounds.y * (specialQuest.SpecialParameters.MarkerY / sizeX) - offset, -1);
+            var pos = new Vector3(worldBounds.x * (specialQuest.SpecialParameters.MarkerX / sizeX) - offset, worldBounds.y * (specialQuest.SpecialParameters.MarkerY / sizeX) - worldBounds.y / 2, -1);
             marker.transform.position = pos;
         }
     }
