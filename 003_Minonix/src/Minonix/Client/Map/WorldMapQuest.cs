@@ -47,7 +47,7 @@ namespace Minonix.Client.Map
                 marker.transform.parent = transform;
                 marker.transform.position = new Vector3(
                     bounds.size.x * (mission.X / size) - bounds.size.x / 2 + bounds.center.x,
-                    bounds.size.y * (mission.Y / size) - bounds.size.x / 2 + bounds.center.y,
+                    bounds.size.y * (mission.Y / size) - bounds.size.y / 2 + bounds.center.y,
                     transform.position.z - 0.1f);
                 var selected = mission;
                 marker.OnClick += () => { if (MissionSelected != null) MissionSelected(selected); };
