@@ -41,14 +41,14 @@ namespace Assets.Scripts.Tutorials.PvpTutorial
         }
 
         /// <summary>
-        /// Unsubscribes on the first added view of any name, so if a different view is added first
-        /// the name popup is never picked up.
+        /// Other views added meanwhile are ignored; the handler stays attached until the name popup
+        /// is added.
         /// </summary>
         private void ViewManagerOnAddView(string viewName, IValueObject valueObject, ViewLayer arg3)
         {
-            ViewManager.OnAddView -= ViewManagerOnAddView;
             if (viewName == "AskNamePopup")
             {
+                ViewManager.OnAddView -= ViewManagerOnAddView;
                 _askNamePopup = (AskNamePopup) ViewManager.GetView("AskNamePopup");
                 _askNamePopup.OnAppearViewComplete += AskNamePopupOnAppearViewComplete;
                 Init();
