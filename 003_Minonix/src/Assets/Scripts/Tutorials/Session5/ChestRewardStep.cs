@@ -68,9 +68,7 @@ namespace Assets.Scripts.Tutorials.Session5
                 TutorialBackground.Hide(0.1f, true, null);
                 TutorialBackground.Collider.enabled = false;
                 DialoguePlayer.FinishDialogue();
-                // Completed is raised here with no chest, and raised again when the daily popup
-                // hides.
-                RaiseCompletedEvent(false);
+                // As after the chest, Completed is raised once the daily popup hides.
                 BackgroundOnClick();
             }
         }
