@@ -332,6 +332,71 @@ namespace Client.Tests
     }
 
     /// <summary>
+    /// A returning player past the second mission (too few won for the obelisk tutorial to begin by itself, PvP open) whose
+    /// saved progress holds every group up to the deck's spells and the replay one: the obelisk button asks for the obelisk
+    /// tutorial, and once it is done the PvP tutorial alone follows.
+    /// </summary>
+    public class ObeliskButtonTutorialTests : IClassFixture<ObeliskButtonTutorialTests.AfterSecondMission>
+    {
+        public class AfterSecondMission : StartedGame
+        {
+            public AfterSecondMission() : base(profile =>
+            {
+                profile.TutorialProgress = string.Join(",", Enumerable.Range(0, (int)TutorialGroup.DeckSpell + 1).Append((int)TutorialGroup.ReplayMission));
+                profile.TutorialCompleted = true;
+                profile.CompletedMissions = new[] { 1001, 1002 }.Select(id => new CompletedMission { Id = id, Stars = MissionStar.First }).ToList();
+                profile.CurrentMissions = new List<int> { 1003 };
+            })
+            {
+            }
+        }
+
+        private readonly StartedGame _game;
+
+        public ObeliskButtonTutorialTests(AfterSecondMission game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void TheObeliskButtonRunsTheObeliskTutorialThenOnlyThePvpOneFollows()
+        {
+            var navigation = _game.Injector.GetInstance<INavigationService>();
+            var views = _game.Injector.GetInstance<IViewManager>();
+            var screen = navigation.GetScreen<ObelisksScreenView>();
+
+            // No tutorial on the map; the obelisk button begins the obelisk one, which points at the button again.
+            _game.RunUntil(() => false, 2);
+            Assert.False(_game.App.IsTutorialMode);
+            Assert.True(Host.Scenes.Tap("_obelisksButton"));
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 20), "the obelisk tutorial begins");
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_obelisksButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() == screen && screen.ObelisksListView.Items.Any()));
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_spinButton"));
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("ObeliskGuardianDetails"), 30), "the card drawn shows");
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_closeButton")));
+            Assert.True(_game.RunUntil(() => views.GetCountViews() == 0));
+            _game.RunUntil(() => false, 2);
+            Assert.True(Host.Scenes.Tap("_mapButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is WorldMap));
+            Assert.True(_game.RunUntil(() => Host.Scenes.Tap("_quests[0]/_uiItem")));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is MapScreenView));
+
+            // Back on the map, the day's reward closed, the PvP tutorial points at the PvP button; the evolve-unit one, after
+            // the PvP one, waits.
+            Assert.True(_game.RunUntil(() => views.IsViewActiveAndEnabled("DailyRewardPopup"), 20), "the day's reward shows");
+            _game.RunFrames(10);
+            Assert.True(Host.Scenes.Tap("DailyRewardPopup(Clone)/_closeButton"));
+            Assert.True(_game.RunUntil(() => _game.App.IsTutorialMode, 20), "the PvP tutorial begins");
+            Assert.False(_game.RunUntil(() => views.IsViewActiveAndEnabled("GuardianCardDetailsPopup"), 5), "the evolve-unit tutorial begins too");
+            Assert.True(Host.Scenes.Tap("_pvpButton"));
+            Assert.True(_game.RunUntil(() => navigation.Navigator.GetCurrent() is Minonix.Client.Gui.Views.Screens.Pvp.PvpScreenView, 10), "the PvP screen shows");
+        }
+    }
+
+    /// <summary>
     /// A returning player who won the first tutorial mission: its deck holds the three guardians it began with, and its
     /// reward the fourth. The map's deck tutorial has the fourth dragged into the deck's free slot, then leads through a
     /// guardian's details to its upgrade.

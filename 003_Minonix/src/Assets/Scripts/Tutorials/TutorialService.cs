@@ -148,7 +148,12 @@ namespace Assets.Scripts.Tutorials
                 if (tutorialGroup == tutorialServiceItem.Group)
                 {
                     CurrentSpecificTutorialGroup = tutorialGroup;
-                    _controller.Add(tutorialServiceItem.Item);
+                    // Start queued each group not completed by then, and its completion is heard
+                    // already; adding it again would run it twice and report its completion twice.
+                    if (App.UserInfo.IsTutorialComplete(tutorialGroup))
+                    {
+                        _controller.Add(tutorialServiceItem.Item);
+                    }
                     tutorialServiceItem.Item.Run();
                     break;
                 }
