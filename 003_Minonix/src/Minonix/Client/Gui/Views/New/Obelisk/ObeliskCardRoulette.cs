@@ -276,6 +276,9 @@ namespace Minonix.Client.Gui.Views.New.Obelisk
       }
 
       _items.Clear();
+      _cards.Clear();
+      _itemsIndexs.Clear();
+      _spinItemsIndexs.Clear();
 
       _pixelInMeter = 0.01f;
 
