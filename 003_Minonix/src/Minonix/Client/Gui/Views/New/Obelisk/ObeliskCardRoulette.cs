@@ -235,10 +235,12 @@ namespace Minonix.Client.Gui.Views.New.Obelisk
       var stopItemIndex = _spinItemsIndexs.FindIndex(i => i == stopIndex);
       // The reward card is planted VisibleCount slots ahead, where the strip will come to rest;
       // with an overshoot it goes one slot further.
-      var replaceIndex = (_currentItemIndex + VisibleCount) % _items.Count;
+      // A wheel turned back before the spin stands at a negative index: folded into the strip first.
+      var currentIndex = (_currentItemIndex % _items.Count + _items.Count) % _items.Count;
+      var replaceIndex = (currentIndex + VisibleCount) % _items.Count;
       if (_state == State.PlusOne)
       {
-        replaceIndex = (_currentItemIndex + VisibleCount + 1) % _items.Count;
+        replaceIndex = (currentIndex + VisibleCount + 1) % _items.Count;
       }
 
       _spinItemsIndexs[replaceIndex] = _spinItemsIndexs[stopItemIndex];
@@ -256,7 +258,7 @@ namespace Minonix.Client.Gui.Views.New.Obelisk
         }
         while (stopItemIndex == -1);
 
-        replaceIndex = (_currentItemIndex + VisibleCount) % _items.Count;
+        replaceIndex = (currentIndex + VisibleCount) % _items.Count;
         _spinItemsIndexs[replaceIndex] = _itemsIndexs[stopItemIndex];
 
         _waitTime = 0.0f;
