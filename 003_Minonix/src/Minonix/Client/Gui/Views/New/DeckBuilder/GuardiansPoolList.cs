@@ -352,8 +352,8 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder
                     }
                     else
                     {
-                        // With space left, the card in slot i is returned first so the new
-                        // guardian takes that slot.
+                        // IsDeckFull is true while a slot is free: with none free, the card in
+                        // slot i is returned first so the new guardian takes that slot.
                         if (!_deck.IsDeckFull())
                         {
                             _deck.ReturnCard(i);
@@ -372,8 +372,8 @@ namespace Minonix.Client.Gui.Views.New.DeckBuilder
                 }
             }
 
-            // Dropping on the main area with a full deck still inserts a guardian not yet in the
-            // deck; only a non-full deck with a new guardian gets the no-empty-slots toast.
+            // IsDeckFull is true while a slot is free: then a guardian not yet in the deck is
+            // inserted; with no slot free it gets the no-empty-slots toast.
             if (_mainDropArea == dropArea)
             {
                 if (_deck.IsDeckFull())
