@@ -35,7 +35,7 @@ namespace Minonix.Client.Battle.Skills
 
                 { SpellEffectType.AddProtection, new ProtectionEffectInstanceCreator() },
                 { SpellEffectType.RemoveStones, new RemoveStonesEffectInstanceCreator() },
-                { SpellEffectType.RemoveBonus, new DmgEffectInstanceCreator() },
+                { SpellEffectType.DMG, new DmgEffectInstanceCreator() },
                 { SpellEffectType.ChangeHp, new HpEffectInstanceCreator() },
                 { SpellEffectType.Command, new CommandEffectInstanceCreator() },
                 { SpellEffectType.ChangeCriticalHitChance, new CriticalHitChanceBonusEffectInstanceCreator() },
