@@ -18,7 +18,7 @@ namespace Minonix.Client.Battle.Skills.EffectInstances
 
         public int Dmg { get; private set; }
 
-        public override SpellEffectType[] SupportedEffectTypes { get { return new[] { SpellEffectType.RemoveBonus }; } }
+        public override SpellEffectType[] SupportedEffectTypes { get { return new[] { SpellEffectType.DMG }; } }
 
         public override void Apply()
         {
