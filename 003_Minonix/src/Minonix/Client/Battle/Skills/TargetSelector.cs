@@ -54,8 +54,9 @@ namespace Minonix.Client.Battle.Skills
             target.Units.Remove(holder);
             target.Units.RemoveAll(unit => unit.CurrentHp <= 0);
 
-            // Picks one random unit from every candidate on the chosen sides.
-            if (effect.TargetAmount == TargetAmountType.Single && target.Units.Count > 0)
+            // Picks one random unit from every candidate on the chosen sides; a specific target is
+            // picked by the narrowing below instead.
+            if (effect.TargetAmount == TargetAmountType.Single && target.Units.Count > 0 && skillEvent.SpecificTarget == null)
             {
                 if (target.Units.Count > 0)
                 {
@@ -65,8 +66,8 @@ namespace Minonix.Client.Battle.Skills
                 }
             }
 
-            // Runs after the random pick, so a Single effect can end up with no units when the
-            // pick missed the specific target.
+            // A Single effect with a specific target keeps that target when it is a candidate, and
+            // has no units when it is not.
             if (skillEvent.SpecificTarget != null)
             {
                 target.Units.RemoveAll(u => u != skillEvent.SpecificTarget);
