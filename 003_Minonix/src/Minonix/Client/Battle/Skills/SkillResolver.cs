@@ -122,9 +122,10 @@ namespace Minonix.Client.Battle.Skills
                 LogService.Log(this, LogType.Skill, "Skills = {0}", listOfSkills);
             }
 
-            _units.Add(unit);
-            // Here the new unit is the only holder and also the special target.
+            // Here the units already registered are the holders and the new unit is the special
+            // target, so their always-on skills reach it.
             TriggerHandler(unit, SkillTriggerType.Automatically, new AutomaticallySettings(unit), unit);
+            _units.Add(unit);
             // Applies the unit's always-on skills with no special target.
             TriggerHandler(unit, SkillTriggerType.Automatically, new AutomaticallySettings(unit), null, unit);
         }
