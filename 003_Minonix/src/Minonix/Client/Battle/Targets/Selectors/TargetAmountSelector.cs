@@ -26,9 +26,9 @@ namespace Minonix.Client.Battle.Targets.Selectors
 			}
 
 			// With OnlyOne, a single target is drawn with the battle's random source; an empty
-			// list stays empty.
+			// list stays empty, and a special target is left to TargetManager's narrowing instead.
 			if (settings.TargetAmount == TargetAmountType.Random &&
-				targets.Count > 0)
+				targets.Count > 0 && targetAdditionalInfo.SpecialTarget == null)
 			{
 				IUnitController selectedTarget = targets[BattleRandom.Instance.Next(0, targets.Count)];
 				targets.Clear();
