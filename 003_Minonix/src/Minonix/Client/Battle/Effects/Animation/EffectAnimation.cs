@@ -155,11 +155,11 @@ namespace Minonix.Client.Battle.Effects.Animation
             // animations attach to the unit.
             if (this._effectAnimationType == EffectAnimationType.Common)
             {
+                // Rotation is reset to zero on either side, so repeated plays never add up to more
+                // than 180 degrees and a pooled one last played for the right side faces left again.
+                this._effectAnimationPlayer.transform.eulerAngles = Vector3.zero;
                 if (side == BattleFieldSide.Right)
                 {
-                    // Rotation is reset to zero before the turn, so repeated plays never add up to
-                    // more than 180 degrees.
-                    this._effectAnimationPlayer.transform.eulerAngles = Vector3.zero;
                     this._effectAnimationPlayer.transform.Rotate(0, 180, 0);
                 }
             }
