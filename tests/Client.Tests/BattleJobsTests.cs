@@ -352,6 +352,19 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void AGuardianOfThePlayersOwnThatDiesIsNoKillOfHis()
+        {
+            var battle = Battle();
+            var left = battle.BattleField.GetSideModel(BattleFieldSide.Left);
+            var unit = left.Units.First(u => u != null);
+
+            unit.Damage(unit.Model.CurrentHp);
+
+            Assert.True(_game.RunUntil(() => !left.Units.Contains(unit), 5), "the guardian leaves the field");
+            Assert.Equal(0, left.Player.KilledEnemyUnits);
+        }
+
+        [Fact]
         public void DamageTakesTheCriticalHitDeflectAndProtectionAndAChampionAtZeroHpLoses()
         {
             var battle = Battle();

@@ -449,10 +449,9 @@ namespace Minonix.Client.Battle
         private void UnitDyingHandler(UnitController unit)
         {
             IUnitModel unitModel = unit.Model;
-            BattleGame battleGame = BattleGame.Instance;
-            // Kills are credited to the local player's side whichever side the dying unit was on;
-            // a leader's death removes no slot and adds no kill.
-            BattleFieldSide ownerSide = battleGame.IsLeftSide ? BattleFieldSide.Left : BattleFieldSide.Right;
+            // Kills are credited to the side opposite the dying unit's; a leader's death removes no
+            // slot and adds no kill.
+            BattleFieldSide ownerSide = unit.Model.BattleFieldSide.GetOpponentSide();
             IPlayerController owner = GetSideModel(ownerSide).Player;
             
             if (unitModel.IsLeader == false)
