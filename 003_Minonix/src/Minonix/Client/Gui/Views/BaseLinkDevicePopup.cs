@@ -58,12 +58,13 @@ namespace Minonix.Client.Gui.Views
 		}
 
 		/// <summary>
-		/// Hides without calling the base, then reports the view as done.
+		/// Hides without calling the base or its animation, then reports the hide as complete.
 		/// </summary>
 		public override void Hide()
 		{
+			IsActiveNow = false;
 			gameObject.SetActive(false);
-			InvokeOnAppearViewComplete();
+			InvokeOnHideViewComplete(this);
 		}
 	}
 }
