@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Minonix.Client.Common;
 using HeroesOfPuzzleStone;
 using Scripts.Factory;
@@ -7,7 +8,7 @@ namespace Minonix.Client.Utils
 {
     /// <summary>
     /// Pressing Space spawns the unit or spell animation named by _id, but only after OnComplete
-    /// has run.
+    /// has run, once Start has loaded the config and the bundle _bundleId.
     /// </summary>
     public class TestBundleAnimation : MonoBehaviour
     {
@@ -36,6 +37,9 @@ namespace Minonix.Client.Utils
             // Points the asset manager at the bundle location for the current platform.
             HeroesAssetManager.Instance.AssetBundleUrl = AssetBundleManager.GetAssetBundleUrlForCurrentPlatform(
                 "https://static.example/minonix/dev/assets/hop/");                
+            // The config first, then the bundle named by _bundleId; OnComplete runs when it is loaded.
+            HeroesAssetManager.Instance.DownloadAssetBundleConfig(() =>
+                HeroesAssetManager.Instance.DownloadBundles(new List<string> { _bundleId }, OnComplete, null, null), null);
         }
 
         private void OnComplete()
