@@ -287,15 +287,15 @@ namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView {
 
         public void UpdateListByIndex () {
             for (int i = 0; i < _unusedContentItems.Count; i++) {
-                if (Items.Count > _unusedContentItems[i].CurrentIndex) {
+                if (Items.Count > _unusedContentItems[i].CurrentItemId) {
                     var item = _unusedContentItems[i];
-                    item.Initialize(Items[_unusedContentItems[i].CurrentIndex]);
+                    item.Initialize(Items[_unusedContentItems[i].CurrentItemId]);
                 }
             }
             for (int i = 0; i < _cachedContentItems.Count; i++) {
-                if (Items.Count > _cachedContentItems[i].CurrentIndex) {
+                if (Items.Count > _cachedContentItems[i].CurrentItemId) {
                     var item = _cachedContentItems[i];
-                    item.Initialize(Items[_cachedContentItems[i].CurrentIndex]);
+                    item.Initialize(Items[_cachedContentItems[i].CurrentItemId]);
                 }
             }
         }
