@@ -19,7 +19,7 @@ namespace Minonix.Client.Battle.Skills.EffectInstances
             // Reads the same effect entry as Remove, so the amount and percent flag match and
             // Remove exactly reverses Apply.
             SpellEffect spellEffect = this.SkillEvent.Skill.SkillEffects[EffectIndex];
-            bool perc = spellEffect.AmountValueType == AmountValueType.Percent;
+            bool perc = spellEffect.AmountValueType == AmountValueType.PercentValue;
 
             Unit.ChangeProtection(spellEffect.Amount, perc);
         }
@@ -27,7 +27,7 @@ namespace Minonix.Client.Battle.Skills.EffectInstances
         public override void Remove()
         {
             SpellEffect spellEffect = this.SkillEvent.Skill.SkillEffects[EffectIndex];
-            bool perc = spellEffect.AmountValueType == AmountValueType.Percent;
+            bool perc = spellEffect.AmountValueType == AmountValueType.PercentValue;
 
             // Negated amount undoes the change made in Apply.
             Unit.ChangeProtection(-spellEffect.Amount, perc);
