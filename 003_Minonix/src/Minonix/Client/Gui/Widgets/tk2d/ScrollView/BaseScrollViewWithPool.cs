@@ -257,15 +257,15 @@ namespace Minonix.Client.Gui.Widgets.tk2d.ScrollView {
 
         public void UpdateItemsData () {
 	        for (int i = 0; i < _unusedContentItems.Count; i++) {
-		        // Fills rows by pool position, unlike UpdateListByItemId which uses each row's
-		        // data index.
+		        // Hidden rows are filled by pool position; the shown rows below by the data index
+		        // each was placed at.
 		        if (Items.Count > i) {
 			        _unusedContentItems[i].Initialize(Items[i]);
 		        }
 	        }
             for (int i = 0; i < _cachedContentItems.Count; i++) {
-                if (Items.Count > i) {
-                    _cachedContentItems[i].Initialize(Items[i]);
+                if (Items.Count > _cachedContentItems[i].CurrentItemId) {
+                    _cachedContentItems[i].Initialize(Items[_cachedContentItems[i].CurrentItemId]);
                 }
             }
         }
